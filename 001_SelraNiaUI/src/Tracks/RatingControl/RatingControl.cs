@@ -1,0 +1,38 @@
+using System.Windows.Forms;
+using SelraNia.UI.Panels;
+
+namespace SelraNia.UI.Tracks.RatingControl
+{
+	public class RatingControl : GraphicPanel
+	{
+		private float rateVal;
+		/// <summary>
+		/// The value of the track rate
+		/// </summary>
+		private float RateValue
+		{
+			get
+			{
+				return rateVal;
+			}
+			set
+			{
+				// Values outside 0 to 5 are clamped, matching the range Draw expects.
+				if (value < 0)
+					rateVal = 0;
+				else
+					if (value > 5)
+						rateVal = 5;
+					else
+						rateVal = value;
+				this.Invalidate();
+			}
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			RatingContent.Draw(e, rateVal);
+		}
+	}
+}

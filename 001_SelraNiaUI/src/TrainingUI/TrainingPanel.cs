@@ -1,0 +1,212 @@
+namespace SelraNia.UI.TrainingUI
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Windows.Forms;
+    using Device;
+    using Device.TalroDor;
+    using Training;
+    using SelraNia.UI.Panels;
+    using System.Runtime.InteropServices;
+    using SelraNia.UI.TrainingUI.DeviceSelect.CYCLUS;
+    using SelraNia.UI.TrainingUI.DeviceSelect.DALTANIA;
+    using SelraNia.UI.TrainingUI.DeviceSelect.ELNERIO;
+    using SelraNia.UI.TrainingUI.DeviceSelect.ANT;
+    using SelraNia.UI.TrainingUI.DeviceSelect;
+    using SelraNia.UI.TrainingUI.UserSelect;
+    using SelraNia.UI.TrainingUI.Wizzard;
+    using SelraNia.UI.TrainingUI.UserDevicePairing;
+    using SelraNia.UI.TrainingUI.DeviceSelect.AirStreem;
+    using SelraNia.UI.TrainingUI.DeviceSelect.ELITE;
+    using SelraNia.UI.TrainingUI.DeviceSelect.ErgoLine;
+    using DataImport;
+
+    public class TrainingPanel : GraphicPanel
+    {
+        /// <summary>
+        /// SystemParametersInfo comes from user32. A false return is never checked, so a failed get
+        /// leaves the saved timeout at 0.
+        /// </summary>
+        [DllImport("user32.dll", EntryPoint = "SystemParametersInfo", CharSet = CharSet.Auto)]
+        static extern bool SystemParametersInfo(int uAction, int uParam, ref int lpvParam, int flags);
+
+
+        const int SPI_GETSCREENSAVERACTIVE = 16;
+        const int SPIF_SENDWININICHANGE = 2;
+        const int SPI_SETSCREENSAVERACTIVE = 17;
+        const int SPI_GETSCREENSAVERTIMEOUT = 14;
+        const int SPI_SETSCREENSAVERTIMEOUT = 15;
+
+        #region Screen Saver
+        public static void ScreenSaverCheckIn()
+        {
+            SleepPrevent.PreventSleep();
+            int old_Timeout = 0;
+            SystemParametersInfo(SPI_GETSCREENSAVERTIMEOUT, 0, ref old_Timeout, 0);
+            // The flag and the old timeout are saved to settings before the timeout is changed, so
+            // they persist on disk. If the program ends before check-out, a later
+            // ScreenSaverCheckOut can still restore the user's timeout.
+            ProgramSettings.Default.ScreenSaverResetNeed = true;
+            ProgramSettings.Default.ScreenSaverResetTime = old_Timeout;
+            ProgramSettings.Default.Save();
+            // Sets the screen saver timeout to 99999 seconds, a little under 28 hours, so it
+            // cannot start during a session. SPIF_SENDWININICHANGE broadcasts the change to
+            // running programs.
+            SystemParametersInfo(SPI_SETSCREENSAVERTIMEOUT, 99999, ref old_Timeout, SPIF_SENDWININICHANGE);
+        }
+        public static void ScreenSaverCheckOut()
+        {
+            // The restore happens only when check-in recorded a timeout. Calling this again, as
+            // Dispose does, or without a check-in leaves the system setting alone.
+            if (ProgramSettings.Default.ScreenSaverResetNeed)
+            {
+                int old_Timeout = 0;
+                SystemParametersInfo(SPI_SETSCREENSAVERTIMEOUT,
+                                    ProgramSettings.Default.ScreenSaverResetTime,
+                                    ref old_Timeout, SPIF_SENDWININICHANGE);
+                // The flag is cleared after the restore so a later call does not apply the stored
+                // time again.
+                ProgramSettings.Default.ScreenSaverResetNeed = false;
+                ProgramSettings.Default.Save();
+            }
+            // Sleep is re-enabled whether or not a restore was pending.
+            SleepPrevent.EnableSleep();
+        }
+        #endregion
+
+        #region Events
+        public event EventHandler OnTrainingExit;
+        #endregion
+
+        #region Training controls
+        protected DeviceSelectControl devTalroDorSelectPanel;
+        protected ElnerioDeviceSelectControl devElnerioSelectPanel;
+        protected DaltaniaDeviceSelectControl devDaltaniaSelectPanel;
+        protected CyclusDeviceSelectControl devCyclusSelectPanel;
+        protected ANTDeviceSelectControl devANTSelectPanel;
+        protected AirStreemSelectControl devAirStreemPanel;
+        protected EliteSelectControl devElitePanel;
+        protected ErgoLineSelectControl devErgoLinePanel;
+        protected IUserSelectControl usrSelectPanel;
+        protected Training.Training training;
+        protected TalroDorDeviceManager devManager = null;
+        protected WizzardHeader wizzardNavigation = null;
+        protected UserDevicePairingControl pairingPanel = null;
+        #endregion
+
+
+        #region Initializations
+        /// <summary>
+        /// Dispose releases the device managers from manual control and undoes the screen saver
+        /// change before it tears down the panels. These steps run whatever the value of disposing.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            Program.Devices.Clean();
+            if (Program.Devices.ANTManager != null)
+            {
+                Program.Devices.ANTManager.ManualControl = false;
+            }
+            if (Program.Devices.TalroDorManager != null)
+            {
+                Program.Devices.TalroDorManager.ManualControl = false;
+            }
+            ScreenSaverCheckOut();
+            //remove user pairing control
+            if (this.pairingPanel != null)
+            {
+                this.Controls.Remove(pairingPanel);
+                pairingPanel.Dispose();
+                pairingPanel = null;
+            }
+            if (this.usrSelectPanel != null)
+            {
+                // The user panel is reached through its interface, so the hosted WinForms control
+                // is removed and disposed rather than the interface object.
+                this.Controls.Remove(usrSelectPanel.WizzardControl);
+                usrSelectPanel.WizzardControl.Dispose();
+                usrSelectPanel = null;
+            }
+
+            if (devTalroDorSelectPanel != null)
+            {
+                this.Controls.Remove(devTalroDorSelectPanel);
+                devTalroDorSelectPanel.Dispose();
+                devTalroDorSelectPanel = null;
+            }
+            if (devElnerioSelectPanel != null)
+            {
+                this.Controls.Remove(devElnerioSelectPanel);
+                devElnerioSelectPanel.Dispose();
+                devElnerioSelectPanel = null;
+            }
+            if (devDaltaniaSelectPanel != null)
+            {
+                this.Controls.Remove(devDaltaniaSelectPanel);
+                devDaltaniaSelectPanel.Dispose();
+                devDaltaniaSelectPanel = null;
+            }
+            if (devCyclusSelectPanel != null)
+            {
+                this.Controls.Remove(devCyclusSelectPanel);
+                devCyclusSelectPanel.Dispose();
+                devCyclusSelectPanel = null;
+            }
+            if (devElitePanel != null)
+            {
+                this.Controls.Remove(devElitePanel);
+                devElitePanel.Dispose();
+                devElitePanel = null;
+            }
+            // The wizard header is disposed but not removed from Controls.
+            if (wizzardNavigation != null)
+            {
+                wizzardNavigation.Dispose();
+                wizzardNavigation = null;
+            }
+            // Clears TopMost on the main form so it stops staying above other windows once
+            // training ends.
+            Program.MainForm.TopMost = false;
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Resets status monitoring on every device that supports it before raising OnTrainingExit,
+        /// so listeners see devices already idle.
+        /// </summary>
+        protected virtual void CallExit()
+        {
+            foreach (GeneralDevice dev in Program.Devices.Devices)
+            {
+                IDeviceStatusMonitor statdev = dev as IDeviceStatusMonitor;
+                if (statdev != null)
+                {
+                    statdev.MonitorStatus = DeviceMonitorStatus.None;
+                }
+            }
+
+            if (OnTrainingExit != null)
+                OnTrainingExit(this, null);
+        }
+
+        public TrainingPanel(TalroDorDeviceManager devMan)
+        {
+            // Check-in happens on construction, so every TrainingPanel must be disposed for the
+            // timeout and sleep state to be restored.
+            ScreenSaverCheckIn();
+            this.devManager = devMan;
+        }
+
+        #endregion
+
+        #region public properties
+        public Training.Training SelectedTraining
+        {
+            get
+            {
+                return training;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using Data.User;
+using System.Windows.Forms;
+
+namespace SelraNia.UI.TrainingUI.UserDevicePairing
+{
+    public interface IDeviceStatusControlContent
+    {
+        event EventHandler OnUserRemove;
+        event EventHandler OnUserSelect;
+        User SelectedUser { get;set; }
+        DockStyle Dock { get; set; }
+        /// <summary>
+        /// Disposes the control; OnUserRemove and OnUserSelect report user actions on SelectedUser.
+        /// </summary>
+        void Dispose();
+
+        void ClickEvent();
+    }
+}

@@ -1,0 +1,9 @@
+namespace PASync
+{
+    public enum UserPASyncOperationType
+    {
+        Deleted,
+        Edited,
+        Added
+    }
+}

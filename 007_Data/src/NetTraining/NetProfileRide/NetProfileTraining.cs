@@ -1,0 +1,14 @@
+using System.Net.Json;
+using System.Xml.Serialization;
+using Data.Track.Parser;
+using Data.Record;
+
+
+namespace Data.NetTraining.NetProfileRide
+{
+    public class NetProfileTraining : NetProfileRide
+    {
+        
+
+    }
+}

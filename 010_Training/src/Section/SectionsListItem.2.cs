@@ -1,0 +1,7 @@
+using System.Xml.Serialization;
+using System.Net.Json;
+
+namespace Training.Section
+{
+    public delegate void SectionsListItemAction(SectionsListItem i);
+}

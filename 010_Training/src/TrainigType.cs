@@ -1,0 +1,11 @@
+namespace Training
+{
+    /// <summary>
+    /// Kind of training session.
+    /// </summary>
+    public enum TrainigType
+    {
+        Profile,
+        SectionsTraining,
+    }
+}
