@@ -1,6 +1,5 @@
 using Data;
 using System.Xml.Serialization;
-using Data.Track.Parser;
 
 namespace Data
 {

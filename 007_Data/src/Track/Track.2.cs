@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using Data.Record;
 using System.Xml.Serialization;
-using Data.Device;
-using Data.Record.Foreign;
-using Data.Route;
 using System.Xml;
-using Data.Report;
 
 namespace Data.Track
 {

@@ -7,8 +7,6 @@ using System.Drawing;
 
 namespace Data.Track
 {
-    public delegate void TrackEvent(Track t);
-
     public class Track
     {
         public const double MAXIMUM_ALLOWED_SLOPE = 25;
@@ -266,9 +264,9 @@ namespace Data.Track
         private string description = null;
         DateTime date = System.DateTime.Now;
         private string location = null;
-        private TrackAction action = null;
-        private TrackDifficulty difficulty = null;
-        private TrackMode mode = TrackMode.normal_mode;
+        private TrackAction action = TrackAction.NOT_SPECIFIED;
+        private TrackDifficulty difficulty = TrackDifficulty.NOT_SPECIFIED;
+        private TrackMode mode = TrackMode.PLAIN;
         private int verze = 1;
         private TrackNetInfo netInfo = null;
         private bool videoBroken = false;

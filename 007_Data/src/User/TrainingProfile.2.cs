@@ -29,12 +29,6 @@ namespace Data.User
     public delegate void UserAction( User u );
 
     /// <summary>
-    /// Profilová zóna
-    /// </summary>
-    /// <param name="zone"></param>
-    public delegate void TrainingProfileZoneAction( TrainingProfileZone zone );
-
-    /// <summary>
     /// Trenárovací profil
     /// </summary>
     /// <param name="prof"></param>

@@ -1,6 +1,5 @@
 using System.Net.Json;
 using System.Xml.Serialization;
-using Data.Track.Parser;
 using Data.Record;
 
 
