@@ -141,7 +141,7 @@ namespace Data.Track
                 if (Obj.Name.CompareTo("rating") == 0)
                 {
                     if (Obj.GetValue() != null)
-                        model.Rating = int.Parse((Obj.GetValue().ToString().Replace(",", ".")), System.Globalization.CultureInfo.InvariantCulture);
+                        model.Rating = float.Parse((Obj.GetValue().ToString().Replace(",", ".")), System.Globalization.CultureInfo.InvariantCulture);
                 }
                 if (Obj.Name.CompareTo("owner") == 0)
                 {

@@ -623,7 +623,7 @@ namespace Data.User
             {
                 //default nastavim na mezi
                
-                if (wheelSize > 10) value = 10;
+                if (value > 10) value = 10;
                 wheelSize = value;
                 if (OnChange != null)
                     OnChange(this, null);
