@@ -1,4 +1,5 @@
 using System;
+using Data;
 using System.Windows.Forms;
 
 namespace NetVoiceClient
