@@ -214,7 +214,7 @@ public class DataImportRecordSample
     {
         switch (sample.RecordAtribute)
         {
-        case Data.Record.RecordAtributeType.AirPressure:
+        case Data.Record.RecordAtributeType.AirPresure:
             // Convert.ToInt32 rounds a fractional value to the nearest integer with halves to even
             // (2.5 gives 2, 3.5 gives 4). It throws OverflowException outside the int range; the
             // same holds for every integer attribute below.
@@ -229,31 +229,31 @@ public class DataImportRecordSample
             Cadence = Convert.ToInt32(value.RecordValue);
             break;
 
-        case Data.Record.RecordAtributeType.Distance:
+        case Data.Record.RecordAtributeType.Dest:
             Distance = value.RecordValue;
             break;
 
-        case Data.Record.RecordAtributeType.HRM:
+        case Data.Record.RecordAtributeType.HeartRate:
             HRM = Convert.ToInt32(value.RecordValue);
             break;
 
-        case Data.Record.RecordAtributeType.Slope:
+        case Data.Record.RecordAtributeType.Inclination:
             Grade = value.RecordValue;
             break;
 
         case Data.Record.RecordAtributeType.Longitude:
-            GPS.SetPosition(GPS.Longitude, value.RecordValue);
-            break;
-
-        case Data.Record.RecordAtributeType.Latitude:
             GPS.SetPosition(value.RecordValue, GPS.Latitude);
             break;
 
-        case Data.Record.RecordAtributeType.PowerBalance:
+        case Data.Record.RecordAtributeType.Latidude:
+            GPS.SetPosition(GPS.Longitude, value.RecordValue);
+            break;
+
+        case Data.Record.RecordAtributeType.LeftRightLegAspect:
             PowerBalance = Convert.ToInt32(value.RecordValue);
             break;
 
-        case Data.Record.RecordAtributeType.PedallingIndex:
+        case Data.Record.RecordAtributeType.PedalIndex:
             PedallingIndex = Convert.ToInt32(value.RecordValue);
             break;
 
@@ -263,7 +263,7 @@ public class DataImportRecordSample
 
         // The average fills cadence only when none is usable yet. Cadence reads 0 when unset, zero
         // or out of range, so a direct cadence value wins whatever order the two arrive in.
-        case Data.Record.RecordAtributeType.AvgCadence:
+        case Data.Record.RecordAtributeType.RPM:
             if (Cadence == 0)
                 Cadence = Convert.ToInt32(value.RecordValue);
             break;

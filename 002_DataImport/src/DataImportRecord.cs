@@ -294,7 +294,6 @@ namespace DataImport
         {
             try
             {
-                this.RecordID = recIn.RecordID;
                 this.strNote = recIn.DeviceName;
                 this.fCalories = Convert.ToDouble(recIn.Energy);
                 this.Ascending = recIn.RecordAscent;
@@ -395,7 +394,7 @@ namespace DataImport
                         case 21:
                             bHasTemperature = true;
                             break;
-                        case 23:
+                        case 22:
                             bHasTorq = true;
                             break;
                     }
@@ -467,7 +466,7 @@ namespace DataImport
                             case 21:
                                 recSample.Temperature = Convert.ToInt32(recIn.Samples[q].Values[i].RecordValue);
                                 break;
-                            case 23:
+                            case 22:
                                 recSample.Torq = recIn.Samples[q].Values[i].RecordValue;
                                 break;
 
@@ -549,7 +548,7 @@ namespace DataImport
                 if (HasAltitude)
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
-                    recSample.RecordAtribute = RecordAtributeType.ALTITUDE;
+                    recSample.RecordAtribute = RecordAtributeType.Altitude;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
                     foreach (DataImportRecordSample rRecSample in this.lstSamples)
@@ -568,7 +567,7 @@ namespace DataImport
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
 
-                    recSample.RecordAtribute = RecordAtributeType.CADENCE;
+                    recSample.RecordAtribute = RecordAtributeType.Cadence;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -583,7 +582,7 @@ namespace DataImport
                 if (HasHrm)
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
-                    recSample.RecordAtribute = RecordAtributeType.HEART_RATE;
+                    recSample.RecordAtribute = RecordAtributeType.HeartRate;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -598,7 +597,7 @@ namespace DataImport
                 if (HasPedalIndex)
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
-                    recSample.RecordAtribute = RecordAtributeType.LEFT_RIGHT_PEDAL_INDEX;
+                    recSample.RecordAtribute = RecordAtributeType.PedalIndex;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -613,7 +612,7 @@ namespace DataImport
                 if (HasPowerBalance)
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
-                    recSample.RecordAtribute = RecordAtributeType.LEFT_RIGHT_POWER_BALANCE;
+                    recSample.RecordAtribute = RecordAtributeType.LeftRightLegAspect;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -628,7 +627,7 @@ namespace DataImport
                 if (HasPressure)
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
-                    recSample.RecordAtribute = RecordAtributeType.ATMOSPHERIC_PRESSURE;
+                    recSample.RecordAtribute = RecordAtributeType.AirPresure;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -644,7 +643,7 @@ namespace DataImport
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
 
-                    recSample.RecordAtribute = RecordAtributeType.ENVIRONMENT_TEMPERATURE;
+                    recSample.RecordAtribute = RecordAtributeType.Temperature;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -659,7 +658,7 @@ namespace DataImport
                 if (HasWatt)
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
-                    recSample.RecordAtribute = RecordAtributeType.POWER_OUTPUT;
+                    recSample.RecordAtribute = RecordAtributeType.Power;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -674,7 +673,7 @@ namespace DataImport
                 if (bHasGrade)
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
-                    recSample.RecordAtribute = RecordAtributeType.ROAD_GRADE;
+                    recSample.RecordAtribute = RecordAtributeType.Inclination;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -689,7 +688,7 @@ namespace DataImport
                 if (bHasSpeed)
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
-                    recSample.RecordAtribute = RecordAtributeType.SPEED;
+                    recSample.RecordAtribute = RecordAtributeType.Speed;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -708,7 +707,7 @@ namespace DataImport
                     // overwritten with that last value.
                     double fSplit = this.nDistance;
                     TrainingRecordSample recSample = new TrainingRecordSample();
-                    recSample.RecordAtribute = RecordAtributeType.DISTANCE;
+                    recSample.RecordAtribute = RecordAtributeType.Dest;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -730,7 +729,7 @@ namespace DataImport
                 if (this.bHasTorq)
                 {
                     TrainingRecordSample recSample = new TrainingRecordSample();
-                    recSample.RecordAtribute = RecordAtributeType.TORQ;
+                    recSample.RecordAtribute = RecordAtributeType.Torq;
                     recSample.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -746,9 +745,9 @@ namespace DataImport
                 {
                     TrainingRecordSample recSampleLat = new TrainingRecordSample();
                     TrainingRecordSample recSampleLon = new TrainingRecordSample();
-                    recSampleLat.RecordAtribute = RecordAtributeType.POSITION_LATITUDE;
+                    recSampleLat.RecordAtribute = RecordAtributeType.Latidude;
                     recSampleLat.SamplingInterval = nSamplingIntMillisec;
-                    recSampleLon.RecordAtribute = RecordAtributeType.POSITION_LONGITUDE;
+                    recSampleLon.RecordAtribute = RecordAtributeType.Longitude;
                     recSampleLon.SamplingInterval = nSamplingIntMillisec;
                     TrainingRecordSampleValue recValue = null;
 
@@ -766,7 +765,7 @@ namespace DataImport
                 }
 
                 if (saveIt == true)
-                    recOut.Save(TrainingRecord.TrainingRecordStoreType.DataBaseRecordTable);
+                    recOut.Save(TrainingRecord.TrainingRecordStoreType.Root);
 
                 this.bImportErrorOccured = false;
 
@@ -929,33 +928,33 @@ namespace DataImport
         {
             switch (id)
             {
-                case DeviceBrands.TALRODOR:
+                case DeviceBrands.talrodor:
                     return "TalroDor";
-                case DeviceBrands.CYCLUS_2:
+                case DeviceBrands.cyclus2:
                     return "Cyclus 2";
-                case DeviceBrands.DALTANIA_ELECTRONIC:
+                case DeviceBrands.daltania:
                     return "DALTANIA Electronic";
-                case DeviceBrands.GARMIN:
+                case DeviceBrands.garmin:
                     return "Garmin";
-                case DeviceBrands.ELNERIO:
+                case DeviceBrands.elnerio:
                     return "ELNERIO";
-                case DeviceBrands.OTHER_ANT_:
+                case DeviceBrands.other_ant:
                     return "Other ANT+";
-                case DeviceBrands.OTHER_FILE:
+                case DeviceBrands.other_file:
                     return "Other file";
-                case DeviceBrands.POLAR:
+                case DeviceBrands.polar:
                     return "Polar";
-                case DeviceBrands.SUUNTO:
+                case DeviceBrands.suunto:
                     return "Suunto";
-                case DeviceBrands.TRAINING_PEAKS:
+                case DeviceBrands.trainingpeaks:
                     return "TrainingPeaks";
-                case DeviceBrands.UNKNOWN_GPX:
+                case DeviceBrands.file_gpx:
                     return "GPX";
-                case DeviceBrands.UNKNOWN_KML:
+                case DeviceBrands.file_kml:
                     return "KML";
-                case DeviceBrands.SONY_ACTION_CAM:
+                case DeviceBrands.sonylog:
                     return "Sony Action Cam";
-                case DeviceBrands.SUUNTO_XML:
+                case DeviceBrands.suuntoxml:
                     return "Suunto XML";
                 default:
                     return "";

@@ -211,7 +211,7 @@ namespace DataImport.Garmin
 
                         // The device name is copied from the activity author.
                         rec.DeviceName = rec.Note;
-                        rec.DeviceTypeId = DeviceBrands.Garmin;
+                        rec.DeviceTypeId = DeviceBrands.garmin;
 
                         this.AddRecord(rec, bIsRouteImport);
                     }//if (mFaza.Typfaze == TcxFaze.TypFaze.Activity)
@@ -227,7 +227,7 @@ namespace DataImport.Garmin
 
                         recr.StartTime = act.StartTime;
 
-                        if (act.tracks[0] != null)
+                        if (act.tracks.Count > 0 && act.tracks[0] != null)
                             if (act != null)
                                 recr.StartTime = act.tracks[0].StartTime;
 
@@ -306,7 +306,7 @@ namespace DataImport.Garmin
                         recr.RecordID = nRecordID++;
 
                         recr.DeviceName = recr.Note;
-                        recr.DeviceTypeId = DeviceBrands.Garmin;
+                        recr.DeviceTypeId = DeviceBrands.garmin;
 
                         this.AddRecord(recr, bIsRouteImport);
                     }
@@ -340,7 +340,7 @@ namespace DataImport.Garmin
             foreach (DataImportRecord objData in lstDataRecords)
             {
                 objData.DeviceName = objData.Note;
-                objData.DeviceTypeId = DeviceBrands.Garmin;
+                objData.DeviceTypeId = DeviceBrands.garmin;
 
                 this.AddRecord(objData, bIsRouteImport);
             }

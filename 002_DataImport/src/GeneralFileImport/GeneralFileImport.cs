@@ -60,8 +60,7 @@ namespace DataImport.GeneralFileImport
 			    foreach (string szFile in FilePath)
 			    {
 					// Matches the extension anywhere after the first character, not only at the
-					// end, so "ride.fit.bak" is read as FIT. HST, TCX and KML all go to the same
-					// reader.
+					// end, so "ride.fit.bak" is read as FIT. HST and TCX go to the same reader.
 					if (szFile.ToUpper().IndexOf(".FIT") > 0)
 					{
 						import = new DataImport.Fit.OtherFITFile();
@@ -70,9 +69,13 @@ namespace DataImport.GeneralFileImport
 					{
 						import = new DataImport.Gpx.GPXFile() ;
 					}	
-					else if (szFile.ToUpper().IndexOf(".HST") > 0 || szFile.ToUpper().IndexOf(".TCX") > 0 || szFile.ToUpper().IndexOf(".KML") > 0)
+					else if (szFile.ToUpper().IndexOf(".HST") > 0 || szFile.ToUpper().IndexOf(".TCX") > 0)
 					{
 						import = new DataImport.Garmin.Garmin() ;
+					}
+					else if (szFile.ToUpper().IndexOf(".KML") > 0)
+					{
+						import = new DataImport.KML.KMLFile() ;
 					}
 					else if (szFile.ToUpper().IndexOf(".HRM") > 0)
 					{

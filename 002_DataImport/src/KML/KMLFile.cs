@@ -103,12 +103,12 @@ namespace DataImport.KML
                 {
                     DataImportRecordSample pts = new DataImportRecordSample();
 
-                    // Parsed with the current culture, unlike the GPX path. Unparsable values
+                    // KML writes a decimal point whatever the culture. Unparsable values
                     // become 0.
-                    if (!double.TryParse((string)p["LNG"], out dLongitude))
+                    if (!double.TryParse((string)p["LNG"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dLongitude))
                         dLongitude = 0;
 
-                    if (!double.TryParse((string)p["LAT"], out dLatitude))
+                    if (!double.TryParse((string)p["LAT"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dLatitude))
                         dLatitude = 0;
 
                     pts.GPS.SetPosition(dLongitude, dLatitude);
@@ -121,7 +121,7 @@ namespace DataImport.KML
 
 
             track.DeviceName = track.Note;
-            track.DeviceTypeId = Data.DeviceBrands.Google;
+            track.DeviceTypeId = Data.DeviceBrands.file_kml;
             // The id is taken after the samples are read, so a failing file uses none.
             track.RecordID = nRecordId++;
 

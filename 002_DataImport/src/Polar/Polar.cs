@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using Data;
-using SelraNia;
 
 namespace DataImport.Polar
 {
@@ -209,7 +208,7 @@ namespace DataImport.Polar
 
                             // DeviceName repeats Note, which holds the monitor type.
                             record.DeviceName = record.Note;
-                            record.DeviceTypeId = Data.DeviceBrands.Polar;
+                            record.DeviceTypeId = Data.DeviceBrands.polar;
                             AddRecord(record, bIsRouteImport);
                         }
                     }
@@ -455,9 +454,9 @@ namespace DataImport.Polar
                     {
                         // Only speed, distance and altitude depend on units; heart rate, cadence,
                         // power and temperature are left as read.
-                        Split.fSpeed = (float)ProgramImportUnit.ConvertLenghtUnit((float)Split.fSpeed, ProgramImportUnits.English, ProgramImportUnits.Metric);
-                        Split.nSplitDistance = ProgramImportUnit.ConvertLenghtUnit((float)Split.nSplitDistance, ProgramImportUnits.English, ProgramImportUnits.Metric);
-                        Split.nAltitude = (int)ProgramImportUnit.ConvertHeightUnit(Split.nAltitude, ProgramImportUnits.English, ProgramImportUnits.Metric);
+                        Split.fSpeed = (float)ProgramDataUnit.ConvertLenghtUnit((float)Split.fSpeed, ProgramDataUnits.English, ProgramDataUnits.Metric);
+                        Split.nSplitDistance = ProgramDataUnit.ConvertLenghtUnit((float)Split.nSplitDistance, ProgramDataUnits.English, ProgramDataUnits.Metric);
+                        Split.nAltitude = (int)ProgramDataUnit.ConvertHeightUnit(Split.nAltitude, ProgramDataUnits.English, ProgramDataUnits.Metric);
                     }
 
 
@@ -490,7 +489,7 @@ namespace DataImport.Polar
                         Sample.Speed = float.Parse(sSplitParts[count]) / 10.0f;
                         if (!MetricUnit)
                         {
-                            Sample.Speed = ProgramImportUnit.ConvertLenghtUnit((float)Sample.Speed, ProgramImportUnits.English, ProgramImportUnits.Metric);
+                            Sample.Speed = ProgramDataUnit.ConvertLenghtUnit((float)Sample.Speed, ProgramDataUnits.English, ProgramDataUnits.Metric);
                         }
                         count++;
                     }
@@ -504,7 +503,7 @@ namespace DataImport.Polar
                         Sample.Altitude = Int32.Parse(sSplitParts[count]);
                         if (!MetricUnit)
                         {
-                            Sample.Altitude = (int)ProgramImportUnit.ConvertHeightUnit((float)Sample.Altitude, ProgramImportUnits.English, ProgramImportUnits.Metric);
+                            Sample.Altitude = (int)ProgramDataUnit.ConvertHeightUnit((float)Sample.Altitude, ProgramDataUnits.English, ProgramDataUnits.Metric);
                         }
                         count++;
                     }
@@ -546,7 +545,7 @@ namespace DataImport.Polar
                 record.Splits = Splits;
                 record.RecordID = nRecordID++;
                 record.DeviceName = record.Note;
-                record.DeviceTypeId = Data.DeviceBrands.Polar;
+                record.DeviceTypeId = Data.DeviceBrands.polar;
                 AddRecord(record, bIsRouteImport);                
             }
             catch

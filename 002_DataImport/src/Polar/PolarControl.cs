@@ -186,7 +186,12 @@ namespace DataImport.Polar
         /// </summary>
         ~PolarControl()
         {
-            CloseConnection();
+            // Only an open link has anything to end; HRMCOM.dll is not called (nor an error
+            // reported) from the finalizer thread otherwise.
+            if (isConnected)
+            {
+                CloseConnection();
+            }
         }
 
         #endregion // Destruktor
