@@ -254,20 +254,20 @@ namespace PASync
                         // The record is recorded before records.Add, so records_onRecordAdded does
                         // not write it back to the outbox.
                         importedRecords.Add(trRec);// mark this record so the main triggered record added was not resaved on PA
-                        if (trRec.RecordSport == Data.Sport.Osobní)
+                        if (trRec.RecordSport == Data.Sport.Unknown)
                         {
-                            trRec.RecordSport = Data.Sport.PoweragentRide; //Poweragent ride - permanent, protože je to z PA :-)
+                            trRec.RecordSport = Data.Sport.ErgoCycling; //Poweragent ride - permanent, protože je to z PA :-)
                         }
-                        // Records for unknown users are stored only as PowerAgentOut and never go
+                        // Records for unknown users are stored only as ErrorItems and never go
                         // into the local record manager.
                         if (!users.ContainUserName(usrName))//uzivatel neni v systemu- oznacit tento zaznam
                         {
                             trRec.SendErrorReason = RecordSendErrorReason.UserNotExist;
-                            trRec.Save(TrainingRecord.TrainingRecordStoreType.PowerAgentOut); //save only on PA
+                            trRec.Save(TrainingRecord.TrainingRecordStoreType.ErrorItems); //save only on PA
                         }
                         else
                         {
-                            trRec.Save(TrainingRecord.TrainingRecordStoreType.ApplicationUserDir);
+                            trRec.Save(TrainingRecord.TrainingRecordStoreType.Root);
                             records.Add(trRec);
                         }
                     }
