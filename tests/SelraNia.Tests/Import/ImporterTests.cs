@@ -202,7 +202,6 @@ namespace SelraNia.Tests.Import
         [Fact]
         public void PolarDownloadWithoutWatchImportsNothing()
         {
-            NativeStandIns.Load("libHRMCOM.so");
             DataImport.Polar.Polar polar = new DataImport.Polar.Polar();
             polar.comm_interface = enumCommInterface.USB;
 

@@ -10,7 +10,6 @@ namespace SelraNia.Tests.Import
         [Fact]
         public void ConnectToServerWithoutServerStaysDisconnected()
         {
-            NativeStandIns.Load("libts3client_win32.so");
             VoiceClientSettings.Default.VoiceServer = "127.0.0.1";
             VoiceClient client = VoiceClient.GlobalInstance;
 
