@@ -4,11 +4,8 @@ using Device.TalroDor.LowEndProfileFunction;
 using Device.ELNERIO;
 using Device.DALTANIA;
 using Device.ANTDevice;
-using Device.RENVEVIA;
-using Device.SRM;
 using Device.AirStreem;
 using Device.Elite;
-using Device.Wahoo;
 
 namespace Device
 {

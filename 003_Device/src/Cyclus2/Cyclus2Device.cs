@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Device.Communication;
 using Device.TalroDor;
 using System.Threading;
-using Tools;
 
 namespace Device.Cyclus2
 {

@@ -7,6 +7,7 @@ using Data.User;
 using System.Threading;
 using System.Windows.Forms;
 using Data;
+using CONNECTION_STATUS = Device.TalroDor.TalroDorDevice.CONNECTION_STATUS;
 
 namespace Device.DALTANIA
 {
@@ -526,7 +527,7 @@ namespace Device.DALTANIA
                 }
 
                 TimeSpan delta = DateTime.Now.Subtract(lastConCheck);
-                if (product == Device_Type.generic && delta.TotalSeconds > 10)    //연결되지 않은채 10초가 지나면 연결이 불가능한 것으로 간주.
+                if (product == Device_Type.Unknown && delta.TotalSeconds > 10)    //연결되지 않은채 10초가 지나면 연결이 불가능한 것으로 간주.
                 {
                     disposed = true;
                     continue;
@@ -721,7 +722,7 @@ namespace Device.DALTANIA
             
         }
 
-        public override Data.ControlModeType ControlMode
+        public override ControlModeType ControlMode
         {
             get
             {
@@ -730,7 +731,7 @@ namespace Device.DALTANIA
             set
             {
                 base.ControlMode = value;
-                if (value == ControlModeType.bycontrol)
+                if (value == ControlModeType.None)
                 {
                     // In bycontrol mode the receive limit is 1000, otherwise 15.
                     comm.RecieveLimit = 1000;

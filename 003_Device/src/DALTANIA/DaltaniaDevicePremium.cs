@@ -256,7 +256,7 @@ namespace Device.DALTANIA
             {
                 if (value != mode)
                 {
-                    if (value == ControlModeType.ERGOCYCLE)
+                    if (value == ControlModeType.Slope)
                     {
                         comm.RecieveLimit = 30;
                         if (bike != null)
@@ -487,7 +487,7 @@ namespace Device.DALTANIA
                         {
                             pacT = PacketType.PrevodSet;
                         }
-                        else if (mode == ControlModeType.ERGOCYCLE && gear == 0 && bike != null)
+                        else if (mode == ControlModeType.Slope && gear == 0 && bike != null)
                         {
                             bike.ActualGerIndex = 1;
                             gearSettingProgress = true;
@@ -527,7 +527,7 @@ namespace Device.DALTANIA
                                 {
                                     for (; gear < oldGear; gear++)
                                     {
-                                        if (mode != ControlModeType.ERGOCYCLE)
+                                        if (mode != ControlModeType.Slope)
                                             CallButtonClick(this, DeviceButton.GearDownButton);
                                         else
                                         {
@@ -541,7 +541,7 @@ namespace Device.DALTANIA
                                 {
                                     while (gear > oldGear)
                                     {
-                                        if (mode != ControlModeType.ERGOCYCLE)
+                                        if (mode != ControlModeType.Slope)
                                             CallButtonClick(this, DeviceButton.GearUpButton);
                                         else {
                                             GearUp();
@@ -560,7 +560,7 @@ namespace Device.DALTANIA
                                     pacT = PacketType.PrevodSet;
                                     gearSettingProgress = true;
                                 }
-                                else if (mode == ControlModeType.ERGOCYCLE && gear2 == 0 && bike != null)
+                                else if (mode == ControlModeType.Slope && gear2 == 0 && bike != null)
                                 {
                                     bike.ActualGerIndex = 1;
                                     gearSettingProgress = true;
@@ -722,7 +722,7 @@ namespace Device.DALTANIA
                 TimeSpan days = DateTime.Now.Subtract(lastConCheck);
                 // While type is still "connecting" more than 10 s after the lock was taken, the
                 // device disposes itself and frees the port.
-                if (type == DeviceSportType.connecting && days.TotalSeconds > 10)
+                if (type == DeviceSportType.unknown && days.TotalSeconds > 10)
                 {
                     disposed = true; continue;
                 }
