@@ -7,14 +7,8 @@ using Training;
 using Data.Record;
 using Data.Track;
 using Data.User;
-using Data.SCLocation;
 using Data.NetTraining;
-using Data.NetTraining.NetComment;
-using Data.NetTraining.NetRanking;
-using Data.NetTraining.NetRating;
-using Data.NetTraining.NetTag;
 using Data.NetTraining.NetProfileRide;
-using Data.SCgeR;
 using System.Web.Services.Protocols;
 using System.Windows.Forms;
 using System.Net.Json;
@@ -143,41 +137,41 @@ namespace NetSync {
 			if (finished) return;
 			if (op.IsError) {
 				// A result code other than -1 on a failed call ends the upload for good and keeps
-				// the record as Deleted with a reason. A missing result or -1 falls through to the
+				// the record as ErrorItems with a reason. A missing result or -1 falls through to the
 				// retry path below.
 				if ((operation.Result != null) && (operation.Result.returnCode != -1)) {
 					switch (operation.Result.returnCode) {
 						case -3:
 							errorType = NetRecordTransfareControlErrorType.General;
-							record.SendErrorReason = RecordSendErrorReason.TimeOut;
+							record.SendErrorReason = RecordSendErrorReason.Unknown;
 							break;
 						case -1:
 							errorType = NetRecordTransfareControlErrorType.Log;
-							record.SendErrorReason = RecordSendErrorReason.Log;
+							record.SendErrorReason = RecordSendErrorReason.Unknown;
 							break;
 						case -2:
 							errorType = NetRecordTransfareControlErrorType.Covering;
-							record.SendErrorReason = RecordSendErrorReason.Duplicated;
+							record.SendErrorReason = RecordSendErrorReason.OverCovering;
 							break;
 						case -5:
 							errorType = NetRecordTransfareControlErrorType.Parsing;
-							record.SendErrorReason = RecordSendErrorReason.TimeOut;
+							record.SendErrorReason = RecordSendErrorReason.Unknown;
 							break;
 						case -7:
 							errorType = NetRecordTransfareControlErrorType.PartNotExist;
-							record.SendErrorReason = RecordSendErrorReason.TimeOut;
+							record.SendErrorReason = RecordSendErrorReason.Unknown;
 							break;
 						case -4:
 							errorType = NetRecordTransfareControlErrorType.PasswordOrUserIncorrect;
-							record.SendErrorReason = RecordSendErrorReason.Auth;
+							record.SendErrorReason = RecordSendErrorReason.UserPasswordIncorrect;
 							break;
 						case -6:
 							errorType = NetRecordTransfareControlErrorType.UserNotExist;
-							record.SendErrorReason = RecordSendErrorReason.User;
+							record.SendErrorReason = RecordSendErrorReason.UserNotExist;
 							break;
 						case -8:
 							errorType = NetRecordTransfareControlErrorType.FutureRecord;
-							record.SendErrorReason = RecordSendErrorReason.Future;
+							record.SendErrorReason = RecordSendErrorReason.FutureRecord;
 							break;
 					}
 
@@ -186,19 +180,19 @@ namespace NetSync {
 
 					if (record != null)
 						record.Delete();
-					record.SaveAs(TrainingRecord.TrainingRecordStoreType.Deleted);
+					record.SaveAs(TrainingRecord.TrainingRecordStoreType.ErrorItems);
 					if (onFinished != null) onFinished(this);
 					return;
 				}
 				// The retry limit is reached at the fourth failed attempt (0 to 3). The record is
-				// kept as Deleted with TimeOut as its reason.
+				// kept as ErrorItems with Unknown as its reason.
 				if (operation.TransfareAttemp >= 3) {
 					error = true;
 					finished = true;
 					if (record != null)
 						record.Delete();
-					record.SendErrorReason = RecordSendErrorReason.TimeOut;
-					record.SaveAs(TrainingRecord.TrainingRecordStoreType.Deleted);
+					record.SendErrorReason = RecordSendErrorReason.Unknown;
+					record.SaveAs(TrainingRecord.TrainingRecordStoreType.ErrorItems);
 					if (onFinished != null) onFinished(this);
 					return;
 				}
@@ -221,8 +215,8 @@ namespace NetSync {
 				error = false;
 				if (record != null)
 					record.Delete();
-				record.SendErrorReason = RecordSendErrorReason.None;
-				record.SaveAs(TrainingRecord.TrainingRecordStoreType.Uploaded);
+				record.SendErrorReason = RecordSendErrorReason.Success;
+				record.SaveAs(TrainingRecord.TrainingRecordStoreType.SentItems);
 				if (onFinished != null) onFinished(this);
 				// A rated record also affects the shared track, so the net track list is reloaded.
 				if (record.TrackRating > 0) {

@@ -365,13 +365,14 @@ namespace NetSync
         }
 
         /// <summary>
-        /// Throws if no certification exists; the new certification is not started here but picked
-        /// up by the next CheckState ahead of the retry delay.
+        /// The new certification is not started here but picked up by the next CheckState ahead
+        /// of the retry delay.
         /// </summary>
         public NetCertification Recertificate()
         {
             Program.ID.CalculateID();
-            this.certification.Dispose();
+            if (this.certification != null)
+                this.certification.Dispose();
             this.certification = null;
             this.targetCertification = new NetCertification();
             return this.targetCertification;
@@ -454,8 +455,7 @@ namespace NetSync
 
         /// <summary>
         /// Certification counts as successful when it is missing or has a positive log number; the
-        /// number is then passed to every logged operation, so with no certification this
-        /// dereferences null.
+        /// number (-1 with no certification) is then passed to every logged operation.
         /// </summary>
         void certification_Finished(NetOperation op)
         {
@@ -468,7 +468,7 @@ namespace NetSync
                 {
                     NetOperationLoged opLog = oper as NetOperationLoged;
                     if (opLog != null)
-                        opLog.LogNumber = certification.LogNumber;
+                        opLog.LogNumber = certification != null ? certification.LogNumber : -1;
                 }
                 if (this.CertificationSuccess != null) CertificationSuccess(this);
             }

@@ -504,9 +504,8 @@ namespace NetSync
                             this.sync.Save();
                             return;
                         }
-                        if ((this.resultDown == NetSync.Operations.NetGetTrackFilePartResultType.LOGERROR) || (this.resultDown == NetSync.Operations.NetGetTrackFilePartResultType.GENERAL_ERROR))
+                        if ((part.Result.ResultCode == NetSync.Operations.NetGetTrackFilePartResultType.LOGERROR) || (part.Result.ResultCode == NetSync.Operations.NetGetTrackFilePartResultType.GENERAL_ERROR))
                         {
-                            part.TransfareAttemp++;
                             part.Restart();
                             this.sync.Operations.Add(part);
                             this.sync.Recertificate();
@@ -765,15 +764,10 @@ namespace NetSync
             // received in this request.
             this.fastRequestInitTotalSize = this.downSize;
             this.fastRequest = (System.Net.HttpWebRequest) WebRequest.Create(new Uri(this.track.NetInfo.VideoDesktopUrl));
-            string str = "Range";
             // Each ranged request asks for the bytes from the current local file length up to
             // 5242880 bytes (5 MiB) further. The end is inclusive, so with initSize 1000 this
             // gives "bytes=1000-5243880", which is 5242881 bytes at most.
-            string str2 = string.Format("bytes={0}-{1}", initSize, initSize + 5242880L);
-            // The Range header cannot be set through the normal header collection, so the
-            // non-public AddWithoutValidate method is reached by reflection to add it as a raw
-            // "Range: bytes=a-b" entry.
-            this.fastRequest.Headers.GetType().GetMethod("AddWithoutValidate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this.fastRequest.Headers, new object[] { str, str2 });
+            this.fastRequest.AddRange(initSize, initSize + 5242880L);
             this.fastRequest.BeginGetResponse(new AsyncCallback(this.fastRequest_DownloadDataCompleted), null);
         }
 
@@ -1283,7 +1277,7 @@ namespace NetSync
                 this.completed = true;
                 this.error = true;
             }
-            else if ((opSend.ResultCode == NetSync.Operations.NetSetTrackData.NetSetTrackDataResultType.SUCCESS_ALREADY_UPLOADED) || (opSend.ResultCode == NetSync.Operations.NetSetTrackData.NetSetTrackDataResultType.SUCCESS_ALL_REACTIVATED) || (opSend.ResultCode == NetSync.Operations.NetSetTrackData.NetSetTrackDataResultType.SUCCESS_TRACK_ALREADY_UPLOADED))
+            else if ((opSend.ResultCode == NetSync.Operations.NetSetTrackData.NetSetTrackDataResultType.SUCCESS_TRACK_ALREADY_UPLOADED) || (opSend.ResultCode == NetSync.Operations.NetSetTrackData.NetSetTrackDataResultType.SUCCESS_ALL_REACTIVATED) || (opSend.ResultCode == NetSync.Operations.NetSetTrackData.NetSetTrackDataResultType.SUCCESS_TRACK_ALREADY_UPLOADED))
             {
                 this.completed = true;
                 this.error = false;

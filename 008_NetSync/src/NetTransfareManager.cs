@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Data.User;
-using Data.Lap;
 using Data.Track;
 using Data.Record;
 
@@ -157,11 +156,11 @@ namespace NetSync
             if (trans != null)
                 return;
             // A record whose user nick is unknown is not uploaded; it is deleted and then saved
-            // through the SQLServer store type.
+            // through the ErrorItems store type.
             if (!usersManager.ContainUserName(rec.UserNick))
             {
                 rec.Delete();
-                rec.SaveAs(TrainingRecord.TrainingRecordStoreType.SQLServer);
+                rec.SaveAs(TrainingRecord.TrainingRecordStoreType.ErrorItems);
                 return;
             }
             User us = usersManager.GetUserByUserName(rec.UserNick);

@@ -7,15 +7,8 @@ using NetSync.RENVEVIAService;
 using Training;
 using Data.Record;
 using Data.Track;
-using Data.SCLocation;
 using Data.NetTraining;
-using Data.NetTraining.NetRating;
-using Data.NetTraining.NetRanking;
-using Data.NetTraining.NetComment;
-using Data.NetTraining.NetTag;
 using Data.NetTraining.NetProfileRide;
-using Data.SCgeR;
-using Data.TrainingPlans;
 using System.Windows.Forms;
 using System.Net.Json;
 

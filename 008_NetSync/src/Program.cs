@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Globalization;
-using NetSync.Localization;
-using NetSync.Configuration;
 using Data.NetTraining;
 
 namespace NetSync
@@ -12,12 +10,13 @@ namespace NetSync
         #region Constants
 
         /// <summary>
-        /// Default endpoints; the setters below let the host program replace them before any
-        /// operation starts.
+        /// Endpoints from the settings (NetSyncSettings, by default the sync server on this
+        /// machine); the setters below let the host program replace them before any operation
+        /// starts.
         /// </summary>
-        private static string wEB_SERVICE_URL = "http://ws2.sync-service.example/scgservice.asmx";
-        private static string nET_FILEURL = "http://ws2.sync-service.example/trackslist.txt";
-        private static string api_url = "http://api.sync-service.example";
+        private static string wEB_SERVICE_URL = NetSyncSettings.Default.WebServiceUrl;
+        private static string nET_FILEURL = NetSyncSettings.Default.TracksFileUrl;
+        private static string api_url = NetSyncSettings.Default.ApiUrl;
         #endregion
 
         public static string API_URL

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Data.User;
-using Data.XmlDocumentRoot;
 using System.Xml.Serialization;
 
 namespace NetSync

@@ -1,4 +1,3 @@
-using OAuthBase;
 using Training.Section;
 using System.Net.Json;
 
@@ -28,9 +27,9 @@ namespace NetSync.OAuth
         }
         protected override void SetUpParameters()
         {
-            parameters.Add(new QueryParameter("userid", this.userID.ToString()));
+            parameters.Add(new OAuthBase.QueryParameter("userid", this.userID.ToString()));
             // profile must not be null; its ID is sent as intervalid.
-            parameters.Add(new QueryParameter("intervalid", this.profile.ID.ToString()));
+            parameters.Add(new OAuthBase.QueryParameter("intervalid", this.profile.ID.ToString()));
         }
 
         protected override string HttpMethod

@@ -1,4 +1,3 @@
-using OAuthBase;
 using Training.Section;
 using System.Net.Json;
 
@@ -27,9 +26,9 @@ namespace NetSync.OAuth
 
         protected override void SetUpParameters()
         {
-            parameters.Add(new QueryParameter("userid", this.userID.ToString()));
+            parameters.Add(new OAuthBase.QueryParameter("userid", this.userID.ToString()));
             // profile must be non-null here; the constructor does not check it.
-            parameters.Add(new QueryParameter("intervalid", this.profile.ID.ToString()));
+            parameters.Add(new OAuthBase.QueryParameter("intervalid", this.profile.ID.ToString()));
         }
 
         protected override string HttpMethod

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using OAuthBase;
 using Data.Track;
 using System.Net.Json;
 

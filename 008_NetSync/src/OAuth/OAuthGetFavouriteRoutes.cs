@@ -46,7 +46,7 @@ namespace NetSync.OAuth
         protected override void SetUpParameters()
         {
             // The default user id -1 is sent as "-1" when the constructor is given no real id.
-            this.parameters.Add(new QueryParameter("userid", this.userID.ToString()));
+            this.parameters.Add(new OAuthBase.QueryParameter("userid", this.userID.ToString()));
         }
 
         protected override string HttpMethod

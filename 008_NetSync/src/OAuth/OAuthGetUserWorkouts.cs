@@ -1,4 +1,3 @@
-using OAuthBase;
 using Training.Section;
 using System.Net.Json;
 
@@ -37,7 +36,7 @@ namespace NetSync.OAuth
         }
         protected override void SetUpParameters()
         {
-            parameters.Add(new QueryParameter("userid", userID.ToString()));
+            parameters.Add(new OAuthBase.QueryParameter("userid", userID.ToString()));
         }
         protected override string HttpMethod
         {

@@ -1,4 +1,3 @@
-using OAuthBase;
 using System.Net.Json;
 
 namespace NetSync.OAuth
@@ -52,17 +51,17 @@ namespace NetSync.OAuth
             switch(sType)
             {
                 case OAuthOpUserSocialInitLogin.SocialType.facebook:
-                    parameters.Add(new QueryParameter("service", "Facebook"));
-                    parameters.Add(new QueryParameter("token", code));
+                    parameters.Add(new OAuthBase.QueryParameter("service", "Facebook"));
+                    parameters.Add(new OAuthBase.QueryParameter("token", code));
                     break;
                 case OAuthOpUserSocialInitLogin.SocialType.mapmyride:
-                    parameters.Add(new QueryParameter("service", "MapMyFitness"));
-                    parameters.Add(new QueryParameter("token", code));
+                    parameters.Add(new OAuthBase.QueryParameter("service", "MapMyFitness"));
+                    parameters.Add(new OAuthBase.QueryParameter("token", code));
                     break;
                 case OAuthOpUserSocialInitLogin.SocialType.twitter:
-                    parameters.Add(new QueryParameter("service", "Twitter"));
-                    parameters.Add(new QueryParameter("token", code));
-                    parameters.Add(new QueryParameter("verifier", verifier));
+                    parameters.Add(new OAuthBase.QueryParameter("service", "Twitter"));
+                    parameters.Add(new OAuthBase.QueryParameter("token", code));
+                    parameters.Add(new OAuthBase.QueryParameter("verifier", verifier));
                     break;
             }
         }

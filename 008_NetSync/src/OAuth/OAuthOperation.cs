@@ -349,7 +349,7 @@ namespace NetSync.OAuth
             }
             try
             {
-                System.Net.HttpWebResponse resp = (System.Net.HttpWebResponse)(requestOperation.GetResponse());
+                System.Net.HttpWebResponse resp = (System.Net.HttpWebResponse)(requestOperation.EndGetResponse(result));
                 System.IO.Stream r = resp.GetResponseStream();
                 System.IO.StreamReader re = new System.IO.StreamReader(r);
                 string jsonData = re.ReadToEnd();
@@ -427,7 +427,7 @@ namespace NetSync.OAuth
             get
             {
                 // Subclasses override this with their own endpoint. HttpMethod defaults to GET.
-                return Program.API_URL + "oauth/access-token";
+                return Program.API_URL + "/oauth/access-token";
             }
         }
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using OAuthBase;
 using Data.Track;
 using System.Net.Json;
 
@@ -67,7 +66,7 @@ namespace NetSync.OAuth
             }
             sb.Append("]");
 
-            parameters.Add(new QueryParameter("ids",sb.ToString()));
+            parameters.Add(new OAuthBase.QueryParameter("ids",sb.ToString()));
         }
 
         protected override void OperationResult(JsonObject resultObject)

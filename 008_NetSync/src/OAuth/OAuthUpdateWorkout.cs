@@ -1,8 +1,5 @@
 using System;
 using System.Net.Json;
-using App.Utils;
-using App.Utils.Http;
-using OAuthBase;
 using Training.Section;
 
 namespace NetSync.OAuth {
@@ -38,8 +35,8 @@ namespace NetSync.OAuth {
     }
 
     protected override void SetUpParameters() {
-      parameters.Add(new QueryParameter("intervalid", profile.ID.ToString()));
-      parameters.Add(new QueryParameter("interval",  profile.SaveToJson()));
+      parameters.Add(new OAuthBase.QueryParameter("intervalid", profile.ID.ToString()));
+      parameters.Add(new OAuthBase.QueryParameter("interval",  profile.SaveToJson()));
     }
 
     protected override String HttpMethod {

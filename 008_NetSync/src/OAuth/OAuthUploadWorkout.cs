@@ -1,8 +1,5 @@
 using System;
 using System.Net.Json;
-using App.Utils;
-using App.Utils.Http;
-using OAuthBase;
 using Training.Section;
 
 namespace NetSync.OAuth {
@@ -52,7 +49,7 @@ namespace NetSync.OAuth {
     protected override void SetUpParameters() {
       string stringSection = profile.SaveToJson();
       // The whole profile goes in one "interval" parameter as JSON.
-      parameters.Add(new QueryParameter("interval",  stringSection));
+      parameters.Add(new OAuthBase.QueryParameter("interval",  stringSection));
     }
 
     protected override String HttpMethod {

@@ -251,54 +251,54 @@ namespace NetSync.OAuth
         protected override void SetUpParameters()
         {
             if (this.routeName != null)
-                this.parameters.Add(new QueryParameter("name", this.routeName));
+                this.parameters.Add(new OAuthBase.QueryParameter("name", this.routeName));
 
             if (this.author != null)
-                this.parameters.Add(new QueryParameter("owner", this.author));
+                this.parameters.Add(new OAuthBase.QueryParameter("owner", this.author));
 
             if (this.geCode != null)
-                this.parameters.Add(new QueryParameter("countrycode", this.geCode));
+                this.parameters.Add(new OAuthBase.QueryParameter("countrycode", this.geCode));
 
             if (this.videoRoute)
-                this.parameters.Add(new QueryParameter("video", "1"));
+                this.parameters.Add(new OAuthBase.QueryParameter("video", "1"));
 
             if (this.sounds)
-                this.parameters.Add(new QueryParameter("sounds", "1"));
+                this.parameters.Add(new OAuthBase.QueryParameter("sounds", "1"));
 
             // Setting a bound back to Double.MinValue or Double.MaxValue drops it from the query.
             if (this.avgSlopFrom > Double.MinValue)
-                this.parameters.Add(new QueryParameter("avgslopefrom", avgSlopFrom.ToString("0.00", CultureInfo.InvariantCulture)));
+                this.parameters.Add(new OAuthBase.QueryParameter("avgslopefrom", avgSlopFrom.ToString("0.00", CultureInfo.InvariantCulture)));
 
             if (this.maxSlopFrom > Double.MinValue)
-                this.parameters.Add(new QueryParameter("maxslopefrom", maxSlopFrom.ToString("0.00", CultureInfo.InvariantCulture)));
+                this.parameters.Add(new OAuthBase.QueryParameter("maxslopefrom", maxSlopFrom.ToString("0.00", CultureInfo.InvariantCulture)));
             
             if(this.LengthFrom>Double.MinValue)
-                this.parameters.Add(new QueryParameter("lengthfrom", LengthFrom.ToString("0", CultureInfo.InvariantCulture)));
+                this.parameters.Add(new OAuthBase.QueryParameter("lengthfrom", LengthFrom.ToString("0", CultureInfo.InvariantCulture)));
             
             if (this.ascentFrom > Double.MinValue)
-                this.parameters.Add(new QueryParameter("climbfrom", ascentFrom.ToString("0", CultureInfo.InvariantCulture)));
+                this.parameters.Add(new OAuthBase.QueryParameter("climbfrom", ascentFrom.ToString("0", CultureInfo.InvariantCulture)));
             
             if (this.avgSlopTo < Double.MaxValue)
-                this.parameters.Add(new QueryParameter("avgslopeto", avgSlopTo.ToString("0.00", CultureInfo.InvariantCulture)));
+                this.parameters.Add(new OAuthBase.QueryParameter("avgslopeto", avgSlopTo.ToString("0.00", CultureInfo.InvariantCulture)));
 
             if (this.maxSlopTo < Double.MaxValue)
-                this.parameters.Add(new QueryParameter("maxslopeto", maxSlopTo.ToString("0.00", CultureInfo.InvariantCulture)));
+                this.parameters.Add(new OAuthBase.QueryParameter("maxslopeto", maxSlopTo.ToString("0.00", CultureInfo.InvariantCulture)));
             
             if(this.LengthTo<Double.MaxValue)
-                this.parameters.Add(new QueryParameter("lengthto", LengthTo.ToString("0", CultureInfo.InvariantCulture)));
+                this.parameters.Add(new OAuthBase.QueryParameter("lengthto", LengthTo.ToString("0", CultureInfo.InvariantCulture)));
             
             if (this.ascentTo < Double.MaxValue)
-                this.parameters.Add(new QueryParameter("climbto", ascentTo.ToString("0", CultureInfo.InvariantCulture)));
+                this.parameters.Add(new OAuthBase.QueryParameter("climbto", ascentTo.ToString("0", CultureInfo.InvariantCulture)));
 
             // Only ratings of 2 or more are sent, so both 1 and the default -1 leave rating
             // unfiltered.
             if ((this.rating > 1))
-                this.parameters.Add(new QueryParameter("rating", this.rating.ToString(CultureInfo.InvariantCulture)));
+                this.parameters.Add(new OAuthBase.QueryParameter("rating", this.rating.ToString(CultureInfo.InvariantCulture)));
 
             // The certification filter can only narrow to certified routes; false sends nothing
             // rather than asking for uncertified ones.
             if (this.certificated)
-                this.parameters.Add(new QueryParameter("certification", "certified"));
+                this.parameters.Add(new OAuthBase.QueryParameter("certification", "certified"));
 
         }
 

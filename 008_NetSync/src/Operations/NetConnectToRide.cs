@@ -2,7 +2,6 @@ using System;
 using Data.NetTraining.NetProfileRide;
 using System.ComponentModel;
 using NetSync.RENVEVIAService;
-using NetSync.Localization;
 
 namespace NetSync.Operations
 {

@@ -1,7 +1,6 @@
 using System;
 using NetSync.RENVEVIAService;
 using System.ComponentModel;
-using NetSync.Localization;
 using System.Xml.Serialization;
 
 namespace NetSync.Operations

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using NetSync.Localization;
 using System.Xml.Serialization;
 using NetSync.RENVEVIAService;
 

@@ -1,4 +1,3 @@
-using Data.NetTraining.NetProfileTrack;
 
 namespace NetSync.Operations
 {

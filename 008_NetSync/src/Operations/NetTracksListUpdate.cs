@@ -4,7 +4,6 @@ using NetSync.RENVEVIAService;
 using System.IO;
 using System.Windows.Forms;
 using System.ComponentModel;
-using NetSync.Localization;
 using System.Xml.Serialization;
 using Data.Track;
 

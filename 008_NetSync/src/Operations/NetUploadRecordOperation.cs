@@ -223,7 +223,7 @@ namespace NetSync.Operations
             {
                 // The record is saved only when a value was filled in, so the file read for upload
                 // already holds the new values.
-                rec.Save(Data.Record.TrainingRecord.TrainingRecordStoreType.Compressed);
+                rec.Save(Data.Record.TrainingRecord.TrainingRecordStoreType.OutBox);
             }
         }
 
