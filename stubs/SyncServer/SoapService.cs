@@ -305,7 +305,7 @@ namespace SyncServer
                 else
                     gid.Value = given.ToString(CultureInfo.InvariantCulture);
             }
-            DateTime now = new DateTime(DateTime.Now.Ticks / TimeSpan.TicksPerSecond * TimeSpan.TicksPerSecond, DateTimeKind.Local);
+            DateTime now = new DateTime(DateTime.UtcNow.Ticks / TimeSpan.TicksPerSecond * TimeSpan.TicksPerSecond, DateTimeKind.Utc);
             if (user.Element("LastChange") != null)
                 user.Element("LastChange").Value = XmlConvert.ToString(now, XmlDateTimeSerializationMode.RoundtripKind);
             user.Save(path);
