@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Xml.Serialization;
 using System.IO;
-using Utils;
 namespace GoogleEarth.UI
 {
     /// <summary>
@@ -56,7 +55,7 @@ namespace GoogleEarth.UI
         public void Save()
         {
 			// The path is joined without a separator, so GetDataPath must end with one.
-			FileInfo file = new FileInfo(Data.Utils.GetDataPath() + "GESettings.cfg");
+			FileInfo file = new FileInfo(Data.Utils.GetDataPath() + "GeSettings.cfg");
             try
             {
                 // FileMode.Create truncates an existing file.

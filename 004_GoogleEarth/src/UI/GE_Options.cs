@@ -16,7 +16,7 @@ namespace GoogleEarth.UI
     #region Member Variables
 
     private GooglePlug plugin = null;
-    private GE_OptionsProfile profile = GE_OptionsProfile.EarthExplorer;
+    private GE_OptionsProfile profile = GE_OptionsProfile.User;
     private int englishUnits = 0;
 
     #endregion
@@ -427,7 +427,7 @@ namespace GoogleEarth.UI
     #region Private Methods
 
     /// <summary>
-    /// Pushes every stored option into the plugin. EarthExplorer and TrackEditor follow the user
+    /// Pushes every stored option into the plugin. User and TrackEditor follow the user
     /// settings for the chrome, atmosphere, navigation control and sun. Any other profile forces
     /// them to fixed values.
     /// </summary>
@@ -445,7 +445,7 @@ namespace GoogleEarth.UI
 
 
 
-        if ((profile == GE_OptionsProfile.EarthExplorer) ||
+        if ((profile == GE_OptionsProfile.User) ||
             (profile == GE_OptionsProfile.TrackEditor))
         {
           if (Data.Settings.Default.GE_win_StatusBar)
@@ -479,7 +479,7 @@ namespace GoogleEarth.UI
           plugin.Plugin.getOptions().setStatusBarVisibility(GEPlugin.STATUSBAR.STATUSBAR_VISIBILITY_HIDE);
         }
 
-        if ((profile == GE_OptionsProfile.EarthExplorer) ||
+        if ((profile == GE_OptionsProfile.User) ||
             (profile == GE_OptionsProfile.TrackEditor))
         {
           if (Data.Settings.Default.GE_win_Atmosphere)
@@ -509,7 +509,7 @@ namespace GoogleEarth.UI
         else
           plugin.Plugin.getOptions().setFadeInOutEnabled(GEPlugin.ENABLED.ENABLED_DISABLED);
 
-        if ((profile == GE_OptionsProfile.EarthExplorer) ||
+        if ((profile == GE_OptionsProfile.User) ||
             (profile == GE_OptionsProfile.TrackEditor))
         {
           if (Data.Settings.Default.GE_win_Navigation)
@@ -553,7 +553,7 @@ namespace GoogleEarth.UI
         else
           plugin.Plugin.getLayerRoot().enableLayerById(plugin.Plugin.LAYER_BUILDINGS_LOW_RESOLUTION, false);
 
-        if ((profile == GE_OptionsProfile.EarthExplorer) ||
+        if ((profile == GE_OptionsProfile.User) ||
             (profile == GE_OptionsProfile.TrackEditor))
         {
           if (Data.Settings.Default.GE_win_Sun)
@@ -569,7 +569,7 @@ namespace GoogleEarth.UI
         plugin.Plugin.getOptions().setScrollWheelZoomSpeed(Data.Settings.Default.GE_win_MouseScrollSpeed * plugin.Plugin.SPEED_TELEPORT);
         // Only EarthExplorer uses the stored animation speed. Other profiles use a fixed 0.25 ×
         // SPEED_TELEPORT.
-        if (profile == GE_OptionsProfile.EarthExplorer)
+        if (profile == GE_OptionsProfile.User)
           plugin.Plugin.getOptions().setFlyToSpeed(Data.Settings.Default.GE_win_AnimationSpeed * plugin.Plugin.SPEED_TELEPORT);
         else
           plugin.Plugin.getOptions().setFlyToSpeed(0.25 * plugin.Plugin.SPEED_TELEPORT);

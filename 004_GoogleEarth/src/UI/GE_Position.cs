@@ -1,6 +1,5 @@
 using System;
 using GEPlugin;
-using Utils;
 
 namespace GoogleEarth.UI
 {

@@ -10,7 +10,7 @@ namespace GoogleEarth.GEObjects.Editor
 	/// </summary>
 	public class GeEditorDynamicLine: GEwinObject
 	{
-        protected Track track;
+        protected Data.Track.Track track;
 		IKmlLineString geo;
 		KmlPlacemarkCoClass plc;
 
@@ -47,7 +47,7 @@ namespace GoogleEarth.GEObjects.Editor
 		/// </summary>
 		/// <param name="p"></param>
 		/// <param name="t"></param>
-        public GeEditorDynamicLine(UI.GooglePlug p, Track t) : base(p)
+        public GeEditorDynamicLine(UI.GooglePlug p, Data.Track.Track t) : base(p)
         {
 			try
 				{

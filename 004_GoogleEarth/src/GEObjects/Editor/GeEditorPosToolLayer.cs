@@ -275,11 +275,11 @@ namespace GoogleEarth.GEObjects.Editor
 					// Placemark ids come from the static pntNew counter with the "npedt" prefix.
 					// They therefore stay unique across every layer instance and do not collide
 					// with the "edtp" index ids that ConstructDoc uses.
-					str = String.Format(Resource.EditorPointLocPlacemark, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal.png", Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "npedt" + pntNew.ToString());
+					str = String.Format(Resource.EditorPointLocPlacemark, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal.png", Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "npedt" + pntNew.ToString());
 				}
 				else
 				{
-					str = String.Format(Resource.EditorPointLocPlacemark, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key.png", Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "npedt" + pntNew.ToString());
+					str = String.Format(Resource.EditorPointLocPlacemark, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key.png", Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "npedt" + pntNew.ToString());
 				}
 				KmlPlacemarkCoClass pm = (KmlPlacemarkCoClass)plugin.Plugin.parseKml(str);
 				GeEditorPosToolPoint pmObj = new GeEditorPosToolPoint(plugin, pm, ap, unit, menuStrip, "npedt" + pntNew.ToString());
@@ -395,16 +395,16 @@ namespace GoogleEarth.GEObjects.Editor
 						// Longitude and latitude are formatted with the current culture, and any
 						// decimal comma is replaced so the KML coordinates always use a dot.
 						if (!ap.Selected)
-							kml.Append(String.Format(Resource.EditorPointLocPlacemark, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal.png", Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "edtp" + i.ToString()));
+							kml.Append(String.Format(Resource.EditorPointLocPlacemark, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal.png", Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "edtp" + i.ToString()));
 						else
-							kml.Append(String.Format(Resource.EditorPointLocPlacemarkSelected, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal_sel.png", Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal_sel.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "edtp" + i.ToString()));
+							kml.Append(String.Format(Resource.EditorPointLocPlacemarkSelected, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal_sel.png", Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_normal_sel.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "edtp" + i.ToString()));
 					}
 					else
 					{
 						if (!ap.Selected)
-							kml.Append(String.Format(Resource.EditorPointLocPlacemark, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key.png", Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "edtp" + i.ToString()));
+							kml.Append(String.Format(Resource.EditorPointLocPlacemark, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key.png", Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "edtp" + i.ToString()));
 						else
-							kml.Append(String.Format(Resource.EditorPointLocPlacemarkSelected, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key_sel.png", Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key_sel.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "edtp" + i.ToString()));
+							kml.Append(String.Format(Resource.EditorPointLocPlacemarkSelected, string.Format("{0} , {1}", Data.Utils.FormatDistance(ap.Distance, unit), Data.Utils.FormatHeight(ap.Altitude, unit)), Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key_sel.png", Program.AADR_WEBSERVICE + "/imgs/bellelio3/editor_altpoint_key_sel.png", ap.Longitude.ToString().Replace(",", "."), ap.Latitude.ToString().Replace(",", "."), "edtp" + i.ToString()));
 					}
 				}
 				kml.Append("</Document>");

@@ -16,7 +16,7 @@ namespace GoogleEarth.GEObjects.Editor
             try
             {
                 IKmlIcon finishIcon = p.Plugin.createIcon("");
-                finishIcon.setHref(Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/finish.png");
+                finishIcon.setHref(Program.AADR_WEBSERVICE + "/imgs/bellelio3/finish.png");
 
                 KmlStyleCoClass style = p.Plugin.createStyle("");
 

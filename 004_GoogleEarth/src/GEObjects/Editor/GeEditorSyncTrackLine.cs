@@ -12,7 +12,7 @@ namespace GoogleEarth.GEObjects.Editor
 		double clickDistance;
 		public event EventHandler onLineClick;
 
-		public GeEditorSyncTrackLine(UI.GooglePlug p, Track t) : base (p, t)
+		public GeEditorSyncTrackLine(UI.GooglePlug p, Data.Track.Track t) : base (p, t)
 			{
 			// Enables clicks so InternalClick receives them.
 			MouseClickEnabled = true;
@@ -34,7 +34,7 @@ namespace GoogleEarth.GEObjects.Editor
 			base.InternalClick(e);
 			// Stores the route distance of the track point nearest the click for ClickDistance
 			// before listeners are told.
-			this.clickDistance = ((Track)track).GetNearestPoint(e.latitude,e.longitude).Distance;
+			this.clickDistance = ((Data.Track.Track)track).GetNearestPoint(e.latitude,e.longitude).Distance;
 			// The event passes null arguments; read ClickDistance instead.
 			onLineClick?.Invoke(this, null);
 		}

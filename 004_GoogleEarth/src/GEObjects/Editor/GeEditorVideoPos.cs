@@ -50,7 +50,7 @@ namespace GoogleEarth.GEObjects.Editor
           double lat = 0;
           double lon = 0;
           double alt = 0;
-          track.GetLatLonFromDest(pnt.Distance, ref lat, ref lon, ref alt);
+          track.GetLatLonFromDest(pnt.Distance, out lat, out lon, out alt);
           SetCoordinates(lat, lon);
         }
         else
@@ -123,13 +123,13 @@ namespace GoogleEarth.GEObjects.Editor
         GEPlugin.IKmlIcon iconSel = plugin.Plugin.createIcon("");
         if (!point.Selected)
         {
-          icon.setHref(Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/video_point.png");
-          iconSel.setHref(Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/video_point.png");
+          icon.setHref(Program.AADR_WEBSERVICE + "/imgs/bellelio3/video_point.png");
+          iconSel.setHref(Program.AADR_WEBSERVICE + "/imgs/bellelio3/video_point.png");
         }
         else
         {
-          icon.setHref(Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/video_point_sel.png");
-          iconSel.setHref(Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/video_point_sel.png");
+          icon.setHref(Program.AADR_WEBSERVICE + "/imgs/bellelio3/video_point_sel.png");
+          iconSel.setHref(Program.AADR_WEBSERVICE + "/imgs/bellelio3/video_point_sel.png");
         }
         GEPlugin.KmlStyleCoClass style = plugin.Plugin.createStyle("");
         GEPlugin.KmlStyleCoClass styleSel = plugin.Plugin.createStyle("");
@@ -282,7 +282,7 @@ namespace GoogleEarth.GEObjects.Editor
           double lat = 0;
           double lon = 0;
           double alt = 0;
-          track.GetLatLonFromDest(point.Distance, ref lat, ref lon, ref alt);
+          track.GetLatLonFromDest(point.Distance, out lat, out lon, out alt);
           SetCoordinates(lat, lon);
         }
         else

@@ -12,7 +12,7 @@ namespace GoogleEarth.GEObjects.Editor
 	/// </summary>
 	public class GeEditorVideoSegment:GEwinObject
 	{
-	Track track;
+	Data.Track.Track track;
 	IKmlLineString geo;
 	KmlPlacemarkCoClass plc;
 
@@ -52,7 +52,7 @@ namespace GoogleEarth.GEObjects.Editor
 		/// </summary>
 		/// <param name="p"></param>
 		/// <param name="t"></param>
-		public GeEditorVideoSegment(UI.GooglePlug p, Track t, double initTime) : base(p)
+		public GeEditorVideoSegment(UI.GooglePlug p, Data.Track.Track t, double initTime) : base(p)
 			{
 			// Set before SetAllCordinates so the first segment uses the start time.
 			videoTime = initTime;

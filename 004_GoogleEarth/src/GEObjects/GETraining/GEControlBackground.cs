@@ -3,13 +3,8 @@ using GEPlugin;
 using System.Drawing;
 using GoogleEarth.UI;
 using System.Windows.Forms;
-using GoogleEarth.TaskItems;
-using GoogleEarth.Events;
-using GoogleEarth.Coordinates;
 using System.Drawing.Drawing2D;
-using GoogleEarth.Profiles;
 using Training;
-using GoogleEarth.Track;
 
 namespace GoogleEarth.GEObjects.GETraining {
     /// <summary>

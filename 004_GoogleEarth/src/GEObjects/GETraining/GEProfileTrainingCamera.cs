@@ -213,11 +213,11 @@ namespace GoogleEarth.GEObjects.GETraining
 
                 // Looks at the current point, heading along the segment from the previous track
                 // point to the next. Any failed lookup leaves the view unchanged.
-                if (!training.Track.GetLatLonFromDest(cameraPosition.Distance, ref poinPosLat, ref poinPosLon, ref leadPosAlt))
+                if (!training.Track.GetLatLonFromDest(cameraPosition.Distance, out poinPosLat, out poinPosLon, out leadPosAlt))
                     return;
-                if (!training.Track.GetLatLonOfNextTrackPoint(cameraPosition.Distance, ref leadPosLat, ref leadPosLon, ref leadPosAlt))
+                if (!training.Track.GetLatLonOfNextTrackPoint(cameraPosition.Distance, out leadPosLat, out leadPosLon, out leadPosAlt))
                     return;
-                if (!training.Track.GetLatLonOfPrevTrackPoint(cameraPosition.Distance, ref cameraLat, ref cameraLon, ref leadPosAlt))
+                if (!training.Track.GetLatLonOfPrevTrackPoint(cameraPosition.Distance, out cameraLat, out cameraLon, out leadPosAlt))
                     return;
 
                 double beraing = GetAngle(cameraLon, cameraLat, leadPosLon, leadPosLat);
@@ -280,9 +280,9 @@ namespace GoogleEarth.GEObjects.GETraining
                 double poinPosLon = 0.0;
                 double curPosAlt = 0.0;
 
-                if (!training.Track.GetLatLonFromDest(cameraPosition.Distance + 1, ref leadPosLat, ref leadPosLon, ref curPosAlt))
+                if (!training.Track.GetLatLonFromDest(cameraPosition.Distance + 1, out leadPosLat, out leadPosLon, out curPosAlt))
                     return;
-                if (!training.Track.GetLatLonFromDest(cameraPosition.Distance, ref poinPosLat, ref poinPosLon, ref curPosAlt))
+                if (!training.Track.GetLatLonFromDest(cameraPosition.Distance, out poinPosLat, out poinPosLon, out curPosAlt))
                     return;
 
 				KmlLookAt lookAt = plugin.Plugin.getView().copyAsLookAt(plugin.Plugin.ALTITUDE_RELATIVE_TO_GROUND);

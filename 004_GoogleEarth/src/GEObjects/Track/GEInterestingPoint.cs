@@ -136,7 +136,7 @@ namespace GoogleEarth.GEObjects.Track
 				
 				// Coordinates are only set when the track can resolve the distance; otherwise the
 				// point stays at 0,0.
-				if(t.GetLatLonFromDest(pntInterest.Distance,ref la,ref lo,ref al) )
+				if(t.GetLatLonFromDest(pntInterest.Distance,out la,out lo,out al) )
 				{
 					SetCoordinates(la, lo);
 				}

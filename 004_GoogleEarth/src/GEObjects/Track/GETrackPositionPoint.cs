@@ -38,7 +38,7 @@ namespace GoogleEarth.GEObjects.Track
 
                 // The new distance is taken only when the track can turn it into a position;
                 // otherwise Distance keeps its old value and no event fires.
-                if (track.GetLatLonFromDest(value, ref lat, ref lon, ref alt))
+                if (track.GetLatLonFromDest(value, out lat, out lon, out alt))
                 {
                     dist = value;
 
@@ -75,7 +75,7 @@ namespace GoogleEarth.GEObjects.Track
                 track = t;
 
                 IKmlIcon ico1 = p.Plugin.createIcon("");
-                ico1.setHref(Program.BRAVALOR_WEBSERVICE + "/imgs/bellelio3/actPos.png");
+                ico1.setHref(Program.AADR_WEBSERVICE + "/imgs/bellelio3/actPos.png");
 
                 KmlStyleCoClass style1 = p.Plugin.createStyle("");
 

@@ -1,9 +1,6 @@
 using System;
 using GoogleEarth.GEObjects.Track;
-using GoogleEarth.TaskItems;
-using GoogleEarth.Coordinates;
 using GoogleEarth.UI;
-using GoogleEarth.Events;
 using GoogleEarth.GEObjects.GETraining;
 using GEPlugin;
 
