@@ -356,7 +356,7 @@ namespace GoogleEarth.UI
                     if (place == object_)
                     {
                         W.InternalMouseUp(constructEventArgs(@event, capturePhase_));
-                        break;
+                        return;
                     }
                 }
             }
