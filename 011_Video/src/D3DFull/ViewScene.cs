@@ -5,6 +5,7 @@ using Microsoft.DirectX.Direct3D;
 
 namespace Video.D3DFull
 {
+    using Device = Microsoft.DirectX.Direct3D.Device;
 public class ViewScene : IVideoScene, IDisposable
 {
   #region DLLImports

@@ -12,6 +12,7 @@ using Training;
 
 namespace Video.Filters
 {
+    using Device = Microsoft.DirectX.Direct3D.Device;
     /// <summary>
     /// VMR9 compositor that copies each video frame to the render target and, when Active, draws
     /// the bitmap overlay over it.

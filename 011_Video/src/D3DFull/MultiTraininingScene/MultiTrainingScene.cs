@@ -10,6 +10,7 @@ using Training;
 
 namespace Video.D3DFull.MultiTraininingScene
 {
+    using Device = Microsoft.DirectX.Direct3D.Device;
     /// <summary>
     /// Overlay scene for a session with several positions: frames, buttons and one marker per
     /// position, all laid out from the definition's pixel rectangles as fractions of the control

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Video.Core;
 using Video;
 using Video.D3DFull.SingleTrainingScene;
 using System.Collections.Generic;

@@ -11,6 +11,7 @@ using Microsoft.DirectX.Direct3D;
 
 namespace Video.D3DFull.SingleTrainingScene
 {
+    using Device = Microsoft.DirectX.Direct3D.Device;
 	/// <summary>
 	/// Screen button drawn as a textured quad, with a normal and a focused texture, that raises
 	/// OnModeChange when pressed.
