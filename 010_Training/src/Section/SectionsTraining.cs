@@ -91,7 +91,7 @@ namespace Training.Section
             if (hrSample != null && hrSample.Values.Average > 50)
                 accualHeartRate = hrSample.Values.Average;
 
-            if (user.Sex == UserSex.male)
+            if (user.Sex == UserSex.Male)
             {
                 // Weight is capped at 150 and age at 100 before use. The result is per minute;
                 // dividing by 4.184 turns kilojoules into kilocalories.
@@ -119,9 +119,9 @@ namespace Training.Section
                     // muze se tak stat, kdyz se jede v cyklovidu v Topech ergovidu
                     if (userDevices.Count > 0)
                     {
-                        if (userDevices[user].DeviceSport == DeviceSportType.Cycle)
+                        if (userDevices[user].DeviceSport == DeviceSportType.cycling)
                         {
-                            TrainingRecordSample wattsSample = rec.Samples.GetSampleByAtribute(RecordAtributeType.Watts);
+                            TrainingRecordSample wattsSample = rec.Samples.GetSampleByAtribute(RecordAtributeType.Power);
                             if (wattsSample != null)
                                 rec.RecordDistance = TalroDorPowerMath.GetSpeedFromWat(wattsSample.Values.Average, user.Weight + 10, 0.01) * rec.RecordLengh.TotalSeconds;
 
@@ -139,7 +139,7 @@ namespace Training.Section
                             }
 
                         }
-                        else if (userDevices[user].DeviceSport == DeviceSportType.Tredmil)
+                        else if (userDevices[user].DeviceSport == DeviceSportType.walking)
                         {
                             TrainingRecordSample cadenceSample = rec.Samples.GetSampleByAtribute(RecordAtributeType.Cadence);
                             if (cadenceSample != null)
@@ -158,9 +158,9 @@ namespace Training.Section
                             
 
                         }
-                        else if (userDevices[user].DeviceSport == DeviceSportType.HRM)
+                        else if (userDevices[user].DeviceSport == DeviceSportType.running)
                         {
-                            // Heart-rate devices already record speed, so distance uses its
+                            // Devices that report their own speed record it, so distance uses its
                             // average directly.
                             if (speedSample != null)
                                 rec.RecordDistance = speedSample.Values.Average * rec.RecordLengh.TotalSeconds;
@@ -202,14 +202,14 @@ namespace Training.Section
 			rec.Samples.Add(new TrainingRecordSample(RecordAtributeType.HeartRate));
             switch (dev.DeviceSport)
             {
-                case DeviceSportType.Cycle:
+                case DeviceSportType.cycling:
                     rec.RecordSport = Data.Sport.Spinning;
                     break;
-                case DeviceSportType.HRM:
-                    rec.RecordSport = Data.Sport.Cruising;
+                case DeviceSportType.running:
+                    rec.RecordSport = Data.Sport.RunningIndoor;
                     break;
-                case DeviceSportType.Tredmil:
-                    rec.RecordSport = Data.Sport.Treadmil;
+                case DeviceSportType.walking:
+                    rec.RecordSport = Data.Sport.RunningIndoor;
                     break;
                 default:
                     rec.RecordSport = Data.Sport.Spinning;
@@ -222,18 +222,17 @@ namespace Training.Section
 
 
 
-            // Which series are created here must match what tmrRefresh_Tick writes: speed and
-            // HRMSpeed for heart-rate devices, watts, watts per kilo and cadence for the others.
-            if (dev.DeviceSport == DeviceSportType.HRM)
+            // Which series are created here must match what tmrRefresh_Tick writes: speed for
+            // devices that report their own speed, watts, watts per kilo and cadence for the others.
+            if (dev.DeviceSport == DeviceSportType.running)
             {
                 rec.Samples.Add(new TrainingRecordSample(RecordAtributeType.Speed));
-                rec.Samples.Add(new TrainingRecordSample(RecordAtributeType.HRMSpeed));
             }
             else
             {
                 rec.Samples.Add(new TrainingRecordSample(RecordAtributeType.Cadence));
-                rec.Samples.Add(new TrainingRecordSample(RecordAtributeType.Watts));
-                rec.Samples.Add(new TrainingRecordSample(RecordAtributeType.WattsPerKilo));
+                rec.Samples.Add(new TrainingRecordSample(RecordAtributeType.Power));
+                rec.Samples.Add(new TrainingRecordSample(RecordAtributeType.WatKG));
             }
 
 			// Registers the device and record with the base class under the user key; End looks up
@@ -587,15 +586,14 @@ namespace Training.Section
             while (lastSaveSec < this.runTime.TotalSeconds + 1)
             {
                     rec.Samples[RecordAtributeType.HeartRate].Values.Add(new TrainingRecordSampleValue(dev.HeartRate));
-					if (dev.DeviceSport == DeviceSportType.HRM)
+					if (dev.DeviceSport == DeviceSportType.running)
 					{
 						rec.Samples[RecordAtributeType.Speed].Values.Add(new TrainingRecordSampleValue(dev.Speed));
-						rec.Samples[RecordAtributeType.HRMSpeed].Values.Add(new TrainingRecordSampleValue(dev.HeartRate));
 					}
 					else
 					{
-						rec.Samples[RecordAtributeType.Watts].Values.Add(new TrainingRecordSampleValue(dev.RealWat));
-						rec.Samples[RecordAtributeType.WattsPerKilo].Values.Add(new TrainingRecordSampleValue(dev.RealWat/user.Weight));
+						rec.Samples[RecordAtributeType.Power].Values.Add(new TrainingRecordSampleValue(dev.RealWat));
+						rec.Samples[RecordAtributeType.WatKG].Values.Add(new TrainingRecordSampleValue(dev.RealWat/user.Weight));
 						rec.Samples[RecordAtributeType.Cadence].Values.Add(new TrainingRecordSampleValue(dev.Cadence));
 					}
 					// --- sample ---
@@ -626,7 +624,7 @@ namespace Training.Section
 
         /// <summary>
         /// Raises Value1 of the current section by one step for the mode, up to a mode cap. Running
-        /// and cardio have no step, so with max 0 their value is reset to 0.
+        /// and cardio have no step and are left as they are.
         /// </summary>
         public void AddResistance()
         {
@@ -651,6 +649,8 @@ namespace Training.Section
                     add = 1;
                     max = 25;
                     break;
+                default:
+                    return;
             }
 
             this.TargetSection.Value1 += add;
