@@ -66,6 +66,8 @@ namespace Training.Profile
 			{
 
                 bool changed = false;
+                // Before the first choice the search stops after the last position.
+                if (i < 0) i = this.positions.Length - 1;
                 // vyber prvniho ktery je viditelný
                 while (true)
                 {

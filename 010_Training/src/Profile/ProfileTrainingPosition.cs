@@ -179,7 +179,7 @@ namespace Training.Profile
 		/// <returns>čas jazdy v sekundách</returns>
 		public double GetTimeAtDistance(double dst)
 		{
-			TrainingRecordSample dtr = emulationResult.Samples[RecordAtributeType.Position];
+			TrainingRecordSample dtr = emulationResult.Samples[RecordAtributeType.Dest];
 			// With no recorded positions the time is 0.
 			if (dtr == null || dtr.Values.Count == 0) return 0;
 
@@ -189,8 +189,8 @@ namespace Training.Profile
 			{
 				if (r == dtr.Values.Count - 1)
 				{
-					// Past the last sample, the last recorded position value is returned.
-					return dtr.Values[r].RecordValue;
+					// Past the last sample, the time of the last sample is returned.
+					return r;
 				}
 				r++;
 			}

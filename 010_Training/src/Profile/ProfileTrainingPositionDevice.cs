@@ -14,6 +14,14 @@ namespace Training.Profile
         private bool terminated;
         private int lstSaveSec;
         /// <summary>
+        /// The record of this ride: the base class's emulation result.
+        /// </summary>
+        private Data.Record.TrainingRecord o
+        {
+            get { return emulationResult; }
+            set { emulationResult = value; }
+        }
+        /// <summary>
         /// Also true once this position has been terminated by a race finish or by the training's
         /// onFinished, even if the base class has not yet finished.
         /// </summary>
@@ -89,35 +97,29 @@ namespace Training.Profile
             o.TrackGeometryHash = t.Track.GetGeometryHash();
             switch (dev.DeviceSport)
             {
-                case Device.DeviceSportType.Cycling:
+                case Device.DeviceSportType.cycling:
                     o.RecordSport = Data.Sport.Cycling;
                     break;
-                case Device.DeviceSportType.Running:
+                case Device.DeviceSportType.running:
                     o.RecordSport = Data.Sport.Running;
                     break;
-                case Device.DeviceSportType.Cross:
-                    o.RecordSport = Data.Sport.Cross;
-                    break;
-                case Device.DeviceSportType.MountainBiking:
-                    o.RecordSport = Data.Sport.MountainBiking;
-                    break;
             }
-			o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Velocity));
+			o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Speed));
 			o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.HeartRate));
 			o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Cadence));
 			o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Power));
-            o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.PowerKg));
+            o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.WatKG));
             // RLV tracks carry no geographic coordinates, so no latitude or longitude samples are
             // created; the tick checks for Longitude before writing either.
             if (!t.Track.RLVTrack)
             {
                 o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Longitude));
-                o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Latitude));
+                o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Latidude));
             }
 			o.DeviceName = Device.GeneralDevice.GetDeviceTypeName(dev);
             if (dev.Gearing)
-                o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Gearing));
-            o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Distance));
+                o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.GearIndex));
+            o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Dest));
             o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Altitude));
 
             // The device limits start at int.MinValue and int.MaxValue, which leaves power
@@ -146,18 +148,18 @@ namespace Training.Profile
 
         void t_onStarted(Training t)
         {
-            this.device.ControlMode = Device.ControlModeType.TrainerDifficulty;
+            this.device.ControlMode = Device.ControlModeType.Slope;
         }
 
 		/// <summary>
-		/// Cuts trailing samples by the Velocity attribute with 0 before the ride is marked
+		/// Cuts trailing samples by the Speed attribute with 0 before the ride is marked
 		/// terminated and the trainer is released to free mode.
 		/// </summary>
 		void t_onFinished(Training t)
 		{
-            o.TrimByAtribute(Data.Record.RecordAtributeType.Velocity, 0);
+            o.TrimByAtribute(Data.Record.RecordAtributeType.Speed, 0);
             terminated = true;
-            this.device.ControlMode = Device.ControlModeType.Free;
+            this.device.ControlMode = Device.ControlModeType.None;
 
         }
 
@@ -169,14 +171,14 @@ namespace Training.Profile
                 return;
             switch (button)
             {
-                case Device.DeviceButton.Left:
-                case Device.DeviceButton.PreviousMenu:
-                case Device.DeviceButton.Down:
+                case Device.DeviceButton.RemoteControlLeft:
+                case Device.DeviceButton.CyclusLeft:
+                case Device.DeviceButton.GearDownButton:
                     device.GearDown();
                     break;
-                case Device.DeviceButton.Right:
-                case Device.DeviceButton.NextMenu:
-                case Device.DeviceButton.Up:
+                case Device.DeviceButton.RemoteControlRight:
+                case Device.DeviceButton.CyclusRight:
+                case Device.DeviceButton.GearUpButton:
                     device.GearUp();
                     break;
             }
@@ -270,23 +272,23 @@ namespace Training.Profile
                     o.Samples[Data.Record.RecordAtributeType.Altitude].Values.Add(new Data.Record.TrainingRecordSampleValue(alt));
                     if (o.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.Longitude) != null)
                     {
-                        o.Samples[Data.Record.RecordAtributeType.Latitude].Values.Add(new Data.Record.TrainingRecordSampleValue(lat));
+                        o.Samples[Data.Record.RecordAtributeType.Latidude].Values.Add(new Data.Record.TrainingRecordSampleValue(lat));
                         o.Samples[Data.Record.RecordAtributeType.Longitude].Values.Add(new Data.Record.TrainingRecordSampleValue(lng));
                     }
-					o.Samples[Data.Record.RecordAtributeType.Distance].Values.Add(new Data.Record.TrainingRecordSampleValue(o.RecordDistance));
+					o.Samples[Data.Record.RecordAtributeType.Dest].Values.Add(new Data.Record.TrainingRecordSampleValue(o.RecordDistance));
 					o.Samples[Data.Record.RecordAtributeType.Power].Values.Add(new Data.Record.TrainingRecordSampleValue(this.RealWat));
                     // Guards the per-kilogram division below; a weight of 0 or less falls back to
                     // 75 kg.
                     if (weight <= 0)
                         weight = 75;
-					o.Samples[Data.Record.RecordAtributeType.PowerKg].Values.Add(new Data.Record.TrainingRecordSampleValue(this.RealWat / weight));
+					o.Samples[Data.Record.RecordAtributeType.WatKG].Values.Add(new Data.Record.TrainingRecordSampleValue(this.RealWat / weight));
                     // Recorded speed is capped at the measured speed: a reality of 0.5 halves it,
                     // but 2.0 leaves it at 1x.
-                    o.Samples[Data.Record.RecordAtributeType.Velocity].Values.Add(new Data.Record.TrainingRecordSampleValue(Speed * Math.Min(1, (double)powerCtrlReal)));
+                    o.Samples[Data.Record.RecordAtributeType.Speed].Values.Add(new Data.Record.TrainingRecordSampleValue(Speed * Math.Min(1, (double)powerCtrlReal)));
 					o.Samples[Data.Record.RecordAtributeType.Cadence].Values.Add(new Data.Record.TrainingRecordSampleValue(Cadence));
 					o.Samples[Data.Record.RecordAtributeType.HeartRate].Values.Add(new Data.Record.TrainingRecordSampleValue(HeartRate));
 					if (device.Gearing)
-						o.Samples[Data.Record.RecordAtributeType.Gearing].Values.Add(new Data.Record.TrainingRecordSampleValue(device.GearRatio));
+						o.Samples[Data.Record.RecordAtributeType.GearIndex].Values.Add(new Data.Record.TrainingRecordSampleValue(device.GearRatio));
                 }
                 lstSaveSec++;
             }
@@ -314,7 +316,7 @@ namespace Training.Profile
                 speedBy = ((Device.IDeviceDistanceProvider)device).GetDistanceAdd();
             
             if (device is Device.IDeviceStatusMonitor)
-                ((Device.IDeviceStatusMonitor)device).MonitorStatus = Device.DeviceMonitorStatus.Read;
+                ((Device.IDeviceStatusMonitor)device).MonitorStatus = Device.DeviceMonitorStatus.status_Ride;
             if (device is Device.IDevicePositionMonitor)
             {
                 ((Device.IDevicePositionMonitor)device).SetDistance(o.RecordDistance + speedBy);
@@ -336,7 +338,7 @@ namespace Training.Profile
                     o.RaceTime = training.RunningTime;
                     o.TrackRecord = true;
                     terminated = true;
-                    this.device.ControlMode = Device.ControlModeType.Free;
+                    this.device.ControlMode = Device.ControlModeType.None;
                 }
                 this.ChangeDistance(training.Track.Distance);
                 CallFinish();

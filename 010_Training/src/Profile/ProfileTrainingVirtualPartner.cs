@@ -23,8 +23,8 @@ namespace Training.Profile
             record = r;
             sHrm = record.Samples[RecordAtributeType.HeartRate];
             sCad = record.Samples[RecordAtributeType.Cadence];
-            sWat = record.Samples[RecordAtributeType.Watts];
-            sDist = record.Samples[RecordAtributeType.DistanceFromStart];
+            sWat = record.Samples[RecordAtributeType.Power];
+            sDist = record.Samples[RecordAtributeType.Dest];
             sSpeed = record.Samples[RecordAtributeType.Speed];
         }
 
