@@ -27,9 +27,8 @@ namespace Device
             List<int> listPorts = new List<int>(), activePorts = new List<int>(), other = new List<int>();
             string[] ports = SerialPort.GetPortNames();
 
-            // Any missing key in this chain throws a NullReferenceException outside the try below
-            // and leaves the method.
-            RegistryKey enumNode = Registry.LocalMachine.OpenSubKey("SYSTEM", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey).OpenSubKey("CurrentControlSet", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey).OpenSubKey("Enum", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey).OpenSubKey("Root", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey).OpenSubKey("PORTS", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey);
+            // A missing key in this chain (as on Mono, which has no such registry) gives null.
+            RegistryKey enumNode = Registry.LocalMachine.OpenSubKey("SYSTEM", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey)?.OpenSubKey("CurrentControlSet", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey)?.OpenSubKey("Enum", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey)?.OpenSubKey("Root", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey)?.OpenSubKey("PORTS", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey);
 
             try
             {
@@ -85,7 +84,7 @@ namespace Device
             }
             catch { }
 
-            enumNode = Registry.LocalMachine.OpenSubKey("HARDWARE", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey).OpenSubKey("DEVICEMAP", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey).OpenSubKey("SERIALCOMM", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey);
+            enumNode = Registry.LocalMachine.OpenSubKey("HARDWARE", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey)?.OpenSubKey("DEVICEMAP", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey)?.OpenSubKey("SERIALCOMM", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey);
             try
             {
                 string[] valueNames = enumNode.GetValueNames();
@@ -138,7 +137,9 @@ namespace Device
             }
             catch { }
             ManagementObjectSearcher searchProcedure = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity");
+            // Without WMI (Mono) the Bluetooth check is skipped.
             if (searchProcedure != null)
+            try
             {
                 foreach (ManagementObject item in searchProcedure.Get())
                 {
@@ -178,6 +179,7 @@ namespace Device
                     }
                 }
             }
+            catch { }
             return other;
         }
 

@@ -168,7 +168,10 @@ namespace Device
                 List<GeneralDevice> ret = new List<GeneralDevice>();
                 foreach (DeviceManager d in managers)
                 {
-                    ret.AddRange(d.GetDevices());
+                    // A manager without devices of its own (the base GetDevices) gives null.
+                    GeneralDevice[] devs = d.GetDevices();
+                    if (devs != null)
+                        ret.AddRange(devs);
                 }
                 return ret.ToArray();
             }

@@ -9,8 +9,9 @@ namespace Device.ELNERIO
 		protected override void Dispose(bool disposing)
 		{
 			// Reads SerialPort's private internalSerialStream field through reflection, so the
-			// stream can be disposed directly.
-			Stream stream = (Stream)typeof(SerialPort).GetField("internalSerialStream", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+			// stream can be disposed directly. Mono's SerialPort has no such field; its base
+			// Dispose closes the stream.
+			Stream stream = (Stream)typeof(SerialPort).GetField("internalSerialStream", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(this);
 			if (stream != null)
 			{
 				// Errors while closing the stream are ignored, so base.Dispose still runs.

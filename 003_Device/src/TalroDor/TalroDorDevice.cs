@@ -527,8 +527,9 @@ namespace Device.TalroDor
                     {
                         if (DiposeTimer <= 0)
                         {
-                            tmrJouleSend.Enabled = false;
-                            tmrJouleSend.Dispose();
+                            // Dispose has dropped the field; the ticking timer is the sender.
+                            ((Timer)sender).Enabled = false;
+                            ((Timer)sender).Dispose();
                             return;
                         }
                         data[0] = 0x01;

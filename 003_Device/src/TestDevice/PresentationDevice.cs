@@ -122,9 +122,12 @@ namespace Device.TestDevice
                 else
                     return base.GearIndex;
             }
-            // Writes go to the base only, while reads come from the bike profile, so a set index
-            // is not read back.
-            set { base.GearIndex = value; }
+            set
+            {
+                if (bike != null)
+                    bike.ActualGerIndex = value;
+                base.GearIndex = value;
+            }
         }
 
       

@@ -110,9 +110,12 @@ namespace Device.TestDevice
                 else
                     return base.GearIndex;
             }
-            // The index is stored on the base only, so it is not read back while a bike profile is
-            // set.
-            set { base.GearIndex = value; }
+            set
+            {
+                if (bike != null)
+                    bike.ActualGerIndex = value;
+                base.GearIndex = value;
+            }
         }
 
         public TestDevice()

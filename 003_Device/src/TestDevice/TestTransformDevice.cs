@@ -158,9 +158,12 @@ namespace Device.TestDevice
                 else
                     return base.GearIndex;
             }
-            // The index is written to the base only, so it is not read back while a profile
-            // exists.
-            set { base.GearIndex = value; }
+            set
+            {
+                if (bike != null)
+                    bike.ActualGerIndex = value;
+                base.GearIndex = value;
+            }
         }
 
         public TestTransformDevice()
