@@ -1,0 +1,125 @@
+using System;
+using System.Linq;
+using System.Net;
+using Data.User;
+using Device;
+using Device.Cyclus2;
+using Device.DALTANIA;
+using Device.TalroDor;
+using TrainerPeer;
+using Xunit;
+
+namespace SelraNia.Tests.Device
+{
+    /// <summary>
+    /// The TCP trainers found through IPFindList on 127.0.0.1 and run against the TrainerPeer.
+    /// </summary>
+    [Collection("TrainerPeer")]
+    public class TcpTrainerTests
+    {
+        static User Rider()
+        {
+            var u = new User();
+            u.FirstName = "Test";
+            u.LastName = "Rider";
+            u.BirthDate = new DateTime(1980, 1, 1);
+            u.Weight = 75;
+            return u;
+        }
+
+        static BikeProfile Bike()
+        {
+            var b = new BikeProfile();
+            b.Gears.Add(new Gear(50, 15));
+            b.Gears.Add(new Gear(50, 13));
+            b.ActualGerIndex = 0;
+            return b;
+        }
+
+        [Fact]
+        public void Cyclus2_connects_reads_values_and_sends_the_load()
+        {
+            Ui.EnsureMainForm();
+            using (var peer = new Cyclus2Peer(IPAddress.Loopback, 25000))
+            {
+                var manager = new Cyclus2DeviceManager();
+                manager.IPFindList.Add("127.0.0.1");
+                GeneralDevice connected = null;
+                manager.onDeviceConnected += d => connected = d;
+                manager.FindNewDevices();
+                try
+                {
+                    Assert.True(Ui.WaitFor(() => connected != null, 30), "no connect");
+                    var dev = (Cyclus2Device)connected;
+                    Assert.Equal(TalroDorDevice.CONNECTION_STATUS.Connected, dev.DeviceStatus);
+                    Assert.Contains(peer.Received, c => c.StartsWith("vers?"));
+
+                    dev.User = Rider();
+                    dev.ControlMode = ControlModeType.Wat;
+                    dev.WatHighLimit = 200;
+                    dev.WatLowLimit = 200;
+                    Assert.True(Ui.WaitFor(() => dev.RealWat == 200 && dev.Cadence == 80, 20), "power " + dev.RealWat + " cadence " + dev.Cadence);
+                    Assert.Contains("load=5,200", peer.Received);
+                    Assert.True(Ui.WaitFor(() => dev.Speed > 8, 5), "speed " + dev.Speed);
+
+                    dev.BikeProfile = Bike();
+                    dev.ControlMode = ControlModeType.Slope;
+                    dev.Slope = 0.04f;
+                    Assert.True(Ui.WaitFor(() => peer.Received.Contains("load=6,4.00"), 20), string.Join(" | ", peer.Received.Skip(Math.Max(0, peer.Received.Length - 5))));
+                    // Uphill the rider pushes harder: 150 + 25 * 4 = 250 W.
+                    Assert.True(Ui.WaitFor(() => dev.RealWat == 250, 10), "power " + dev.RealWat);
+                }
+                finally
+                {
+                    manager.Dispose();
+                    Ui.WaitFor(() => false, 1.5);
+                }
+            }
+        }
+
+        [Fact]
+        public void Daltania_premium_connects_reads_values_and_sends_the_watts()
+        {
+            Ui.EnsureMainForm();
+            using (var peer = new DaltaniaPeer(IPAddress.Loopback, 51955))
+            {
+                var manager = new DaltaniaDeviceManager();
+                manager.IPFinding = true;
+                manager.IPFindList.Add("127.0.0.1");
+                GeneralDevice connected = null;
+                manager.onDeviceConnected += d => connected = d;
+                manager.FindNewDevices();
+                try
+                {
+                    Assert.True(Ui.WaitFor(() => connected != null, 30), "no connect");
+                    var dev = (DaltaniaDevicePremium)connected;
+                    Assert.Equal(Device_Type.DALTANIA_ErgoBike_Premium, dev.DeviceType);
+
+                    dev.ControlMode = ControlModeType.Wat;
+                    dev.WatHighLimit = 250;
+                    dev.WatLowLimit = 150;
+                    // The midpoint of the limits goes to the ergometer, whose rider then pedals at
+                    // 100 - 200 / 10 = 80 rpm.
+                    Assert.True(Ui.WaitFor(() => peer.Received.Contains("S23200.00") && dev.Cadence == 80, 20),
+                        "cadence " + dev.Cadence + " " + string.Join(" | ", peer.Received.Skip(Math.Max(0, peer.Received.Length - 5))));
+                    Assert.Equal(200, dev.RealWat);
+                    Assert.True(dev.HeartRate > 0);
+
+                    dev.BikeProfile = Bike();
+                    dev.Weight = 75;
+                    dev.ControlMode = ControlModeType.Slope;
+                    dev.Slope = 0.05f;
+                    // In slope mode the watts sent follow speed (gear and cadence) and slope: 5 % at
+                    // about 9 m/s takes more than the high limit, so the limit goes out.
+                    Assert.True(Ui.WaitFor(() => dev.Speed > 0 && peer.Rider.TargetWatts == 250, 20),
+                        "speed " + dev.Speed + " watts " + peer.Rider.TargetWatts);
+                }
+                finally
+                {
+                    manager.Dispose();
+                    Ui.WaitFor(() => false, 1.5);
+                }
+            }
+        }
+    }
+}
