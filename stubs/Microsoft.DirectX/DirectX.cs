@@ -8,6 +8,13 @@ using System.IO;
 
 namespace Microsoft.DirectX
 {
+    public class DirectXException : Exception
+    {
+        public DirectXException(string message) : base(message) { }
+
+        public int ErrorCode { get { return HResult; } }
+    }
+
     public struct Vector3
     {
         public float X, Y, Z;
@@ -140,7 +147,7 @@ namespace Microsoft.DirectX.Direct3D
     [Flags] public enum DrawTextFormat { None = 0, Center = 1, VerticalCenter = 4, Right = 2 }
     [Flags] public enum SpriteFlags { None = 0, AlphaBlend = 16, DoNotSaveState = 1 }
 
-    public class GraphicsException : Exception
+    public class GraphicsException : DirectXException
     {
         public GraphicsException(string message) : base(message) { }
     }
@@ -218,7 +225,9 @@ namespace Microsoft.DirectX.Direct3D
         public SurfaceDescription Description { get { return description; } }
     }
 
-    public class Texture : Resource
+    public class BaseTexture : Resource { }
+
+    public class Texture : BaseTexture
     {
         private readonly Surface level0;
 
@@ -298,7 +307,7 @@ namespace Microsoft.DirectX.Direct3D
         public Surface GetRenderTarget(int renderTargetIndex) { return renderTargets[renderTargetIndex]; }
         public void SetRenderTarget(int renderTargetIndex, Surface renderTarget) { renderTargets[renderTargetIndex] = renderTarget; }
         public Surface GetBackBuffer(int swapChain, int backBuffer, BackBufferType type) { return renderTargets[0]; }
-        public void SetTexture(int stage, Resource texture) { textures[stage] = texture; }
+        public void SetTexture(int stage, BaseTexture texture) { textures[stage] = texture; }
         public void SetStreamSource(int streamNumber, VertexBuffer streamData, int offsetInBytes) { }
         public void SetTransform(TransformType state, Matrix matrix)
         {
