@@ -15,6 +15,7 @@ namespace SelraNia.Tests.NetSync
         public RouteDownloadTests(SyncServerFixture fixture)
         {
             fx = fixture;
+            fx.UseClientData();
         }
 
         private static byte[] Bytes(int length, int seed)

@@ -21,6 +21,7 @@ namespace SelraNia.Tests.NetSync
         public SyncJobsTests(SyncServerFixture fixture)
         {
             fx = fixture;
+            fx.UseClientData();
             OAuthConfig.Default.TokenKey = "";
             OAuthConfig.Default.TokenSecret = "";
         }

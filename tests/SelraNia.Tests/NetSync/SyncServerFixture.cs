@@ -30,8 +30,7 @@ namespace SelraNia.Tests.NetSync
                 Directory.CreateDirectory(Path.Combine(ClientData, d));
             foreach (string d in new[] { "ToSend", "Sent", "ErrSent" })
                 Directory.CreateDirectory(Path.Combine(ClientData, "Records", d));
-            typeof(global::Data.Utils).GetField("dataPath", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ClientData);
-            global::Data.Utils.SetUserRoutesDir(Path.Combine(ClientData, "Routes"));
+            UseClientData();
             global::Data.PCIdentificator.CurrentID = global::Data.PCIdentificator.GetPCIdentificator("TEST-SERIAL", "rider@example.invalid", "");
             global::NetSync.Program.ErrorManager = new global::Data.Error.ProgramErrorManager();
 
@@ -43,6 +42,16 @@ namespace SelraNia.Tests.NetSync
             Server.Start();
             global::NetSync.Program.WEB_SERVICE_URL = Server.WebServiceUrl;
             global::NetSync.Program.API_URL = Server.ApiUrl;
+        }
+
+        /// <summary>
+        /// Points the program's data and routes folders at this fixture's (other tests may have
+        /// moved them).
+        /// </summary>
+        public void UseClientData()
+        {
+            typeof(global::Data.Utils).GetField("dataPath", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ClientData);
+            global::Data.Utils.SetUserRoutesDir(Path.Combine(ClientData, "Routes"));
         }
 
         public string ServerPath(params string[] parts)
@@ -97,7 +106,7 @@ namespace SelraNia.Tests.NetSync
         }
     }
 
-    [CollectionDefinition("NetSync")]
+    [CollectionDefinition("NetSync", DisableParallelization = true)]
     public class NetSyncCollection : ICollectionFixture<SyncServerFixture>
     {
     }
