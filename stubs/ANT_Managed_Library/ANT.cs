@@ -9,6 +9,11 @@ namespace ANT_Managed_Library
 {
     public delegate void dChannelResponseHandler(ANT_Response response);
 
+    public class ANT_Exception : Exception
+    {
+        public ANT_Exception(string message) : base(message) { }
+    }
+
     public static class ANT_ReferenceLibrary
     {
         public enum ChannelType : byte
@@ -237,6 +242,18 @@ namespace ANT_Managed_Library
         /// </summary>
         public void ReceiveMessage(byte responseID, byte[] messageContents)
         {
+            ReceiveMessage(responseID, messageContents, 0, 0, 0);
+        }
+
+        /// <summary>
+        /// As above, from the transmitter with this channel ID: a wildcard part of the channel ID
+        /// (0) takes the transmitter's, as the stick does when it pairs during a search.
+        /// </summary>
+        public void ReceiveMessage(byte responseID, byte[] messageContents, ushort transmitterNumber, byte transmitterType, byte transmissionType)
+        {
+            if (deviceNumber == 0) deviceNumber = transmitterNumber;
+            if (deviceType == 0) deviceType = transmitterType;
+            if (this.transmissionType == 0) this.transmissionType = transmissionType;
             if (responseID != (byte)ANT_ReferenceLibrary.ANTMessageID.RESPONSE_EVENT_0x40
                 && status.BasicStatus == ANT_ReferenceLibrary.BasicChannelStatusCode.SEARCHING_0x2)
                 status.BasicStatus = ANT_ReferenceLibrary.BasicChannelStatusCode.TRACKING_0x3;
@@ -252,12 +269,23 @@ namespace ANT_Managed_Library
         public event dDeviceResponseHandler deviceResponse;
 
         const int NUM_CHANNELS = 8;
+        /// <summary>One stick is plugged in: a second instance finds none until the first is shut down.</summary>
+        const int STICKS = 1;
+        static readonly object sticksLock = new object();
+        static int sticksOpen;
+
         readonly ANT_Channel[] channels = new ANT_Channel[NUM_CHANNELS];
         readonly Dictionary<byte, byte[]> networkKeys = new Dictionary<byte, byte[]>();
         bool shutdown;
 
         public ANT_Device()
         {
+            lock (sticksLock)
+            {
+                if (sticksOpen >= STICKS)
+                    throw new ANT_Exception("No unused ANT USB stick found");
+                sticksOpen++;
+            }
             for (byte i = 0; i < NUM_CHANNELS; i++)
                 channels[i] = new ANT_Channel(this, i);
         }
@@ -302,8 +330,12 @@ namespace ANT_Managed_Library
 
         public static void shutdownDeviceInstance(ref ANT_Device deviceToShutdown)
         {
-            if (deviceToShutdown != null)
+            if (deviceToShutdown != null && !deviceToShutdown.shutdown)
+            {
                 deviceToShutdown.shutdown = true;
+                lock (sticksLock)
+                    sticksOpen--;
+            }
             deviceToShutdown = null;
         }
     }

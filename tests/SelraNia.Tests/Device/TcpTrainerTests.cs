@@ -14,7 +14,7 @@ namespace SelraNia.Tests.Device
     /// <summary>
     /// The TCP trainers found through IPFindList on 127.0.0.1 and run against the TrainerPeer.
     /// </summary>
-    [Collection("TrainerPeer")]
+    [Collection(Ui.Collection)]
     public class TcpTrainerTests
     {
         static User Rider()
