@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using ANT_Managed_Library;
 using Device;
+using Device.ANTDevice;
 using Device.TalroDor;
 using Xunit;
 
@@ -69,6 +70,37 @@ namespace SelraNia.Tests.Device
             finally
             {
                 dev.Dispose();
+                ANT_Device.shutdownDeviceInstance(ref stick);
+            }
+        }
+
+        [Fact]
+        public void Ant_search_takes_the_one_stick_and_gives_it_a_Joule_profile()
+        {
+            var manager = new AntDevicesManager();
+            int created = 0;
+            manager.onDeviceCreated += d => created++;
+            manager.FindNewDevices();
+            try
+            {
+                // One stick is plugged in: one device, and the search stops at the second.
+                var dev = Assert.Single(manager.Devices);
+                Assert.Equal(1, created);
+                Assert.True(dev.ANTStickConnected);
+                Assert.Equal(Device_Type.ANT_Device, dev.DeviceType);
+                Assert.Equal("TalroDor PowerTAP", GeneralDevice.GetDeviceTypeName(dev));
+                var joule = Assert.Single(manager.Profiles);
+                Assert.Equal(TalroDorDeviceProfileType.Joule, joule.ProfileType);
+                Assert.Equal(0, joule.DevicePosition);
+                Assert.NotEqual(0, joule.RadioID);
+                Assert.Same(joule, dev.JouleProfile);
+            }
+            finally
+            {
+                manager.Dispose();
+                // Dispose hands the stick back to the pool for the next search; this test shuts it.
+                var stick = Assert.Single(GlobalANT.freeAlocatedDevices);
+                GlobalANT.freeAlocatedDevices.Clear();
                 ANT_Device.shutdownDeviceInstance(ref stick);
             }
         }
