@@ -20,8 +20,6 @@ namespace ANT_Managed_Library
         {
             BASE_Slave_Receive_0x00 = 0x00,
             BASE_Master_Transmit_0x10 = 0x10,
-            ADV_Shared_0x20 = 0x20,
-            ADV_TxRx_Only_or_RxAlwaysWildCard_0x40 = 0x40,
         }
 
         public enum ANTMessageID : byte
@@ -39,13 +37,6 @@ namespace ANT_Managed_Library
 
         public enum ANTEventID : byte
         {
-            RESPONSE_NO_ERROR_0x00 = 0x00,
-            EVENT_RX_SEARCH_TIMEOUT_0x01 = 0x01,
-            EVENT_RX_FAIL_0x02 = 0x02,
-            EVENT_TX_0x03 = 0x03,
-            EVENT_TRANSFER_RX_FAILED_0x04 = 0x04,
-            EVENT_TRANSFER_TX_COMPLETED_0x05 = 0x05,
-            EVENT_TRANSFER_TX_FAILED_0x06 = 0x06,
             EVENT_CHANNEL_CLOSED_0x07 = 0x07,
             EVENT_RX_FAIL_GO_TO_SEARCH_0x08 = 0x08,
         }
@@ -60,7 +51,6 @@ namespace ANT_Managed_Library
 
         public enum RequestMessageID : byte
         {
-            CHANNEL_STATUS_0x52 = 0x52,
             CHANNEL_ID_0x51 = 0x51,
         }
     }
@@ -68,24 +58,18 @@ namespace ANT_Managed_Library
     public struct ANT_ChannelStatus
     {
         public ANT_ReferenceLibrary.BasicChannelStatusCode BasicStatus;
-        public byte networkNumber;
-        public ANT_ReferenceLibrary.ChannelType ChannelType;
     }
 
     /// <summary>A message from the stick: the message ID and its contents (byte 0 is the channel).</summary>
     public class ANT_Response
     {
-        public readonly object sender;
         public readonly byte antChannel;
-        public readonly DateTime timeReceived;
         public readonly byte responseID;
         public readonly byte[] messageContents;
 
-        public ANT_Response(object sender, byte antChannel, DateTime timeReceived, byte responseID, byte[] messageContents)
+        internal ANT_Response(byte antChannel, byte responseID, byte[] messageContents)
         {
-            this.sender = sender;
             this.antChannel = antChannel;
-            this.timeReceived = timeReceived;
             this.responseID = responseID;
             this.messageContents = messageContents;
         }
@@ -109,6 +93,7 @@ namespace ANT_Managed_Library
         ushort deviceNumber;
         bool pairing;
         byte deviceType, transmissionType, frequency = 66, searchTimeout = 12, lowPrioritySearchTimeout = 2;
+        // Kept as the stick keeps them; with no radio behind the stand-in they change nothing.
         ushort period = 8192;
         byte listSize;
         bool listExclude;
@@ -119,8 +104,6 @@ namespace ANT_Managed_Library
             this.owner = owner;
             this.number = number;
         }
-
-        public byte getChannelNum() { return number; }
 
         internal void Reset()
         {
@@ -139,8 +122,6 @@ namespace ANT_Managed_Library
         {
             if (Assigned || !owner.HasNetwork(networkNumber)) return false;
             status.BasicStatus = ANT_ReferenceLibrary.BasicChannelStatusCode.ASSIGNED_0x1;
-            status.ChannelType = channelTypeByte;
-            status.networkNumber = networkNumber;
             return true;
         }
 
@@ -251,6 +232,23 @@ namespace ANT_Managed_Library
         /// </summary>
         public void ReceiveMessage(byte responseID, byte[] messageContents, ushort transmitterNumber, byte transmitterType, byte transmissionType)
         {
+            if (responseID != (byte)ANT_ReferenceLibrary.ANTMessageID.RESPONSE_EVENT_0x40 && transmitterNumber != 0)
+            {
+                // A closed channel hears nothing; a channel set to another device number, or a
+                // search whose include/exclude list rules the transmitter out, does not pair.
+                if (status.BasicStatus < ANT_ReferenceLibrary.BasicChannelStatusCode.SEARCHING_0x2)
+                    return;
+                if (deviceNumber != 0 && deviceNumber != transmitterNumber)
+                    return;
+                if (status.BasicStatus == ANT_ReferenceLibrary.BasicChannelStatusCode.SEARCHING_0x2 && listSize > 0)
+                {
+                    bool listed = false;
+                    for (byte i = 0; i < listSize; i++)
+                        listed |= list.ContainsKey(i) && list[i] == transmitterNumber;
+                    if (listed == listExclude)
+                        return;
+                }
+            }
             if (deviceNumber == 0) deviceNumber = transmitterNumber;
             if (deviceType == 0) deviceType = transmitterType;
             if (this.transmissionType == 0) this.transmissionType = transmissionType;
@@ -259,7 +257,7 @@ namespace ANT_Managed_Library
                 status.BasicStatus = ANT_ReferenceLibrary.BasicChannelStatusCode.TRACKING_0x3;
             var h = channelResponse;
             if (h != null)
-                h(new ANT_Response(owner, number, DateTime.Now, responseID, messageContents));
+                h(new ANT_Response(number, responseID, messageContents));
         }
     }
 
@@ -314,18 +312,14 @@ namespace ANT_Managed_Library
             return true;
         }
 
-        /// <summary>Answers CHANNEL_ID and CHANNEL_STATUS requests from the channel's set-up.</summary>
+        /// <summary>Answers a CHANNEL_ID request with the channel's ID (device number low byte first).</summary>
         public void requestMessage(byte channelNum, ANT_ReferenceLibrary.RequestMessageID messageID)
         {
             var ch = getChannel(channelNum);
-            byte[] contents;
-            if (messageID == ANT_ReferenceLibrary.RequestMessageID.CHANNEL_ID_0x51)
-                contents = new byte[] { channelNum, (byte)(ch.DeviceNumber & 0xFF), (byte)(ch.DeviceNumber >> 8), ch.DeviceTypeID, ch.TransmissionType };
-            else
-                contents = new byte[] { channelNum, (byte)ch.requestStatus(0).BasicStatus };
+            byte[] contents = { channelNum, (byte)(ch.DeviceNumber & 0xFF), (byte)(ch.DeviceNumber >> 8), ch.DeviceTypeID, ch.TransmissionType };
             var h = deviceResponse;
             if (h != null)
-                h(new ANT_Response(this, channelNum, DateTime.Now, (byte)messageID, contents));
+                h(new ANT_Response(channelNum, (byte)messageID, contents));
         }
 
         public static void shutdownDeviceInstance(ref ANT_Device deviceToShutdown)
