@@ -242,8 +242,8 @@ namespace Device.DALTANIA
         private string buffer = "";
         private bool frstRec = true;
         /// <summary>
-        /// ERGOCYCLE lowers the receive limit to 30, and every other mode uses 1000. Entering
-        /// ERGOCYCLE with a bike profile also resets the gear to 1 and marks a gear change as
+        /// Slope mode lowers the receive limit to 30, and every other mode uses 1000. Entering
+        /// slope mode with a bike profile also resets the gear to 1 and marks a gear change as
         /// pending, so the next reply is compared against that gear.
         /// </summary>
         public override Device.ControlModeType ControlMode
@@ -513,8 +513,8 @@ namespace Device.DALTANIA
                     if (DeviceSport != DeviceSportType.running)
                     {
                         // With no gear change pending, a gear reported by the machine is turned
-                        // into single steps. Outside ERGOCYCLE each step only raises a button
-                        // event. In ERGOCYCLE each step also moves the local gear, and events are
+                        // into single steps. Outside slope mode each step only raises a button
+                        // event. In slope mode each step also moves the local gear, and events are
                         // held back on the first report.
                         if (!gearSettingProgress)
                         {
@@ -553,7 +553,7 @@ namespace Device.DALTANIA
                                 }
                                 // If the local gear still differs from the reported one after
                                 // stepping, the local gear is sent back to the machine. In
-                                // ERGOCYCLE a reported gear 0 also resets a bike profile to gear 1
+                                // slope mode a reported gear 0 also resets a bike profile to gear 1
                                 // and sends that.
                                 if (gear2 != GearIndex)
                                 {
