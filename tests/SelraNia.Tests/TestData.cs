@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Xunit;
+
+// Several tests move the program's one static data folder: they run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace SelraNia.Tests
 {
@@ -20,8 +24,8 @@ namespace SelraNia.Tests
                     {
                         root = Path.Combine(Path.GetTempPath(), "selrania-tests-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
                         Directory.CreateDirectory(root);
-                        typeof(global::Data.Utils).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, root);
                     }
+                    typeof(global::Data.Utils).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, root);
                     return root;
                 }
             }
