@@ -183,5 +183,35 @@ namespace SelraNia.Tests.Training
                 }
             }
         }
+
+        [Fact]
+        public void DetailViewGoesToARiderStillRidingAndStopsWhenAllHaveFinished()
+        {
+            User a = Rider(), b = Rider();
+            ProfileTrainingLocal training = new ProfileTrainingLocal(Route(), new Dictionary<User, GeneralDevice> { { a, new PresentationDevice() }, { b, new PresentationDevice() } }, false);
+            try
+            {
+                System.Reflection.MethodInfo tick = typeof(ProfileTrainingDetailViewChanger).GetMethod("t_onTrainingTimeChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                training.GetUserProfilePoint(a).SetInitDistance(200);
+                training.GetUserProfilePoint(b).SetInitDistance(200);
+                ProfileTrainingDetailViewChanger changer = new ProfileTrainingDetailViewChanger(training);
+                System.Threading.Tasks.Task t = System.Threading.Tasks.Task.Run(() => tick.Invoke(changer, new object[] { training }));
+                Assert.True(t.Wait(5000), "the search for a rider still riding does not end");
+                Assert.DoesNotContain(training.Points, p => p.DetailView);
+                changer.Dispose();
+
+                training.GetUserProfilePoint(b).SetInitDistance(50); // b rides on
+                changer = new ProfileTrainingDetailViewChanger(training);
+                tick.Invoke(changer, new object[] { training });
+                Assert.Same(training.GetUserProfilePoint(b), changer.DetailViewPosition);
+                Assert.True(training.GetUserProfilePoint(b).DetailView);
+                Assert.False(training.GetUserProfilePoint(a).DetailView);
+                changer.Dispose();
+            }
+            finally
+            {
+                training.Dispose();
+            }
+        }
     }
 }
