@@ -10,11 +10,6 @@ namespace SelraNia.Tests.Training
 {
     public class SectionsTests
     {
-        static SectionsTests()
-        {
-            NativeStandIns.Load("libwinmm.so");
-        }
-
         static SectionsListItem Item(double len, double v1, double v2 = 0, string text = null)
         {
             SectionsListItem i = new SectionsListItem();
