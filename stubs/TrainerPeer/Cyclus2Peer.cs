@@ -39,7 +39,7 @@ namespace TrainerPeer
                         if (!streaming)
                             continue;
                         string line = string.Format(CultureInfo.InvariantCulture,
-                            "data,{0:0},{1:0.000},0,0,{2:0},{3:0},{4:0.0},0,0,{5:0},0,0,{6},{7}\r\n",
+                            "data,{0:0},{1:0.0},0,0,{2:0},{3:0},{4:0.0},0,0,{5:0},0,0,{6},{7}\r\n",
                             (DateTime.Now - start).TotalSeconds, rider.Distance, rider.Cadence, rider.HeartRate,
                             rider.Speed * 3.6, rider.Power, front, rear);
                         Write(stream, writeLock, line);

@@ -48,7 +48,7 @@ namespace TrainerPeer
         public double SlopePercent { get { lock (sync) return slopePercent; } }
         public bool SlopeMode { get { lock (sync) return slopeMode; } }
 
-        /// <summary>Distance in km, advanced at the current speed.</summary>
+        /// <summary>Distance in metres, advanced at the current speed.</summary>
         public double Distance
         {
             get { lock (sync) { Update(); return distance; } }
@@ -57,7 +57,7 @@ namespace TrainerPeer
         void Update()
         {
             DateTime now = DateTime.Now;
-            distance += Speed * Math.Max(0, (now - last).TotalSeconds) / 1000.0;
+            distance += Speed * Math.Max(0, (now - last).TotalSeconds);
             last = now;
             if (paused)
             {
