@@ -2,6 +2,7 @@ using System;
 using GEPlugin;
 using Training;
 using Training.Profile;
+using Data;
 namespace GoogleEarth.GEObjects.GETraining
 {
     /// <summary>

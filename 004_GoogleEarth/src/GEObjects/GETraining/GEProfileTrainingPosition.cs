@@ -112,7 +112,7 @@ namespace GoogleEarth.GEObjects.GETraining {
 
          this.Distance = pos.Distance;
          // Only in simulated races is the label prefixed with the race rank, such as "3. Name".
-         if (usr != null && p.Training.ProfileTrainingType == Training.Profile.ProfileTrainingType.Simulacio) {
+         if (usr != null && p.Training.ProfileTrainingType == Training.Profile.ProfileTrainingType.LocalRace) {
             Text = ((Training.Profile.ProfileTrainingPosition)p).RaceRank.ToString() + ". " + usr.UserName;
          }
       }

@@ -39,10 +39,10 @@ namespace GoogleEarth.GEObjects.GETraining
                 {
                     gtr = new GEProfileTrainingPosition(p, pos, track);
                     mapPoints.Add(pos, gtr);
-                    // In RS_A and RS_PI profiles checkpoints stay fixed; in every other type they
+                    // In local and internet races checkpoints stay fixed; in every other type they
                     // can be dragged.
-                    if (training.ProfileTrainingType == Training.Profile.ProfileTrainingType.RS_A ||
-                        training.ProfileTrainingType == Training.Profile.ProfileTrainingType.RS_PI )
+                    if (training.ProfileTrainingType == Training.Profile.ProfileTrainingType.LocalRace ||
+                        training.ProfileTrainingType == Training.Profile.ProfileTrainingType.InternetRace )
                     {
                         gtr.MovingEnabled = false;
                     }
@@ -110,8 +110,8 @@ namespace GoogleEarth.GEObjects.GETraining
             // Unlike markers made in the constructor, a marker added here is not set visible.
             GEProfileTrainingPosition gtr = new GEProfileTrainingPosition(this.plugin,p,this.track);
             mapPoints.Add(p, gtr);
-            if (training.ProfileTrainingType == Training.Profile.ProfileTrainingType.RS_A ||
-                        training.ProfileTrainingType == Training.Profile.ProfileTrainingType.RS_PI )
+            if (training.ProfileTrainingType == Training.Profile.ProfileTrainingType.LocalRace ||
+                        training.ProfileTrainingType == Training.Profile.ProfileTrainingType.InternetRace )
             {
                 gtr.MovingEnabled = false;
             }
