@@ -72,7 +72,8 @@ namespace Video
             {
                 using (Graphics g = Graphics.FromImage(b))
                     g.Clear(Color.Black);
-                b.Save(t.VideoSnapShotPath, ImageFormat.Jpeg);
+                using (FileStream fs = File.Create(t.VideoSnapShotPath))
+                    b.Save(fs, ImageFormat.Jpeg);
             }
         }
     }
