@@ -58,6 +58,37 @@ namespace SelraNia.Tests.Editor
         }
 
         [Fact]
+        public void InsertOnRoadsTakesTheNearestRoadPointFromThePage()
+        {
+            GEPluginCoClass plugin;
+            GooglePlug plug = PluginHost.StartGlobe(out plugin);
+            Track track = new Track();
+            AltitudePoint a = new AltitudePoint(0, 200);
+            a.SetLanLon(50.0, 14.0, 200);
+            track.AltitudePoints.Add(a);
+
+            TrackEditorController editor = new TrackEditorController(plug, track, ProgramDataUnits.Metric, new ContextMenuStrip());
+            editor.GPSTool.InsertingMode = AltitudePointsInsertingMode.onEnd;
+            editor.GPSTool.InsertingToRoads = true;
+            editor.GPSTool.Active = true;
+
+            GEWindowCoClass win = plugin.getWindow();
+            plugin.DispatchMouseEvent("mousedown", win, PluginHost.Mouse(0, 50.01, 14.0, 100, 100, true));
+            plugin.DispatchMouseEvent("mouseup", win, PluginHost.Mouse(0, 50.01, 14.0, 100, 100, true));
+            Assert.Equal(2, track.AltitudePoints.Count);
+            Assert.False(editor.EditUndoEnabled); // waits for the road
+
+            // The map page answers the nearest-road request with "(lat, lng)".
+            plug.RetPlacemark("(50.0102, 14.0011)", "Main road");
+            Assert.Equal(50.0102, track.AltitudePoints[1].Latitude, 6);
+            Assert.Equal(14.0011, track.AltitudePoints[1].Longitude, 6);
+            Assert.True(editor.EditUndoEnabled);
+
+            editor.EditUndo();
+            Assert.Single(track.AltitudePoints);
+        }
+
+        [Fact]
         public void NewStepAfterUndoDropsRedo()
         {
             GEPluginCoClass plugin;

@@ -104,6 +104,30 @@ namespace SelraNia.Tests.Video
         }
 
         [Fact]
+        public void WorkoutVideoPlaysFromSkipToFinish()
+        {
+            string dir = TempDir();
+            string path = Path.Combine(dir, "Video", "workout.avi");
+            WriteAvi(path, 100, 160, 120); // 4 s
+            using (VideoPlayerControlable player = new VideoPlayerControlable(path))
+            {
+                bool finished = false;
+                player.OnFinish += (s, e) => finished = true;
+                player.Skip(3.5);
+                Assert.InRange(player.VideoTime, 3.5, 3.6);
+
+                Stopwatch sw = Stopwatch.StartNew();
+                while (!finished && sw.Elapsed.TotalSeconds < 5)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.True(finished);
+                Assert.InRange(sw.Elapsed.TotalSeconds, 0.3, 1.5);
+            }
+        }
+
+        [Fact]
         public void TrackVideoShotWritesSnapshotOrMarksBroken()
         {
             string dir = TempDir();
