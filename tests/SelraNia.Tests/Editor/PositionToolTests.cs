@@ -10,6 +10,7 @@ using Xunit;
 
 namespace SelraNia.Tests.Editor
 {
+    [Collection(PluginHost.Collection)]
     public class PositionToolTests
     {
         [Fact]

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace SelraNia.Tests.GE
 {
+    [Collection(PluginHost.Collection)]
     public class NetRidersOnGlobeTests
     {
         static NetProfileTrainingRider Rider(int gid, string name, double distance)

@@ -3,15 +3,26 @@ using System.IO;
 using System.Reflection;
 using GEPlugin;
 using GoogleEarth.UI;
+using Xunit;
 
 namespace SelraNia.Tests.GE
 {
+    /// <summary>
+    /// The globe, editor and video tests make Windows Forms controls and timers and pump messages;
+    /// Mono's Windows Forms mixes up message loops run on several threads at once, so these tests
+    /// run alone, one after the other.
+    /// </summary>
+    [CollectionDefinition(PluginHost.Collection, DisableParallelization = true)]
+    public class WinFormsCollection { }
+
     /// <summary>
     /// Plays the Google Earth page's part: hands the stand-in plug-in to GooglePlug the way the
     /// page's script does, through JSInitSuccessCallback_. The data folder is a temp folder.
     /// </summary>
     public static class PluginHost
     {
+        public const string Collection = "GE, editor and video (Windows Forms)";
+
         public static GooglePlug StartGlobe(out GEPluginCoClass plugin)
         {
             string dir = Path.Combine(Path.GetTempPath(), "selrania-ge-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;

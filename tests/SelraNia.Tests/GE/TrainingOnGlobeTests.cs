@@ -14,6 +14,7 @@ using Xunit;
 
 namespace SelraNia.Tests.GE
 {
+    [Collection(PluginHost.Collection)]
     public class TrainingOnGlobeTests
     {
         /// <summary>200 m to the north-east, with an interest point at 150 m.</summary>

@@ -6,10 +6,12 @@ using System.Text;
 using System.Threading;
 using Data.Track;
 using Video;
+using SelraNia.Tests.GE;
 using Xunit;
 
 namespace SelraNia.Tests.Video
 {
+    [Collection(PluginHost.Collection)]
     public class VideoTests
     {
         /// <summary>The headers of an AVI file: 25 frames a second, the given frame count and size.</summary>
