@@ -58,7 +58,6 @@ namespace GEPlugin
     public interface IKmlObject : IGEEventEmitter
     {
         string getId();
-        string getType();
         void release();
     }
 
@@ -74,7 +73,6 @@ namespace GEPlugin
         }
 
         public string getId() { return id; }
-        public string getType() { return type; }
     }
 
     // ---- features ----
@@ -82,28 +80,20 @@ namespace GEPlugin
     public class KmlFeatureCoClass : KmlObjectCoClass
     {
         private string name = "";
-        private string description = "";
         private int visibility = 1;
         private float opacity = 1;
         private KmlStyleSelectorCoClass styleSelector;
-        private string styleUrl = "";
         internal KmlFeatureCoClass parentNode;
 
         internal KmlFeatureCoClass(string id, string type) : base(id, type) { }
 
         public string getName() { return name; }
         public void setName(string name) { this.name = name ?? ""; }
-        public string getDescription() { return description; }
-        public void setDescription(string description) { this.description = description ?? ""; }
         public int getVisibility() { return visibility; }
         public void setVisibility(int visibility) { this.visibility = visibility != 0 ? 1 : 0; }
-        public float getOpacity() { return opacity; }
         public void setOpacity(float opacity) { this.opacity = opacity; }
         public KmlStyleSelectorCoClass getStyleSelector() { return styleSelector; }
         public void setStyleSelector(IKmlStyleSelector styleSelector) { this.styleSelector = (KmlStyleSelectorCoClass)styleSelector; }
-        public string getStyleUrl() { return styleUrl; }
-        public void setStyleUrl(string styleUrl) { this.styleUrl = styleUrl ?? ""; }
-        public KmlFeatureCoClass getParentNode() { return parentNode; }
     }
 
     /// <summary>The children of a container (the globe's top level, a document or a folder).</summary>
@@ -146,9 +136,6 @@ namespace GEPlugin
             n.parentNode = owner;
         }
 
-        public bool hasChildNodes() { return children.Count > 0; }
-        public KmlFeatureCoClass getFirstChild() { return children.Count > 0 ? children[0] : null; }
-        public KmlFeatureCoClass getLastChild() { return children.Count > 0 ? children[children.Count - 1] : null; }
         public int getLength() { return children.Count; }
         public KmlFeatureCoClass item(int index) { return children[index]; }
 
@@ -234,19 +221,14 @@ namespace GEPlugin
         private readonly KmlVec2CoClass size = new KmlVec2CoClass();
         private IKmlIcon icon;
         private int drawOrder;
-        private float rotation;
 
         internal KmlScreenOverlayCoClass(string id) : base(id, "KmlScreenOverlay") { }
 
         public KmlVec2CoClass getOverlayXY() { return overlayXY; }
         public KmlVec2CoClass getScreenXY() { return screenXY; }
         public KmlVec2CoClass getSize() { return size; }
-        public IKmlIcon getIcon() { return icon; }
         public void setIcon(IKmlIcon icon) { this.icon = icon; }
-        public int getDrawOrder() { return drawOrder; }
         public void setDrawOrder(int drawOrder) { this.drawOrder = drawOrder; }
-        public float getRotation() { return rotation; }
-        public void setRotation(float rotation) { this.rotation = rotation; }
     }
 
     // ---- geometries ----
@@ -259,8 +241,8 @@ namespace GEPlugin
 
         internal KmlGeometryCoClass(string id, string type) : base(id, type) { }
 
-        public int getAltitudeMode() { return altitudeMode; }
         public void setAltitudeMode(int altitudeMode) { this.altitudeMode = altitudeMode; }
+
     }
 
     public class KmlPointCoClass : KmlGeometryCoClass
@@ -317,20 +299,16 @@ namespace GEPlugin
     {
         KmlCoordArrayCoClass getCoordinates();
         void setAltitudeMode(int altitudeMode);
-        void setTessellate(int tessellate);
     }
 
     public class KmlLineStringCoClass : KmlGeometryCoClass, IKmlLineString
     {
         private readonly KmlCoordArrayCoClass coordinates = new KmlCoordArrayCoClass();
-        private int tessellate;
 
         internal KmlLineStringCoClass(string id) : this(id, "KmlLineString") { }
         internal KmlLineStringCoClass(string id, string type) : base(id, type) { }
 
         public KmlCoordArrayCoClass getCoordinates() { return coordinates; }
-        public int getTessellate() { return tessellate; }
-        public void setTessellate(int tessellate) { this.tessellate = tessellate; }
     }
 
     public interface IKmlLinearRing : IKmlLineString { }
@@ -342,7 +320,6 @@ namespace GEPlugin
 
     public interface IKmlPolygon : IKmlGeometry
     {
-        IKmlLinearRing getOuterBoundary();
         void setOuterBoundary(IKmlLinearRing outerBoundary);
     }
 
@@ -352,7 +329,6 @@ namespace GEPlugin
 
         internal KmlPolygonCoClass(string id) : base(id, "KmlPolygon") { }
 
-        public IKmlLinearRing getOuterBoundary() { return outerBoundary; }
         public void setOuterBoundary(IKmlLinearRing outerBoundary) { this.outerBoundary = outerBoundary; }
     }
 
@@ -370,16 +346,11 @@ namespace GEPlugin
     {
         private int a = 255, b = 255, g = 255, r = 255;
 
-        public string get() { return string.Format("{0:x2}{1:x2}{2:x2}{3:x2}", a, b, g, r); }
         public void set(string color)
         {
             uint v = uint.Parse(color, NumberStyles.HexNumber);
             a = (int)(v >> 24); b = (int)((v >> 16) & 255); g = (int)((v >> 8) & 255); r = (int)(v & 255);
         }
-        public int getA() { return a; }
-        public int getB() { return b; }
-        public int getG() { return g; }
-        public int getR() { return r; }
         public void setA(int a) { this.a = a; }
         public void setB(int b) { this.b = b; }
         public void setG(int g) { this.g = g; }
@@ -391,13 +362,9 @@ namespace GEPlugin
         private double x, y;
         private int xUnits, yUnits;
 
-        public double getX() { return x; }
         public void setX(double x) { this.x = x; }
-        public double getY() { return y; }
         public void setY(double y) { this.y = y; }
-        public int getXUnits() { return xUnits; }
         public void setXUnits(int xUnits) { this.xUnits = xUnits; }
-        public int getYUnits() { return yUnits; }
         public void setYUnits(int yUnits) { this.yUnits = yUnits; }
     }
 
@@ -413,35 +380,27 @@ namespace GEPlugin
         private float scale = 1, heading;
         private readonly KmlVec2CoClass hotSpot = new KmlVec2CoClass();
 
-        public IKmlIcon getIcon() { return icon; }
         public void setIcon(IKmlIcon icon) { this.icon = icon; }
-        public float getScale() { return scale; }
         public void setScale(float scale) { this.scale = scale; }
-        public float getHeading() { return heading; }
-        public void setHeading(float heading) { this.heading = heading; }
         public KmlVec2CoClass getHotSpot() { return hotSpot; }
     }
 
     public class KmlLabelStyleCoClass : KmlColorStyleCoClass
     {
         private float scale = 1;
-        public float getScale() { return scale; }
         public void setScale(float scale) { this.scale = scale; }
     }
 
     public class KmlLineStyleCoClass : KmlColorStyleCoClass
     {
         private float width = 1;
-        public float getWidth() { return width; }
         public void setWidth(float width) { this.width = width; }
     }
 
     public class KmlPolyStyleCoClass : KmlColorStyleCoClass
     {
         private int fill = 1, outline = 1;
-        public int getFill() { return fill; }
         public void setFill(int fill) { this.fill = fill; }
-        public int getOutline() { return outline; }
         public void setOutline(int outline) { this.outline = outline; }
     }
 
@@ -449,10 +408,7 @@ namespace GEPlugin
     {
         private int displayMode;
         private string text = "";
-        public int getDisplayMode() { return displayMode; }
         public void setDisplayMode(int displayMode) { this.displayMode = displayMode; }
-        public string getText() { return text; }
-        public void setText(string text) { this.text = text ?? ""; }
     }
 
     public interface IKmlStyle : IKmlStyleSelector
@@ -499,15 +455,12 @@ namespace GEPlugin
 
         internal KmlStyleMapCoClass(string id) : base(id, "KmlStyleMap") { }
 
-        public KmlStyleCoClass getNormalStyle() { return normal; }
         public void setNormalStyle(KmlStyleCoClass style) { normal = style; }
-        public KmlStyleCoClass getHighlightStyle() { return highlight; }
         public void setHighlightStyle(KmlStyleCoClass style) { highlight = style; }
     }
 
     public interface IKmlIcon : IKmlObject
     {
-        string getHref();
         void setHref(string href);
     }
 
@@ -517,7 +470,6 @@ namespace GEPlugin
 
         internal KmlIconCoClass(string id) : base(id, "KmlIcon") { }
 
-        public string getHref() { return href; }
         public void setHref(string href) { this.href = href ?? ""; }
     }
 
@@ -586,8 +538,6 @@ namespace GEPlugin
         public void setHeading(double v) { heading = v; }
         public double getTilt() { return tilt; }
         public void setTilt(double v) { tilt = v; }
-        public double getRoll() { return roll; }
-        public void setRoll(double v) { roll = v; }
         public int getAltitudeMode() { return altitudeMode; }
         public void setAltitudeMode(int v) { altitudeMode = v; }
 
@@ -657,7 +607,6 @@ namespace GEPlugin
         public void setFlyToSpeed(double v) { Values["flyToSpeed"] = v; }
         public void setScrollWheelZoomSpeed(double v) { Values["scrollWheelZoomSpeed"] = v; }
         public void setUnitsFeetMiles(UNITS v) { Values["units"] = v; }
-        public void setTerrainExaggeration(double v) { Values["terrainExaggeration"] = v; }
     }
 
     public class GEControlCoClass
@@ -672,11 +621,6 @@ namespace GEPlugin
         private readonly Dictionary<string, bool> layers = new Dictionary<string, bool>();
 
         public void enableLayerById(string id, bool enable) { layers[id] = enable; }
-        public bool IsLayerEnabled(string id)
-        {
-            bool on;
-            return layers.TryGetValue(id, out on) && on;
-        }
     }
 
     public class GEGlobeCoClass : GEEventEmitterCoClass
@@ -688,8 +632,6 @@ namespace GEPlugin
     public class GEWindowCoClass : GEEventEmitterCoClass
     {
         private bool visible = true;
-        public bool getVisibility() { return visible; }
-        public void setVisibility(bool v) { visible = v; }
     }
 
     public class KmlMouseEventCoClass
@@ -726,9 +668,7 @@ namespace GEPlugin
         private KmlFeatureCoClass feature;
         private int maxWidth, minHeight;
 
-        public string getContentString() { return content; }
         public void setContentString(string s) { content = s ?? ""; }
-        public KmlFeatureCoClass getFeature() { return feature; }
         public void setFeature(KmlFeatureCoClass f) { feature = f; }
         public void setMaxWidth(int w) { maxWidth = w; }
         public void setMinHeight(int h) { minHeight = h; }
@@ -783,7 +723,6 @@ namespace GEPlugin
         private readonly GELayerRootCoClass layerRoot = new GELayerRootCoClass();
         private readonly GEGlobeCoClass globe = new GEGlobeCoClass();
         private readonly GEWindowCoClass window = new GEWindowCoClass();
-        private GEHtmlStringBalloonCoClass balloon;
         private bool killed;
 
         public GEFeatureContainerCoClass getFeatures() { CheckAlive(); return root.getFeatures(); }
@@ -795,13 +734,6 @@ namespace GEPlugin
         public GEGlobeCoClass getGlobe() { return globe; }
         public GEWindowCoClass getWindow() { return window; }
         public KmlObjectCoClass getElementById(string id) { return root.getElementById(id); }
-        public GEHtmlStringBalloonCoClass getBalloon() { return balloon; }
-        public void setBalloon(GEHtmlStringBalloonCoClass b)
-        {
-            bool closed = balloon != null && b == null;
-            balloon = b;
-            if (closed && eventGEPluginBalloonclose != null) eventGEPluginBalloonclose(this, 1);
-        }
         public void kill_() { killed = true; }
 
         public KmlIconCoClass createIcon(string id) { return new KmlIconCoClass(id); }
@@ -809,13 +741,9 @@ namespace GEPlugin
         public KmlStyleMapCoClass createStyleMap(string id) { return new KmlStyleMapCoClass(id); }
         public KmlPlacemarkCoClass createPlacemark(string id) { return new KmlPlacemarkCoClass(id); }
         public KmlPointCoClass createPoint(string id) { return new KmlPointCoClass(id); }
-        public KmlLineStringCoClass createLineString(string id) { return new KmlLineStringCoClass(id); }
         public KmlLinearRingCoClass createLinearRing(string id) { return new KmlLinearRingCoClass(id); }
         public KmlPolygonCoClass createPolygon(string id) { return new KmlPolygonCoClass(id); }
-        public KmlDocumentCoClass createDocument(string id) { return new KmlDocumentCoClass(id); }
-        public KmlFolderCoClass createFolder(string id) { return new KmlFolderCoClass(id); }
         public KmlScreenOverlayCoClass createScreenOverlay(string id) { return new KmlScreenOverlayCoClass(id); }
-        public KmlLookAtCoClass createLookAt(string id) { return new KmlLookAtCoClass(id); }
         public KmlCameraCoClass createCamera(string id) { return new KmlCameraCoClass(id); }
         public GEHtmlStringBalloonCoClass createHtmlStringBalloon(string id) { return new GEHtmlStringBalloonCoClass(); }
 
@@ -929,7 +857,6 @@ namespace GEPlugin
                 case "LinearRing":
                     KmlLineStringCoClass ls = e.LocalName == "LineString" ? new KmlLineStringCoClass(id) : new KmlLinearRingCoClass(id);
                     ls.setAltitudeMode(AltitudeMode(Child(e, "altitudeMode")));
-                    ls.setTessellate(Child(e, "tessellate") == "1" ? 1 : 0);
                     foreach (double[] c3 in ParseCoordinates(Child(e, "coordinates")))
                         ls.getCoordinates().pushLatLngAlt(c3[0], c3[1], c3[2]);
                     return ls;
@@ -973,14 +900,11 @@ namespace GEPlugin
         {
             string name = Child(e, "name");
             if (name != null) f.setName(name);
-            string description = Child(e, "description");
-            if (description != null) f.setDescription(description);
             string visibility = Child(e, "visibility");
             if (visibility != null) f.setVisibility(visibility == "0" ? 0 : 1);
             string styleUrl = Child(e, "styleUrl");
             if (styleUrl != null)
             {
-                f.setStyleUrl(styleUrl);
                 KmlStyleSelectorCoClass s;
                 if (styles.TryGetValue(styleUrl, out s)) f.setStyleSelector(s);
             }

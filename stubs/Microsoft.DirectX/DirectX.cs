@@ -54,11 +54,6 @@ namespace Microsoft.DirectX
             Matrix m = Identity; m.M41 = x; m.M42 = y; m.M43 = z; return m;
         }
 
-        public static Matrix Scaling(float x, float y, float z)
-        {
-            Matrix m = Identity; m.M11 = x; m.M22 = y; m.M33 = z; return m;
-        }
-
         public static Matrix LookAtLH(Vector3 eye, Vector3 at, Vector3 up)
         {
             Vector3 z = Vector3.Normalize(at - eye);
@@ -97,32 +92,6 @@ namespace Microsoft.DirectX
             return m;
         }
 
-        public static Matrix Multiply(Matrix a, Matrix b)
-        {
-            float[,] x = a.ToArray(), y = b.ToArray(), r = new float[4, 4];
-            for (int i = 0; i < 4; i++)
-                for (int j = 0; j < 4; j++)
-                    for (int k = 0; k < 4; k++)
-                        r[i, j] += x[i, k] * y[k, j];
-            return FromArray(r);
-        }
-
-        public static Matrix operator *(Matrix a, Matrix b) { return Multiply(a, b); }
-
-        private float[,] ToArray()
-        {
-            return new float[,] { { M11, M12, M13, M14 }, { M21, M22, M23, M24 }, { M31, M32, M33, M34 }, { M41, M42, M43, M44 } };
-        }
-
-        private static Matrix FromArray(float[,] r)
-        {
-            Matrix m;
-            m.M11 = r[0, 0]; m.M12 = r[0, 1]; m.M13 = r[0, 2]; m.M14 = r[0, 3];
-            m.M21 = r[1, 0]; m.M22 = r[1, 1]; m.M23 = r[1, 2]; m.M24 = r[1, 3];
-            m.M31 = r[2, 0]; m.M32 = r[2, 1]; m.M33 = r[2, 2]; m.M34 = r[2, 3];
-            m.M41 = r[3, 0]; m.M42 = r[3, 1]; m.M43 = r[3, 2]; m.M44 = r[3, 3];
-            return m;
-        }
     }
 }
 
@@ -236,8 +205,6 @@ namespace Microsoft.DirectX.Direct3D
             level0 = new Surface(width, height);
         }
 
-        public Surface GetSurfaceLevel(int level) { return level0; }
-        public SurfaceDescription GetLevelDescription(int level) { return level0.Description; }
     }
 
     public class VertexBuffer : Resource
@@ -247,7 +214,6 @@ namespace Microsoft.DirectX.Direct3D
         public VertexBuffer(Type typeVertexType, int numVerts, Device device, Usage usage, VertexFormats vertexFormat, Pool pool) { }
 
         public void SetData(object data, int lockAtOffset, LockFlags flags) { this.data = data as Array; }
-        public Array Data { get { return data; } }
     }
 
     public static class CustomVertex
