@@ -2,7 +2,8 @@
 // tlbimp from the plug-in, not served anywhere). Only the members the program calls, over an in-memory
 // object model: what is created, appended, parsed or set is kept and read back. Nothing is rendered; the
 // globe has no terrain (ground altitude 0). The page that hands the plug-in to
-// GooglePlug.JSInitSuccessCallback_ is the host's part (a test or a short example here).
+// GooglePlug.JSInitSuccessCallback_ is the host's part (a test or a short example here); the host also
+// sends the user's mouse events through DispatchMouseEvent, as the plug-in does.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
