@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Data.Track;
 using Video.INF;
 
@@ -12,8 +13,9 @@ namespace Video
     /// <summary>
     /// Makes the snapshot image (VideoSnapShotPath) of each route's video, one route after the
     /// other on a background thread. A video that cannot be read gets an empty snapshot file and
-    /// the route is marked VideoBroken. Frames are not decoded here (no media library): the
-    /// snapshot is a blank frame of the video's size.
+    /// the route is marked VideoBroken, on the main window's thread (the route's change event
+    /// reaches the windows). Frames are not decoded here (no media library): the snapshot is a
+    /// blank frame of the video's size.
     /// </summary>
     public class TrackVideoShot
     {
@@ -62,7 +64,12 @@ namespace Video
             if (media == null)
             {
                 File.WriteAllBytes(t.VideoSnapShotPath, new byte[0]);
-                t.VideoBroken = true;
+                MethodInvoker markBroken = delegate { t.VideoBroken = true; };
+                Form main = Program.MainForm;
+                if (main != null && main.IsHandleCreated && main.InvokeRequired)
+                    main.Invoke(markBroken);
+                else
+                    markBroken();
                 return;
             }
 
