@@ -28,11 +28,6 @@ namespace TrackEditor
                 videoPoints.Add((VideoPoint)p.Clone());
         }
 
-        public string Name
-        {
-            get { return name; }
-        }
-
         /// <summary>
         /// Puts the route's points back as they were in this step (copies, so the step stays as it is).
         /// </summary>

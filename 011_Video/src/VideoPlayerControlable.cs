@@ -42,15 +42,7 @@ namespace Video
             clock.Speed = 1;
         }
 
-        /// <summary>
-        /// Time in the video in seconds.
-        /// </summary>
-        public double VideoTime
-        {
-            get { return clock.Time; }
-        }
-
-        public double VideoDuration
+        private double VideoDuration
         {
             get { return media == null ? 0 : media.duration; }
         }

@@ -14,12 +14,10 @@ namespace Video.D3DFull
     {
         protected RectangleF rect;
         protected Device device;
-        protected Rectangle controlRect;
         private bool drawElementEnabled = true;
 
         public SceneControlFormElement(Rectangle controlRect, RectangleF elementRect, Device d)
         {
-            this.controlRect = controlRect;
             device = d;
             rect = new RectangleF(elementRect.Left * 2 - 1, elementRect.Top * 2 - 1, elementRect.Width * 2, elementRect.Height * 2);
         }

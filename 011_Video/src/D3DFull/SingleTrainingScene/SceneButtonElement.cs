@@ -22,7 +22,6 @@ namespace Video.D3DFull.SingleTrainingScene
         private CustomVertex.PositionColoredTextured[] vertices;
         private VertexBuffer vertexBuffer;
         private bool focused;
-        private SceneButtonType type;
 
         public event EventHandler OnClick;
 
@@ -41,17 +40,11 @@ namespace Video.D3DFull.SingleTrainingScene
             Reset(elementRect, t);
         }
 
-        public SceneButtonType ButtonType
-        {
-            get { return type; }
-        }
-
         /// <summary>
         /// Moves the button (rNew in 0..1 control fractions) and loads the bitmaps of the type.
         /// </summary>
         public void Reset(RectangleF rNew, SceneButtonType t)
         {
-            type = t;
             if (texButton != null)
                 texButton.Dispose();
             if (texButtonFocused != null)
