@@ -82,7 +82,9 @@ namespace SelraNia.Tests.Data
         [Fact]
         public void RecordSavedIntoStoreFolderIsLoadedByManager()
         {
+            string root = TestData.Root;
             string folder = TrainingRecord.GetRecordFolder(TrainingRecord.TrainingRecordStoreType.OutBox);
+            Assert.StartsWith(root, folder);
             Directory.CreateDirectory(folder);
 
             TrainingRecord r = new TrainingRecord();
