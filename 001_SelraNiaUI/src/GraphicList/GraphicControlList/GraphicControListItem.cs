@@ -1,3 +1,5 @@
+using SelraNia.UI.Panels;
+
 namespace SelraNia.UI.GraphicList.GraphicControlList
 {
     public class GraphicControListItem : GraphicListItem
