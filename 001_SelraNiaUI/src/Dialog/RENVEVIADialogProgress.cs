@@ -88,7 +88,7 @@ namespace SelraNia.UI.Dialog
             // give Left 350.
             this.Top = bounds.Top + (bounds.Height - this.Height) / 2;
             this.Left = bounds.Left + (bounds.Width - this.Width) / 2;
-            this.Icon = Resource.univetsystem3;
+            this.Icon = SelraNia.Resource.univetsystem3;
         }
 
         public string DialogTitle

@@ -17,7 +17,7 @@ namespace SelraNia.UI.Dialog
         public RENVEVIADialogTextInput()
         {
             InitializeComponent();
-            this.Icon = Resource.univetsystem3;
+            this.Icon = SelraNia.Resource.univetsystem3;
         }
 
         /// <summary>

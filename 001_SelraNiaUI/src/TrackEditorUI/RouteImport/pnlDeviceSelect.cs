@@ -249,7 +249,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteImport
             dbClose.DialogTitle = DataImportUIResource.Closing;
             dbClose.DialogText = DataImportUIResource.ReallyClose;
             dbClose.DialogHelpText = DataImportUIResource.ClosingHelpText;
-            dbClose.DialogButtonsFormat = (RENVEVIADialogButton.BUTTON_NO | RENVEVIADialogButton.BUTTON_YES);
+            dbClose.DialogButtonsFormat = (RENVEVIADialogButton.No | RENVEVIADialogButton.Yes);
 
             if (dbClose.ShowDialog() == DialogResult.Yes)
                 this.CallEnd();

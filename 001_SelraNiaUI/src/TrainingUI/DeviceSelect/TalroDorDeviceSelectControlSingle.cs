@@ -389,7 +389,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect
                     dialog.DialogText = Resource.NoDeviceSelectText;
                     dialog.DialogHelpText = Resource.NoDeviceSelectHelp;
                     dialog.Text = Resource.NoDeviceSelectTitle;
-                    dialog.DialogButtonsFormat = RENVEVIADialogButton.YesNo;
+                    dialog.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
                     dialog.ShowDialog(Program.MainForm);
                     Program.MainForm.BringToFront();                   
                     Program.MainForm.Activate();
@@ -415,7 +415,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect
                     dialog.DialogText = Resource.NextDeviceNotSelectedText;
                     dialog.DialogHelpText = Resource.NextDeviceNotSelectedHelp;
                     dialog.Text = Resource.NextDeviceNotSelectedTitle;
-                    dialog.DialogButtonsFormat = RENVEVIADialogButton.YesNo;
+                    dialog.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
                     dialog.ShowDialog(Program.MainForm);
                     Program.MainForm.BringToFront();
                     Program.MainForm.Activate();
@@ -539,7 +539,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect
                 dialog.DialogText = Resource.NextDeviceSelectText;
                 dialog.DialogHelpText = Resource.NextDeviceSelectHelp;
                 dialog.Text = Resource.NextDeviceSelectTitle;
-                dialog.DialogButtonsFormat = RENVEVIADialogButton.YesNo2;
+                dialog.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
                 dialog.ShowDialog(Program.MainForm);                
                 Program.MainForm.BringToFront();
                 Program.MainForm.Activate();

@@ -366,7 +366,7 @@ namespace SelraNia.UI.TrainingUI.Section
                 if (!iAmAutor)
                 {
                     RENVEVIADialog dialog = new RENVEVIADialog();
-                    dialog.DialogButtonsFormat = RENVEVIADialogButton.YesNo;
+                    dialog.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
                     dialog.DialogTitle = Resource.WorkoutEditableForAutorTitle;
                     dialog.Text = Resource.WorkoutEditableForAutorTitle;
                     dialog.DialogText = Resource.WorkoutEditableForAutorText;
@@ -434,7 +434,7 @@ namespace SelraNia.UI.TrainingUI.Section
                 RENVEVIADialog dialog = new RENVEVIADialog();
                 dialog.DialogTitle = Resource.DeleteQTitle;
                 dialog.Text = Resource.DeleteQTitle;
-                dialog.DialogButtonsFormat = RENVEVIADialogButton.YesNo;
+                dialog.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
                 dialog.DialogText = Resource.DeleteQText;
                 dialog.DialogHelpText = Resource.DeleteQHelp;
                 dialog.ShowDialog(Program.MainForm);

@@ -299,7 +299,7 @@ namespace SelraNia.UI.TrainingUI.UserDevicePairing
                 if (j.Joule_Status == TalroDorDevice.CONNECTION_STATUS.CONNECTED)
                     continue;
                 RENVEVIADialog dialog = new RENVEVIADialog();
-                dialog.DialogButtonsFormat = RENVEVIADialogButton.YEL;
+                dialog.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
                 dialog.DialogTitle = Resource.JouleNotConnectedTitle;
                 dialog.DialogText = Resource.JouleNotConnectedText;
                 dialog.DialogHelpText = Resource.JouleNotConnectedHelp;

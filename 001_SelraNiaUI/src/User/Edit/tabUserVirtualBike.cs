@@ -205,7 +205,7 @@ namespace SelraNia.UI.User.Edit
             dlg.DialogText = Resource.DeleteBikeQText;
             dlg.DialogHelpText = Resource.DeleteBikeQHelp;
             dlg.Text = Resource.DeleteBikeQTitle;
-            dlg.DialogButtonsFormat = RENVEVIADialogButton.yesNo;
+            dlg.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
 
             dlg.ShowDialog(ParentForm);
             if (dlg.DialogResult != DialogResult.Yes)
@@ -296,7 +296,7 @@ namespace SelraNia.UI.User.Edit
             dlg.Text = Resource.AddBikeNameTitle;
             dlg.DialogText = Resource.AddBikeNameText;
             dlg.DialogHelpText = Resource.AddBikeNameHelp;
-            dlg.DialogButtonsFormat = RENVEVIADialogButton.okCancel;
+            dlg.DialogButtonsFormat = (RENVEVIADialogButton.OK | RENVEVIADialogButton.Cancel);
             
             dlg.ShowDialog(ParentForm);
             ParentForm.BringToFront();

@@ -409,7 +409,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect.ANT
 						dlgS.DialogText = Resource.LowEndUpgradeText;
 						dlgS.DialogHelpText = Resource.LowEndUpgradeHelp;
 						dlgS.Text = Resource.LowEndUpgradeTitle;
-						dlgS.DialogButtonsFormat = RENVEVIADialogButton.NoYes;
+						dlgS.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
 						dlgS.ShowDialog(Program.MainForm);
 						// The main form is brought back to the front after each modal dialog.
 						Program.MainForm.BringToFront();
@@ -441,7 +441,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect.ANT
 					dlgEnd.DialogText = DeviceSelect.Resource.NoDeviceSelectText;
 					dlgEnd.DialogHelpText = DeviceSelect.Resource.NoDeviceSelectHelp;
 					dlgEnd.Text = DeviceSelect.Resource.NoDeviceSelectTitle;
-					dlgEnd.DialogButtonsFormat = RENVEVIADialogButton.NoYes;
+					dlgEnd.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
 					dlgEnd.ShowDialog(Program.MainForm);
 					Program.MainForm.BringToFront();
 					Program.MainForm.Activate();
@@ -464,7 +464,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect.ANT
 					dlgEnd.DialogText = DeviceSelect.Resource.NextDeviceNotSelectedText;
 					dlgEnd.DialogHelpText = DeviceSelect.Resource.NextDeviceNotSelectedHelp;
 					dlgEnd.Text = DeviceSelect.Resource.NextDeviceNotSelectedTitle;
-					dlgEnd.DialogButtonsFormat = RENVEVIADialogButton.NoYes;
+					dlgEnd.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
 					dlgEnd.ShowDialog(Program.MainForm);
 					Program.MainForm.BringToFront();
 					Program.MainForm.Activate();
@@ -549,7 +549,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect.ANT
                 dlgYesNo.DialogText = DeviceSelect.Resource.NextDeviceSelectText;
                 dlgYesNo.DialogHelpText = DeviceSelect.Resource.NextDeviceSelectHelp;
                 dlgYesNo.Text = DeviceSelect.Resource.NextDeviceSelectTitle;
-                dlgYesNo.DialogButtonsFormat = RENVEVIADialogButton.Yes_Multi;
+                dlgYesNo.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
                 dlgYesNo.ShowDialog(Program.MainForm);
                 Program.MainForm.BringToFront();
                 Program.MainForm.Activate();

@@ -1,0 +1,116 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace SelraNia.UI.Dialog
+{
+    /// <summary>
+    /// Wait dialog with a sliding bar, run with its own message loop on a separate thread (like
+    /// RENVEVIADialogProgress) so it keeps moving while the calling thread is busy.
+    /// </summary>
+    public class RENVEVIADialogWait : RENVEVIADialog, ISCGWaitDialog
+    {
+        private static string initTitle;
+        private static string initText;
+        private static string initHelp;
+        private static RENVEVIADialogWait retDialog = null;
+
+        protected WaitSlider slider;
+        private float percFinish = 0;
+
+        public event EventHandler Storno;
+
+        public RENVEVIADialogWait()
+            : base()
+        {
+            this.slider = new WaitSlider();
+            this.slider.Name = "slider";
+            this.slider.Location = new Point(12, 166);
+            this.slider.Size = new Size(396, 18);
+            this.slider.WaitProgress = true;
+            this.pnlTabBody.Controls.Add(this.slider);
+            this.btnCancel.Click += new EventHandler(btnCancel_Storno);
+            this.DialogButtonsFormat = RENVEVIADialogButton.None;
+            this.ControlBox = false;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Name = "RENVEVIADialogWait";
+        }
+
+        public float PercFinish
+        {
+            get { return percFinish; }
+            set { percFinish = value; }
+        }
+
+        void btnCancel_Storno(object sender, EventArgs e)
+        {
+            if (Storno != null)
+                Storno(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Thread entry: the texts come through the statics; ShowDialog blocks this thread until
+        /// the dialog is disposed.
+        /// </summary>
+        private static void Init()
+        {
+            RENVEVIADialogWait dialog = new RENVEVIADialogWait();
+            dialog.DialogHelpText = initHelp;
+            dialog.DialogText = initText;
+            dialog.DialogTitle = initTitle;
+            dialog.Text = initTitle;
+            retDialog = dialog;
+            dialog.ShowDialog();
+        }
+
+        public static RENVEVIADialogWait ShowInDifferentThread(string dTitle, string dText, string dHelpText)
+        {
+            initTitle = dTitle;
+            initText = dText;
+            initHelp = dHelpText;
+            retDialog = null;
+            Thread tr = new Thread(Init);
+            tr.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
+            tr.IsBackground = true;
+            tr.SetApartmentState(ApartmentState.STA);
+            tr.Start();
+            while (retDialog == null) Thread.Sleep(10);
+            return retDialog;
+        }
+
+        private static void DisposeCall(object sender, EventArgs e)
+        {
+            ((RENVEVIADialogWait)sender).Dispose();
+        }
+
+        /// <summary>
+        /// Waits up to about 250 ms for the window to exist, then has the dialog's thread dispose it.
+        /// </summary>
+        public static void DisposeInDifferentThread(RENVEVIADialogWait dialog)
+        {
+            if (dialog == null || dialog.IsDisposed) return;
+            int count = 0;
+            while (!dialog.IsHandleCreated && count < 5)
+            {
+                Thread.Sleep(50);
+                count++;
+            }
+            try
+            {
+                if (dialog.IsHandleCreated)
+                    dialog.BeginInvoke(new EventHandler(DisposeCall), new object[] { dialog, null });
+                else
+                    dialog.Visible = false;
+            }
+            catch
+            {
+                try
+                {
+                    dialog.Visible = false;
+                }
+                catch { }
+            }
+        }
+    }
+}
