@@ -9,10 +9,10 @@ namespace SelraNia.UI.DeviceUI
         public tabDevicesErgoLine()
         {
             InitializeComponent();
-            chkFind.Checked = UI.ProgramSettings.Default.ErgoLineFindEnabled;
+            chkFind.Checked = ProgramSettings.Default.ErgoLineFindEnabled;
             // Throws ArgumentOutOfRangeException if the stored timeout falls outside the control's
             // 5 to 90 range set in InitializeComponent.
-            upTimeOut.Value = UI.ProgramSettings.Default.ErgoLineFindTimeout;
+            upTimeOut.Value = ProgramSettings.Default.ErgoLineFindTimeout;
             // chkFind is wired to Click, so setting Checked above raises nothing; call the handler
             // directly so the timeout's enabled state matches.
             chkFind_CheckedChanged(null, null);
@@ -22,9 +22,9 @@ namespace SelraNia.UI.DeviceUI
 
         public void Save()
         {
-            UI.ProgramSettings.Default.ErgoLineFindTimeout = (int)upTimeOut.Value;
-            UI.ProgramSettings.Default.ErgoLineFindEnabled = chkFind.Checked;
-            UI.ProgramSettings.Default.Save();
+            ProgramSettings.Default.ErgoLineFindTimeout = (int)upTimeOut.Value;
+            ProgramSettings.Default.ErgoLineFindEnabled = chkFind.Checked;
+            ProgramSettings.Default.Save();
         }
 
         public event System.EventHandler onCancel;

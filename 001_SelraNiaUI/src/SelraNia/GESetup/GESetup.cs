@@ -92,14 +92,14 @@ namespace SelraNia.GESetup
             // GE_InstallAbort works as a crash guard across runs: it is set and saved before any
             // work and cleared only at the end, so if a previous start died partway through, every
             // later call returns here until the setting is cleared some other way.
-            if (Properties.Settings.Default.GE_InstallAbort)
+            if (Settings.Default.GE_InstallAbort)
             {
                 return;
             }
             // Saving before the drive scan and interop build is what makes the guard work; holding
             // the flag only in memory would be lost with the crash it is meant to detect.
-            Properties.Settings.Default.GE_InstallAbort = true;
-            Properties.Settings.Default.Save();
+            Settings.Default.GE_InstallAbort = true;
+            Settings.Default.Save();
             
             // check our stored setting against code
             try
@@ -107,7 +107,7 @@ namespace SelraNia.GESetup
                 // The configured minimum is accepted only when it has exactly as many parts as
                 // MIN_GE_VERSION_CONST and every part parses; otherwise the built-in 7.0.2.8415 is
                 // used.
-                string[] strSplit = Properties.Settings.Default.GE_MinimumVersion.Split(new char[] { '.' });
+                string[] strSplit = Settings.Default.GE_MinimumVersion.Split(new char[] { '.' });
                 MIN_GE_VERSION = new int[strSplit.Length];
                 if (strSplit.Length == MIN_GE_VERSION_CONST.Length)
                 {
@@ -145,8 +145,8 @@ namespace SelraNia.GESetup
             // for all GE version fails, I've alway specified 4210
             if (GESetup.startUpVersion != 4210)
             {
-                Properties.Settings.Default.GE_ManualSetUp = true;
-                Properties.Settings.Default.Save();
+                Settings.Default.GE_ManualSetUp = true;
+                Settings.Default.Save();
             }
 
             // collection of all drives on the system
@@ -331,8 +331,8 @@ namespace SelraNia.GESetup
 
                 // check if we need to set up interop
                 // latter condition only true if people hate us
-                if (Properties.Settings.Default.GE_InterOP_version.CompareTo(versions[dir]) != 0 ||
-                    Properties.Settings.Default.GE_ManualSetUp)
+                if (Settings.Default.GE_InterOP_version.CompareTo(versions[dir]) != 0 ||
+                    Settings.Default.GE_ManualSetUp)
                 {
                     try
                     {
@@ -361,9 +361,9 @@ namespace SelraNia.GESetup
                         // setup is set.
                         p.WaitForExit(5000);
                         GESetup.needUpdate = false;
-                        Properties.Settings.Default.GE_ManualSetUp = false;
-                        Properties.Settings.Default.GE_InterOP_version = versions[dir];
-                        Properties.Settings.Default.Save();
+                        Settings.Default.GE_ManualSetUp = false;
+                        Settings.Default.GE_InterOP_version = versions[dir];
+                        Settings.Default.Save();
                     }
                     catch (Exception ex) 
                     {
@@ -376,8 +376,8 @@ namespace SelraNia.GESetup
             }
             // This point is reached only when no exception escapes above; it re-enables loading on
             // the next start.
-            Properties.Settings.Default.GE_InstallAbort = false;
-            Properties.Settings.Default.Save();
+            Settings.Default.GE_InstallAbort = false;
+            Settings.Default.Save();
         }
     }
 }
