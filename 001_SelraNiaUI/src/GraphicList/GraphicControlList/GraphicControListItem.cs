@@ -1,5 +1,3 @@
-using SelraNia.UI.Panels;
-
 namespace SelraNia.UI.GraphicList.GraphicControlList
 {
     public class GraphicControListItem : GraphicListItem

@@ -13,11 +13,11 @@ namespace SelraNia.UI.TrainingUI.Profile
         protected GoogleEarth.GEObjects.GETraining.GETrainingTrack GETrack;
         protected SelraNia.UI.TrainingUI.TrackSelect.TrackSelectControl tracksPanel;
         protected GoogleEarth.GEObjects.GETraining.GEProfileTrainingCamera camera;
-        protected SelraNia.UI.Panels.GraphicControl pnlTraining;
+        protected SelraNia.UI.GraphicControl pnlTraining;
         protected SelraNia.UI.TrainingUI.ModeSelect.ModeSelectPanel pnlModeSelect;
         protected SelraNia.UI.TrainingUI.Profile.VirtualPartner.partnerSelectControl pnlPartner;        
         protected TrainingInitProgressPanel initPanel;
-        protected SelraNia.UI.Panels.GraphicControl pnlExit;
+        protected SelraNia.UI.GraphicControl pnlExit;
         protected SelraNia.UI.TrainingUI.Calibration.CalibrationChoise pnlCalib;
 
         public GoogleEarth.GEObjects.GETraining.GEProfileTrainingCamera Camera

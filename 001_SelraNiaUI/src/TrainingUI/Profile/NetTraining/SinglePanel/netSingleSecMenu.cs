@@ -7,7 +7,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
     /// <summary>
     /// Menu 
     /// </summary>
-    public partial class netSingleSecMenu : SelraNia.UI.Panels.GraphicControl, ISecondarWinMenu
+    public partial class netSingleSecMenu : SelraNia.UI.GraphicControl, ISecondarWinMenu
     {
         #region Events
         event EventHandler closeHandler;

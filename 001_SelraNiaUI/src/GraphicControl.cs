@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace SelraNia.UI.Panels
+namespace SelraNia.UI
 {
     /// <summary>
     /// User control that paints itself double buffered; the base of the program's screens.

@@ -1,4 +1,4 @@
-namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
+namespace SelraNia.UI.TrainingUI.Section.TrainingProgress.Settings
 {
     /// <summary>
     /// Settings of an interval workout ride.
