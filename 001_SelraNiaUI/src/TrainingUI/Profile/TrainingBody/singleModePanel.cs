@@ -227,11 +227,11 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
 			// Label rectangles are offset by pnlMiddle.Left because the labels are children of the
 			// middle panel, not of this control.
 			GraphicLabel.DrawInto(new PaintEventArgs(gr, new Rectangle(pnlMiddle.Left + lbVideo.Left, lbVideo.Top,
-				lbVideo.Width, lbVideo.Height)), lbVideo.LabelText, lbVideo.Font, GraphicLabelBackTextFormat.Up_Down | GraphicLabelBackTextFormat.Left_Right,
+				lbVideo.Width, lbVideo.Height)), lbVideo.LabelText, lbVideo.Font, (GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN) | (GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT),
 				true, Color.Gold, Color.Black, sf);
 
 			GraphicLabel.DrawInto(new PaintEventArgs(gr, new Rectangle(pnlMiddle.Left + lbGoogle.Left, lbGoogle.Top,
-				lbGoogle.Width, lbGoogle.Height)), lbGoogle.LabelText, lbGoogle.Font, GraphicLabelBackTextFormat.Up_Down | GraphicLabelBackTextFormat.Left_Right,
+				lbGoogle.Width, lbGoogle.Height)), lbGoogle.LabelText, lbGoogle.Font, (GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN) | (GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT),
 				true, Color.White, Color.Black, sf);
 
 			gr.Dispose();
@@ -262,11 +262,11 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
 			sf.Alignment = StringAlignment.Center;
 
 			GraphicLabel.DrawInto(new PaintEventArgs(gr, new Rectangle(pnlMiddle.Left + lbVideo.Left, lbVideo.Top,
-				lbVideo.Width, lbVideo.Height)), lbVideo.LabelText, lbVideo.Font, GraphicLabelBackTextFormat.Up_Down | GraphicLabelBackTextFormat.Left_Right,
+				lbVideo.Width, lbVideo.Height)), lbVideo.LabelText, lbVideo.Font, (GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN) | (GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT),
 				true,Color.Gold, Color.Black, sf );
 
 			GraphicLabel.DrawInto(new PaintEventArgs(gr, new Rectangle(pnlMiddle.Left + lbGoogle.Left, lbGoogle.Top,
-				lbGoogle.Width, lbGoogle.Height)), lbGoogle.LabelText, lbGoogle.Font, GraphicLabelBackTextFormat.Up_Down | GraphicLabelBackTextFormat.Left_Right,
+				lbGoogle.Width, lbGoogle.Height)), lbGoogle.LabelText, lbGoogle.Font, (GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN) | (GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT),
 				true, Color.Gold, Color.Black, sf);
 
 			gr.Dispose();
