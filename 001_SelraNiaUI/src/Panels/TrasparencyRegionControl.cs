@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 
@@ -42,7 +43,8 @@ namespace SelraNia.UI.Panels
             {
                 try
                 {
-                    DrawToBitmap(bmp, new Rectangle(0, 0, Width, Height));
+                    using (Graphics g = Graphics.FromImage(bmp))
+                        PaintInto(this, g, Point.Empty);
                 }
                 catch (Exception)
                 {
@@ -51,6 +53,28 @@ namespace SelraNia.UI.Panels
                     return;
                 }
                 Region = RegionFromBitmap(bmp, BackColor);
+            }
+        }
+
+        /// <summary>
+        /// Paints the control and its shown children, back to front, at offset on g.
+        /// </summary>
+        private void PaintInto(Control c, Graphics g, Point offset)
+        {
+            GraphicsState state = g.Save();
+            g.TranslateTransform(offset.X, offset.Y);
+            Rectangle area = new Rectangle(0, 0, c.Width, c.Height);
+            g.IntersectClip(area);
+            PaintEventArgs pe = new PaintEventArgs(g, area);
+            InvokePaintBackground(c, pe);
+            InvokePaint(c, pe);
+            g.Restore(state);
+            for (int i = c.Controls.Count - 1; i >= 0; i--)
+            {
+                Control child = c.Controls[i];
+                if (!child.Visible || child.Width <= 0 || child.Height <= 0)
+                    continue;
+                PaintInto(child, g, new Point(offset.X + child.Left, offset.Y + child.Top));
             }
         }
 
