@@ -129,7 +129,7 @@ namespace SelraNia.UI.CountryList
                         {
                             try
                             {
-                                Image img = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + @"flags\" + piCount.ToString() + ".png");
+                                Image img = Image.FromFile(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "flags"), piCount.ToString() + ".png"));
                                 lstImages.Images.Add(piCount.ToString(), img);
                             }
                             catch
