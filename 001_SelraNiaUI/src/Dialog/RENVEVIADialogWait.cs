@@ -18,6 +18,7 @@ namespace SelraNia.UI.Dialog
 
         protected WaitSlider slider;
         private float percFinish = 0;
+        private volatile bool closeRequested = false;
 
         public event EventHandler Storno;
 
@@ -49,9 +50,17 @@ namespace SelraNia.UI.Dialog
                 Storno(this, EventArgs.Empty);
         }
 
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            // Closed before its window was up.
+            if (closeRequested)
+                Close();
+        }
+
         /// <summary>
         /// Thread entry: the texts come through the statics; ShowDialog blocks this thread until
-        /// the dialog is disposed.
+        /// the dialog is closed, then the dialog is disposed and the thread ends.
         /// </summary>
         private static void Init()
         {
@@ -62,6 +71,7 @@ namespace SelraNia.UI.Dialog
             dialog.Text = initTitle;
             retDialog = dialog;
             dialog.ShowDialog();
+            dialog.Dispose();
         }
 
         public static RENVEVIADialogWait ShowInDifferentThread(string dTitle, string dText, string dHelpText)
@@ -79,37 +89,27 @@ namespace SelraNia.UI.Dialog
             return retDialog;
         }
 
-        private static void DisposeCall(object sender, EventArgs e)
+        private static void CloseCall(object sender, EventArgs e)
         {
-            ((RENVEVIADialogWait)sender).Dispose();
+            ((RENVEVIADialogWait)sender).Close();
         }
 
         /// <summary>
-        /// Waits up to about 250 ms for the window to exist, then has the dialog's thread dispose it.
+        /// Has the dialog's thread close the dialog, which then disposes it; a dialog whose window
+        /// is not up yet closes as soon as it is shown.
         /// </summary>
         public static void DisposeInDifferentThread(RENVEVIADialogWait dialog)
         {
             if (dialog == null || dialog.IsDisposed) return;
-            int count = 0;
-            while (!dialog.IsHandleCreated && count < 5)
-            {
-                Thread.Sleep(50);
-                count++;
-            }
+            dialog.closeRequested = true;
             try
             {
                 if (dialog.IsHandleCreated)
-                    dialog.BeginInvoke(new EventHandler(DisposeCall), new object[] { dialog, null });
-                else
-                    dialog.Visible = false;
+                    dialog.BeginInvoke(new EventHandler(CloseCall), new object[] { dialog, EventArgs.Empty });
             }
-            catch
+            catch (InvalidOperationException)
             {
-                try
-                {
-                    dialog.Visible = false;
-                }
-                catch { }
+                // The window went away meanwhile.
             }
         }
     }

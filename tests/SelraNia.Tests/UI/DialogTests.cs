@@ -4,6 +4,7 @@ using Xunit;
 
 namespace SelraNia.Tests.UI
 {
+    [Collection("UI")]
     public class DialogTests
     {
         static DialogResult PressInShownDialog(RENVEVIADialog dlg, string button)

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace SelraNia.Tests.UI
 {
+    [Collection("UI")]
     public class GraphicListTests
     {
         class ClickableColumn : GraphicListColumn

@@ -4,6 +4,7 @@ using Xunit;
 
 namespace SelraNia.Tests.UI
 {
+    [Collection("UI")]
     public class SettingsTests
     {
         [Fact]

@@ -3,6 +3,7 @@ using Xunit;
 
 namespace SelraNia.Tests.UI
 {
+    [Collection("UI")]
     public class WizzardTests
     {
         [Fact]
