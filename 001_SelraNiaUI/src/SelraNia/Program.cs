@@ -37,6 +37,7 @@ namespace SelraNia
         private static Data.Record.TrainingRecordManager recordManager = null;
         static ProgramErrorManager errorManager = null;
         private static Training.Section.SectionsProfileList sectionProfiles = null;
+        private static PASync.PowerAgentSynchronization paSync = null;
         private static UI.KeysController keysConroller = null;
         static List<int> errorFilter = new List<int>();
         private static bool frstUIStart = false;
@@ -329,7 +330,11 @@ namespace SelraNia
 
             ProgramError error = new ProgramError(usrMsg, origException, moduleName, startTime, VNumber);
             error.StackTrace = stack;
-            errorManager.ContainsError(error);
+            if (!errorManager.ContainsError(error))
+            {
+                errorManager.Errors.Add(error);
+                errorManager.Save();
+            }
 
             if (!string.IsNullOrEmpty(usrMsg))
                 MessageBox.Show(usrMsg, System.Windows.Forms.Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -424,6 +429,10 @@ namespace SelraNia
 
             Thread.CurrentThread.CurrentUICulture = ProgramSettings.Default.LangCode;
             NetSync.Program.ProgramCulture = ProgramSettings.Default.LangCode;
+            if (!String.IsNullOrEmpty(ProgramSettings.Default.SyncServiceURL))
+                NetSync.Program.WEB_SERVICE_URL = ProgramSettings.Default.SyncServiceURL;
+            if (!String.IsNullOrEmpty(ProgramSettings.Default.SyncApiURL))
+                NetSync.Program.API_URL = ProgramSettings.Default.SyncApiURL;
 
             UI.frmRENVEVIAStartProgress.ShowStarting();
             ProgramSettings.Default.ShellCount++;
@@ -502,10 +511,10 @@ namespace SelraNia
             UI.frmRENVEVIAStartProgress.StatusInPerc = 0.12f;
 
             // init directories for records:
-            DirectoryInfo diRoot = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.INTERNAL_ROOT));
-            DirectoryInfo diSet = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.INTERNAL));
-            DirectoryInfo diTrash = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.TRASH));
-            DirectoryInfo diSync = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.SYNCHRONIZED));
+            DirectoryInfo diRoot = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.Root));
+            DirectoryInfo diSet = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.OutBox));
+            DirectoryInfo diTrash = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.ErrorItems));
+            DirectoryInfo diSync = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.SentItems));
 
             try
             {
@@ -525,6 +534,12 @@ namespace SelraNia
             }
 
             Program.recordManager = new Data.Record.TrainingRecordManager(diSet);
+
+            if (!String.IsNullOrEmpty(ProgramSettings.Default.PASyncDir))
+            {
+                PASync.Program.onPASyncError += new PASync.ErrorInput(Program_onPASyncError);
+                paSync = new PASync.PowerAgentSynchronization(new DirectoryInfo(ProgramSettings.Default.PASyncDir), users, usersHidden, recordManager);
+            }
             UI.frmRENVEVIAStartProgress.StatusInPerc = 0.2f;
 
             FileInfo fiSync = new FileInfo(Data.Utils.GetDataPath() + "sync.xml");
@@ -717,6 +732,7 @@ namespace SelraNia
             Video.Program.MainForm = mainForm;
             NetSync.Program.MainForm = mainForm;
             Device.Program.MainForm = mainForm;
+            PASync.Program.MainForm = mainForm;
 
             // transfare manager have to be started before local track video shot 
             transfares.ReLoadFastDownloads(localTracks);
@@ -819,6 +835,10 @@ namespace SelraNia
 
             Thread.CurrentThread.CurrentUICulture = ProgramSettings.Default.LangCode;
             NetSync.Program.ProgramCulture = ProgramSettings.Default.LangCode;
+            if (!String.IsNullOrEmpty(ProgramSettings.Default.SyncServiceURL))
+                NetSync.Program.WEB_SERVICE_URL = ProgramSettings.Default.SyncServiceURL;
+            if (!String.IsNullOrEmpty(ProgramSettings.Default.SyncApiURL))
+                NetSync.Program.API_URL = ProgramSettings.Default.SyncApiURL;
 
             ProgramSettings.Default.ShellCount++;
             ProgramSettings.Default.LastSyncStart = true;
@@ -867,10 +887,10 @@ namespace SelraNia
                 u.Hidden = true;
 
             // init directories for records:
-            DirectoryInfo diRoot = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.INTERNAL_ROOT));
-            DirectoryInfo diSet = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.INTERNAL));
-            DirectoryInfo diTrash = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.TRASH));
-            DirectoryInfo diSync = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.SYNCHRONIZED));
+            DirectoryInfo diRoot = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.Root));
+            DirectoryInfo diSet = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.OutBox));
+            DirectoryInfo diTrash = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.ErrorItems));
+            DirectoryInfo diSync = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.SentItems));
 
             try
             {
@@ -902,6 +922,12 @@ namespace SelraNia
 
             lstCountry = new UI.CountryList.CountryManager();
             lstCountry.Sort(new UI.CountryList.CountrySorter());
+
+            Program.localTracks = new Data.Track.TracksManager();
+            localTracks.AddRange(Data.Track.TrackLoader.LoadDirectoryTrack(Data.Utils.GetTracksPath(), 1, true));
+            if (ProgramSettings.Default.UserRouteDirEnabled && Data.Utils.SetUserRoutesDir(ProgramSettings.Default.UserRouteDir))
+                localTracks.AddRange(Data.Track.TrackLoader.LoadDirectoryTrack(Data.Utils.GetTracksPath(), 1, true));
+            localTracks.AddRange(Data.Track.TrackLoader.LoadDirectoryTrack(Data.Utils.GetTracksSecondaryPath(), 1, true));
 
             transfares = new NetTransfareManager(users, netSync, recordManager);
             transfares.OnTrackTransfareFailed += SelraNia.UI.Tracks.TrackDialogs.TrackTransfareFailedDialog;
