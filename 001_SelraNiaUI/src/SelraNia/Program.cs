@@ -684,30 +684,7 @@ namespace SelraNia
                 devices.Cyclus2Manager.IPFindList.AddRange(ips);
             }
 
-            FileInfo profileFile = new FileInfo(Data.Utils.GetDataPath() + "SectionsProfiles.xml");
-            if (profileFile.Exists)
-            {
-                string json = File.ReadAllText(profileFile.FullName);
-                json = json.Replace("SectionsProfile", "SectionsProfile_Old");
-                json = json.Replace("SectionsListItem", "SectionsListItem_Old");
-
-                var profiles_old = Training.Section.SectionsProfileList_Old.LoadFromString(json);
-                var profilesNew = profiles_old.ConvertToNew();
-
-                foreach (var user in Users)
-                {
-                    profilesNew.ListOwner = user;
-                    foreach (var item in profilesNew)
-                    {
-                        item.Author = user.UserName;
-                        item.UserID = user.GID;
-                    }
-
-                    profilesNew.Save();
-                }
-
-                File.Delete(profileFile.FullName);
-            }
+            MigrateSectionsProfiles();
 
             // Countries download:
             if (Countries.CountriesAPI == null || Countries.CountriesAPI.Count == 0)
@@ -783,6 +760,38 @@ namespace SelraNia
             Application.Exit();
         }
 
+
+        /// <summary>
+        /// The workouts file of older versions (SectionsProfiles.xml) becomes a workouts list of
+        /// each rider; the old file is then deleted.
+        /// </summary>
+        internal static void MigrateSectionsProfiles()
+        {
+            FileInfo profileFile = new FileInfo(Data.Utils.GetDataPath() + "SectionsProfiles.xml");
+            if (profileFile.Exists)
+            {
+                string json = File.ReadAllText(profileFile.FullName);
+                json = json.Replace("SectionsProfile", "SectionsProfile_Old");
+                json = json.Replace("SectionsListItem", "SectionsListItem_Old");
+
+                var profiles_old = Training.Section.SectionsProfileList_Old.LoadFromString(json);
+                var profilesNew = profiles_old.ConvertToNew();
+
+                foreach (var user in Users)
+                {
+                    profilesNew.ListOwner = user;
+                    foreach (var item in profilesNew)
+                    {
+                        item.Author = user.UserName;
+                        item.UserID = user.GID;
+                    }
+
+                    profilesNew.Save();
+                }
+
+                File.Delete(profileFile.FullName);
+            }
+        }
 
         static void Program_onProgramError(string usrMsg, Exception origException)
         {
