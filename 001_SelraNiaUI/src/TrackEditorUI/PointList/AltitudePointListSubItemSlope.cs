@@ -101,7 +101,7 @@ namespace SelraNia.UI.TrackEditorUI.PointList
 			}
 			else if (textFocused)
 			{
-				Track t = ((SelraNia.frmMain)Program.MainForm).PanelEditor.EditorControler.Track;
+				Track t = ((SelraNia.UI.frmMain)Program.MainForm).PanelEditor.EditorControler.Track;
 				int ind = t.AltitudePoints.IndexOf(pnt);
 				// The point may already be gone from the list, for example after smoothing
 				// replaced it; then the click does nothing.
