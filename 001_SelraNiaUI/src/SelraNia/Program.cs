@@ -535,11 +535,11 @@ namespace SelraNia
 
             Program.recordManager = new Data.Record.TrainingRecordManager(diSet);
 
-            if (!String.IsNullOrEmpty(ProgramSettings.Default.PASyncDir))
-            {
-                PASync.Program.onPASyncError += new PASync.ErrorInput(Program_onPASyncError);
-                paSync = new PASync.PowerAgentSynchronization(new DirectoryInfo(ProgramSettings.Default.PASyncDir), users, usersHidden, recordManager);
-            }
+            string paDir = ProgramSettings.Default.PASyncDir;
+            if (String.IsNullOrEmpty(paDir))
+                paDir = Data.Utils.GetDataPath() + "PASync";
+            PASync.Program.onPASyncError += new PASync.ErrorInput(Program_onPASyncError);
+            paSync = new PASync.PowerAgentSynchronization(new DirectoryInfo(paDir), users, usersHidden, recordManager);
             UI.frmRENVEVIAStartProgress.StatusInPerc = 0.2f;
 
             FileInfo fiSync = new FileInfo(Data.Utils.GetDataPath() + "sync.xml");
