@@ -380,7 +380,8 @@ namespace SelraNia
                                 continue;
                             }
 
-                            if (p.MainModule.FileName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.FileName.ToLower()) == 0)
+                            if (p.MainModule.FileName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.FileName.ToLower()) == 0
+                                && p.MainModule.ModuleName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.ModuleName.ToLower()) == 0)
                                 return;
                         }
                     }
@@ -818,7 +819,8 @@ namespace SelraNia
                             continue;
                         }
 
-                        if (p.MainModule.FileName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.FileName.ToLower()) == 0)
+                        if (p.MainModule.FileName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.FileName.ToLower()) == 0
+                                && p.MainModule.ModuleName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.ModuleName.ToLower()) == 0)
                             return;
                     }
                 }

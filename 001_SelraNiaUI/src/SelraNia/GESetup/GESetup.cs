@@ -160,7 +160,7 @@ namespace SelraNia.GESetup
                 if (di.DriveType == DriveType.Fixed && di.IsReady)
                 {
                     // check for program files
-                    DirectoryInfo dir = new DirectoryInfo(di.RootDirectory.FullName + "\\Program Files");
+                    DirectoryInfo dir = new DirectoryInfo(Path.Combine(di.RootDirectory.FullName, "Program Files"));
                     
                     // 64 or 32 bit OS
                     bool x86 = false;
@@ -179,7 +179,7 @@ namespace SelraNia.GESetup
                         if (!dir.Exists)
                         {
                             if (x86) break;
-                            dir = new DirectoryInfo(di.RootDirectory.FullName + "\\Program Files (x86)");
+                            dir = new DirectoryInfo(Path.Combine(di.RootDirectory.FullName, "Program Files (x86)"));
                             x86 = true;
                             continue;
                         }
@@ -193,7 +193,7 @@ namespace SelraNia.GESetup
                         }
 
                         if (x86) break;
-                        dir = new DirectoryInfo(di.RootDirectory.FullName + "\\Program Files (x86)");
+                        dir = new DirectoryInfo(Path.Combine(di.RootDirectory.FullName, "Program Files (x86)"));
                         x86 = true;
                     }
 
