@@ -687,12 +687,6 @@ namespace SelraNia
 
             MigrateSectionsProfiles();
 
-            // Countries download:
-            if (Countries.CountriesAPI == null || Countries.CountriesAPI.Count == 0)
-            {
-                Countries.UpdateApiCountries();
-            }
-
             if (ProgramSettings.Default.ScreenSaverResetNeed)
                 UI.TrainingUI.TrainingPanel.ScreenSaverCheckOut();
 
@@ -711,6 +705,12 @@ namespace SelraNia
             NetSync.Program.MainForm = mainForm;
             Device.Program.MainForm = mainForm;
             PASync.Program.MainForm = mainForm;
+
+            // Countries download: its answer comes back through NetSync.Program.MainForm
+            if (Countries.CountriesAPI == null || Countries.CountriesAPI.Count == 0)
+            {
+                Countries.UpdateApiCountries();
+            }
 
             // transfare manager have to be started before local track video shot 
             transfares.ReLoadFastDownloads(localTracks);
