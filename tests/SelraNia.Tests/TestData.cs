@@ -20,8 +20,9 @@ namespace SelraNia.Tests
                     {
                         root = Path.Combine(Path.GetTempPath(), "selrania-tests-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
                         Directory.CreateDirectory(root);
-                        typeof(global::Data.Utils).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, root);
                     }
+                    // Set at each use: other tests point the data folder elsewhere for a while.
+                    typeof(global::Data.Utils).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, root);
                     return root;
                 }
             }

@@ -82,6 +82,8 @@ namespace SelraNia.Tests.Data
         [Fact]
         public void RecordSavedIntoStoreFolderIsLoadedByManager()
         {
+            // The test's own data folder (other tests point it elsewhere for a while).
+            string root = TestData.Root;
             string folder = TrainingRecord.GetRecordFolder(TrainingRecord.TrainingRecordStoreType.OutBox);
             Directory.CreateDirectory(folder);
 

@@ -43,7 +43,8 @@ namespace SelraNia.Tests.Start
         [Fact]
         public void OldWorkoutsFileBecomesAWorkoutsListOfEachRider()
         {
-            string data = TestData.Root;
+            string data = TestData.NewDir("Start").FullName + Path.DirectorySeparatorChar;
+            typeof(global::Data.Utils).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, data);
             Directory.CreateDirectory(Path.Combine(data, "Users"));
 
             SectionsProfileList_Old old = new SectionsProfileList_Old();
