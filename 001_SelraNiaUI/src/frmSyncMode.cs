@@ -4,10 +4,11 @@ using System.Windows.Forms;
 namespace SelraNia.UI
 {
     /// <summary>
-    /// The hidden main window of the /sync start. It is never shown; its window exists so that
-    /// NetSync can hand its results back to the UI thread (NetSync.Program.MainForm). It closes,
-    /// and with it the program, when the record and route transfers that the start queued have
-    /// ended, or when the certification fails, since no transfer can run without it.
+    /// The hidden main window of the /sync start: the message loop shows the main window of its
+    /// context, so this one is a transparent 1x1 window off the screen, out of the task bar. Its
+    /// window lets NetSync hand its results back to the UI thread (NetSync.Program.MainForm). It
+    /// closes, and with it the program, when the record and route transfers that the start queued
+    /// have ended, or when the certification fails, since no transfer can run without it.
     /// </summary>
     public class frmSyncMode : Form
     {
@@ -17,6 +18,10 @@ namespace SelraNia.UI
         {
             this.ShowInTaskbar = false;
             this.FormBorderStyle = FormBorderStyle.None;
+            this.StartPosition = FormStartPosition.Manual;
+            this.Location = new System.Drawing.Point(-32000, -32000);
+            this.Size = new System.Drawing.Size(1, 1);
+            this.Opacity = 0;
             this.Text = Application.ProductName;
             this.CreateHandle();
 
@@ -26,11 +31,6 @@ namespace SelraNia.UI
             this.tmrCheck.Interval = 1000;
             this.tmrCheck.Tick += new EventHandler(tmrCheck_Tick);
             this.tmrCheck.Enabled = true;
-        }
-
-        protected override void SetVisibleCore(bool value)
-        {
-            base.SetVisibleCore(false);
         }
 
         private void tmrCheck_Tick(object sender, EventArgs e)

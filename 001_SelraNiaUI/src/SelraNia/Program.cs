@@ -926,6 +926,7 @@ namespace SelraNia
                 netSync = NetSynchronization.LoadFromFile(fiSync.FullName);
             if (netSync == null)
                 netSync = new NetSynchronization();
+            NetSync.Program.Users = users;
             netSync.Operations.ClearFinishOperations();
             netSync.Operations.ClearHotOperations();
             netSync.UserDeletedFromNet += new Data.User.UserAction(netSync_UserDeletedFromNet);
