@@ -133,7 +133,7 @@ namespace SelraNia.UI
             this.lbTransfare.Text = GetTransfareStatus();
 
             if (Program.NetControl.Certificated && Program.NetControl.DemoFreeDays > 0)
-                this.lbLicence.Text = String.Format(Resource.DemoFreeDays, Program.NetControl.DemoFreeDays);
+                this.lbLicence.Text = Resource.DemoFreeDays + ": " + Program.NetControl.DemoFreeDays;
             else if (Program.NetControl.LicenceExpired)
                 this.lbLicence.Text = Resource.DemoExpired;
             else
