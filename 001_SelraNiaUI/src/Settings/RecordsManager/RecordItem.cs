@@ -1,8 +1,8 @@
 using System;
-using SelraNia.Data;
+using Data;
 using System.IO;
 using SelraNia.UI.GraphicList;
-using SelraNia.Data.Record;
+using Data.Record;
 
 namespace SelraNia.UI.Settings.RecordsManager
 {
@@ -139,32 +139,32 @@ namespace SelraNia.UI.Settings.RecordsManager
 
         private void SetErrText()
         {
-            if (store == TrainingRecord.TrainingRecordStoreType.BadDevice)
+            if (store == TrainingRecord.TrainingRecordStoreType.ErrorItems)
             {
                 switch (errCode)
                 {
-                    case RecordSendErrorReason.ErrorPass:
+                    case RecordSendErrorReason.UserPasswordIncorrect:
                         subErr.Text = Resource.ErrPass;
                         break;
-                    case RecordSendErrorReason.ErrorEvidence:
+                    case RecordSendErrorReason.UserNotInList:
                         subErr.Text = Resource.ErrUserNotInList;
                         break;
-                    case RecordSendErrorReason.ErrorProfile:
+                    case RecordSendErrorReason.UserNotExist:
                         subErr.Text = Resource.ErrUserNotExist;
                         break;
-                    case RecordSendErrorReason.ErrorConnection:
+                    case RecordSendErrorReason.Unknown:
                         subErr.Text = Resource.ErrConnection;
                         break;
-                    case RecordSendErrorReason.WalkAway:
+                    case RecordSendErrorReason.Success:
                         subErr.Text = "";
                         break;
-                    case RecordSendErrorReason.ErrorProxy:
+                    case RecordSendErrorReason.ProxyServerError:
                         subErr.Text = Resource.ErrProxy;
                         break;
-                    case RecordSendErrorReason.ErrorBadRecord:
+                    case RecordSendErrorReason.OverCovering:
                         subErr.Text = Resource.ErrCovering;
                         break;
-                    case RecordSendErrorReason.TimeInFuture:
+                    case RecordSendErrorReason.FutureRecord:
                         subErr.Text = Resource.ErrFuture; 
                         break;
                 }
@@ -183,16 +183,16 @@ namespace SelraNia.UI.Settings.RecordsManager
         {
             switch (store)
             {
-                case TrainingRecord.TrainingRecordStoreType.BadDevice:
+                case TrainingRecord.TrainingRecordStoreType.ErrorItems:
                     subStatus.Text = Resource.StatusNotSent;
                     // Sort order is not sent, then to send, then sent.
                     subStatus.SortValue = 0;
                     break;
-                case TrainingRecord.TrainingRecordStoreType.NewTraining:
+                case TrainingRecord.TrainingRecordStoreType.OutBox:
                     subStatus.Text = Resource.StatusToSend;
                     subStatus.SortValue = 1;
                     break;
-                case TrainingRecord.TrainingRecordStoreType.Training:
+                case TrainingRecord.TrainingRecordStoreType.SentItems:
                     subStatus.SortValue = 2;
                     subStatus.Text = Resource.StatusSent;
                     break;
