@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Resources;
-using SelraNia.Data;
+using Data;
 using System.ComponentModel;
 using System.Reflection;
 using System.Globalization;
@@ -431,7 +431,7 @@ namespace SelraNia.UI.Tracks.Lang
             }
         }
 
-        public static string GetDifficulityName(Track.TrackDifficulty d)
+        public static string GetDifficulityName(Data.Track.TrackDifficulty d)
         {
             try
             {
@@ -446,7 +446,7 @@ namespace SelraNia.UI.Tracks.Lang
             }
         }
 
-        public static string GetActionName(Track.TrackAction a)
+        public static string GetActionName(Data.Track.TrackAction a)
         {
             try
             {

@@ -60,7 +60,7 @@ namespace SelraNia.UI.Tracks.Internet.Find
             if(Program.Units == ProgramDataUnits.Metric)
                 itmLen.Text = ((float)((float)track.Lenght / 1000f)).ToString("0.00 km");
             else
-                itmLen.Text = ProgramImportUnit.ConvertLenghtUnit((float)track.Lenght / 1000f, ProgramImportUnits.Metric, ProgramImportUnits.English).ToString("0.00 mi");
+                itmLen.Text = ProgramDataUnit.ConvertLenghtUnit((float)track.Lenght / 1000f, ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0.00 mi");
       
      
             // Ascent and both grades sort on the negated value, so an ascending sort puts the
@@ -69,7 +69,7 @@ namespace SelraNia.UI.Tracks.Internet.Find
             if(Program.Units == ProgramDataUnits.Metric)
                 itmAsc.Text = track.Ascent.ToString("0 m");
             else
-                itmAsc.Text = ProgramImportUnit.ConvertHeightUnit(track.Ascent, ProgramImportUnits.Metric, ProgramImportUnits.English).ToString("0 ft");
+                itmAsc.Text = ProgramDataUnit.ConvertHeightUnit(track.Ascent, ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0 ft");
 
             itmAuthor.SortValue = track.TrackOwnerUserName;   
             itmAuthor.Text = track.TrackOwnerUserName;

@@ -8,7 +8,6 @@ using Data;
 using Data.Track;
 using System.Drawing;
 using SelraNia.UI.Tracks.LocalDetail.GraphicBoxes;
-using SelraNia.UI.SimpleDialogs;
 
 namespace SelraNia.UI.Tracks.Internet.Find
 {
@@ -236,8 +235,8 @@ namespace SelraNia.UI.Tracks.Internet.Find
                         // Miles are first converted to the metric unit and then multiplied by
                         // 1000, so the query always carries metres whatever units the program
                         // shows.
-                        opFind.FilterLegthFrom = (ProgramImportUnit.ConvertLenghtUnit(value, ProgramImportUnits.English,
-                            ProgramImportUnits.Metric) * 1000);
+                        opFind.FilterLegthFrom = (ProgramDataUnit.ConvertLenghtUnit(value, ProgramDataUnits.English,
+                            ProgramDataUnits.Metric) * 1000);
                     }
                 }
             }
@@ -255,8 +254,8 @@ namespace SelraNia.UI.Tracks.Internet.Find
                     }
                     else
                     {
-                        opFind.FilterLegthTo = (ProgramImportUnit.ConvertLenghtUnit(value, ProgramImportUnits.English,
-                            ProgramImportUnits.Metric) * 1000);
+                        opFind.FilterLegthTo = (ProgramDataUnit.ConvertLenghtUnit(value, ProgramDataUnits.English,
+                            ProgramDataUnits.Metric) * 1000);
                     }
                 }
             }
@@ -277,8 +276,8 @@ namespace SelraNia.UI.Tracks.Internet.Find
                     }
                     else
                     {
-                        opFind.FilterAscentFrom = ProgramImportUnit.ConvertHeightUnit(value, ProgramImportUnits.English,
-                            ProgramImportUnits.Metric);
+                        opFind.FilterAscentFrom = ProgramDataUnit.ConvertHeightUnit(value, ProgramDataUnits.English,
+                            ProgramDataUnits.Metric);
                     }
 
                 }
@@ -297,8 +296,8 @@ namespace SelraNia.UI.Tracks.Internet.Find
                     }
                     else
                     {
-                        opFind.FilterAscentTo = ProgramImportUnit.ConvertHeightUnit(value, ProgramImportUnits.English,
-                            ProgramImportUnits.Metric);
+                        opFind.FilterAscentTo = ProgramDataUnit.ConvertHeightUnit(value, ProgramDataUnits.English,
+                            ProgramDataUnits.Metric);
                     }
                 }
             }

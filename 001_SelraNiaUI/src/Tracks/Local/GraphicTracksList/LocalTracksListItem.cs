@@ -9,10 +9,8 @@ using System.Drawing.Drawing2D;
 using SelraNia.UI.Panels;
 using SelraNia.UI.GraphicList.GraphicRegionList;
 using SelraNia.UI.User.GraphicUserRegionList;
-using SelraNia.UI.User.Profile;
 using NetSync;
 using SelraNia.UI.Tracks.Internet.Find;
-using SelraNia.UI.Tracks.Local.TrackInfo;
 
 
 namespace SelraNia.UI.Tracks.Local.GraphicTracksList
@@ -610,7 +608,7 @@ namespace SelraNia.UI.Tracks.Local.GraphicTracksList
                 if (Program.Units == ProgramDataUnits.Metric)
                     lenghtValue = ((double)(track.Distance / 1000d)).ToString("0.00 km");
                 else
-                    lenghtValue = ProgramImportUnit.ConvertLenghtUnit((float)(track.Distance / 1000d), ProgramImportUnits.Kilometr, ProgramImportUnits.Mile).ToString("0.00 mil");
+                    lenghtValue = ProgramDataUnit.ConvertLenghtUnit((float)(track.Distance / 1000d), ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0.00 mil");
                 Size lenghtValueSize = TextRenderer.MeasureText(lenghtValue, fnt);
 
                 // Length and ascent are each drawn only when label and value together fit before
@@ -629,7 +627,7 @@ namespace SelraNia.UI.Tracks.Local.GraphicTracksList
                 if (Program.Units == ProgramDataUnits.Metric)
                     ascValue = ((float)Math.Round(track.Ascent)).ToString("0 m");
                 else
-                    ascValue = ProgramImportUnit.ConvertHeightUnit((float)track.Ascent, ProgramImportUnits.Meter, ProgramImportUnits.Futn).ToString("0 ft.");
+                    ascValue = ProgramDataUnit.ConvertHeightUnit((float)track.Ascent, ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0 ft.");
                 Size ascValueSize = TextRenderer.MeasureText(ascValue, fnt);
 
                 if (x + ascValueSize.Width + ascNameSize.Width < prect.Left)
@@ -753,7 +751,7 @@ namespace SelraNia.UI.Tracks.Local.GraphicTracksList
                     //Label with progress text
                     GraphicLabel.DrawInto(new PaintEventArgs(grf, new Rectangle(rect.Left + 4, rect.Top + 4, rect.Width - 8, rect.Height - 28)),
                         ((float)trans.TransfareProgress).ToString("0.0 %"),
-                        new Font("Arial", 18, FontStyle.Bold), GraphicLabelBackTextFormat.VisibleBackText,
+                        new Font("Arial", 18, FontStyle.Bold), GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN | GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT,
                         true, Color.White, Color.Black, tsf);
 
                     //Draw and progress on the image

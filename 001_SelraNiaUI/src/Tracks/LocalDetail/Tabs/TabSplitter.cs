@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using SelraNia.Training.Simulation;
 using System.Drawing;
 
 using System.Resources;

@@ -277,11 +277,11 @@ namespace SelraNia.UI.Tracks.LocalDetail.TrackProfileBox
                 }
                 else
                 {
-                    float value = ProgramImportUnit.ConvertHeightUnit(curA, ProgramImportUnits.SI, ProgramImportUnits.English);
+                    float value = ProgramDataUnit.ConvertHeightUnit(curA, ProgramDataUnits.Metric, ProgramDataUnits.English);
                     text = value.ToString("0 ft");
                 }
                 Size edges = GraphicLabel.DrawInto(new PaintEventArgs(e.Graphics, rectText), text, f,
-                    GraphicLabelBackTextFormat.Near | GraphicLabelBackTextFormat.Top, true, Color.White, Color.Black, sf);
+                    GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.TOP, true, Color.White, Color.Black, sf);
 
                 gr.DrawLine(new Pen(clrRamecek, 1), new Point(0, startY), new Point(4, startY));
                 gr.DrawLine(pc, new Point(rectText.Left + edges.Width, startY), new Point(Width, startY));
@@ -310,7 +310,7 @@ namespace SelraNia.UI.Tracks.LocalDetail.TrackProfileBox
                 }
                 else
                 {
-                    text = ProgramImportUnit.ConvertLenghtUnit(curXDistance / 1000f, ProgramImportUnits.SI, ProgramImportUnits.English).ToString("0.00 mi");
+                    text = ProgramDataUnit.ConvertLenghtUnit(curXDistance / 1000f, ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0.00 mi");
                 }
                 // A wide, tall box anchored on the tick lets the centred label sit just above the
                 // bottom edge whatever its length.
@@ -321,7 +321,7 @@ namespace SelraNia.UI.Tracks.LocalDetail.TrackProfileBox
                 sfLineText.Alignment = StringAlignment.Center;
 
                 GraphicLabel.DrawInto(new PaintEventArgs(e.Graphics, rectLineText), text, f,
-                    GraphicLabelBackTextFormat.Near | GraphicLabelBackTextFormat.Top, true, Color.White, Color.Black, sfLineText);
+                    GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.TOP, true, Color.White, Color.Black, sfLineText);
                 
                 gr.DrawLine(new Pen(clrRamecek, 2), new Point(xStart, Height), new Point(xStart, Height - 6));
 
@@ -599,8 +599,8 @@ namespace SelraNia.UI.Tracks.LocalDetail.TrackProfileBox
                 }
                 else
                 {
-                    info = String.Format("{0:0.00} mil, {1:0} ft", ProgramImportUnit.ConvertLenghtUnit((float)(position / 1000.0), ProgramImportUnits.SI,
-                        ProgramImportUnits.English), ProgramImportUnit.ConvertHeightUnit((float)altitude, ProgramImportUnits.SI, ProgramImportUnits.English));
+                    info = String.Format("{0:0.00} mil, {1:0} ft", ProgramDataUnit.ConvertLenghtUnit((float)(position / 1000.0), ProgramDataUnits.Metric,
+                        ProgramDataUnits.English), ProgramDataUnit.ConvertHeightUnit((float)altitude, ProgramDataUnits.Metric, ProgramDataUnits.English));
                 }
 
                 Size infoSize = TextRenderer.MeasureText(info, f);
