@@ -300,10 +300,15 @@ namespace SelraNia.UI.Tracks.Local.GraphicTracksList
         /// <param name="t">Track to display</param>
         public void UpdateTrack(Track t)
         {
-            // Only the field is replaced. The onChange subscription and the sort values stay with
-            // the track given at construction, and the cached profile and snapshot images are
-            // kept.
+            // The onChange subscription and the sort values move to the new track; the cached
+            // profile and snapshot images are kept.
+            if (changeHandler != null)
+            {
+                track.onChange -= changeHandler;
+                t.onChange += changeHandler;
+            }
             track = t;
+            track_onChange(t);
         }
         /// <summary>
         /// Draw this track item
@@ -565,25 +570,25 @@ namespace SelraNia.UI.Tracks.Local.GraphicTracksList
                 // tText stays null for any difficulty not listed here.
                 switch (track.Difficulty)
                 {
-                    case TrackDifficulty.VerySimple:
+                    case TrackDifficulty.RELAX:
                         tText = SelraNia.UI.Resource.Track_Difficulty_1;
                         break;
-                    case TrackDifficulty.Simple:
+                    case TrackDifficulty.VERY_EASY:
                         tText = SelraNia.UI.Resource.Track_Difficulty_2;
                         break;
-                    case TrackDifficulty.Easy:
+                    case TrackDifficulty.EASY:
                         tText = SelraNia.UI.Resource.Track_Difficulty_3;
                         break;
-                    case TrackDifficulty.Moderate:
+                    case TrackDifficulty.INTERMEDIATE:
                         tText = SelraNia.UI.Resource.Track_Difficulty_4;
                         break;
-                    case TrackDifficulty.Hard:
+                    case TrackDifficulty.DIFFICULT:
                         tText = SelraNia.UI.Resource.Track_Difficulty_5;
                         break;
-                    case TrackDifficulty.VeryHard:
+                    case TrackDifficulty.VERY_DIFFICULT:
                         tText = SelraNia.UI.Resource.Track_Difficulty_6;
                         break;
-                    case TrackDifficulty.Horror:
+                    case TrackDifficulty.EXTREME:
                         tText = SelraNia.UI.Resource.Track_Difficulty_7;
                         break;
                 }
