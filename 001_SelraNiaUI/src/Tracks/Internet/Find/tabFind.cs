@@ -93,9 +93,9 @@ namespace SelraNia.UI.Tracks.Internet.Find
             txtFilterAscentFrom.Text = Resource.FilterFromHelp;
             txtFilterLenghtFrom.Text = Resource.FilterFromHelp;
             txtFilterAvgSlopeFrom.Text = Resource.FilterFromHelp;
-            txtFilterAvgSlopeTo.Text = Resource.FilterFromHelp;
+            txtFilterAvgSlopeTo.Text = Resource.FilterToHelp;
             txtFilterMaxSlopeFrom.Text = Resource.FilterFromHelp;
-            txtFilterMaxSlopeTo.Text = Resource.FilterFromHelp;
+            txtFilterMaxSlopeTo.Text = Resource.FilterToHelp;
             txtFilterName.Text = Resource.FilterNameTextHelp;
             txtFilterAuthor.Text = Resource.FilterAuthorTextHelp;
             // The tab opens by running a search right away, with cleared filters and only the
