@@ -82,6 +82,10 @@ namespace SelraNia.Tests.Data
         [Fact]
         public void RecordSavedIntoStoreFolderIsLoadedByManager()
         {
+<<<<<<< HEAD
+=======
+            // The test's own data folder (other tests point it elsewhere for a while).
+>>>>>>> start
             string root = TestData.Root;
             string folder = TrainingRecord.GetRecordFolder(TrainingRecord.TrainingRecordStoreType.OutBox);
             Assert.StartsWith(root, folder);
