@@ -65,7 +65,7 @@ namespace SelraNia.UI.DeviceUI
         {
             // Wheel profiles are never shown; they get no row, so change and remove events for
             // them find nothing.
-            if (p.ProfileType == TalroDorDeviceProfileType.AntPlus_Wheel) return;
+            if (p.ProfileType == TalroDorDeviceProfileType.LowEndTrainer) return;
 
             GraphicList.GraphicListItem gli = new GraphicList.GraphicListItem();
 
@@ -79,20 +79,20 @@ namespace SelraNia.UI.DeviceUI
             // by its enum value.
             switch (p.ProfileType)
             {
-                case TalroDorDeviceProfileType.AntPlus_CadenceSensor:
-                    s2.Text = Properties.Resource.deviceCadence;
+                case TalroDorDeviceProfileType.Cadence:
+                    s2.Text = Resource.deviceCadence;
                     break;
-                case TalroDorDeviceProfileType.AntPlus_HeartRateMonitor:
-                    s2.Text = Properties.Resource.deviceHeartRate;
+                case TalroDorDeviceProfileType.HeartRate:
+                    s2.Text = Resource.deviceHeartRate;
                     break;
-                case TalroDorDeviceProfileType.AntPlus_PowerSensorJoule:
-                    s2.Text = Properties.Resource.deviceJoule;
+                case TalroDorDeviceProfileType.Joule:
+                    s2.Text = Resource.deviceJoule;
                     break;
-                case TalroDorDeviceProfileType.Bellelio_PowerTrainer_CRU:
-                    s2.Text = Properties.Resource.deviceRU_CRU;
+                case TalroDorDeviceProfileType.RU_CRU:
+                    s2.Text = Resource.deviceRU_CRU;
                     break;
-                case TalroDorDeviceProfileType.Bellelio_PowerTrainer_PowerBeam:
-                    s2.Text = Properties.Resource.deviceRU_PowerBeam;
+                case TalroDorDeviceProfileType.RU_PowerBeam:
+                    s2.Text = Resource.deviceRU_PowerBeam;
                     break;
             }
             // Sorting uses the enum value, not the localized text, so kind order is the same in
@@ -103,11 +103,11 @@ namespace SelraNia.UI.DeviceUI
             GraphicList.GraphicListSubItem s3 = new GraphicList.GraphicListSubItem();
             if (p.Active)
             {
-                s3.Text = Properties.Resource.deviceActive;
+                s3.Text = Resource.deviceActive;
             }
             else
             {
-                s3.Text = Properties.Resource.deviceSearch;
+                s3.Text = Resource.deviceSearch;
             }
             // Sorts on the boolean, so searching (false) sorts before active (true) when
             // ascending.
@@ -165,31 +165,31 @@ namespace SelraNia.UI.DeviceUI
 
                     switch (p.ProfileType)
                     {
-                        case TalroDorDeviceProfileType.AntPlus_CadenceSensor:
-                            ai[1].Text = Properties.Resource.deviceCadence;
+                        case TalroDorDeviceProfileType.Cadence:
+                            ai[1].Text = Resource.deviceCadence;
                             break;
-                        case TalroDorDeviceProfileType.AntPlus_HeartRateMonitor:
-                            ai[1].Text = Properties.Resource.deviceHeartRate;
+                        case TalroDorDeviceProfileType.HeartRate:
+                            ai[1].Text = Resource.deviceHeartRate;
                             break;
-                        case TalroDorDeviceProfileType.AntPlus_PowerSensorJoule:
-                            ai[1].Text = Properties.Resource.deviceJoule;
+                        case TalroDorDeviceProfileType.Joule:
+                            ai[1].Text = Resource.deviceJoule;
                             break;
-                        case TalroDorDeviceProfileType.Bellelio_PowerTrainer_CRU:
-                            ai[1].Text = Properties.Resource.deviceRU_CRU;
+                        case TalroDorDeviceProfileType.RU_CRU:
+                            ai[1].Text = Resource.deviceRU_CRU;
                             break;
-                        case TalroDorDeviceProfileType.Bellelio_PowerTrainer_PowerBeam:
-                            ai[1].Text = Properties.Resource.deviceRU_PowerBeam;
+                        case TalroDorDeviceProfileType.RU_PowerBeam:
+                            ai[1].Text = Resource.deviceRU_PowerBeam;
                             break;
                     }
                     ai[1].SortValue = p.ProfileType;
 
                     if (p.Active)
                     {
-                        ai[2].Text = Properties.Resource.deviceActive;
+                        ai[2].Text = Resource.deviceActive;
                     }
                     else
                     {
-                        ai[2].Text = Properties.Resource.deviceSearch;
+                        ai[2].Text = Resource.deviceSearch;
                     }
                     ai[2].SortValue = p.Active;
 

@@ -142,13 +142,13 @@ namespace SelraNia.UI.DeviceUI
             // value still carries the type.
             switch (p.ProfileType)
             {
-                case TalroDorDeviceProfileType.Ant_Agent_CAD:
+                case TalroDorDeviceProfileType.Cadence:
                     glDevType.Text = Resource.DevTypeAntCad;
                     break;
-                case TalroDorDeviceProfileType.Ant_HRM_HM:
+                case TalroDorDeviceProfileType.HeartRate:
                     glDevType.Text = Resource.DevTypeAntHrm;
                     break;
-                case TalroDorDeviceProfileType.Ant_Power_PowerTap:
+                case TalroDorDeviceProfileType.PowerTap:
                     glDevType.Text = Resource.DevTypeAntPowerTap;
                     break;
             }
@@ -218,13 +218,13 @@ namespace SelraNia.UI.DeviceUI
                     //device type
                     switch (p.ProfileType)
                     {
-                        case TalroDorDeviceProfileType.Ant_Agent_CAD:
+                        case TalroDorDeviceProfileType.Cadence:
                             gli[1].Text = Resource.DevTypeAntCad;
                             break;
-                        case TalroDorDeviceProfileType.Ant_HRM_HM:
+                        case TalroDorDeviceProfileType.HeartRate:
                             gli[1].Text = Resource.DevTypeAntHrm;
                             break;
-                        case TalroDorDeviceProfileType.Ant_Power_PowerTap:
+                        case TalroDorDeviceProfileType.PowerTap:
                             gli[1].Text = Resource.DevTypeAntPowerTap;
                             break;
                     }

@@ -5,6 +5,8 @@ using SelraNia.UI.TrainingUI.Profile;
 
 namespace SelraNia.UI.ExpirationWarning.BuyDialog
 {
+	using Resource = SelraNia.UI.TrainingUI.Profile.Resource;
+
 	public partial class pnlInfoWizzardPanel
 	{
         protected Label lbText;

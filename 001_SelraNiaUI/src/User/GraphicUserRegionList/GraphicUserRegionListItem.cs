@@ -90,6 +90,8 @@ namespace SelraNia.UI.User.GraphicUserRegionList
         public override void MouseDown(MouseEventArgs e)
         {
             base.MouseDown(e);
+            if (delFoc) statButtonDel = PushButtonState.Pressed;
+            if (editFoc) statButtonEdit = PushButtonState.Pressed;
         }
         public override void MouseMove(MouseEventArgs e)
         {
@@ -254,10 +256,10 @@ namespace SelraNia.UI.User.GraphicUserRegionList
                 }
                 szs = TextRenderer.MeasureText(Resource.UserFieldWeight, subtitleF);
                 string str2;
-                if (Program.Units == ProgramDataUnits.MetricUnit)
+                if (Program.Units == ProgramDataUnits.Metric)
                     str2 = user.Weight.ToString("0.0 kg");
                 else
-                    str2 = ProgramImportUnit.ConvertWeightUnit(user.Weight, ProgramImportUnits.Kilogram, ProgramImportUnits.Pound).ToString("0 lb");
+                    str2 = ProgramDataUnit.ConvertWeightUnit(user.Weight, ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0 lb");
                 szc = TextRenderer.MeasureText(str2, subtitleF);
                 if (pos1 + szc.Width + szs.Width < rectButtonDel.Left)
                 {
@@ -267,10 +269,10 @@ namespace SelraNia.UI.User.GraphicUserRegionList
                     pos1 += szc.Width;
 
                 }
-                if (Program.Units == ProgramDataUnits.MetricUnit)
+                if (Program.Units == ProgramDataUnits.Metric)
                     str2 = user.Height.ToString("0 cm");
                 else
-                    str2 = ((double)ProgramImportUnit.ConvertUserHeightUnit(user.Height / 100f, ProgramImportUnits.Meter, ProgramImportUnits.Inch)).ToString("0.00 in", System.Globalization.CultureInfo.InvariantCulture);
+                    str2 = ((double)ProgramDataUnit.ConvertHeightUnit(user.Height / 100f, ProgramDataUnits.Metric, ProgramDataUnits.English) * 12).ToString("0.00 in", System.Globalization.CultureInfo.InvariantCulture);
                 szs = TextRenderer.MeasureText(Resource.UserFieldHeight, subtitleF);
                 szc = TextRenderer.MeasureText(str2, subtitleF);
                 if (pos1 + szc.Width + szs.Width < rectButtonDel.Left)
