@@ -6,7 +6,6 @@ using Device;
 using Device.TalroDor;
 using SelraNia.UI.Tab;
 using SelraNia.UI.TrainingUI;
-using SelraNia.UI.TrainingUI.Windows;
 using SelraNia.UI.Dialog;
 
 namespace SelraNia.UI.DeviceUI

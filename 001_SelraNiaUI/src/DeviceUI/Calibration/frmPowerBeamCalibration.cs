@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using SelraNia.UI.TrainingUI.Wizzard;
 using Device;
 using Device.TalroDor;
+using Data;
 
 namespace SelraNia.UI.DeviceUI.Calibration
 {
@@ -84,7 +85,7 @@ namespace SelraNia.UI.DeviceUI.Calibration
             header = new CalibrationWizzardHeader();
             // If the trainer is not yet in RU state, the wizard opens on the prepare page with
             // status left at 0. A later connect or data event then moves it to the start page.
-            if (dev.DeviceStatus != TalroDorDevice.CONNECTION_STATUS.RU)
+            if (dev.DeviceStatus != TalroDorDevice.CONNECTION_STATUS.Connected)
             {
                 pnlPrepare = new pnlCalibrationPrepare(header);
                 pnlPrepare.Activate();
@@ -186,14 +187,14 @@ namespace SelraNia.UI.DeviceUI.Calibration
         /// </summary>
         void dev_DeviceDataReceive(GeneralDevice dev)
         {
-            if (device.RU_status != TalroDorDevice.CONNECTION_STATUS.RU)
+            if (device.RU_status != TalroDorDevice.CONNECTION_STATUS.Connected)
                 return;
             if (status == 2)
             {
-                // Speed * 3.6 suggests conversion from m/s to km/h. Calibration starts once that
-                // exceeds the threshold of 18 run through ConvertLenghtUnit, and the
-                // CalibrationInProgress check keeps it from being started twice.
-                if (device.Speed*3.6d > ProgramImportUnit.ConvertLenghtUnit(18f, ProgramImportUnits.Kilometers, ProgramImportUnits.Miles) && !device.CalibrationInProgress)
+                // Speed * 3.6 converts m/s to km/h. Calibration starts once that exceeds the
+                // trainer's 18 mph in km/h, and the CalibrationInProgress check keeps it from
+                // being started twice.
+                if (device.Speed*3.6d > ProgramDataUnit.ConvertLenghtUnit(18f, ProgramDataUnits.English, ProgramDataUnits.Metric) && !device.CalibrationInProgress)
                 {
                    device.Calibrate();
                    // pnlProgress is not null-checked here. It is created together with status 2 in
