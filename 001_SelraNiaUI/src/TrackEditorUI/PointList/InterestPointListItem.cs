@@ -198,7 +198,7 @@ namespace SelraNia.UI.TrackEditorUI.PointList
 
             Rectangle rDate = new Rectangle(rPnlImg.Right + 1, rPnlImg.Top, e.ClipRectangle.Width - rPnlImg.Width - 4, 20);
             GraphicLabel.DrawInto(new PaintEventArgs(g, rDate),
-                pnt.Name, new Font("Arial", 14f, FontStyle.Bold), GraphicLabelBackTextFormat.RoundBorder, true, Color.Gold, Color.Black, upLeft);
+                pnt.Name, new Font("Arial", 14f, FontStyle.Bold), GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN | GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT, true, Color.Gold, Color.Black, upLeft);
 
             // Any unit setting other than English is shown as metric.
             ProgramDataUnits units = ProgramDataUnits.Metric;
@@ -209,7 +209,7 @@ namespace SelraNia.UI.TrackEditorUI.PointList
             Rectangle rDist = new Rectangle(rDate.Left, rDate.Bottom + 2, rDate.Width, 20);
             GraphicLabel.DrawInto(new PaintEventArgs(g, rDist),
                 Data.Utils.FormatDistance(pnt.Distance, units), new Font("Arial", 10f, FontStyle.Bold),
-                GraphicLabelBackTextFormat.RoundBorder, true, Color.White, Color.Black, upLeft);
+                GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN | GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT, true, Color.White, Color.Black, upLeft);
 
             if (!string.IsNullOrEmpty(pnt.Sound))
             {
@@ -221,7 +221,7 @@ namespace SelraNia.UI.TrackEditorUI.PointList
                 g.DrawImage(SelraNia.UI.TrackEditorUI.PointList.Resource.sound, rSndImg);
                 GraphicLabel.DrawInto(new PaintEventArgs(g, rSnd),
                  pnt.Sound, new Font("Arial", 9f),
-                   GraphicLabelBackTextFormat.RoundBorder, true, Color.White, Color.Black, upLeft);
+                   GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN | GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT, true, Color.White, Color.Black, upLeft);
             }
 
             g.DrawRectangle(Pens.Gray, e.ClipRectangle);

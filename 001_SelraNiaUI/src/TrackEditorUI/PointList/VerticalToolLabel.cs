@@ -68,7 +68,7 @@ namespace SelraNia.UI.TrackEditorUI.PointList
 			GraphicLabel.DrawInto(e
 				, Resource.ToolLabel
 				, new Font("Arial", 10, FontStyle.Bold)
-				, GraphicLabelBackTextFormat.Shadow|GraphicLabelBackTextFormat.Drop
+				, GraphicLabelBackTextFormat.RIGHT|GraphicLabelBackTextFormat.TOP
 				, true, foreColor, Color.Black
 				, fmt);	
 		}

@@ -95,7 +95,7 @@ namespace SelraNia.UI.TrackEditorUI.PointList
                 subDest.Text = Utils.FormatDistance(point.Distance, ProgramDataUnits.Metric);
             }
             else {
-                subDest.Text = Utils.FormatDistance(point.Distance, ProgramDataUnits.Imperial);
+                subDest.Text = Utils.FormatDistance(point.Distance, ProgramDataUnits.English);
             }
 
             // Sorting uses the raw numbers rather than the text, so 10 km sorts after 9 km.
