@@ -9,7 +9,7 @@ using Data.Track;
 using TrackEditor;
 
 using SelraNia.UI.Dialog;
-using GoogleEarth.UI.GooglePlug;
+using GoogleEarth.UI;
 
 
 namespace SelraNia.UI.TrackEditorUI.Tools
