@@ -1,30 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using SelraNia.UI.Charts;
-using SelraNia.UI.Controls;
 using System.Drawing;
-using SelraNia.Device.TachCadence;
-using SelraNia.Device.Pulse;
-using SelraNia.Device.Nullo;
-using SelraNia.Device.Simulation;
-using SelraNia.Data.Units;
-using SelraNia.Data.Cue;
-using SelraNia.Data.Track;
-using SelraNia.Data.Graph;
-using SelraNia.Data.ErgConfig;
-using SelraNia.Utility.History;
-using SelraNia.UI.Controls.SD;
-using SelraNia.UI.Converters;
-using SelraNia.UI.InRide;
-using SelraNia.UI.Set;
-using SelraNia.Data.Lap;
-using SelraNia.Data.Kpi;
-using SelraNia.UI.TestControls;
+using Data.Track;
 using SelraNia.UI.TrackEditorUI;
-using SelraNia.Data.UserSettings;
 using SelraNia.UI.AppWizzards;
-using SelraNia.Device.VirtualElevation;
 
 
 namespace SelraNia.UI.TrackEditorUI

@@ -13,6 +13,7 @@ namespace SelraNia.UI.TrackEditorUI.Tools
     using SelraNia.UI.TrackEditorUI.InitialSync;
     using SelraNia.UI.Panels;
     using GoogleEarth.UI;
+    using Program = SelraNia.Program;
 
     /// <summary>
     /// Panel editoru dráhy obsahující tlačítka nástrojů.
