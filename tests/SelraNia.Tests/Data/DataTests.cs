@@ -82,6 +82,7 @@ namespace SelraNia.Tests.Data
         [Fact]
         public void RecordSavedIntoStoreFolderIsLoadedByManager()
         {
+            // The test's own data folder (other tests point it elsewhere for a while).
             string root = TestData.Root;
             string folder = TrainingRecord.GetRecordFolder(TrainingRecord.TrainingRecordStoreType.OutBox);
             Assert.StartsWith(root, folder);
