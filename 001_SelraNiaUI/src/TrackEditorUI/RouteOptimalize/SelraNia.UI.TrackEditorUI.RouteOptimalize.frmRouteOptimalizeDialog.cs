@@ -174,11 +174,11 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 				{
 					double num6 = (double)trackToOptimize.Distance;
 					num6 /= 1000.0;
-					num6 = (double)ProgramImportUnit.ConvertLenghtUnit((float)num6, ProgramImportUnits.Metric, ProgramImportUnits.English);
+					num6 = (double)ProgramDataUnit.ConvertLenghtUnit((float)num6, ProgramDataUnits.Metric, ProgramDataUnits.English);
 					lbB_Distance.Text = num6.ToString("0.00") + " mils";
-					num6 = (double)ProgramImportUnit.ConvertHeightUnit((float)trackToOptimize.Ascent, ProgramImportUnits.Metric, ProgramImportUnits.English);
+					num6 = (double)ProgramDataUnit.ConvertHeightUnit((float)trackToOptimize.Ascent, ProgramDataUnits.Metric, ProgramDataUnits.English);
 					lbB_Ascending.Text = num6.ToString("0.00") + " ft";
-					num6 = (double)ProgramImportUnit.ConvertHeightUnit((float)trackToOptimize.Descent, ProgramImportUnits.Metric, ProgramImportUnits.English);
+					num6 = (double)ProgramDataUnit.ConvertHeightUnit((float)trackToOptimize.Descent, ProgramDataUnits.Metric, ProgramDataUnits.English);
 					lbB_Descending.Text = num6.ToString("0.00") + " ft";
 					lbB_Slope_Avg.Text = num2.ToString("0.00") + " %";
 					lbB_Slope_Max.Text = num.ToString("0.00") + " %";
@@ -235,7 +235,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 						// The slider is in metres in both unit systems; only the label converts,
 						// going through kilometres.
 						trackDistance.Value = (int)smoothAlgorithm_var_value;
-						lbDistanceValue.Text = ProgramImportUnit.ConvertLenghtUnit((float)(smoothAlgorithm_var_value / 1000.0), ProgramImportUnits.Metric, ProgramImportUnits.English).ToString("0.000") + " mil";
+						lbDistanceValue.Text = ProgramDataUnit.ConvertLenghtUnit((float)(smoothAlgorithm_var_value / 1000.0), ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0.000") + " mil";
 					}
 				}
 				break;
@@ -295,7 +295,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			// Only trGrade and trLevel reach the smoothing call; the median radio buttons decide
 			// only which error text appears below. The grade goes in as a fraction: slider 250
 			// shows 25.0 % and passes 0.25.
-			Track track = SmoothTool.OptimalizeAuto(trackToOptimize, (double)trGrade.Value / 1000.0, maxDiff, ref AscentAfterSmooth, ref DescentAfterSmooth, ref AvgSlopeAfterSmooth, ref MaxSlopeAfterSmooth, ref MinSlopeAfterSmooth);
+			Track track = SmoothTool.OptimalizeAuto(trackToOptimize, (double)trGrade.Value / 1000.0, maxDiff, out MaxSlopeAfterSmooth, out MinSlopeAfterSmooth, out AvgSlopeAfterSmooth, out AscentAfterSmooth, out DescentAfterSmooth);
 			if (track != null)
 			{
 				trkProfile_after.Track = track;
@@ -341,11 +341,11 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 				{
 					double distance = (double)track.Distance;
 					distance /= 1000.0;
-					distance = (double)ProgramImportUnit.ConvertLenghtUnit((float)distance, ProgramImportUnits.Metric, ProgramImportUnits.English);
+					distance = (double)ProgramDataUnit.ConvertLenghtUnit((float)distance, ProgramDataUnits.Metric, ProgramDataUnits.English);
 					lbA_Distance.Text = distance.ToString("0.00") + " mils";
-					distance = (double)ProgramImportUnit.ConvertHeightUnit((float)AscentAfterSmooth, ProgramImportUnits.Metric, ProgramImportUnits.English);
+					distance = (double)ProgramDataUnit.ConvertHeightUnit((float)AscentAfterSmooth, ProgramDataUnits.Metric, ProgramDataUnits.English);
 					lbA_Ascending.Text = distance.ToString("0.00") + " ft";
-					distance = (double)ProgramImportUnit.ConvertHeightUnit((float)DescentAfterSmooth, ProgramImportUnits.Metric, ProgramImportUnits.English);
+					distance = (double)ProgramDataUnit.ConvertHeightUnit((float)DescentAfterSmooth, ProgramDataUnits.Metric, ProgramDataUnits.English);
 					lbA_Descending.Text = distance.ToString("0.00") + " ft";
 					lbA_Slope_AVG.Text = AvgSlopeAfterSmooth.ToString("0.00") + " %";
 					lbA_Slope_MAX.Text = MaxSlopeAfterSmooth.ToString("0.00") + " %";
