@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Data.Track;
+using SelraNia.UI.Dialog;
+using SelraNia.UI.TrackEditorUI;
+using SelraNia.UI.TrackEditorUI.Tools;
+using Xunit;
+
+namespace SelraNia.Tests.UITrackEditor
+{
+    /// <summary>
+    /// The route editor as the main window holds it (TrackEditorControl): opening a route, the
+    /// tools with undo, saving into the local routes.
+    /// </summary>
+    [Collection("UI")]
+    public class TrackEditorTests
+    {
+        static readonly Type program = typeof(SelraNia.UI.frmMain).Assembly.GetType("SelraNia.Program", true);
+
+        /// <summary>
+        /// The editor brings the program's main window forward and disables it during long operations.
+        /// </summary>
+        public TrackEditorTests()
+        {
+            FieldInfo main = program.GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic);
+            if (main.GetValue(null) == null)
+                main.SetValue(null, new Form());
+        }
+
+        static TracksManager NewLocalRoutes(out string routesDir)
+        {
+            routesDir = TestData.NewDir("Routes").FullName;
+            global::Data.Utils.SetUserRoutesDir(routesDir);
+            TracksManager local = new TracksManager();
+            program.GetField("localTracks", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, local);
+            return local;
+        }
+
+        static Track Route(int points)
+        {
+            Track t = new Track();
+            for (int i = 0; i < points; i++)
+            {
+                AltitudePoint p = new AltitudePoint(0, 200 + i);
+                p.SetLanLon(50.0 + i * 0.001, 14.0, 200 + i);
+                t.AltitudePoints.Add(p);
+            }
+            t.AltitudePoints.Redistance();
+            return t;
+        }
+
+        static IEnumerable<T> Find<T>(Control c) where T : Control
+        {
+            foreach (Control child in c.Controls)
+            {
+                if (child is T)
+                    yield return (T)child;
+                foreach (T t in Find<T>(child))
+                    yield return t;
+            }
+        }
+
+        /// <summary>
+        /// Presses the buttons given, in turn, in the program's dialogs while they are shown modally.
+        /// </summary>
+        static Timer Answer(params string[] buttons)
+        {
+            Queue<string> q = new Queue<string>(buttons);
+            Timer t = new Timer();
+            t.Interval = 50;
+            t.Tick += delegate
+            {
+                RENVEVIADialog dlg = Application.OpenForms.OfType<RENVEVIADialog>().FirstOrDefault(f => f.Visible);
+                if (dlg == null || q.Count == 0)
+                    return;
+                ((Button)dlg.Controls.Find(q.Dequeue(), true)[0]).PerformClick();
+            };
+            t.Start();
+            return t;
+        }
+
+        [Fact]
+        public void PointToolsEditACopyOfTheRouteWithUndo()
+        {
+            using (TrackEditorControl ctl = new TrackEditorControl())
+            {
+                Track original = Route(3);
+                ctl.EditTrack(original);
+                TrackEditorEditControl edit = ctl.EditorControler;
+                Track t = edit.Track;
+                Assert.NotSame(original, t);
+                Assert.Contains(Find<SelraNia.UI.GraphicList.GraphicList>(edit), l => l.Items.Count == 3);
+
+                t.AltitudePoints[0].Selected = true;
+                t.AltitudePoints[1].Selected = true;
+                EditorPointsMenu menu = Find<EditorPointsMenu>(edit).Single();
+                menu.AltSetLock();
+
+                Assert.True(t.AltitudePoints[0].AltitudeLocked && t.AltitudePoints[1].AltitudeLocked);
+                Assert.False(t.AltitudePoints[2].AltitudeLocked);
+                Assert.False(original.AltitudePoints[0].AltitudeLocked);
+                Assert.True(ctl.TrackModified);
+
+                edit.Editor.EditUndo();
+                Assert.False(t.AltitudePoints[0].AltitudeLocked);
+            }
+        }
+
+        [Fact]
+        public void CloseTheLoopAddsTheStartOnceAsAStep()
+        {
+            using (TrackEditorControl ctl = new TrackEditorControl())
+            {
+                ctl.EditTrack(Route(3));
+                TrackEditorEditControl edit = ctl.EditorControler;
+                Track t = edit.Track;
+                ToolStrip tools = Find<EditorToolFunctions>(edit).Single().Controls.Find("toolRoad", true).OfType<ToolStrip>().Single();
+                ToolStripItem toStart = tools.Items["toolToStart"];
+
+                toStart.PerformClick();
+                Assert.Equal(4, t.AltitudePoints.Count);
+                Assert.Equal(t.AltitudePoints[0].Latitude, t.AltitudePoints[3].Latitude);
+                Assert.True(t.AltitudePoints[3].Distance > t.AltitudePoints[2].Distance);
+                Assert.True(edit.Editor.EditUndoEnabled);
+
+                // A closed loop is not closed again.
+                toStart.PerformClick();
+                Assert.Equal(4, t.AltitudePoints.Count);
+                tools.Items["toolUndo"].PerformClick();
+                Assert.Equal(3, t.AltitudePoints.Count);
+            }
+        }
+
+        [Fact]
+        public void SavedNewRouteGoesIntoItsFolderAndTheLocalRoutes()
+        {
+            string routesDir;
+            TracksManager local = NewLocalRoutes(out routesDir);
+            using (TrackEditorControl ctl = new TrackEditorControl())
+            {
+                ctl.EditTrack(null);
+                TrackEditorEditControl edit = ctl.EditorControler;
+                edit.IgnoreCheckUpload = true;
+                edit.Track.Name = "Hill";
+
+                // One point is not a route: the save is refused.
+                edit.Track.AltitudePoints.Add(Route(1).AltitudePoints[0]);
+                using (Answer("btnOK"))
+                    Assert.False(edit.Save());
+                Assert.Empty(local);
+
+                foreach (AltitudePoint p in Route(3).AltitudePoints.Skip(1).ToArray())
+                    edit.Track.AltitudePoints.Add(p);
+                using (Answer("btnOK"))
+                    Assert.True(edit.Save());
+
+                Track saved = local.Single();
+                Assert.Same(saved, ctl.EditedTrack);
+                Assert.NotSame(saved, edit.Track);
+                Assert.False(ctl.TrackModified);
+                Assert.StartsWith(Path.Combine(routesDir, "Hill"), saved.Dir);
+                Track loaded = Track.Load(saved.Dir, true);
+                Assert.Equal("Hill", loaded.Name);
+                Assert.Equal(3, loaded.AltitudePoints.Count);
+            }
+        }
+    }
+}
