@@ -11,6 +11,8 @@ using DataImport.KML;
 
 namespace SelraNia.UI.TrackEditorUI.RouteImport
 {
+    using Resource = SelraNia.UI.TrainingUI.Profile.Resource;
+
     /// <summary>
     /// Wizard page where the user picks a route source: a device brand or file format plus a
     /// connection interface, or a general file. The chosen source is kept in selectedImportObject,
