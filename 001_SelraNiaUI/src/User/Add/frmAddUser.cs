@@ -29,7 +29,7 @@ namespace SelraNia.UI.User.Add
 			}
 			catch (Exception exc)
 			{
-				Program.ProgramError(Resource.BackgroundImageLost, exc);
+				Program.ProgramError(UI.Resource.BackgroundImageLost, exc);
 			}
 
 			tab.Panels.Add(tabManual);

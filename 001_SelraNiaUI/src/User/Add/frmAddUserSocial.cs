@@ -102,7 +102,7 @@ namespace SelraNia.UI.User.Add
 			switch (opInit.OpSocialType)
 			{
 				#region Facebook
-				case OAuthOpUserSocialInitLogin.SocialType.Facebook:
+				case OAuthOpUserSocialInitLogin.SocialType.facebook:
 					{
 						if (!web.Url.Query.Contains("code="))
 							break;
@@ -123,7 +123,7 @@ namespace SelraNia.UI.User.Add
 						web.Stop();
 
 						opFinish = new OAuthOpUserSocialFinishLogin();
-						opFinish.OpSocialType = OAuthOpUserSocialInitLogin.SocialType.Facebook;
+						opFinish.OpSocialType = OAuthOpUserSocialInitLogin.SocialType.facebook;
 						opFinish.ConfirmCode = sLine;
 						opFinish.onFinish += new OAuthOperation.OAuthOperationAction(opFinish_onFinish);
 						tmOpStart = DateTime.Now;
@@ -133,12 +133,12 @@ namespace SelraNia.UI.User.Add
 				#endregion
 
 				#region Google
-				case OAuthOpUserSocialInitLogin.SocialType.Google:
+				case OAuthOpUserSocialInitLogin.SocialType.google:
 					break;
 				#endregion
 
 				#region Twitter
-				case OAuthOpUserSocialInitLogin.SocialType.Twitter:
+				case OAuthOpUserSocialInitLogin.SocialType.twitter:
 					{
 						if (!web.Url.Query.Contains("token="))
 							break;
@@ -175,7 +175,7 @@ namespace SelraNia.UI.User.Add
 							lbWait.Visible = true;
 
 							opFinish = new OAuthOpUserSocialFinishLogin();
-							opFinish.OpSocialType = OAuthOpUserSocialInitLogin.SocialType.Twitter;
+							opFinish.OpSocialType = OAuthOpUserSocialInitLogin.SocialType.twitter;
 							opFinish.ConfirmCode = sLine;
 							opFinish.Verifier = verifier;
 							opFinish.onFinish += new OAuthOperation.OAuthOperationAction(opFinish_onFinish);

@@ -95,7 +95,7 @@ namespace SelraNia.UI.User.Edit
         private TextBox txtLastName;
         private Label lbCountry;
         private TextBox txtFirstName;
-        private GraphicCombo cmbCountry;
+        private GraphicCombo.GraphicCombo cmbCountry;
         private Label lbPreferedSport;
         private ComboBox cmbPreferedSport;
         private TextBox txtTeam;
@@ -148,7 +148,7 @@ namespace SelraNia.UI.User.Edit
                 this.dtpBirthDate.Value = DateTime.Now;
             }
 
-            if (edtUser.Sex == UserSex.Men)
+            if (edtUser.Sex == UserSex.Male)
             {
                 this.optGenderMen.Checked = true;
             }
@@ -329,7 +329,7 @@ namespace SelraNia.UI.User.Edit
             // Only this radio button is wired. CheckedChanged also fires when it is unchecked, so
             // one handler covers both genders.
             if (this.optGenderMen.Checked)
-                user.Sex = UserSex.Men;
+                user.Sex = UserSex.Male;
             else
                 user.Sex = UserSex.Female;
         }
@@ -352,9 +352,16 @@ namespace SelraNia.UI.User.Edit
                 return;
             }
             change = true;
-            // The selected index is used directly as an index into GetAllSports(), so the combo
-            // entries must keep that array's order and count.
-            user.PreferedSport = MasterSport.GetAllSports()[this.cmbPreferedSport.SelectedIndex];
+            // The combo holds only the sports with a translated name, so the sport is found by
+            // the name chosen.
+            foreach (Sport sport in MasterSport.GetAllSports())
+            {
+                if (Translate.GetSportName(sport) == (string)this.cmbPreferedSport.SelectedItem)
+                {
+                    user.PreferedSport = sport;
+                    break;
+                }
+            }
 
         }
 

@@ -55,7 +55,7 @@ namespace SelraNia.UI.User.Edit
 
             user = u;
 
-            if (Program.Units == Data.ProgramDataUnits.metric)
+            if (Program.Units == Data.ProgramDataUnits.Metric)
                 lbWeight.Text = String.Format(Resource.BikeWeight, "kg");
             else
                 lbWeight.Text = String.Format(Resource.BikeWeight, "lb");
@@ -147,10 +147,10 @@ namespace SelraNia.UI.User.Edit
 
                 // Weight is always stored in kilograms and only converted for display. The 5 to 30
                 // range applies in whichever unit is shown.
-                if (Program.Units == Data.ProgramDataUnits.metric)
+                if (Program.Units == Data.ProgramDataUnits.Metric)
                     upWeight.Value = (decimal)prof.Weight;
                 else
-                    upWeight.Value = (decimal)Data.ProgramDataUnit.ConvertWeightUnit((float)prof.Weight, Data.ProgramDataUnits.metric, Data.ProgramDataUnits.imperial);
+                    upWeight.Value = (decimal)Data.ProgramDataUnit.ConvertWeightUnit((float)prof.Weight, Data.ProgramDataUnits.Metric, Data.ProgramDataUnits.English);
 
                 bocSelected.CheckValue = prof.Selected;
                 boxDefault.CheckValue = prof.DefaultProfile;
@@ -180,10 +180,10 @@ namespace SelraNia.UI.User.Edit
 
             change = true;
             // Converts imperial input back to kilograms so the stored value stays metric.
-            if (Program.Units == Data.ProgramDataUnits.metric)
+            if (Program.Units == Data.ProgramDataUnits.Metric)
                 selProf.Weight = (double)upWeight.Value;
             else
-                selProf.Weight = (double)Data.ProgramDataUnit.ConvertWeightUnit((float)upWeight.Value, Data.ProgramDataUnits.imperial, Data.ProgramDataUnits.metric);
+                selProf.Weight = (double)Data.ProgramDataUnit.ConvertWeightUnit((float)upWeight.Value, Data.ProgramDataUnits.English, Data.ProgramDataUnits.Metric);
 
         }
 
