@@ -536,11 +536,10 @@ namespace SelraNia
 
             Program.recordManager = new Data.Record.TrainingRecordManager(diSet);
 
-            string paDir = ProgramSettings.Default.PASyncDir;
-            if (String.IsNullOrEmpty(paDir))
-                paDir = Data.Utils.GetDataPath() + "PASync";
+            // PowerAgent exchange: only on the folder the setting names.
             PASync.Program.onPASyncError += new PASync.ErrorInput(Program_onPASyncError);
-            paSync = new PASync.PowerAgentSynchronization(new DirectoryInfo(paDir), users, usersHidden, recordManager);
+            if (!String.IsNullOrEmpty(ProgramSettings.Default.PASyncDir))
+                paSync = new PASync.PowerAgentSynchronization(new DirectoryInfo(ProgramSettings.Default.PASyncDir), users, usersHidden, recordManager);
             UI.frmRENVEVIAStartProgress.StatusInPerc = 0.2f;
 
             FileInfo fiSync = new FileInfo(Data.Utils.GetDataPath() + "sync.xml");

@@ -4,7 +4,7 @@ namespace SelraNia
     /// The settings the start reads to point the program at its servers and its exchange folder:
     /// the web service and API of the sync server (NetSync.Program.WEB_SERVICE_URL and API_URL;
     /// by default the SyncServer stand-in on this machine) and the PowerAgent exchange folder of
-    /// PASync (empty: PASync under the data folder).
+    /// PASync (empty: no exchange is started).
     /// </summary>
     public sealed partial class ProgramSettings
     {
