@@ -124,20 +124,11 @@ namespace SelraNia.UI.TrackEditorUI {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Edit.
+        ///   Looks up a localized string similar to Interest point.
         /// </summary>
-        internal static string ButtonEditInterestPoint {
+        internal static string NewInterestPoint {
             get {
-                return ResourceManager.GetString("ButtonEditInterestPoint", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Delete.
-        /// </summary>
-        internal static string ButtonDeleteInterestPoint {
-            get {
-                return ResourceManager.GetString("ButtonDeleteInterestPoint", resourceCulture);
+                return ResourceManager.GetString("NewInterestPoint", resourceCulture);
             }
         }
         
@@ -165,15 +156,6 @@ namespace SelraNia.UI.TrackEditorUI {
         internal static string MenuVideo {
             get {
                 return ResourceManager.GetString("MenuVideo", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Name of the route.
-        /// </summary>
-        internal static string RouteName {
-            get {
-                return ResourceManager.GetString("RouteName", resourceCulture);
             }
         }
         

@@ -270,6 +270,12 @@ namespace SelraNia.UI.TrackEditorUI
                 track.VideoEditFile = null;
             }
 
+            foreach (InterestingPoint p in track.InterestingPoints)
+            {
+                p.EditPath = CopyInto(p.EditPath, track.ImagesDir, p.Image);
+                p.EditSoundPath = CopyInto(p.EditSoundPath, track.SoundsDir, p.Sound);
+            }
+
             Track saved = CopyOf(track);
             if (!Track.Save(saved, dir))
                 return false;
@@ -280,6 +286,47 @@ namespace SelraNia.UI.TrackEditorUI
             originalTrack = saved;
             modified = false;
             return true;
+        }
+
+        /// <summary>
+        /// Copies a photo or sound chosen for an interest point into the route's folder; null when
+        /// it is there (or there is nothing to copy).
+        /// </summary>
+        private static string CopyInto(string file, string dir, string name)
+        {
+            if (string.IsNullOrEmpty(file) || string.IsNullOrEmpty(name) || !File.Exists(file))
+                return null;
+            Directory.CreateDirectory(dir);
+            if (!Data.Utils.PathsAreEquivalent(file, dir + name))
+                File.Copy(file, dir + name, true);
+            return null;
+        }
+
+        /// <summary>
+        /// Opens an interest point in its dialog (name, distance, split, description, photo, sound,
+        /// delete); what the dialog leaves is an undo step.
+        /// </summary>
+        public void EditInterestPoint(InterestingPoint p)
+        {
+            using (InterestPoint.frmInterestPoint dlg = new InterestPoint.frmInterestPoint(track, p))
+                dlg.ShowDialog(FindForm());
+            editor.EditAddStep(new EditStep(editor, Tools.Resource.InterestPointsActionEdit));
+        }
+
+        /// <summary>
+        /// A new interest point at the first selected route point (the start when none is
+        /// selected), opened in its dialog.
+        /// </summary>
+        public void AddInterestPoint()
+        {
+            AltitudePoint[] sel = track.AltitudePoints.GetSelectedPoints();
+            double dist = sel.Length > 0 ? sel[0].Distance : 0;
+            InterestingPoint p = new InterestingPoint(dist, EditorResource.NewInterestPoint, false);
+            double lat, lon, alt;
+            if (track.GetLatLonFromDest(dist, out lat, out lon, out alt))
+                p.SetLatLon(lat, lon);
+            track.InterestingPoints.Add(p);
+            EditInterestPoint(p);
         }
 
         private DialogResult ShowDialog(string title, string text, string help, RENVEVIADialogButton buttons)
@@ -423,13 +470,22 @@ namespace SelraNia.UI.TrackEditorUI
             lstPoints = NewList("km", "m", "%");
             pointsPainter = new PointListPainter(lstPoints, null);
             lstInterest = NewList("");
-            new GraphicRegionListPainter(lstInterest).ItemHeight = 80;
+            GraphicRegionListPainter interestPainter = new GraphicRegionListPainter(lstInterest);
+            interestPainter.ItemHeight = 80;
+            interestPainter.ItemDoubleClick += delegate(GraphicListItem i) { EditInterestPoint(((InterestPointListItem)i).Point); };
             lstVideo = NewList("km", "t");
 
             tabLists = new TabControl();
             tabLists.Dock = DockStyle.Fill;
             AddTab(EditorResource.ListAltitudePoints, lstPoints);
             AddTab(EditorResource.ListInterestPoints, lstInterest);
+            Button btnAddInterest = new Button();
+            btnAddInterest.Text = EditorResource.ButtonAddInterestPoint;
+            btnAddInterest.Dock = DockStyle.Bottom;
+            btnAddInterest.FlatStyle = FlatStyle.Flat;
+            btnAddInterest.ForeColor = Color.White;
+            btnAddInterest.Click += delegate { AddInterestPoint(); };
+            tabLists.TabPages[1].Controls.Add(btnAddInterest);
             AddTab(EditorResource.ListVideoPoints, lstVideo);
 
             pnlLeft = new Panel();

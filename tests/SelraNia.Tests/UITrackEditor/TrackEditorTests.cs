@@ -168,5 +168,40 @@ namespace SelraNia.Tests.UITrackEditor
                 Assert.Equal(3, loaded.AltitudePoints.Count);
             }
         }
+        [Fact]
+        public void InterestPointDialogWritesThePointAndSaveCopiesItsSound()
+        {
+            string routesDir;
+            TracksManager local = NewLocalRoutes(out routesDir);
+            string sound = Path.Combine(TestData.NewDir("Sounds").FullName, "bell.wav");
+            File.WriteAllText(sound, "RIFF");
+            using (TrackEditorControl ctl = new TrackEditorControl())
+            {
+                ctl.EditTrack(Route(3));
+                TrackEditorEditControl edit = ctl.EditorControler;
+                edit.IgnoreCheckUpload = true;
+                edit.Track.Name = "Bells";
+                InterestingPoint p = new InterestingPoint(100, "x", false);
+                edit.Track.InterestingPoints.Add(p);
+
+                using (SelraNia.UI.TrackEditorUI.InterestPoint.frmInterestPoint dlg = new SelraNia.UI.TrackEditorUI.InterestPoint.frmInterestPoint(edit.Track, p))
+                {
+                    dlg.Show();
+                    dlg.Controls.Find("txtName", true)[0].Text = "Church";
+                    ((NumericUpDown)dlg.Controls.Find("upDistance", true)[0]).Value = 0.2M;
+                    ((Button)dlg.Controls.Find("btnSave", true)[0]).PerformClick();
+                }
+                Assert.Equal("Church", p.Name);
+                Assert.Equal(200, p.Distance, 3);
+
+                p.Sound = "bell.wav";
+                p.EditSoundPath = sound;
+                using (Answer("btnOK"))
+                    Assert.True(edit.Save());
+                Track saved = local.Single();
+                Assert.True(File.Exists(saved.GetIneterstingPointSoundPath(saved.InterestingPoints.Single())));
+                Assert.Equal("Church", Track.Load(saved.Dir, true).InterestingPoints.Single().Name);
+            }
+        }
     }
 }

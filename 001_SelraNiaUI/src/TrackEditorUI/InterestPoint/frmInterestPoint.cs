@@ -89,7 +89,7 @@ namespace SelraNia.UI.TrackEditorUI.InterestPoint{
 				if(pnt.Distance>track.Distance){
 					pnt.Distance = track.Distance;
 					double lat = 0, lon = 0, kai = 0;
-					track.GetLatLonFromDest(pnt.Distance, ref lat, ref lon, ref kai);
+					track.GetLatLonFromDest(pnt.Distance, out lat, out lon, out kai);
 					pnt.SetLatLon(lat, lon);
 				}
 
@@ -100,8 +100,8 @@ namespace SelraNia.UI.TrackEditorUI.InterestPoint{
 					lbDistance.Text += " (km)";
 				}
 				else{
-					upDistance.Maximum = (decimal)(ProgramImportUnit.ConvertLenghtUnit((float)track.Distance/1000, ProgramImportUnits.Metric,ProgramImportUnits.Imperial));
-					upDistance.Value = (decimal)(ProgramImportUnit.ConvertLenghtUnit((float)pnt.Distance/1000, ProgramImportUnits.Metric,ProgramImportUnits.Imperial));
+					upDistance.Maximum = (decimal)(ProgramDataUnit.ConvertLenghtUnit((float)track.Distance/1000, ProgramDataUnits.Metric,ProgramDataUnits.English));
+					upDistance.Value = (decimal)(ProgramDataUnit.ConvertLenghtUnit((float)pnt.Distance/1000, ProgramDataUnits.Metric,ProgramDataUnits.English));
 					lbDistance.Text += " (mil)";
 				}
 			}
@@ -264,12 +264,12 @@ namespace SelraNia.UI.TrackEditorUI.InterestPoint{
 				else{
 					// Imperial input is converted back to kilometres and then to metres, mirroring
 					// the conversion used when the value was displayed.
-					pnt.Distance = (double)ProgramImportUnit.ConvertLenghtUnit((float)upDistance.Value, ProgramImportUnits.Imperial,ProgramImportUnits.Metric)*1000;
+					pnt.Distance = (double)ProgramDataUnit.ConvertLenghtUnit((float)upDistance.Value, ProgramDataUnits.English,ProgramDataUnits.Metric)*1000;
 				}
 				// The coordinates are recomputed from the saved distance so the point sits on the
 				// track at that distance.
 				double lat = 0, lon = 0, kai = 0;
-				track.GetLatLonFromDest(pnt.Distance, ref lat, ref lon, ref kai);
+				track.GetLatLonFromDest(pnt.Distance, out lat, out lon, out kai);
 				pnt.SetLatLon(lat, lon);
 			}
 			Dispose();
