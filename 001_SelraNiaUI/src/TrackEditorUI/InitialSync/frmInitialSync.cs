@@ -108,8 +108,13 @@ namespace SelraNia.UI.TrackEditorUI.InitialSync
 
             VideoPoint start = new VideoPoint(0, StartTime);
             VideoPoint end = new VideoPoint(t.Distance, EndTime);
-            t.VideoPoints.Add(start);
-            t.VideoPoints.Add(end);
+            foreach (VideoPoint p in new VideoPoint[] { start, end })
+            {
+                double lat, lon, alt;
+                if (t.GetLatLonFromDest(p.Distance, out lat, out lon, out alt))
+                    p.SetLatLon(lat, lon);
+                t.VideoPoints.Add(p);
+            }
             t.VideoPoints.EndEdit();
 
             TrackEditorController editor = TrackEditorEditControl.MainEditorInstance;
