@@ -203,5 +203,45 @@ namespace SelraNia.Tests.UITrackEditor
                 Assert.Equal("Church", Track.Load(saved.Dir, true).InterestingPoints.Single().Name);
             }
         }
+        [Fact]
+        public void SmoothingTakesTheOptimisedPointsAsAStep()
+        {
+            using (TrackEditorControl ctl = new TrackEditorControl())
+            {
+                Track route = Route(40);
+                route.AltitudePoints[20].Altitude += 60; // a wall of over 50 %
+                ctl.EditTrack(route);
+                TrackEditorEditControl edit = ctl.EditorControler;
+                Track t = edit.Track;
+                ToolStrip tools = Find<EditorToolFunctions>(edit).Single().Controls.Find("toolRoad", true).OfType<ToolStrip>().Single();
+
+                string maxSlopeAfter = null;
+                Timer answer = new Timer();
+                answer.Interval = 50;
+                answer.Tick += delegate
+                {
+                    Form dlg = Application.OpenForms.OfType<SelraNia.UI.TrackEditorUI.RouteOptimalize.frmRouteOptimalizeDialog>().FirstOrDefault(f => f.Visible);
+                    if (dlg == null)
+                        return;
+                    answer.Stop();
+                    ((RadioButton)dlg.Controls.Find("chkAutoSmooth", true)[0]).Checked = true;
+                    ((Button)dlg.Controls.Find("btSmooth", true)[0]).PerformClick();
+                    maxSlopeAfter = dlg.Controls.Find("lbA_Slope_MAX", true)[0].Text;
+                    ((Button)dlg.Controls.Find("btSave", true)[0]).PerformClick();
+                };
+                answer.Start();
+                tools.Items["toolVyhladit"].PerformClick();
+                answer.Dispose();
+
+                Assert.NotNull(maxSlopeAfter);
+                double max = 0;
+                for (int i = 1; i < t.AltitudePoints.Count; i++)
+                    max = Math.Max(max, Math.Abs(global::Data.Utils.GetSlopeValue(t.AltitudePoints[i - 1].Distance, t.AltitudePoints[i].Distance, t.AltitudePoints[i - 1].Altitude, t.AltitudePoints[i].Altitude)));
+                Assert.True(max <= 26, "steepest slope " + max);
+                Assert.True(edit.Editor.EditUndoEnabled);
+                edit.Editor.EditUndo();
+                Assert.Equal(route.AltitudePoints[20].Altitude, t.AltitudePoints[20].Altitude, 3);
+            }
+        }
     }
 }

@@ -454,7 +454,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			}
 			else
 			{
-				trGrade.Enabled = true;
+				trGrade.Enabled = false;
 			}
 		}
 
