@@ -300,7 +300,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			{
 				trkProfile_after.Track = track;
 				double num = 0.0;
-				// The ref outputs are discarded and recomputed from the returned points, so the
+				// The out values are discarded and recomputed from the returned points, so the
 				// after-slopes use the same per-segment formula as the before-slopes.
 				MaxSlopeAfterSmooth = double.MinValue;
 				MinSlopeAfterSmooth = double.MaxValue;
