@@ -189,9 +189,8 @@ namespace SelraNia.UI.Dialog
             Dialog.Text = inf.dTitle;
             Dialog.DialogButtonsFormat = RENVEVIADialogButton.None;
             Dialog.progValue = 0.0f;
-            // Published before ShowDialog so the waiting caller is released, which can happen
-            // before the window handle exists.
-            retDialog = Dialog;
+            // Published once the window is up, so the waiting caller can Invoke on it at once.
+            Dialog.Load += delegate { retDialog = Dialog; };
             Dialog.ShowDialog();
         }
 

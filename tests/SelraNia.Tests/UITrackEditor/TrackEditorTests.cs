@@ -243,5 +243,33 @@ namespace SelraNia.Tests.UITrackEditor
                 Assert.Equal(route.AltitudePoints[20].Altitude, t.AltitudePoints[20].Altitude, 3);
             }
         }
+        [Fact]
+        public void ReverseAndDuplicateLapAreStepsOfTheRoute()
+        {
+            using (TrackEditorControl ctl = new TrackEditorControl())
+            {
+                ctl.EditTrack(Route(3));
+                TrackEditorEditControl edit = ctl.EditorControler;
+                Track t = edit.Track;
+                double length = t.Distance;
+                double lastLat = t.AltitudePoints[2].Latitude;
+                ToolStrip tools = Find<EditorToolFunctions>(edit).Single().Controls.Find("toolRoad", true).OfType<ToolStrip>().Single();
+
+                tools.Items["toolRevert"].PerformClick();
+                AltitudePoint start = t.AltitudePoints.OrderBy(p => p.Distance).First();
+                Assert.Equal(0, start.Distance, 3);
+                Assert.Equal(lastLat, start.Latitude, 6);
+                Assert.Equal(length, t.Distance, 3);
+
+                tools.Items["toolLap"].PerformClick();
+                Assert.Equal(6, t.AltitudePoints.Count);
+                Assert.True(t.Distance > 2 * length);
+
+                edit.Editor.EditUndo();
+                Assert.Equal(3, t.AltitudePoints.Count);
+                edit.Editor.EditUndo();
+                Assert.Equal(lastLat, t.AltitudePoints.OrderBy(p => p.Distance).Last().Latitude, 6);
+            }
+        }
     }
 }
