@@ -31,5 +31,32 @@ namespace SelraNia.Tests.UITrackEditor
                 Assert.Equal(page.selectedImportObject.CanConnectViaUSB, page.Controls.Find("chkInterfaceUSB", true)[0].Enabled);
             }
         }
+        [Fact]
+        public void GpxFileBecomesANewRoute()
+        {
+            string gpx = System.IO.Path.Combine(TestData.NewDir("Import").FullName, "Ridge.gpx");
+            System.IO.File.WriteAllText(gpx, "<gpx creator=\"test\"><trk><trkseg>" +
+                "<trkpt lat=\"50.0\" lon=\"14.0\"><ele>200</ele><time>2024-05-02T10:00:00Z</time></trkpt>" +
+                "<trkpt lat=\"50.001\" lon=\"14.0\"><ele>205</ele><time>2024-05-02T10:00:05Z</time></trkpt>" +
+                "<trkpt lat=\"50.002\" lon=\"14.0\"><ele>212</ele><time>2024-05-02T10:00:10Z</time></trkpt>" +
+                "</trkseg></trk></gpx>");
+            using (frmRouteImport import = new frmRouteImport())
+            {
+                import.Show();
+                ((RadioButton)import.Controls.Find("chkGPX", true)[0]).Checked = true;
+                ((RadioButton)import.Controls.Find("chkInterfaceFILE", true)[0]).Checked = true;
+                pnlDeviceSelect page = (pnlDeviceSelect)import.Controls[0];
+                // What the file dialog of the page hands the importer.
+                page.selectedImportObject.FilePath = new string[] { gpx };
+                ((Button)import.Controls.Find("btnNext", true)[0]).PerformClick();
+
+                Assert.Equal(DialogResult.OK, import.DialogResult);
+                global::Data.Track.Track t = import.ImportedTrack;
+                Assert.Equal("Ridge", t.Name);
+                Assert.Equal(3, t.AltitudePoints.Count);
+                Assert.Equal(212, t.AltitudePoints[2].Altitude, 3);
+                Assert.InRange(t.Distance, 200, 245);
+            }
+        }
     }
 }
