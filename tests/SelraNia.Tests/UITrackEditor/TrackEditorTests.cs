@@ -168,5 +168,108 @@ namespace SelraNia.Tests.UITrackEditor
                 Assert.Equal(3, loaded.AltitudePoints.Count);
             }
         }
+        [Fact]
+        public void InterestPointDialogWritesThePointAndSaveCopiesItsSound()
+        {
+            string routesDir;
+            TracksManager local = NewLocalRoutes(out routesDir);
+            string sound = Path.Combine(TestData.NewDir("Sounds").FullName, "bell.wav");
+            File.WriteAllText(sound, "RIFF");
+            using (TrackEditorControl ctl = new TrackEditorControl())
+            {
+                ctl.EditTrack(Route(3));
+                TrackEditorEditControl edit = ctl.EditorControler;
+                edit.IgnoreCheckUpload = true;
+                edit.Track.Name = "Bells";
+                InterestingPoint p = new InterestingPoint(100, "x", false);
+                edit.Track.InterestingPoints.Add(p);
+
+                using (SelraNia.UI.TrackEditorUI.InterestPoint.frmInterestPoint dlg = new SelraNia.UI.TrackEditorUI.InterestPoint.frmInterestPoint(edit.Track, p))
+                {
+                    dlg.Show();
+                    dlg.Controls.Find("txtName", true)[0].Text = "Church";
+                    ((NumericUpDown)dlg.Controls.Find("upDistance", true)[0]).Value = 0.2M;
+                    ((Button)dlg.Controls.Find("btnSave", true)[0]).PerformClick();
+                }
+                Assert.Equal("Church", p.Name);
+                Assert.Equal(200, p.Distance, 3);
+
+                p.Sound = "bell.wav";
+                p.EditSoundPath = sound;
+                using (Answer("btnOK"))
+                    Assert.True(edit.Save());
+                Track saved = local.Single();
+                Assert.True(File.Exists(saved.GetIneterstingPointSoundPath(saved.InterestingPoints.Single())));
+                Assert.Equal("Church", Track.Load(saved.Dir, true).InterestingPoints.Single().Name);
+            }
+        }
+        [Fact]
+        public void SmoothingTakesTheOptimisedPointsAsAStep()
+        {
+            using (TrackEditorControl ctl = new TrackEditorControl())
+            {
+                Track route = Route(40);
+                route.AltitudePoints[20].Altitude += 60; // a wall of over 50 %
+                ctl.EditTrack(route);
+                TrackEditorEditControl edit = ctl.EditorControler;
+                Track t = edit.Track;
+                ToolStrip tools = Find<EditorToolFunctions>(edit).Single().Controls.Find("toolRoad", true).OfType<ToolStrip>().Single();
+
+                string maxSlopeAfter = null;
+                Timer answer = new Timer();
+                answer.Interval = 50;
+                answer.Tick += delegate
+                {
+                    Form dlg = Application.OpenForms.OfType<SelraNia.UI.TrackEditorUI.RouteOptimalize.frmRouteOptimalizeDialog>().FirstOrDefault(f => f.Visible);
+                    if (dlg == null)
+                        return;
+                    answer.Stop();
+                    ((RadioButton)dlg.Controls.Find("chkAutoSmooth", true)[0]).Checked = true;
+                    ((Button)dlg.Controls.Find("btSmooth", true)[0]).PerformClick();
+                    maxSlopeAfter = dlg.Controls.Find("lbA_Slope_MAX", true)[0].Text;
+                    ((Button)dlg.Controls.Find("btSave", true)[0]).PerformClick();
+                };
+                answer.Start();
+                tools.Items["toolVyhladit"].PerformClick();
+                answer.Dispose();
+
+                Assert.NotNull(maxSlopeAfter);
+                double max = 0;
+                for (int i = 1; i < t.AltitudePoints.Count; i++)
+                    max = Math.Max(max, Math.Abs(global::Data.Utils.GetSlopeValue(t.AltitudePoints[i - 1].Distance, t.AltitudePoints[i].Distance, t.AltitudePoints[i - 1].Altitude, t.AltitudePoints[i].Altitude)));
+                Assert.True(max <= 26, "steepest slope " + max);
+                Assert.True(edit.Editor.EditUndoEnabled);
+                edit.Editor.EditUndo();
+                Assert.Equal(route.AltitudePoints[20].Altitude, t.AltitudePoints[20].Altitude, 3);
+            }
+        }
+        [Fact]
+        public void ReverseAndDuplicateLapAreStepsOfTheRoute()
+        {
+            using (TrackEditorControl ctl = new TrackEditorControl())
+            {
+                ctl.EditTrack(Route(3));
+                TrackEditorEditControl edit = ctl.EditorControler;
+                Track t = edit.Track;
+                double length = t.Distance;
+                double lastLat = t.AltitudePoints[2].Latitude;
+                ToolStrip tools = Find<EditorToolFunctions>(edit).Single().Controls.Find("toolRoad", true).OfType<ToolStrip>().Single();
+
+                tools.Items["toolRevert"].PerformClick();
+                AltitudePoint start = t.AltitudePoints.OrderBy(p => p.Distance).First();
+                Assert.Equal(0, start.Distance, 3);
+                Assert.Equal(lastLat, start.Latitude, 6);
+                Assert.Equal(length, t.Distance, 3);
+
+                tools.Items["toolLap"].PerformClick();
+                Assert.Equal(6, t.AltitudePoints.Count);
+                Assert.True(t.Distance > 2 * length);
+
+                edit.Editor.EditUndo();
+                Assert.Equal(3, t.AltitudePoints.Count);
+                edit.Editor.EditUndo();
+                Assert.Equal(lastLat, t.AltitudePoints.OrderBy(p => p.Distance).Last().Latitude, 6);
+            }
+        }
     }
 }
