@@ -26,10 +26,12 @@ namespace SelraNia.UI.User.Edit
             upRear = NewRow("Rear (sprocket teeth)", 42, 12);
 
             Button btnOK = new Button();
+            btnOK.Name = "btnOK";
             btnOK.Text = "OK";
             btnOK.DialogResult = DialogResult.OK;
             btnOK.Location = new Point(92, 76);
             Button btnCancel = new Button();
+            btnCancel.Name = "btnCancel";
             btnCancel.Text = "Cancel";
             btnCancel.DialogResult = DialogResult.Cancel;
             btnCancel.Location = new Point(174, 76);

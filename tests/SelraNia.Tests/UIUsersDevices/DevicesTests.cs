@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Device;
+using SelraNia.UI.Dialog;
+using SelraNia.UI.DeviceUI;
+using SelraNia.UI.Tab;
+using Xunit;
+
+namespace SelraNia.Tests.UIUsersDevices
+{
+    /// <summary>
+    /// The devices settings window: its pages, saving into the settings and the running device
+    /// managers, and closing without saving.
+    /// </summary>
+    [Collection("UI")]
+    public class DevicesTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "selrania-devices-" + Guid.NewGuid().ToString("N"));
+        readonly string oldData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        readonly string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        readonly DeviceManagersList devices = new DeviceManagersList();
+        readonly object oldDevices;
+        // The settings the tests change, put back afterwards (the settings object is one for the process).
+        readonly System.Collections.Specialized.StringCollection oldIPs = ProgramSettings.Default.Cyclus2IPList;
+        readonly int oldRear = ProgramSettings.Default.Cyclus2DefRear;
+        readonly bool oldCom = ProgramSettings.Default.DaltaniaFindingCOM;
+
+        public DevicesTests()
+        {
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+            typeof(global::Data.Utils).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, dir + Path.DirectorySeparatorChar);
+            devices.AddManager(new global::Device.TalroDor.TalroDorDeviceManager());
+            devices.AddManager(new global::Device.ANTDevice.AntDevicesManager());
+            devices.AddManager(new global::Device.DALTANIA.DaltaniaDeviceManager());
+            devices.AddManager(new global::Device.Cyclus2.Cyclus2DeviceManager());
+            oldDevices = UiHelp.SetProgram("devices", devices);
+        }
+
+        public void Dispose()
+        {
+            UiHelp.SetProgram("devices", oldDevices);
+            ProgramSettings.Default.Cyclus2IPList = oldIPs;
+            ProgramSettings.Default.Cyclus2DefRear = oldRear;
+            ProgramSettings.Default.DaltaniaFindingCOM = oldCom;
+            ProgramSettings.Default.Save();
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldData);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void SaveOnAPageSavesEveryPageIntoTheSettingsAndTheManagers()
+        {
+            frmDevicesAll frm = new frmDevicesAll();
+            frm.Show();
+            GraphicTab tab = UiHelp.Get<GraphicTab>(frm, "tab");
+            Assert.Equal(8, tab.Panels.Count);
+
+            tabDevicesCyclus2 cyclus = UiHelp.Get<tabDevicesCyclus2>(frm, "tabCyclus2");
+            UiHelp.Get<TextBox>(cyclus, "txtIPs").Lines = new[] { "127.0.0.1", " ", "10.0.0.7" };
+            UiHelp.Get<NumericUpDown>(cyclus, "upRear").Value = 15;
+            tabDevicesDaltania daltania = UiHelp.Get<tabDevicesDaltania>(frm, "tabDaltania");
+            CheckBox com = UiHelp.Get<CheckBox>(daltania, "chkCOM");
+            bool comWas = com.Checked;
+            com.Checked = !comWas;
+
+            tab.ActivatePanel(cyclus);
+            UiHelp.Get<Button>(cyclus, "btnSave").PerformClick();
+
+            Assert.True(frm.IsDisposed);
+            Assert.Equal(new[] { "127.0.0.1", "10.0.0.7" }, devices.Cyclus2Manager.IPFindList.ToArray());
+            Assert.Equal(15, devices.Cyclus2Manager.DeafultRealSet.RearCount);
+            Assert.Equal(!comWas, devices.DaltaniaManager.ComFinding);
+            Assert.Equal(15, ProgramSettings.Default.Cyclus2DefRear);
+            Assert.Equal(2, ProgramSettings.Default.Cyclus2IPList.Count);
+            Assert.Equal(!comWas, ProgramSettings.Default.DaltaniaFindingCOM);
+            Assert.True(File.Exists(Path.Combine(dir, "devices.xml")));
+        }
+
+        [Fact]
+        public void CloseAsksBeforeDroppingChanges()
+        {
+            using (frmDevicesAll frm = new frmDevicesAll())
+            {
+                frm.Show();
+                tabDevicesElite elite = UiHelp.Get<tabDevicesElite>(frm, "tabElite");
+                UiHelp.Get<GraphicTab>(frm, "tab").ActivatePanel(elite);
+                Button close = UiHelp.Get<Button>(elite, "btnClose");
+                UiHelp.Click(UiHelp.Get<CheckBox>(elite, "chkFind"));
+                Assert.True(elite.Changed);
+
+                using (ModalAnswer no = UiHelp.Answer<RENVEVIADialog>("btnNo"))
+                {
+                    close.PerformClick();
+                    Assert.Equal(1, no.Answered);
+                }
+                Assert.False(frm.IsDisposed);
+
+                using (ModalAnswer yes = UiHelp.Answer<RENVEVIADialog>("btnYes"))
+                {
+                    close.PerformClick();
+                    Assert.Equal(1, yes.Answered);
+                }
+                Assert.True(frm.IsDisposed);
+                Assert.False(ProgramSettings.Default.EliteEnabled);
+            }
+        }
+    }
+}

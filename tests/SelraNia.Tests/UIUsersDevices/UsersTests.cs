@@ -1,0 +1,183 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Data.User;
+using SelraNia.UI.Dialog;
+using SelraNia.UI.GraphicList;
+using SelraNia.UI.User.Add;
+using SelraNia.UI.User.Edit;
+using Xunit;
+
+namespace SelraNia.Tests.UIUsersDevices
+{
+    /// <summary>
+    /// The users screens: adding a rider (frmAddUser), social sign-in, and editing the general
+    /// data and the virtual bikes of a rider.
+    /// </summary>
+    [Collection("UI")]
+    public class UsersTests
+    {
+        static string NewDataFolder()
+        {
+            string data = TestData.NewDir("Users").FullName + Path.DirectorySeparatorChar;
+            typeof(global::Data.Utils).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, data);
+            Directory.CreateDirectory(data + "Users");
+            return data;
+        }
+
+        static global::Data.User.User NewUser(string name)
+        {
+            global::Data.User.User u = new global::Data.User.User();
+            u.UserName = name;
+            return u;
+        }
+
+        [Fact]
+        public void AddUserKeepsTheNewRiderAndRefusesMissingDataAndAKnownName()
+        {
+            NewDataFolder();
+            UsersManager users = new UsersManager();
+            object old = UiHelp.SetProgram("users", users);
+            object oldErrors = UiHelp.SetProgram("errorManager", new global::Data.Error.ProgramErrorManager());
+            try
+            {
+                using (UiHelp.AnswerMessageBoxes())
+                using (ModalAnswer ok = UiHelp.Answer<RENVEVIADialogInfo>("btnOK"))
+                {
+                    frmAddUser frm = new frmAddUser();
+                    frm.Show();
+                    tabInput input = UiHelp.Get<tabInput>(frm, "tabManual");
+                    UiHelp.Get<TextBox>(input, "txtUserName").Text = "anna";
+                    UiHelp.Get<Button>(input, "btnAdd").PerformClick();
+                    Assert.Empty(users);
+                    Assert.Equal(1, ok.Answered);
+
+                    UiHelp.Get<TextBox>(input, "txtPassword").Text = "secret";
+                    UiHelp.Get<Button>(input, "btnAdd").PerformClick();
+                    global::Data.User.User anna = Assert.Single(users);
+                    Assert.Equal("anna", anna.UserName);
+                    Assert.Equal(global::Data.Utils.GetPasswordHash("secret"), anna.Password);
+                    Assert.True(File.Exists(anna.FilePath));
+                    Assert.True(frm.IsDisposed);
+
+                    frmAddUser again = new frmAddUser();
+                    again.Show();
+                    input = UiHelp.Get<tabInput>(again, "tabManual");
+                    input.SetInputName("ANNA");
+                    UiHelp.Get<TextBox>(input, "txtPassword").Text = "other";
+                    UiHelp.Get<Button>(input, "btnAdd").PerformClick();
+                    Assert.Single(users);
+                    Assert.False(again.IsDisposed);
+                    Assert.Equal(3, ok.Answered);
+                    again.Dispose();
+                }
+            }
+            finally
+            {
+                UiHelp.SetProgram("users", old);
+                UiHelp.SetProgram("errorManager", oldErrors);
+            }
+        }
+
+        [Fact]
+        public void SocialSignInRefusesWithoutTheCertifiedConnection()
+        {
+            NewDataFolder();
+            UsersManager users = new UsersManager();
+            // A synchronization that has not certified (its checks do not run here).
+            object sync = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(global::NetSync.NetSynchronization));
+            object oldUsers = UiHelp.SetProgram("users", users);
+            object oldSync = UiHelp.SetProgram("netSync", sync);
+            object oldErrors = UiHelp.SetProgram("errorManager", new global::Data.Error.ProgramErrorManager());
+            try
+            {
+                using (UiHelp.AnswerMessageBoxes())
+                using (frmAddUser frm = new frmAddUser())
+                using (ModalAnswer close = UiHelp.Answer<frmAddUserSocial>(null))
+                {
+                    frm.Show();
+                    tabInput input = UiHelp.Get<tabInput>(frm, "tabManual");
+                    UiHelp.Get<Button>(input, "btnFacebook").PerformClick();
+                    Assert.Equal(1, close.Answered);
+                    Assert.Empty(users);
+                    Assert.False(frm.IsDisposed);
+                }
+                using (frmAddUserSocial social = new frmAddUserSocial(global::NetSync.OAuth.OAuthOpUserSocialInitLogin.SocialType.twitter))
+                {
+                    social.Show();
+                    Assert.True(UiHelp.Get<Label>(social, "lbWait").Visible);
+                    Assert.False(UiHelp.Get<WebBrowser>(social, "web").Visible && UiHelp.Get<WebBrowser>(social, "web").Url != null);
+                    Assert.Null(social.UserName);
+                }
+            }
+            finally
+            {
+                UiHelp.SetProgram("users", oldUsers);
+                UiHelp.SetProgram("netSync", oldSync);
+                UiHelp.SetProgram("errorManager", oldErrors);
+            }
+        }
+
+        [Fact]
+        public void GeneralTabWritesEachEditIntoTheRider()
+        {
+            NewDataFolder();
+            object old = UiHelp.SetProgram("lstCountry", new SelraNia.UI.CountryList.CountryManager());
+            try
+            {
+                global::Data.User.User u = NewUser("petr");
+                u.Team = "Old";
+                using (TabUserGeneral tab = new TabUserGeneral(u))
+                {
+                    Assert.Equal("Old", UiHelp.Get<TextBox>(tab, "txtTeam").Text);
+                    Assert.False(tab.Changed);
+
+                    UiHelp.Get<TextBox>(tab, "txtTeam").Text = "Climbers";
+                    UiHelp.Get<RadioButton>(tab, "optGenderFemale").Checked = true;
+                    ComboBox sport = UiHelp.Get<ComboBox>(tab, "cmbPreferedSport");
+                    sport.SelectedIndex = sport.Items.Count - 1;
+
+                    Assert.True(tab.Changed);
+                    Assert.Equal("Climbers", u.Team);
+                    Assert.Equal(UserSex.Female, u.Sex);
+                    Assert.Equal(sport.SelectedItem, SelraNia.UI.Tracks.Lang.Translate.GetSportName(u.PreferedSport));
+                }
+            }
+            finally
+            {
+                UiHelp.SetProgram("lstCountry", old);
+            }
+        }
+
+        [Fact]
+        public void VirtualBikeGearsAreAddedAndTheLastOneIsNeverDeleted()
+        {
+            NewDataFolder();
+            global::Data.User.User u = NewUser("jana");
+            using (Form host = new Form())
+            using (ModalAnswer ok = UiHelp.Answer<frmNewGear>("btnOK"))
+            {
+                tabUserVirtualBike tab = new tabUserVirtualBike(u);
+                host.Controls.Add(tab);
+                host.Show();
+                BikeProfile bike = Assert.Single(u.Bikes);
+                Assert.True(bike.Selected);
+
+                VirtualBikeGearList gears = UiHelp.Get<VirtualBikeGearList>(tab, "lstGears");
+                foreach (GraphicListItem item in gears.Items)
+                    item.Selected = true;
+                UiHelp.Get<Button>(tab, "btnDelGear").PerformClick();
+                Gear left = Assert.Single(bike.Gears);
+                Assert.Equal(44, left.FrontCount);
+                Assert.Equal(12, left.RearCount);
+
+                UiHelp.Get<Button>(tab, "btnAddGear").PerformClick();
+                Assert.Equal(1, ok.Answered);
+                Assert.Equal(2, bike.Gears.Count);
+                Assert.Equal(2, gears.Items.Count);
+                Assert.True(tab.Changed);
+            }
+        }
+    }
+}
