@@ -7,6 +7,7 @@ using SelraNia.UI.Dialog;
 using SelraNia.UI.GraphicList;
 using SelraNia.UI.User.Add;
 using SelraNia.UI.User.Edit;
+using SelraNia.UI.User.GraphicUserRegionList;
 using Xunit;
 
 namespace SelraNia.Tests.UIUsersDevices
@@ -22,7 +23,7 @@ namespace SelraNia.Tests.UIUsersDevices
         {
             string data = TestData.NewDir("Users").FullName + Path.DirectorySeparatorChar;
             typeof(global::Data.Utils).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, data);
-            Directory.CreateDirectory(data + "Users");
+            Directory.CreateDirectory(Path.Combine(data + "Users", "Hidden"));
             return data;
         }
 
@@ -177,6 +178,63 @@ namespace SelraNia.Tests.UIUsersDevices
                 Assert.Equal(2, bike.Gears.Count);
                 Assert.Equal(2, gears.Items.Count);
                 Assert.True(tab.Changed);
+            }
+        }
+
+        [Fact]
+        public void DeleteButtonOfARiderRowRemovesTheRiderOnceConfirmed()
+        {
+            string data = NewDataFolder();
+            object old = UiHelp.SetProgram("lstCountry", new SelraNia.UI.CountryList.CountryManager());
+            try
+            {
+                UsersManager users = new UsersManager();
+                UsersManager hidden = new UsersManager();
+                global::Data.User.User eva = NewUser("eva");
+                global::Data.User.User.SerializationActive = true;
+                eva.GID = 7;
+                global::Data.User.User.SerializationActive = false;
+                eva.Save();
+                users.Add(eva);
+                users.Add(NewUser("karel"));
+                using (GraphicUserRegionList list = new GraphicUserRegionList(users, hidden))
+                {
+                    Assert.Equal(2, list.Items.Count);
+                    GraphicUserRegionListItem row = null;
+                    foreach (GraphicListItem i in list.Items)
+                        if (((GraphicUserRegionListItem)i).User == eva)
+                            row = (GraphicUserRegionListItem)i;
+                    using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(600, 80))
+                    using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
+                        row.Draw(new PaintEventArgs(g, new System.Drawing.Rectangle(0, 0, 600, 80)), false);
+                    System.Drawing.Rectangle del = UiHelp.Get<System.Drawing.Rectangle>(row, "rectButtonDel");
+                    MouseEventArgs at = new MouseEventArgs(MouseButtons.Left, 1, del.X + del.Width / 2, del.Y + del.Height / 2, 0);
+
+                    using (ModalAnswer no = UiHelp.Answer<RENVEVIADialog>("btnNo"))
+                    {
+                        row.MouseMove(at);
+                        row.MouseDown(at);
+                        row.MouseUp(at);
+                        Assert.Equal(1, no.Answered);
+                    }
+                    Assert.Equal(2, users.Count);
+
+                    using (ModalAnswer yes = UiHelp.Answer<RENVEVIADialog>("btnYes"))
+                    {
+                        row.MouseDown(at);
+                        row.MouseUp(at);
+                    }
+                    Assert.Single(users);
+                    Assert.Single(list.Items);
+                    Assert.Same(eva, Assert.Single(hidden));
+                    Assert.True(eva.Hidden);
+                    Assert.Empty(Directory.GetFiles(data + "Users", "*.xml"));
+                    Assert.Single(Directory.GetFiles(Path.Combine(data + "Users", "Hidden"), "*.xml"));
+                }
+            }
+            finally
+            {
+                UiHelp.SetProgram("lstCountry", old);
             }
         }
     }
