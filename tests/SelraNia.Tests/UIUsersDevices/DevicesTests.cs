@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Device;
 using SelraNia.UI.Dialog;
 using SelraNia.UI.DeviceUI;
+using SelraNia.UI.DeviceUI.Calibration;
 using SelraNia.UI.Tab;
 using Xunit;
 
@@ -107,6 +108,52 @@ namespace SelraNia.Tests.UIUsersDevices
                 }
                 Assert.True(frm.IsDisposed);
                 Assert.False(ProgramSettings.Default.EliteEnabled);
+            }
+        }
+
+        static void Raise(global::Device.TalroDor.TalroDorDevice dev, string evt, params object[] args)
+        {
+            Delegate d = (Delegate)typeof(global::Device.TalroDor.TalroDorDevice).GetField(evt, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dev);
+            if (d != null)
+                d.DynamicInvoke(args);
+        }
+
+        [Fact]
+        public void PowerBeamCalibrationFollowsTheTrainerToItsResult()
+        {
+            global::Device.TalroDor.TalroDorDevice dev = new global::Device.TalroDor.TalroDorDevice();
+            global::Device.TalroDor.TalroDorDeviceProfile prof = new global::Device.TalroDor.TalroDorDeviceProfile();
+            prof.ProfileType = global::Device.TalroDor.TalroDorDeviceProfileType.RU_PowerBeam;
+            try
+            {
+                frmPowerBeamCalibration frm = new frmPowerBeamCalibration(dev, prof);
+                frm.Show();
+                Assert.Same(prof, dev.RUProfile);
+                // Not connected yet: the prepare page; the trainer's answer brings the start page.
+                Assert.NotNull(UiHelp.Get<pnlCalibrationPrepare>(frm, "pnlPrepare"));
+                Assert.Null(UiHelp.Get<pnlCalibrationStart>(frm, "pnlStart"));
+                Raise(dev, "DeviceConnected", dev);
+                pnlCalibrationStart start = UiHelp.Get<pnlCalibrationStart>(frm, "pnlStart");
+                Assert.NotNull(start);
+
+                // The trainer's button is Next on the start page, Finish on the result page.
+                Raise(dev, "ButtonClick", dev, DeviceButton.IntervalButton);
+                Assert.NotNull(UiHelp.Get<pnlCalibrationProgress>(frm, "pnlProgress"));
+                Raise(dev, "DeviceDisconnected", dev);
+                Assert.NotNull(UiHelp.Get<pnlDeviceDisconnect>(frm, "pnlDisconnect"));
+                Raise(dev, "DeviceConnected", dev);
+                Assert.Null(UiHelp.Get<pnlDeviceDisconnect>(frm, "pnlDisconnect"));
+
+                Raise(dev, "CalibrationFail", dev);
+                Assert.True(UiHelp.Get<pnlCalibrationProgress>(frm, "pnlProgress").Finished);
+                Assert.NotNull(UiHelp.Get<pnlCalibrationResult>(frm, "pnlResult"));
+                Raise(dev, "ButtonClick", dev, DeviceButton.IntervalButton);
+                Assert.True(frm.IsDisposed);
+                Assert.Null(typeof(global::Device.TalroDor.TalroDorDevice).GetField("CalibrationFail", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dev));
+            }
+            finally
+            {
+                dev.Dispose();
             }
         }
     }
