@@ -42,6 +42,9 @@ namespace SelraNia.Tests.NetSync
             Server.Start();
             global::NetSync.Program.WEB_SERVICE_URL = Server.WebServiceUrl;
             global::NetSync.Program.API_URL = Server.ApiUrl;
+            // A new server has given out no token yet: the program asks it for one.
+            global::NetSync.OAuth.OAuthConfig.Default.TokenKey = "";
+            global::NetSync.OAuth.OAuthConfig.Default.TokenSecret = "";
         }
 
         /// <summary>
