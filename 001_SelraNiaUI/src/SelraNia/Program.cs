@@ -37,6 +37,7 @@ namespace SelraNia
         private static Data.Record.TrainingRecordManager recordManager = null;
         static ProgramErrorManager errorManager = null;
         private static Training.Section.SectionsProfileList sectionProfiles = null;
+        private static PASync.PowerAgentSynchronization paSync = null;
         private static UI.KeysController keysConroller = null;
         static List<int> errorFilter = new List<int>();
         private static bool frstUIStart = false;
@@ -329,7 +330,11 @@ namespace SelraNia
 
             ProgramError error = new ProgramError(usrMsg, origException, moduleName, startTime, VNumber);
             error.StackTrace = stack;
-            errorManager.ContainsError(error);
+            if (!errorManager.ContainsError(error))
+            {
+                errorManager.Errors.Add(error);
+                errorManager.Save();
+            }
 
             if (!string.IsNullOrEmpty(usrMsg))
                 MessageBox.Show(usrMsg, System.Windows.Forms.Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -375,7 +380,8 @@ namespace SelraNia
                                 continue;
                             }
 
-                            if (p.MainModule.FileName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.FileName.ToLower()) == 0)
+                            if (p.MainModule.FileName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.FileName.ToLower()) == 0
+                                && p.MainModule.ModuleName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.ModuleName.ToLower()) == 0)
                                 return;
                         }
                     }
@@ -424,6 +430,10 @@ namespace SelraNia
 
             Thread.CurrentThread.CurrentUICulture = ProgramSettings.Default.LangCode;
             NetSync.Program.ProgramCulture = ProgramSettings.Default.LangCode;
+            if (!String.IsNullOrEmpty(ProgramSettings.Default.SyncServiceURL))
+                NetSync.Program.WEB_SERVICE_URL = ProgramSettings.Default.SyncServiceURL;
+            if (!String.IsNullOrEmpty(ProgramSettings.Default.SyncApiURL))
+                NetSync.Program.API_URL = ProgramSettings.Default.SyncApiURL;
 
             UI.frmRENVEVIAStartProgress.ShowStarting();
             ProgramSettings.Default.ShellCount++;
@@ -502,10 +512,10 @@ namespace SelraNia
             UI.frmRENVEVIAStartProgress.StatusInPerc = 0.12f;
 
             // init directories for records:
-            DirectoryInfo diRoot = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.INTERNAL_ROOT));
-            DirectoryInfo diSet = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.INTERNAL));
-            DirectoryInfo diTrash = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.TRASH));
-            DirectoryInfo diSync = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.SYNCHRONIZED));
+            DirectoryInfo diRoot = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.Root));
+            DirectoryInfo diSet = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.OutBox));
+            DirectoryInfo diTrash = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.ErrorItems));
+            DirectoryInfo diSync = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.SentItems));
 
             try
             {
@@ -525,6 +535,12 @@ namespace SelraNia
             }
 
             Program.recordManager = new Data.Record.TrainingRecordManager(diSet);
+
+            string paDir = ProgramSettings.Default.PASyncDir;
+            if (String.IsNullOrEmpty(paDir))
+                paDir = Data.Utils.GetDataPath() + "PASync";
+            PASync.Program.onPASyncError += new PASync.ErrorInput(Program_onPASyncError);
+            paSync = new PASync.PowerAgentSynchronization(new DirectoryInfo(paDir), users, usersHidden, recordManager);
             UI.frmRENVEVIAStartProgress.StatusInPerc = 0.2f;
 
             FileInfo fiSync = new FileInfo(Data.Utils.GetDataPath() + "sync.xml");
@@ -669,36 +685,7 @@ namespace SelraNia
                 devices.Cyclus2Manager.IPFindList.AddRange(ips);
             }
 
-            FileInfo profileFile = new FileInfo(Data.Utils.GetDataPath() + "SectionsProfiles.xml");
-            if (profileFile.Exists)
-            {
-                string json = File.ReadAllText(profileFile.FullName);
-                json = json.Replace("SectionsProfile", "SectionsProfile_Old");
-                json = json.Replace("SectionsListItem", "SectionsListItem_Old");
-
-                var profiles_old = Training.Section.SectionsProfileList_Old.LoadFromString(json);
-                var profilesNew = profiles_old.ConvertToNew();
-
-                foreach (var user in Users)
-                {
-                    profilesNew.ListOwner = user;
-                    foreach (var item in profilesNew)
-                    {
-                        item.Author = user.UserName;
-                        item.UserID = user.GID;
-                    }
-
-                    profilesNew.Save();
-                }
-
-                File.Delete(profileFile.FullName);
-            }
-
-            // Countries download:
-            if (Countries.CountriesAPI == null || Countries.CountriesAPI.Count == 0)
-            {
-                Countries.UpdateApiCountries();
-            }
+            MigrateSectionsProfiles();
 
             if (ProgramSettings.Default.ScreenSaverResetNeed)
                 UI.TrainingUI.TrainingPanel.ScreenSaverCheckOut();
@@ -717,6 +704,13 @@ namespace SelraNia
             Video.Program.MainForm = mainForm;
             NetSync.Program.MainForm = mainForm;
             Device.Program.MainForm = mainForm;
+            PASync.Program.MainForm = mainForm;
+
+            // Countries download: its answer comes back through NetSync.Program.MainForm
+            if (Countries.CountriesAPI == null || Countries.CountriesAPI.Count == 0)
+            {
+                Countries.UpdateApiCountries();
+            }
 
             // transfare manager have to be started before local track video shot 
             transfares.ReLoadFastDownloads(localTracks);
@@ -768,6 +762,38 @@ namespace SelraNia
         }
 
 
+        /// <summary>
+        /// The workouts file of older versions (SectionsProfiles.xml) becomes a workouts list of
+        /// each rider; the old file is then deleted.
+        /// </summary>
+        internal static void MigrateSectionsProfiles()
+        {
+            FileInfo profileFile = new FileInfo(Data.Utils.GetDataPath() + "SectionsProfiles.xml");
+            if (profileFile.Exists)
+            {
+                string json = File.ReadAllText(profileFile.FullName);
+                json = json.Replace("SectionsProfile", "SectionsProfile_Old");
+                json = json.Replace("SectionsListItem", "SectionsListItem_Old");
+
+                var profiles_old = Training.Section.SectionsProfileList_Old.LoadFromString(json);
+                var profilesNew = profiles_old.ConvertToNew();
+
+                foreach (var user in Users)
+                {
+                    profilesNew.ListOwner = user;
+                    foreach (var item in profilesNew)
+                    {
+                        item.Author = user.UserName;
+                        item.UserID = user.GID;
+                    }
+
+                    profilesNew.Save();
+                }
+
+                File.Delete(profileFile.FullName);
+            }
+        }
+
         static void Program_onProgramError(string usrMsg, Exception origException)
         {
             ProgramError(usrMsg, origException, "GE");
@@ -793,7 +819,8 @@ namespace SelraNia
                             continue;
                         }
 
-                        if (p.MainModule.FileName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.FileName.ToLower()) == 0)
+                        if (p.MainModule.FileName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.FileName.ToLower()) == 0
+                                && p.MainModule.ModuleName.ToLower().CompareTo(Process.GetCurrentProcess().MainModule.ModuleName.ToLower()) == 0)
                             return;
                     }
                 }
@@ -819,6 +846,10 @@ namespace SelraNia
 
             Thread.CurrentThread.CurrentUICulture = ProgramSettings.Default.LangCode;
             NetSync.Program.ProgramCulture = ProgramSettings.Default.LangCode;
+            if (!String.IsNullOrEmpty(ProgramSettings.Default.SyncServiceURL))
+                NetSync.Program.WEB_SERVICE_URL = ProgramSettings.Default.SyncServiceURL;
+            if (!String.IsNullOrEmpty(ProgramSettings.Default.SyncApiURL))
+                NetSync.Program.API_URL = ProgramSettings.Default.SyncApiURL;
 
             ProgramSettings.Default.ShellCount++;
             ProgramSettings.Default.LastSyncStart = true;
@@ -867,10 +898,10 @@ namespace SelraNia
                 u.Hidden = true;
 
             // init directories for records:
-            DirectoryInfo diRoot = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.INTERNAL_ROOT));
-            DirectoryInfo diSet = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.INTERNAL));
-            DirectoryInfo diTrash = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.TRASH));
-            DirectoryInfo diSync = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.SYNCHRONIZED));
+            DirectoryInfo diRoot = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.Root));
+            DirectoryInfo diSet = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.OutBox));
+            DirectoryInfo diTrash = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.ErrorItems));
+            DirectoryInfo diSync = new DirectoryInfo(Data.Record.TrainingRecord.GetRecordFolder(Data.Record.TrainingRecord.TrainingRecordStoreType.SentItems));
 
             try
             {
@@ -895,6 +926,7 @@ namespace SelraNia
                 netSync = NetSynchronization.LoadFromFile(fiSync.FullName);
             if (netSync == null)
                 netSync = new NetSynchronization();
+            NetSync.Program.Users = users;
             netSync.Operations.ClearFinishOperations();
             netSync.Operations.ClearHotOperations();
             netSync.UserDeletedFromNet += new Data.User.UserAction(netSync_UserDeletedFromNet);
@@ -902,6 +934,12 @@ namespace SelraNia
 
             lstCountry = new UI.CountryList.CountryManager();
             lstCountry.Sort(new UI.CountryList.CountrySorter());
+
+            Program.localTracks = new Data.Track.TracksManager();
+            localTracks.AddRange(Data.Track.TrackLoader.LoadDirectoryTrack(Data.Utils.GetTracksPath(), 1, true));
+            if (ProgramSettings.Default.UserRouteDirEnabled && Data.Utils.SetUserRoutesDir(ProgramSettings.Default.UserRouteDir))
+                localTracks.AddRange(Data.Track.TrackLoader.LoadDirectoryTrack(Data.Utils.GetTracksPath(), 1, true));
+            localTracks.AddRange(Data.Track.TrackLoader.LoadDirectoryTrack(Data.Utils.GetTracksSecondaryPath(), 1, true));
 
             transfares = new NetTransfareManager(users, netSync, recordManager);
             transfares.OnTrackTransfareFailed += SelraNia.UI.Tracks.TrackDialogs.TrackTransfareFailedDialog;
