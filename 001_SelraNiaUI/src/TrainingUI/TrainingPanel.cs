@@ -37,7 +37,7 @@ namespace SelraNia.UI.TrainingUI
         protected EliteSelectControl devElitePanel;
         protected ErgoLineSelectControl devErgoLinePanel;
         protected IUserSelectControl usrSelectPanel;
-        protected Training.Training training;
+        protected global::Training.Training training;
         protected TalroDorDeviceManager devManager = null;
         protected WizzardHeader wizzardNavigation = null;
         protected UserDevicePairingControl pairingPanel = null;
@@ -149,7 +149,7 @@ namespace SelraNia.UI.TrainingUI
         #endregion
 
         #region public properties
-        public Training.Training SelectedTraining
+        public global::Training.Training SelectedTraining
         {
             get
             {

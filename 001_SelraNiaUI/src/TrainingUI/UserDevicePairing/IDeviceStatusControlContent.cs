@@ -4,6 +4,8 @@ using System.Windows.Forms;
 
 namespace SelraNia.UI.TrainingUI.UserDevicePairing
 {
+    using User = Data.User.User;
+
     public interface IDeviceStatusControlContent
     {
         event EventHandler OnUserRemove;

@@ -12,6 +12,8 @@ using System.Drawing;
 
 namespace SelraNia.UI.TrainingUI.UserDevicePairing
 {
+    using User = Data.User.User;
+
     public class UserDevicePairingControl : WizzardPanel
     {
         private List<DeviceStatusControl> devPanels = new List<DeviceStatusControl>();
@@ -122,11 +124,11 @@ namespace SelraNia.UI.TrainingUI.UserDevicePairing
             if (devices.Length > max)
                 max = devices.Length;
             // Rows 1..max share the height equally and the rest collapse to 0; row 0 holds the
-            // headers. With 3 users and 4 devices, max is 4 and each row gets 100 / 3 ≈ 33.3.
+            // headers. With 3 users and 4 devices, max is 4 and each row gets 100 / 4.
             for (int i = 1; i < this.table.RowCount; i++)
             {
                 if (i <= max)
-                    this.table.RowStyles[i].Height = 100f / ((float)(max - 1));
+                    this.table.RowStyles[i].Height = 100f / ((float)max);
                 else
                     this.table.RowStyles[i].Height = 0;
             }
@@ -215,9 +217,7 @@ namespace SelraNia.UI.TrainingUI.UserDevicePairing
         {
             
             List<GeneralDevice> devList = new List<GeneralDevice>();
-            GeneralDevice[] t = new GeneralDevice[map.Values.Count];
-            map.Values.CopyTo(t, 0);
-            devList.AddRange(t);
+            devList.AddRange(devices);
             bool deviceAdjusted = false;
 
             // Stops at the first user who is unpaired or whose device is not connected. Users
@@ -242,7 +242,7 @@ namespace SelraNia.UI.TrainingUI.UserDevicePairing
                     GeneralDevice d = this.map[u];
                     // Every device type is checked against the TalroDor connection enum, not just
                     // TalroDor devices.
-                    if (d.DeviceStatus != TalroDorDevice.CONNECTION_STATUS.CONNECTED)
+                    if (d.DeviceStatus != TalroDorDevice.CONNECTION_STATUS.Connected)
                     {
                         RENVEVIADialogInfo info = new RENVEVIADialogInfo();
                         info.DialogTitle = Resource.DeviceNotConnectedTitle;
@@ -294,9 +294,9 @@ namespace SelraNia.UI.TrainingUI.UserDevicePairing
                 TalroDorDevice j = d as TalroDorDevice;
                 if (j == null)
                     continue;
-                if (j.DeviceType != Device_Type.TALRODOR_JOULE)
+                if (!j.JouleEnabled)
                     continue;
-                if (j.Joule_Status == TalroDorDevice.CONNECTION_STATUS.CONNECTED)
+                if (j.Joule_Status == TalroDorDevice.CONNECTION_STATUS.Connected)
                     continue;
                 RENVEVIADialog dialog = new RENVEVIADialog();
                 dialog.DialogButtonsFormat = (RENVEVIADialogButton.Yes | RENVEVIADialogButton.No);
