@@ -188,12 +188,12 @@ namespace SelraNia.UI.VideoUI
                 if (btnCodecs != null)
                     btnCodecs.Visible = false;
 
-                GraphicLabel.DrawInto(e, Resource.TrainingVideoRepairing, f, GraphicLabelBackTextFormat.Centered,
+                GraphicLabel.DrawInto(e, Resource.TrainingVideoRepairing, f, GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN | GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT,
                     true, Color.White, Color.Black, format);
             }
             else if (video.VideoError)
             {
-                GraphicLabel.DrawInto(e, video.VideoErrorDescription, f, GraphicLabelBackTextFormat.Centered,
+                GraphicLabel.DrawInto(e, video.VideoErrorDescription, f, GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN | GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT,
                     true, Color.White, Color.Black, format);
 
                 // The codec button is created lazily, only once an error is first painted, and
@@ -226,7 +226,7 @@ namespace SelraNia.UI.VideoUI
                     if (btnCodecs != null)
                         btnCodecs.Visible = false;
 
-                    GraphicLabel.DrawInto(e, Resource.VideoDeSync, f, GraphicLabelBackTextFormat.Centered,
+                    GraphicLabel.DrawInto(e, Resource.VideoDeSync, f, GraphicLabelBackTextFormat.TOP | GraphicLabelBackTextFormat.DOWN | GraphicLabelBackTextFormat.LEFT | GraphicLabelBackTextFormat.RIGHT,
                         true, Color.White, Color.Black, format);
                 }
             }

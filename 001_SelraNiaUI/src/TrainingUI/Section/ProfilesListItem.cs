@@ -14,6 +14,9 @@ namespace SelraNia.UI.TrainingUI.Section
     using System.Globalization;
     using System.Windows.Forms;
     using Training.Section;
+    using Program = SelraNia.Program;
+    using GraphicTracksList = SelraNia.UI.Tracks.Local.GraphicTracksList;
+    using GraphicUserRegionList = SelraNia.UI.User.GraphicUserRegionList;
 
     /// <summary>
     /// List entry for one workout profile: paints a step graph of its sections with icons, texts
@@ -127,7 +130,7 @@ namespace SelraNia.UI.TrainingUI.Section
                 double min = 0, max = 0, dif = 0, dist = 0, koef = 0;
                 switch (profile.SectionsMode)
                 {
-                    case SectionControlType.SC_PERCENT:
+                    case SectionControlType.cardio:
                         min = profile.Sections.StatisticValue1.Minimum;
                         max = profile.Sections.StatisticValue1.Maximum;
                         // The value range is widened by a tenth of the spread on each side so the
@@ -158,9 +161,9 @@ namespace SelraNia.UI.TrainingUI.Section
                         g.DrawPolygon(Pens.Gray, points);
                         break;
 
-                    case SectionControlType.SC_ERGO:
-                    case SectionControlType.SC_FTP:
-                    case SectionControlType.SC_VEKN:
+                    case SectionControlType.power:
+                    case SectionControlType.ftp:
+                    case SectionControlType.slope:
                         min = profile.Sections.StatisticValue1.Minimum;
                         max = profile.Sections.StatisticValue1.Maximum;
                         dif = max - min;
@@ -185,7 +188,7 @@ namespace SelraNia.UI.TrainingUI.Section
                         g.DrawPolygon(Pens.Gray, points);
                         break;
 
-                    case SectionControlType.SC_LOAD:
+                    case SectionControlType.powerWeight:
                         min = profile.Sections.StatisticValue1.Minimum;
                         max = profile.Sections.StatisticValue1.Maximum;
                         if (dif == 0)
@@ -212,7 +215,7 @@ namespace SelraNia.UI.TrainingUI.Section
                     // Two graphs stacked in half-height bands: Value2 (speed) in the upper half,
                     // with its baseline at mid-height, and Value1 in the lower half. Hence koef is
                     // divided by 2.
-                    case SectionControlType.SC_SPD_PVR:
+                    case SectionControlType.running:
                         min = profile.Sections.StatisticValue2.Minimum;
                         max = profile.Sections.StatisticValue2.Maximum;
                         if (dif == 0)
@@ -354,11 +357,11 @@ namespace SelraNia.UI.TrainingUI.Section
                 // invariant culture, so they always show a dot as the decimal separator.
                 switch (profile.SectionsMode)
                 {
-                    case SectionControlType.SC_PERCENT:
+                    case SectionControlType.cardio:
                         stringFormat.Alignment = StringAlignment.Near;
                         g.DrawString(string.Format("{0:0.0} {1}", profile.Sections.StatisticValue1.Average, Resource.HrmUnit), fontBold2, Brushes.White, rI, stringFormat);
                         break;
-                    case SectionControlType.SC_ERGO:
+                    case SectionControlType.power:
                         g.DrawString("TSS", fontBold2, Brushes.Gold, rE, stringFormat);
                         g.DrawString("IF", fontBold2, Brushes.Gold, rF, stringFormat);
                         stringFormat.Alignment = StringAlignment.Near;
@@ -366,12 +369,12 @@ namespace SelraNia.UI.TrainingUI.Section
                         g.DrawString(profile.Sections.TSS.ToString("0.0", CultureInfo.InvariantCulture), fontBold2, Brushes.White, rG, stringFormat);
                         g.DrawString(profile.Sections.IFF.ToString("0.000", CultureInfo.InvariantCulture), fontBold2, Brushes.White, rH, stringFormat);
                         break;
-                    case SectionControlType.SC_VEKN:
+                    case SectionControlType.slope:
                         g.DrawString(string.Format("{0:0.0} %", profile.Sections.StatisticValue1.Average), fontBold2, Brushes.White, rI, stringFormat);
                         g.DrawString(profile.Sections.TSS.ToString("0.0", CultureInfo.InvariantCulture), fontBold2, Brushes.White, rG, stringFormat);
                         g.DrawString(profile.Sections.IFF.ToString("0.000", CultureInfo.InvariantCulture), fontBold2, Brushes.White, rH, stringFormat);
                         break;
-                    case SectionControlType.SC_FTP:
+                    case SectionControlType.ftp:
                         g.DrawString("TSS", fontBold2, Brushes.Gold, rE, stringFormat);
                         g.DrawString("IF", fontBold2, Brushes.Gold, rF, stringFormat);
                         stringFormat.Alignment = StringAlignment.Near;
@@ -379,7 +382,7 @@ namespace SelraNia.UI.TrainingUI.Section
                         g.DrawString(profile.Sections.TSS.ToString("0.0", CultureInfo.InvariantCulture), fontBold2, Brushes.White, rG, stringFormat);
                         g.DrawString(profile.Sections.IFF.ToString("0.000", CultureInfo.InvariantCulture), fontBold2, Brushes.White, rH, stringFormat);
                         break;
-                    case SectionControlType.SC_LOAD:
+                    case SectionControlType.powerWeight:
                         g.DrawString("TSS", fontBold2, Brushes.Gold, rE, stringFormat);
                         g.DrawString("IF", fontBold2, Brushes.Gold, rF, stringFormat);
                         stringFormat.Alignment = StringAlignment.Near;
@@ -387,17 +390,17 @@ namespace SelraNia.UI.TrainingUI.Section
                         g.DrawString(profile.Sections.TSS.ToString("0.0", CultureInfo.InvariantCulture), fontBold2, Brushes.White, rG, stringFormat);
                         g.DrawString(profile.Sections.IFF.ToString("0.000", CultureInfo.InvariantCulture), fontBold2, Brushes.White, rH, stringFormat);
                         break;
-                    case SectionControlType.SC_SPD_PVR:
+                    case SectionControlType.running:
                         stringFormat.Alignment = StringAlignment.Near;
                         // The speed average is assumed to be metric and is converted only for
                         // display in imperial units.
-                        if (Program.Units == ProgramDataUnits.METRIC)
+                        if (Program.Units == ProgramDataUnits.Metric)
                         {
                             g.DrawString(string.Format("{0:0.00} km/h, {1:0.00} %", profile.Sections.StatisticValue2.Average, profile.Sections.StatisticValue1.Average), fontBold2, Brushes.White, rI, stringFormat);
                         }
                         else
                         {
-                            g.DrawString(string.Format("{0:0.00} mph, {1:0.00} %", ProgramDataUnit.ConvertLenghtUnit((float)profile.Sections.StatisticValue2.Average, ProgramDataUnits.METRIC, ProgramDataUnits.IMPERIAL), profile.Sections.StatisticValue1.Average), fontBold2, Brushes.White, rI, stringFormat);
+                            g.DrawString(string.Format("{0:0.00} mph, {1:0.00} %", ProgramDataUnit.ConvertLenghtUnit((float)profile.Sections.StatisticValue2.Average, ProgramDataUnits.Metric, ProgramDataUnits.English), profile.Sections.StatisticValue1.Average), fontBold2, Brushes.White, rI, stringFormat);
                         }
                         break;
                 }

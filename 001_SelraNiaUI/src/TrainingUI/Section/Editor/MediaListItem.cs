@@ -59,7 +59,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
             // Any other media type leaves the type cell unchanged.
             switch (this.inf.MediaType)
             {
-                case SectionMediaType.Audio:
+                case SectionMediaType.Sound:
                     subType.Text = Resource.TitleTypeSound;
                     subType.SortValue = 0;
                     break;

@@ -36,7 +36,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
             // Only speed-with-slope mode gets a second value column, so the row has one more
             // sub-item than in other modes.
-            if (prof.SectionsMode == SectionControlType.KmhPerCie)
+            if (prof.SectionsMode == SectionControlType.running)
             {
                 subVal2 = new GraphicListSubItem();
             }
@@ -73,32 +73,32 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
             switch (prof.SectionsMode)
             {
-                case SectionControlType.HrmZone:              // Zone by Heart Rate       
+                case SectionControlType.cardio:              // Zone by Heart Rate       
                     subVal1.Text = string.Format("{0:0} {1}", this.item.Value1, Resource.ColumnHrmUnit);
                     break;
-                case SectionControlType.FtpZone:              // Zone by FTP percent      
+                case SectionControlType.ftp:              // Zone by FTP percent      
                     subVal1.Text = string.Format("{0:0} % FTP", this.item.Value1);
                     break;
-                case SectionControlType.Slope:                     // Zone by Slope percent    
+                case SectionControlType.slope:                     // Zone by Slope percent    
                     subVal1.Text = string.Format("{0:0.0} %", this.item.Value1);
                     break;
-                case SectionControlType.OpWatt:                    // Optimum Power zone    
+                case SectionControlType.power:                    // Optimum Power zone    
                     subVal1.Text = string.Format("{0:0} W", this.item.Value1);
                     break;
-                case SectionControlType.OpWattKg:                  // Optimum PowerKg zone  
+                case SectionControlType.powerWeight:                  // Optimum PowerKg zone  
                     subVal1.Text = string.Format("{0:0.00} W/kg", this.item.Value1);
                     break;
-                case SectionControlType.KmhPerCie:       // Velosity and slope zone 
+                case SectionControlType.running:       // Velosity and slope zone 
                     
                     // Value2 holds the speed in metric units and is converted only for display.
-                    if (Program.Units == ProgramDataUnits.metric)
+                    if (Program.Units == ProgramDataUnits.Metric)
                     {
                         subVal1.Text = string.Format("{0:0.0} hm/h ", this.item.Value2);
                     }
                     else
                     {
                         subVal1.Text = string.Format("{0:0.0} mph", Data.ProgramDataUnit.ConvertLenghtUnit(
-                            (float)this.item.Value2, ProgramDataUnits.metric, ProgramDataUnits.npmetric));
+                            (float)this.item.Value2, ProgramDataUnits.Metric, ProgramDataUnits.English));
                     }
 
                     // In this mode Value1 is the slope, shown in the second column.

@@ -45,7 +45,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             base.OnPaint(e);
             // Horizontal pixels per unit of profile length, so the whole profile fills the
             // control's width; e.g. width 300 and length 600 give 0.5.
-            float scale = (float)Width / profile.Sections.ProfileLenght;
+            float scale = (float)Width / (float)profile.Sections.ProfileLenght;
             // The tallest section reaches only 1/1.2 of the height, leaving headroom; e.g. height
             // 120 and maximum 200 give 0.5 px per unit, so a 200 bar is 100 px tall.
             float scaleY = (float)Height / ((float)profile.Sections.StatisticValue1.Maximum * 1.2f);
