@@ -3,11 +3,8 @@ namespace SelraNia.UI.TrainingUI.Section
     using System.ComponentModel;
     using System.Windows.Forms;
     using SelraNia.UI.Panels;
-    using TrackEditor.TrackStructure;
-    using SelraNia.UI.Tracks.LocalDetail.TabTrackDetail;
     using CustomRangeSelectorControl;
     using SelraNia.UI.FilterPanel;
-    using Data.Tracks;
 
     partial class SectionTrainingProfiles
     {
@@ -61,7 +58,7 @@ namespace SelraNia.UI.TrainingUI.Section
         private ImagePanelCheck filterMy;
         private GraphicLabel lbFilterDiff;
         private ComboBox cmbFilterType;
-        private TrackTabDetail tab;
+        private SelraNia.UI.Tab.GraphicTab tab;
         private RangeSelectorControl rangeDiff;
         private RangeSelectorControl rangeLen;
         private ImagePanel imagePanel1;
@@ -141,7 +138,7 @@ namespace SelraNia.UI.TrainingUI.Section
             this.pnlFilterButton = new GraphicPanel();
             this.btnClearFilters = new Button();
             this.btnFilter = new Button();
-            this.tab = new TrackTabDetail();
+            this.tab = new SelraNia.UI.Tab.GraphicTab();
             this.pnlBody.SuspendLayout();
             this.pnlTrackDetail.SuspendLayout();
             this.pnlLeft.SuspendLayout();

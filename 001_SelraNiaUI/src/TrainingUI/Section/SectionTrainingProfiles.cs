@@ -8,27 +8,20 @@ using System.Windows.Forms;
 using Training.Section;
 using SelraNia.UI.Panels;
 using Device;
-using NetSync.NetWorkouts;
-using NetSync.AdvWorker;
-using NetSync.Voice;
-using NetSync.Player.Basics;
-using SelraNia.UI.TrainingUI.Log;
-using Training.Log;
 using NetSync.OAuth;
 using Training;
 using Data.User;
 using NetSync;
 using CustomRangeSelectorControl;
 using SelraNia.UI.Tracks.Internet.Find;
-using Data.Tracks;
-using SelraNia.UI.Tracks.LocalDetail.TabTrackDetail;
 using SelraNia.UI.Dialog;
 using SelraNia.UI.FilterPanel;
-using TrackEditor.TrackStructure;
 
 
 namespace SelraNia.UI.TrainingUI.Section
 {
+    using User = Data.User.User;
+
     public partial class SectionTrainingProfiles : GraphicControl
     {
         public event UserAction OnUserSelect;
@@ -104,12 +97,12 @@ namespace SelraNia.UI.TrainingUI.Section
             this.tabUsersWorkouts.OnActivate += this.tabUsersWorkouts_OnActivate;
 
             this.cmbFilterType.Items.Add("");
-            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.TalroDorPower));
-            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.Keiser));
-            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.TalroDorFTP));
-            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.SlopeControl));
-            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.Running));
-            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.CardioMinutes));
+            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.power));
+            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.powerWeight));
+            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.ftp));
+            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.slope));
+            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.running));
+            this.cmbFilterType.Items.Add(SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.cardio));
 
             // Sets the placeholder texts and the default filter values at startup.
             this.btnClearFilters_Click(null, null);
@@ -142,21 +135,21 @@ namespace SelraNia.UI.TrainingUI.Section
         {
             switch (profType)
             {
-                case SectionControlType.CardioMinutes:
+                case SectionControlType.cardio:
                     return Resource.WorkoutProfileTypeCardio;
-                case SectionControlType.CardioZone:
+                case SectionControlType.cardioZone:
                     return Resource.WorkoutProfileTypeCardioZone;
-                case SectionControlType.TalroDorFTP:
+                case SectionControlType.ftp:
                     return Resource.WorkoutProfileTypeFTP;
-                case SectionControlType.TalroDorPower:
+                case SectionControlType.power:
                     return Resource.WorkoutProfileTypePower;
-                case SectionControlType.Keiser:
+                case SectionControlType.powerWeight:
                     return Resource.WorkoutProfileTypePowerWeight;
-                case SectionControlType.PowerZone:
+                case SectionControlType.powerzone:
                     return Resource.WorkoutProfileTypePowerZone;
-                case SectionControlType.Running:
+                case SectionControlType.running:
                     return Resource.WorkoutProfileTypeRunning;
-                case SectionControlType.SlopeControl:
+                case SectionControlType.slope:
                     return Resource.WorkoutProfileTypeSlope;
                 default:
                     // Modes without a name give an empty string. This matches the blank first
@@ -291,14 +284,14 @@ namespace SelraNia.UI.TrainingUI.Section
             {
                 // Cardio and zone modes are never listed. Running is listed only when
                 // DevFindElnerio is set. The public list below applies the same rules.
-                if (prof.SectionsMode == SectionControlType.CardioMinutes ||
-                    prof.SectionsMode == SectionControlType.CardioZone ||
-                    prof.SectionsMode == SectionControlType.PowerZone)
+                if (prof.SectionsMode == SectionControlType.cardio ||
+                    prof.SectionsMode == SectionControlType.cardioZone ||
+                    prof.SectionsMode == SectionControlType.powerzone)
                     continue;
 
                 if (!ProgramSettings.Default.DevFindElnerio)
                 {
-                    if (prof.SectionsMode == SectionControlType.Running)
+                    if (prof.SectionsMode == SectionControlType.running)
                         continue;
                 }
 
@@ -318,13 +311,13 @@ namespace SelraNia.UI.TrainingUI.Section
             {
                 foreach (SectionsProfile prof in this.foundProfiles)
                 {
-                    if (prof.SectionsMode == SectionControlType.CardioMinutes ||
-                        prof.SectionsMode == SectionControlType.CardioZone ||
-                        prof.SectionsMode == SectionControlType.PowerZone)
+                    if (prof.SectionsMode == SectionControlType.cardio ||
+                        prof.SectionsMode == SectionControlType.cardioZone ||
+                        prof.SectionsMode == SectionControlType.powerzone)
                         continue;
                     if (!ProgramSettings.Default.DevFindElnerio)
                     {
-                        if (prof.SectionsMode == SectionControlType.Running)
+                        if (prof.SectionsMode == SectionControlType.running)
                             continue;
                     }
                     item = new ProfilesListItem(prof);
@@ -763,22 +756,22 @@ namespace SelraNia.UI.TrainingUI.Section
                 switch (this.cmbFilterType.SelectedIndex)
                 {
                     case 1:
-                        this.opFind.IntervalTypeID = (int)SectionControlType.TalroDorPower;
+                        this.opFind.IntervalTypeID = (int)SectionControlType.power;
                         break;
                     case 2:
-                        this.opFind.IntervalTypeID = (int)SectionControlType.Keiser;
+                        this.opFind.IntervalTypeID = (int)SectionControlType.powerWeight;
                         break;
                     case 3:
-                        this.opFind.IntervalTypeID = (int)SectionControlType.TalroDorFTP;
+                        this.opFind.IntervalTypeID = (int)SectionControlType.ftp;
                         break;
                     case 4:
-                        this.opFind.IntervalTypeID = (int)SectionControlType.SlopeControl;
+                        this.opFind.IntervalTypeID = (int)SectionControlType.slope;
                         break;
                     case 5:
-                        this.opFind.IntervalTypeID = (int)SectionControlType.Running;
+                        this.opFind.IntervalTypeID = (int)SectionControlType.running;
                         break;
                     case 6:
-                        this.opFind.IntervalTypeID = (int)SectionControlType.CardioMinutes;
+                        this.opFind.IntervalTypeID = (int)SectionControlType.cardio;
                         break;
                 }
             }
