@@ -86,7 +86,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 		Data.Record.TrainingRecord record = null;
 		Data.Record.TrainingRecordSample.TrainingRecordSampleAction recordHander = null;
 
-		private SectionsListItem lastItemMove = null;
+		private global::Training.Section.SectionsListItem lastItemMove = null;
 
 		Data.User.User userZones = null;
 
@@ -172,11 +172,11 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 		double minVal = 0;
 		double maxVal = 0;
 
-		Dictionary<SectionsListItem, RectangleF> sectionRects = new Dictionary<SectionsListItem, RectangleF>();
+		Dictionary<global::Training.Section.SectionsListItem, RectangleF> sectionRects = new Dictionary<global::Training.Section.SectionsListItem, RectangleF>();
 
 
 
-		SectionsListItem secEdit = null;
+		global::Training.Section.SectionsListItem secEdit = null;
 		Training.Section.SectionsListItemAction handlerAction;
 
 		int edtStyle = 0;
@@ -221,7 +221,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 			Cursor c = Cursors.Default;
 
-			foreach (SectionsListItem item in prof.Sections)
+			foreach (global::Training.Section.SectionsListItem item in prof.Sections)
 
 			{
 
@@ -333,7 +333,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 
 
-				foreach (SectionsListItem item in prof.Sections)
+				foreach (global::Training.Section.SectionsListItem item in prof.Sections)
 
 				{
 
@@ -409,7 +409,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 				double pos = 0;
 
-				foreach (SectionsListItem item in prof.Sections)
+				foreach (global::Training.Section.SectionsListItem item in prof.Sections)
 
 				{
 
@@ -473,9 +473,9 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 				{
 
-					case SectionControlType.HRM_BPM: secEdit.Value1 = val; break;
+					case SectionControlType.cardio: secEdit.Value1 = val; break;
 
-					case SectionControlType.RUNSTYLE_SPEED:
+					case SectionControlType.running:
 
 						{
 
@@ -497,13 +497,13 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 
 
-					case SectionControlType.WAT:
+					case SectionControlType.power:
 
-					case SectionControlType.WAT_KG:
+					case SectionControlType.powerWeight:
 
-					case SectionControlType.FTP:
+					case SectionControlType.ftp:
 
-					case SectionControlType.SLOPE: secEdit.Value1 = val; break;
+					case SectionControlType.slope: secEdit.Value1 = val; break;
 
 
 
@@ -557,7 +557,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 
 
-			SectionsListItem temp = null;
+			global::Training.Section.SectionsListItem temp = null;
 
 			lastItemMove = null;
 
@@ -577,7 +577,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 
 
-			foreach (SectionsListItem item in prof.Sections)
+			foreach (global::Training.Section.SectionsListItem item in prof.Sections)
 
 			{
 
@@ -809,7 +809,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 			//Draw the section in his scale
 
-			foreach (SectionsListItem item in prof.Sections)
+			foreach (global::Training.Section.SectionsListItem item in prof.Sections)
 
 			{
 
@@ -964,7 +964,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 
 
-					SectionsListItem sel = training.TargetSection;
+					global::Training.Section.SectionsListItem sel = training.TargetSection;
 
 
 
@@ -1027,7 +1027,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 				#region Obtem os traços
 
-				Data.Record.TrainingRecordSample sc = record.Samples[Data.Record.RecordAtributeType.Cad];
+				Data.Record.TrainingRecordSample sc = record.Samples[Data.Record.RecordAtributeType.Cadence];
 
 				if (sc != null)
 
@@ -1089,7 +1089,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 				{
 
-					rw = record.Samples.GetSampleByAtribute(RecordAtributeType.RealWatt);
+					rw = record.Samples.GetSampleByAtribute(RecordAtributeType.Power);
 
 
 
@@ -1097,17 +1097,17 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 					{
 
-						case SectionControlType.HRM_BPM:
+						case SectionControlType.cardio:
 
-						case SectionControlType.SLOPE:
+						case SectionControlType.slope:
 
 						// Heart rate and slope modes also plot real power on the watt axis,
 						// 0..650.
-						case SectionControlType.WAT: yScaleTemp = (float)(bnd.Height / MAX_WAT_AXIS); break;
+						case SectionControlType.power: yScaleTemp = (float)(bnd.Height / MAX_WAT_AXIS); break;
 
-						case SectionControlType.WAT_KG: yScaleTemp = (float)(bnd.Height / MAX_WKG_AXIS); break;
+						case SectionControlType.powerWeight: yScaleTemp = (float)(bnd.Height / MAX_WKG_AXIS); break;
 
-						case SectionControlType.FTP: yScaleTemp = (float)(bnd.Height / MAX_FTP_AXIS); break;
+						case SectionControlType.ftp: yScaleTemp = (float)(bnd.Height / MAX_FTP_AXIS); break;
 
 					}
 
@@ -1127,22 +1127,22 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 							{
 
-								case SectionControlType.HRM_BPM:
+								case SectionControlType.cardio:
 
-								case SectionControlType.SLOPE:
+								case SectionControlType.slope:
 
 								// Inverted watt units: MAX_WAT_AXIS minus the value; the divide
 								// and multiply by the same constant cancel. Example: 200 W becomes
 								// y 450.
-								case SectionControlType.WAT: realWatLine.Add(new PointF((float)(realWatLine.Count), (float)((MAX_WAT_AXIS - ((float)v.RecordValue / (float)MAX_WAT_AXIS) * (float)MAX_WAT_AXIS)))); break;
+								case SectionControlType.power: realWatLine.Add(new PointF((float)(realWatLine.Count), (float)((MAX_WAT_AXIS - ((float)v.RecordValue / (float)MAX_WAT_AXIS) * (float)MAX_WAT_AXIS)))); break;
 
 								// Power is divided by the first user's weight and inverted against
 								// MAX_WKG_AXIS, so 300 W at 75 kg becomes y 6.
-								case SectionControlType.WAT_KG: realWatLine.Add(new PointF((float)(realWatLine.Count), (float)((MAX_WKG_AXIS) - ((float)v.RecordValue / (float)training.Users[0].Weight)))); break;
+								case SectionControlType.powerWeight: realWatLine.Add(new PointF((float)(realWatLine.Count), (float)((MAX_WKG_AXIS) - ((float)v.RecordValue / (float)training.Users[0].Weight)))); break;
 
 								// Power as percent of FTP inverted against 200 %; 250 W at FTP 250
 								// gives 100 % and y 100.
-								case SectionControlType.FTP: realWatLine.Add(new PointF((float)(realWatLine.Count), (float)(((200) - ((float)((float)v.RecordValue / (float)training.Users[0].FTP) * 100))))); break;
+								case SectionControlType.ftp: realWatLine.Add(new PointF((float)(realWatLine.Count), (float)(((200) - ((float)((float)v.RecordValue / (float)training.Users[0].FTP) * 100))))); break;
 
 							}
 
@@ -1477,17 +1477,17 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 			{
 
-				case SectionControlType.HRM_BPM: descr = Resource.ScaleDescHrm; break;
+				case SectionControlType.cardio: descr = Resource.ScaleDescHrm; break;
 
-				case SectionControlType.WAT: descr = Resource.ScaleDescWat; break;
+				case SectionControlType.power: descr = Resource.ScaleDescWat; break;
 
-				case SectionControlType.SLOPE: descr = Resource.ScaleSlope; break;
+				case SectionControlType.slope: descr = Resource.ScaleSlope; break;
 
-				case SectionControlType.FTP: descr = Resource.ScaleFTP; break;
+				case SectionControlType.ftp: descr = Resource.ScaleFTP; break;
 
-				case SectionControlType.WAT_KG: descr = Resource.ScaleDescWatKg; break;
+				case SectionControlType.powerWeight: descr = Resource.ScaleDescWatKg; break;
 
-				case SectionControlType.RUNSTYLE_SPEED:
+				case SectionControlType.running:
 
 					{
 
@@ -1563,9 +1563,9 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 				{
 
-					case SectionControlType.HRM_BPM: str = string.Format("{0:0}", fV); break;
+					case SectionControlType.cardio: str = string.Format("{0:0}", fV); break;
 
-					case SectionControlType.FTP:
+					case SectionControlType.ftp:
 
 						{
 
@@ -1583,9 +1583,9 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 						}
 
-					case SectionControlType.WAT: str = string.Format("{0:0}", fV); break;
+					case SectionControlType.power: str = string.Format("{0:0}", fV); break;
 
-					case SectionControlType.SLOPE:
+					case SectionControlType.slope:
 
 						{
 
@@ -1603,7 +1603,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 						}
 
-					case SectionControlType.WAT_KG:
+					case SectionControlType.powerWeight:
 
 						{
 
@@ -1621,7 +1621,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 						}
 
-					case SectionControlType.RUNSTYLE_SPEED:
+					case SectionControlType.running:
 
 						{
 
@@ -1635,7 +1635,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 								else
 
-									str = string.Format("{0:0.0}", Data.ProgramDataUnit.ConvertLenghtUnit((float)fV, Data.ProgramDataUnits.Metric, Data.ProgramDataUnits.Imperial));
+									str = string.Format("{0:0.0}", Data.ProgramDataUnit.ConvertLenghtUnit((float)fV, Data.ProgramDataUnits.Metric, Data.ProgramDataUnits.English));
 
 							}
 
@@ -1701,18 +1701,18 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 			{
 
-				case SectionControlType.HRM_BPM:
+				case SectionControlType.cardio:
 
-				case SectionControlType.SLOPE:
+				case SectionControlType.slope:
 
 				// Sets the FTP line at 100 % FTP on the current axis. Example: FTP 250 on the 650
 				// W axis puts it at 250/650 of the height.
-				case SectionControlType.WAT: yScaleTemp1 = (float)(bnd.Height / ((float)(MAX_WAT_AXIS / Program.NetControl.WorkoutsSynchronization.Profiles.ListOwner.FTP) * 100)); break;
+				case SectionControlType.power: yScaleTemp1 = (float)(bnd.Height / ((float)(MAX_WAT_AXIS / Program.NetControl.WorkoutsSynchronization.Profiles.ListOwner.FTP) * 100)); break;
 
-				case SectionControlType.WAT_KG: yScaleTemp1 = (float)(bnd.Height / (MAX_WKG_AXIS * ((double)Program.NetControl.WorkoutsSynchronization.Profiles.ListOwner.Weight / (double)Program.NetControl.WorkoutsSynchronization.Profiles.ListOwner.FTP) * 100)); break;
+				case SectionControlType.powerWeight: yScaleTemp1 = (float)(bnd.Height / (MAX_WKG_AXIS * ((double)Program.NetControl.WorkoutsSynchronization.Profiles.ListOwner.Weight / (double)Program.NetControl.WorkoutsSynchronization.Profiles.ListOwner.FTP) * 100)); break;
 
 				// The FTP axis runs 0..200 %, so 100 % is half the height.
-				case SectionControlType.FTP: yScaleTemp1 = (float)(bnd.Height / 200); break;
+				case SectionControlType.ftp: yScaleTemp1 = (float)(bnd.Height / 200); break;
 
 			}
 
@@ -1741,7 +1741,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 
 
-		void Sections_ChangeAction(SectionsListItem i)
+		void Sections_ChangeAction(global::Training.Section.SectionsListItem i)
 
 		{
 
@@ -1774,7 +1774,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 			{
 
-				case SectionControlType.HRM_BPM:
+				case SectionControlType.cardio:
 
 					{
 
@@ -1786,7 +1786,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 					}
 
-				case SectionControlType.FTP:
+				case SectionControlType.ftp:
 
 					{
 
@@ -1798,7 +1798,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 					}
 
-				case SectionControlType.SLOPE:
+				case SectionControlType.slope:
 
 					{
 
@@ -1810,7 +1810,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 					}
 
-				case SectionControlType.WAT:
+				case SectionControlType.power:
 
 					{
 
@@ -1822,7 +1822,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 					}
 
-				case SectionControlType.WAT_KG:
+				case SectionControlType.powerWeight:
 
 					{
 
@@ -1834,7 +1834,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 					}
 
-				case SectionControlType.RUNSTYLE_SPEED:
+				case SectionControlType.running:
 
 					{
 
@@ -1888,7 +1888,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 
 
-			foreach (SectionsListItem crr in prof.Sections)
+			foreach (global::Training.Section.SectionsListItem crr in prof.Sections)
 
 			{
 
@@ -1898,17 +1898,17 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 				{
 
-					case SectionControlType.WAT:
+					case SectionControlType.power:
 
-					case SectionControlType.SLOPE:
+					case SectionControlType.slope:
 
-					case SectionControlType.FTP:
+					case SectionControlType.ftp:
 
-					case SectionControlType.HRM_BPM: yS = crr.Value1; break;
+					case SectionControlType.cardio: yS = crr.Value1; break;
 
-					case SectionControlType.WAT_KG: yS = crr.Value1; break;
+					case SectionControlType.powerWeight: yS = crr.Value1; break;
 
-					case SectionControlType.RUNSTYLE_SPEED: if (runStyleSpeed) yS = crr.Value2; else yS = crr.Value1; break;
+					case SectionControlType.running: if (runStyleSpeed) yS = crr.Value2; else yS = crr.Value1; break;
 
 				}
 
@@ -2024,7 +2024,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 
 
-					r = record.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.Cad);
+					r = record.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.Cadence);
 
 
 
