@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Device.FUELBAND;
 using Device;
 using Device.TalroDor;
 using Device.BLE;
-using Data.Resource;
-using SelraNia.UI.TrainingUI.GPS;
 using SelraNia.UI.Dialog;
 using SelraNia.UI.Panels;
 using SelraNia.UI.TrainingUI.Wizzard;
@@ -90,6 +87,12 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect
                     lbANTStatus.LabelText = "ANT+ ready";
                 }
                 InitDevice();
+            }
+            else
+            {
+                tmrANTStick = new Timer();
+                tmrANTStick.Tick += new EventHandler(tmrANTStick_Tick);
+                tmrANTStick.Enabled = true;
             }
 
 
@@ -245,10 +248,10 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect
         {
             tmrBLE.Enabled = true;
 
-            prtRU = new TalroDorSelectDevicePart(manager, 0, TalroDorDeviceProfileType.PowerBeam, null, BleManager);
+            prtRU = new TalroDorSelectDevicePart(manager, 0, TalroDorDeviceProfileType.RU_PowerBeam, null, BleManager);
             prtJoule = new ANTDeviceJouleBox(null, null, manager, manager.Devices[0], 0);
-            prtHRM = new TalroDorSelectDevicePart(manager, 0, TalroDorDeviceProfileType.Beatbox, null, BleManager);
-            prtCad = new TalroDorSelectDevicePart(manager, 0, TalroDorDeviceProfileType.IQ2Cadence, null, BleManager);
+            prtHRM = new TalroDorSelectDevicePart(manager, 0, TalroDorDeviceProfileType.HeartRate, null, BleManager);
+            prtCad = new TalroDorSelectDevicePart(manager, 0, TalroDorDeviceProfileType.Cadence, null, BleManager);
             pnlCadBack.Controls.Add(prtCad);
             prtCad.Dock = DockStyle.Fill;
 
@@ -273,7 +276,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect
 
             // When the stick is already missing, the removed handler runs at once, because the
             // event will not fire for a state that already exists.
-            manager.Devices[0].MonitorStatus = DeviceMonitorStatus.Off;
+            manager.Devices[0].MonitorStatus = DeviceMonitorStatus.status_None;
             if (!manager.Devices[0].ANTStickConnected)
             {
                 on_AntStick_removed(manager.Devices[0]);
@@ -459,7 +462,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect
                 // the step goes on after it closes whatever the status is.
                 if (ProgramSettings.Default.JouleChoise != 0)
                 {
-                    if (dev.Joule_Status != TalroDorDevice.CONNECTION_STATUS.CONNECTED)
+                    if (dev.Joule_Status != TalroDorDevice.CONNECTION_STATUS.Connected)
                     {
                         frmJouleConnectHelp joule = new frmJouleConnectHelp(null, dev);
                         joule.ShowDialog(Program.MainForm);  
@@ -476,7 +479,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect
                 {
                     dev.BLE_Trainer = false;
                     dev.DeviceID = prtRU.SelectedProfile.RadioID;
-                    if (prtRU.SelectedProfile.ProfileType == TalroDorDeviceProfileType.PowerBeam)
+                    if (prtRU.SelectedProfile.ProfileType == TalroDorDeviceProfileType.RU_PowerBeam)
                     {
                         dev.HUBID = prtRU.SelectedProfile.HubID;
                     }
