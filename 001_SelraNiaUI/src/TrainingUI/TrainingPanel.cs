@@ -20,6 +20,7 @@ namespace SelraNia.UI.TrainingUI
     using SelraNia.UI.TrainingUI.DeviceSelect.ELITE;
     using SelraNia.UI.TrainingUI.DeviceSelect.ErgoLine;
     using DataImport;
+    using Program = SelraNia.Program;
 
     public partial class TrainingPanel : GraphicPanel
     {
@@ -130,7 +131,7 @@ namespace SelraNia.UI.TrainingUI
                 IDeviceStatusMonitor statdev = dev as IDeviceStatusMonitor;
                 if (statdev != null)
                 {
-                    statdev.MonitorStatus = DeviceMonitorStatus.None;
+                    statdev.MonitorStatus = DeviceMonitorStatus.status_None;
                 }
             }
 

@@ -275,14 +275,14 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect.ANT
 		    BleManager.Refresh();
             if (!ProgramSettings.Default.DevLowEnd)
             {
-                this.prtWat = new ANTDeviceSelectDevicePart(this.manager, 0, TalroDorDeviceProfileType.UNIVERSAL, this.BleManager);
+                this.prtWat = new ANTDeviceSelectDevicePart(this.manager, 0, TalroDorDeviceProfileType.PowerTap, this.BleManager);
             }
             else
             {
-                this.prtWat = new ANTDeviceSelectDevicePart(this.manager, 0, TalroDorDeviceProfileType.SPEED_SENSOR, this.BleManager);
+                this.prtWat = new ANTDeviceSelectDevicePart(this.manager, 0, TalroDorDeviceProfileType.LowEndTrainer, this.BleManager);
             }
-			this.prtHRM = new ANTDeviceSelectDevicePart(this.manager, 0, TalroDorDeviceProfileType.HEART_RATE, this.BleManager);
-			this.prtCad = new ANTDeviceSelectDevicePart(this.manager, 0, TalroDorDeviceProfileType.CADENCE, this.BleManager);
+			this.prtHRM = new ANTDeviceSelectDevicePart(this.manager, 0, TalroDorDeviceProfileType.HeartRate, this.BleManager);
+			this.prtCad = new ANTDeviceSelectDevicePart(this.manager, 0, TalroDorDeviceProfileType.Cadence, this.BleManager);
 			this.prtJoule = new ANTDeviceJouleBox(this.manager, this.manager.Devices[0], null, null, 0);
 
 			this.pnlCadBack.Controls.Add(prtCad);
@@ -359,11 +359,11 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect.ANT
             else
             {
                 // Outside BLE mode a selected trainer profile is required here.
-                if (prtWat.SelectedProfile.ProfileType == TalroDorDeviceProfileType.SPEED_POWER_CADENCE)
+                if (prtWat.SelectedProfile.ProfileType == TalroDorDeviceProfileType.PowerTap)
                 {
                     chkCadNotUse.Visible = false;
                 }
-                else if (prtWat.SelectedProfile.ProfileType == TalroDorDeviceProfileType.SPEED_SENSOR)
+                else if (prtWat.SelectedProfile.ProfileType == TalroDorDeviceProfileType.LowEndTrainer)
                 {
                     if (prtWat.SelectedProfile.ComboCadence)
                     {
@@ -487,7 +487,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect.ANT
             dev = manager.Devices[selectedDevices.Count];
             dev.BLE_Manager = this.BleManager;
 			//connect joule
-			if (ProgramSettings.Default.JouleChoise != 0 && dev.Joule_Status != TalroDorDevice.CONNECTION_STATUS.CONNECTED)
+			if (ProgramSettings.Default.JouleChoise != 0 && dev.Joule_Status != TalroDorDevice.CONNECTION_STATUS.Connected)
 			{
 				frmJouleConnectHelp frmJH = new frmJouleConnectHelp(dev, null);
 				frmJH.ShowDialog(Program.MainForm);

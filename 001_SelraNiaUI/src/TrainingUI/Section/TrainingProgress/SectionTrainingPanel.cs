@@ -13,7 +13,6 @@ using SelraNia.UI.TrainingUI.Calibration;
 using SelraNia.UI.TrainingUI.DeviceSelect.AirStreem;
 using SelraNia.UI.TrainingUI.DeviceSelect.ELITE;
 using SelraNia.UI.TrainingUI.DeviceSelect.ErgoLine;
-using Data.Record.TrainingRecord;
 using NetSync;
 using SelraNia.UI.TrainingUI.DeviceSelect.DALTANIA;
 using SelraNia.UI.TrainingUI.DeviceSelect.CYCLUS;
@@ -21,7 +20,6 @@ using SelraNia.UI.TrainingUI.DeviceSelect.ANT;
 using SelraNia.UI.TrainingUI.DeviceSelect;
 using SelraNia.UI.Dialog;
 using SelraNia.UI.TrainingUI.Profile;
-using SelraNia.UI.TrainingUI.Section.Profile;
 using SelraNia.UI.TrainingUI.DeviceSelect.ELNERIO;
 
 

@@ -16,7 +16,6 @@ using Data.Record ;
 using Data.User ;
 using Device ;
 using Device.TalroDor ;
-using DeviceUI.Panels ;
 using System.Diagnostics;
 
 namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
@@ -27,7 +26,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
     /// value, target and statistic is refreshed on the training's time-changed event. Devices[0],
     /// Users[0] and Records[0] are always the ones shown.
     /// </summary>
-    public  class SectionTrainingProgressPanel : GraphicControl
+    public  partial class SectionTrainingProgressPanel : GraphicControl
     {
         
         private Training.Section.SectionsTraining training ;
