@@ -13,6 +13,7 @@ using SelraNia.UI.TrainingUI.Calibration;
 using SelraNia.UI.TrainingUI.DeviceSelect.AirStreem;
 using SelraNia.UI.TrainingUI.DeviceSelect.ELITE;
 using SelraNia.UI.TrainingUI.DeviceSelect.ErgoLine;
+using static Data.Record.TrainingRecord;
 using NetSync;
 using SelraNia.UI.TrainingUI.DeviceSelect.DALTANIA;
 using SelraNia.UI.TrainingUI.DeviceSelect.CYCLUS;
@@ -157,10 +158,10 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             {
                 RENVEVIADialogInfo dlg = new RENVEVIADialogInfo();
 
-                dlg.DialogText = Resource.NoDeviceSelectedText;
-                dlg.DialogTitle = Resource.NoDeviceSelectedTitle;
-                dlg.Text = Resource.NoDeviceSelectedTitle;
-                dlg.DialogHelpText = Resource.NoDeviceSelectedHelpText;
+                dlg.DialogText = TrainingUI.Profile.Resource.NoDeviceSelectedText;
+                dlg.DialogTitle = TrainingUI.Profile.Resource.NoDeviceSelectedTitle;
+                dlg.Text = TrainingUI.Profile.Resource.NoDeviceSelectedTitle;
+                dlg.DialogHelpText = TrainingUI.Profile.Resource.NoDeviceSelectedHelpText;
                 dlg.ShowDialog(Program.MainForm);
 
                 Program.MainForm.Focus();
@@ -188,7 +189,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                 IDeviceStatusMonitor mon = dev as IDeviceStatusMonitor;
                 if (mon != null)
                 {
-                    mon.MonitorStatus = DeviceMonitorStatus.Record;
+                    mon.MonitorStatus = DeviceMonitorStatus.status_Ride;
                 }
             }
             wizzardNavigation.WizzardSteps[1].StepActive = true;
@@ -207,8 +208,8 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                         // Calibration is asked for when a BLE PowerBeam is not of the PRO type, or
                         // when a device without BLE Trainer uses the normal trainer profile. One
                         // matching device is enough.
-                        if ((dev1.BLE_PowerBeam && dev1.DeviceType != Device_Type.PRO) ||
-                            ((!dev1.BLE_Trainer) && (dev1.RUProfile.ProfileType == TalroDorDeviceProfileType.NormalTrainer)))
+                        if ((dev1.BLE_PowerBeam && dev1.DeviceType != Device_Type.RENVEVIA_IC400) ||
+                            ((!dev1.BLE_Trainer) && (dev1.RUProfile.ProfileType == TalroDorDeviceProfileType.RU_PowerBeam)))
                         {
                             needCalibration = true;
                             break;
@@ -320,14 +321,14 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             // After the workout the device goes back to resistance control mode.
             if (training.Devices.Length > 0)
             {
-                training.Devices[0].ControlMode = ControlModeType.Resist;
+                training.Devices[0].ControlMode = ControlModeType.None;
             }
 
             // Only sessions longer than 2 seconds are saved locally and queued for upload; shorter
             // ones are dropped.
             if (training.RunningTime.TotalSeconds > 2)
             {
-                training.Records[0].Save(TrainingRecordStoreType.Reminder);
+                training.Records[0].Save(TrainingRecordStoreType.OutBox);
                 Program.NetTransfares.AddRecordTransfare(new NetRecordTransfareControl(training.Records[0], Program.NetControl, Program.Users));
             }
             CallExit();
@@ -364,7 +365,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                 return;
             }
 
-            if (ProgramSettings.Default.DevFindElnerio && (int)actPos < (int)ManufacturerType.Elnerio)
+            if (ProgramSettings.Default.DevFindElnerio && (int)actPos < (int)ManufacturerType.ELNERIO)
             {
                 if (devElnerioSelectPanel == null)
                 {
@@ -384,7 +385,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             }
 
 
-            if (ProgramSettings.Default.DaltaniaFinding && (int)actPos < (int)ManufacturerType.Daltania)
+            if (ProgramSettings.Default.DaltaniaFinding && (int)actPos < (int)ManufacturerType.DALTANIA)
             {
                 if (devDaltaniaSelectPanel == null)
                 {
@@ -401,7 +402,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                 return;
             }
 
-            if (ProgramSettings.Default.Cyclus2Finding && (int)actPos < (int)ManufacturerType.Cyclus2)
+            if (ProgramSettings.Default.Cyclus2Finding && (int)actPos < (int)ManufacturerType.Cyclus)
             {
                 if (devCyclusSelectPanel == null)
                 {
@@ -458,7 +459,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             }
 
 
-            if (ProgramSettings.Default.EliteEnabled && (int)actPos < (int)ManufacturerType.Elite)
+            if (ProgramSettings.Default.EliteEnabled && (int)actPos < (int)ManufacturerType.ELITE)
             {
                 if (devElitePanel == null)
                 {
@@ -513,12 +514,12 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
 
         private void devElitePanel_WizzardStepBack(object sender, EventArgs e)
         {
-            CallDeviceShowBack((int)ManufacturerType.Elite);
+            CallDeviceShowBack((int)ManufacturerType.ELITE);
         }
 
         private void devElitePanel_WizzardStepNext(object sender, EventArgs e)
         {
-            CallDeviceShow(ManufacturerType.Elite);
+            CallDeviceShow(ManufacturerType.ELITE);
         }
 
         private void devAirStreemPanel_WizzardStepNext(object sender, EventArgs e)
@@ -543,17 +544,17 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
 
         private void devCyclusSelectPanel_WizzardStepBack(object sender, EventArgs e)
         {
-            CallDeviceShowBack((int)ManufacturerType.Cyclus2);
+            CallDeviceShowBack((int)ManufacturerType.Cyclus);
         }
 
         private void devCyclusSelectPanel_WizzardStepNext(object sender, EventArgs e)
         {
-            CallDeviceShow(ManufacturerType.Cyclus2);
+            CallDeviceShow(ManufacturerType.Cyclus);
         }
 
         private void devDaltaniaSelectPanel_WizzardStepNext(object sender, EventArgs e)
         {
-            CallDeviceShow(ManufacturerType.Daltania);
+            CallDeviceShow(ManufacturerType.DALTANIA);
         }
 
         private void devDaltaniaSelectPanel_WizzardStepBack(object sender, EventArgs e)
@@ -562,7 +563,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             // second.
             wizzardNavigation.WizzardSteps[0].StepActive = true;
             wizzardNavigation.WizzardSteps[1].StepEnabled = false;
-            CallDeviceShowBack((int)ManufacturerType.Daltania);
+            CallDeviceShowBack((int)ManufacturerType.DALTANIA);
         }
 
         /// <summary>
@@ -586,7 +587,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                 return;
             }
 
-            if ((pos > (int)ManufacturerType.Elite) && ProgramSettings.Default.EliteEnabled)
+            if ((pos > (int)ManufacturerType.ELITE) && ProgramSettings.Default.EliteEnabled)
             {
                 if (devElitePanel != null)
                 {
@@ -626,7 +627,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                 return;
             }
 
-            if ((pos > (int)ManufacturerType.Cyclus2) && ProgramSettings.Default.Cyclus2Finding)
+            if ((pos > (int)ManufacturerType.Cyclus) && ProgramSettings.Default.Cyclus2Finding)
             {
 
                 if (devCyclusSelectPanel != null)
@@ -638,7 +639,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                 return;
             }
 
-            if ((pos > (int)ManufacturerType.Daltania) && ProgramSettings.Default.DaltaniaFinding)
+            if ((pos > (int)ManufacturerType.DALTANIA) && ProgramSettings.Default.DaltaniaFinding)
             {
 
                 if (devDaltaniaSelectPanel != null)
@@ -651,7 +652,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             }
 
 
-            if ((pos > (int)ManufacturerType.Elnerio) && ProgramSettings.Default.DevFindElnerio)
+            if ((pos > (int)ManufacturerType.ELNERIO) && ProgramSettings.Default.DevFindElnerio)
             {
 
                 if (devElnerioSelectPanel != null)
@@ -694,12 +695,12 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
 
         private void devElnerioSelectPanel_WizzardStepNext(object sender, EventArgs e)
         {
-            CallDeviceShow(ManufacturerType.Elnerio);
+            CallDeviceShow(ManufacturerType.ELNERIO);
         }
 
         private void devElnerioSelectPanel_WizzardStepBack(object sender, EventArgs e)
         {
-            CallDeviceShowBack((int)ManufacturerType.Elnerio);
+            CallDeviceShowBack((int)ManufacturerType.ELNERIO);
         }
 
 

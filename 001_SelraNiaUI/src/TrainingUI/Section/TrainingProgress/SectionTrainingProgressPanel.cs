@@ -103,11 +103,11 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             // The initial Full zoom shows the whole profile length in seconds.
             box.Scale = training.Profile.Sections.ProfileLenght;
             // The slope graph is shown only for bikes.
-            splitter.Panel2Collapsed = training.Devices[0].DeviceSport != DeviceSportType.Bike;
+            splitter.Panel2Collapsed = training.Devices[0].DeviceSport != DeviceSportType.cycling;
 
             lbSlopeVal.LabelText = lbSpeedVal.LabelText = lbWatKgVal.LabelText = lbWatVal.LabelText = lbCadVal.LabelText = lbHrmVal.LabelText =  "";
 
-            if (training.Devices[0].DeviceSport == DeviceSportType.Bike)
+            if (training.Devices[0].DeviceSport == DeviceSportType.cycling)
             {
                 boxSlope.Profile = box.Profile;
                 boxSlope.Record = training.Records[0];
@@ -165,7 +165,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             CheckMainVideoMode();
             
             IDeviceBikeProfiled bp = training.Devices[0] as IDeviceBikeProfiled;
-            if (bp != null && training.Devices[0].SupportGear && training.Profile.SectionsMode == Training.Section.SectionControlType.Gear)
+            if (bp != null && training.Devices[0].SupportGear && training.Profile.SectionsMode == Training.Section.SectionControlType.running)
             {
                 
                 btnGearDown.Visible = btnGearUp.Visible = lblGear.Visible = true;
@@ -423,16 +423,16 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             }
             switch (button)
             {
-                case DeviceButton.Up:
-                case DeviceButton.GreenUp:
+                case DeviceButton.ResistanceUpButton:
+                case DeviceButton.ElitePlus:
                     training.AddResistance();
                     break;
-                case DeviceButton.Down:
-                case DeviceButton.GreenPresed:
-                case DeviceButton.GreenDown:
+                case DeviceButton.ResistanceDownButton:
+                case DeviceButton.EliteMinus:
+                case DeviceButton.RemoteControlLeft:
                     training.SubsractResistance();
                     break;
-                case DeviceButton.Start:
+                case DeviceButton.RemoteControlMiddle:
                     // Start toggles the video view when a player is shown. Otherwise it pauses or
                     // resumes.
                     if (btnVideo.Visible)
@@ -444,23 +444,23 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                         btnAction_MouseDown(null, null);
                     }
                     break;
-                case DeviceButton.Stop:
-                case DeviceButton.Menu:
-                case DeviceButton.MagnetsDown:
-                case DeviceButton.MagnetsUp:
-                case DeviceButton.Resistancedown:
-                case DeviceButton.Resistanceup:
-                case DeviceButton.Pause:
+                case DeviceButton.PauseWorkoutButton:
+                case DeviceButton.ResumeWorkoutButton:
+                case DeviceButton.CyclusLeft:
+                case DeviceButton.CyclusRight:
+                case DeviceButton.RunningStopButton:
+                case DeviceButton.RunningStartButton:
+                case DeviceButton.CyclusOK:
                     btnAction_MouseDown(null, null);
                     break;
-                case DeviceButton.Backlight:
+                case DeviceButton.EndWorkoutButton:
                     btnEnd_MouseDown(null, null);
                     break;
-                case DeviceButton.GreenDownLong:
-                case DeviceButton.RedPresed:
+                case DeviceButton.IntervalButton:
+                case DeviceButton.RemoteControlRightLong:
                     btnSkipSection_MouseDown(null, null);
                     break;
-                case DeviceButton.Up1down:
+                case DeviceButton.GearUpButton:
                     if (btnGearUp.Visible)
                     {
                         btnGearUp_Click(null, null);
@@ -468,7 +468,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                         training.AddResistance();
                     }
                     break;
-                case DeviceButton.Up1up:
+                case DeviceButton.RemoteControlRight:
                     if (btnGearUp.Visible)
                     {
                         training.AddResistance();
@@ -478,7 +478,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                         btnSkipSection_MouseDown(null, null);
                     }
                     break;
-                case DeviceButton.PowerUp:
+                case DeviceButton.GearDownButton:
                     if (btnGearUp.Visible)
                     {
                         btnGearDown_Click(null, null);
@@ -523,7 +523,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                 }
                 else
                 {
-                    SectionTrainingProgressPanel_ButtonClick(null, DeviceButton.Down);
+                    SectionTrainingProgressPanel_ButtonClick(null, DeviceButton.ResistanceDownButton);
                 }
             }
             if (UI.TrainingUI.KeyBoard.KeyboardControl.GeyKeyDownStatus(UI.TrainingUI.KeyBoard.NativeImport.VirtualKeyStates.VK_ADD))
@@ -535,20 +535,20 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                 }
                 else
                 {
-                    SectionTrainingProgressPanel_ButtonClick(null, DeviceButton.Up);
+                    SectionTrainingProgressPanel_ButtonClick(null, DeviceButton.ResistanceUpButton);
                 }
             }
             if (UI.TrainingUI.KeyBoard.KeyboardControl.GeyKeyDownStatus(UI.TrainingUI.KeyBoard.NativeImport.VirtualKeyStates.VK_DOWN) ||
                 UI.TrainingUI.KeyBoard.KeyboardControl.GeyKeyDownStatus(UI.TrainingUI.KeyBoard.NativeImport.VirtualKeyStates.VK_NUMPAD2) ||
                 UI.TrainingUI.KeyBoard.KeyboardControl.GeyKeyDownStatus(UI.TrainingUI.KeyBoard.NativeImport.VirtualKeyStates.VK_S))
             {
-                SectionTrainingProgressPanel_ButtonClick(null, DeviceButton.Down);
+                SectionTrainingProgressPanel_ButtonClick(null, DeviceButton.ResistanceDownButton);
             }
             if (UI.TrainingUI.KeyBoard.KeyboardControl.GeyKeyDownStatus(UI.TrainingUI.KeyBoard.NativeImport.VirtualKeyStates.VK_UP) ||
                 UI.TrainingUI.KeyBoard.KeyboardControl.GeyKeyDownStatus(UI.TrainingUI.KeyBoard.NativeImport.VirtualKeyStates.VK_NUMPAD8) ||
                 UI.TrainingUI.KeyBoard.KeyboardControl.GeyKeyDownStatus(UI.TrainingUI.KeyBoard.NativeImport.VirtualKeyStates.VK_W))
             {
-                SectionTrainingProgressPanel_ButtonClick(null, DeviceButton.Up);
+                SectionTrainingProgressPanel_ButtonClick(null, DeviceButton.ResistanceUpButton);
             }
             if (UI.TrainingUI.KeyBoard.KeyboardControl.GeyKeyDownStatus(UI.TrainingUI.KeyBoard.NativeImport.VirtualKeyStates.VK_RETURN) ||
                 UI.TrainingUI.KeyBoard.KeyboardControl.GeyKeyDownStatus(UI.TrainingUI.KeyBoard.NativeImport.VirtualKeyStates.VK_R))
@@ -629,7 +629,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             lbDownHeartRateVal.LabelText = t.Devices[0].HeartRate.ToString();
             imgWatEquel.Visible = true;
 
-            if (training.Profile.SectionsMode == Training.Section.SectionControlType.Watt)
+            if (training.Profile.SectionsMode == Training.Section.SectionControlType.power)
             {
                 lbWatMe.LabelText = string.Format("{0:0}", t.Devices[0].RealWat);
                 lbWatProf.LabelText = training.TargetSection.Value1.ToString("0");
@@ -650,7 +650,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                         imgWatEquel.BackgroundImage = Resource.it_arrow_down;
                     }
                 }
-            } else if (training.Profile.SectionsMode == Training.Section.SectionControlType.WattKg)
+            } else if (training.Profile.SectionsMode == Training.Section.SectionControlType.powerWeight)
             {
                 lbWatMe.LabelText = string.Format("{0:0}", t.Devices[0].RealWat);
                 // In WattKg mode the target is converted to watts with the user's weight. For
@@ -672,7 +672,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                         imgWatEquel.BackgroundImage = Resource.it_arrow_down;
                     }
                 }
-            } else if (training.Profile.SectionsMode == Training.Section.SectionControlType.Heartrate)
+            } else if (training.Profile.SectionsMode == Training.Section.SectionControlType.cardio)
             {
                 lbWatMe.LabelText = string.Format("{0:0}", t.Devices[0].HeartRate );
                 double val = training.TargetSection.Value1 ;
@@ -694,7 +694,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                     }
                 }
             }
-            else if (training.Profile.SectionsMode == Training.Section.SectionControlType.FTP)
+            else if (training.Profile.SectionsMode == Training.Section.SectionControlType.ftp)
             {
                 lbWatMe.LabelText = string.Format("{0:0}", t.Devices[0].RealWat);
                 // In FTP mode, Value1 is a percentage of the user's FTP. For example, 80 with an
@@ -717,7 +717,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                     }
                 }
             }
-            else if (training.Profile.SectionsMode == Training.Section.SectionControlType.Gear)
+            else if (training.Profile.SectionsMode == Training.Section.SectionControlType.running)
             {
                 // In Gear mode there is no comparison arrow. The target is shown with one decimal
                 // and a "%" unit.
@@ -756,11 +756,11 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
 
             TrainingRecord rec = training.Records[0];
             TrainingRecordSample pow = rec.Samples.GetSampleByAtribute(RecordAtributeType.Power);
-            TrainingRecordSample pow2 = rec.Samples.GetSampleByAtribute(RecordAtributeType.PowerKG);
+            TrainingRecordSample pow2 = rec.Samples.GetSampleByAtribute(RecordAtributeType.WatKG);
             TrainingRecordSample spd = rec.Samples.GetSampleByAtribute(RecordAtributeType.Speed);
             TrainingRecordSample cad = rec.Samples.GetSampleByAtribute(RecordAtributeType.RPM);
             TrainingRecordSample hrm = rec.Samples.GetSampleByAtribute(RecordAtributeType.HeartRate);
-            TrainingRecordSample slope = rec.Samples.GetSampleByAtribute(RecordAtributeType.Slope);
+            TrainingRecordSample slope = rec.Samples.GetSampleByAtribute(RecordAtributeType.Inclination);
 
             if (pow != null)
             {
@@ -841,22 +841,22 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             
             switch (training.Profile.SectionsMode)
             {
-                case Training.Section.SectionControlType.Heartrate:
+                case Training.Section.SectionControlType.cardio:
                     lbSectionProgress.LabelText = string.Format(Resource.SectionProgress, text, training.TargetSection.Value1.ToString("0")+ " BMP");
                     break ;
-                case Training.Section.SectionControlType.Watt:
+                case Training.Section.SectionControlType.power:
                     lbSectionProgress.LabelText = string.Format(Resource.SectionProgress, text, training.TargetSection.Value1.ToString("0") + " W");
                     break;
-                case Training.Section.SectionControlType.WattKg:
+                case Training.Section.SectionControlType.powerWeight:
                     lbSectionProgress.LabelText = string.Format(Resource.SectionProgress, text, training.TargetSection.Value1.ToString("0.00") + " W/Kg");
                     break;
-                case Training.Section.SectionControlType.FTP:
+                case Training.Section.SectionControlType.ftp:
                     lbSectionProgress.LabelText = string.Format(Resource.SectionProgress, text , training.TargetSection.Value1.ToString("0") + " % FTP");
                     break;
-                case Training.Section.SectionControlType.Gear:
+                case Training.Section.SectionControlType.running:
                     lbSectionProgress.LabelText = string.Format(Resource.SectionProgress, text, training.TargetSection.Value1.ToString("0.0") + "%");
                     break;
-                case Training.Section.SectionControlType.Slope:
+                case Training.Section.SectionControlType.slope:
                     if (Program.Units == ProgramDataUnits.Metric)
                     {
                         lbSectionProgress.LabelText = string.Format(Resource.SectionProgress, text, string.Format("{0:0.0} km/h {1:0.0}", training.TargetSection.Value2, training.TargetSection.Value1) + " %");
@@ -1331,13 +1331,13 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                 }
                 // The control mode must be set before Start. Gear profiles run the device in
                 // Automatic mode, and every other profile runs it in Manual mode.
-                if (training.Profile.SectionsMode != Training.Section.SectionControlType.Gear)
+                if (training.Profile.SectionsMode != Training.Section.SectionControlType.running)
                 {
-                    training.Devices[0].ControlMode = ControlModeType.Manual;
+                    training.Devices[0].ControlMode = ControlModeType.Wat;
                 }
                 else
                 {
-                    training.Devices[0].ControlMode = ControlModeType.Automatic;
+                    training.Devices[0].ControlMode = ControlModeType.Slope;
                 }
                 training.Start();
                 btnAction.Text = Resource.ActionPause;
