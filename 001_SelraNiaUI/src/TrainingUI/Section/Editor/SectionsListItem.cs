@@ -93,7 +93,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
                     // Value2 holds the speed in metric units and is converted only for display.
                     if (Program.Units == ProgramDataUnits.Metric)
                     {
-                        subVal1.Text = string.Format("{0:0.0} hm/h ", this.item.Value2);
+                        subVal1.Text = string.Format("{0:0.0} km/h ", this.item.Value2);
                     }
                     else
                     {
