@@ -116,6 +116,9 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect.ANT
             else
             {
                 lbANTStatus.LabelText = Resource.ANTDisconnected;
+                tmrANTStick = new Timer(components);
+                tmrANTStick.Tick += new EventHandler(tmrANTStick_Tick);
+                tmrANTStick.Enabled = true;
             }
 
             // A low-end setup shows the trainer row as a speed sensor with the selected trainer's
