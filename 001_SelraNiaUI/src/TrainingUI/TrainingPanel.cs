@@ -20,6 +20,7 @@ namespace SelraNia.UI.TrainingUI
     using SelraNia.UI.TrainingUI.DeviceSelect.ELITE;
     using SelraNia.UI.TrainingUI.DeviceSelect.ErgoLine;
     using DataImport;
+    using Program = SelraNia.Program;
 
     public partial class TrainingPanel : GraphicPanel
     {
@@ -37,7 +38,7 @@ namespace SelraNia.UI.TrainingUI
         protected EliteSelectControl devElitePanel;
         protected ErgoLineSelectControl devErgoLinePanel;
         protected IUserSelectControl usrSelectPanel;
-        protected Training.Training training;
+        protected global::Training.Training training;
         protected TalroDorDeviceManager devManager = null;
         protected WizzardHeader wizzardNavigation = null;
         protected UserDevicePairingControl pairingPanel = null;
@@ -130,7 +131,7 @@ namespace SelraNia.UI.TrainingUI
                 IDeviceStatusMonitor statdev = dev as IDeviceStatusMonitor;
                 if (statdev != null)
                 {
-                    statdev.MonitorStatus = DeviceMonitorStatus.None;
+                    statdev.MonitorStatus = DeviceMonitorStatus.status_None;
                 }
             }
 
@@ -149,7 +150,7 @@ namespace SelraNia.UI.TrainingUI
         #endregion
 
         #region public properties
-        public Training.Training SelectedTraining
+        public global::Training.Training SelectedTraining
         {
             get
             {
