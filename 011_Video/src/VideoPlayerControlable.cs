@@ -55,6 +55,22 @@ namespace Video
             clock.Time = Math.Max(0, time);
         }
 
+        /// <summary>
+        /// Stops the video's clock where it is.
+        /// </summary>
+        public void Pause()
+        {
+            clock.Speed = 0;
+        }
+
+        /// <summary>
+        /// Runs the video's clock on at normal speed.
+        /// </summary>
+        public void Play()
+        {
+            clock.Speed = 1;
+        }
+
         public string InstructionText
         {
             get { return instructionText; }
