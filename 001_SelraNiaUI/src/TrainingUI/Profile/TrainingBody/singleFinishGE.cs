@@ -33,10 +33,10 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
         {
             if (Visible && googleLayerVisible)
             {
-                // B1 and B5 repeat the ride; B0, B2 and B4 end it.
-                if (button == DeviceButton.B1 || button == DeviceButton.B5)
+                // A long left or right press on the remote repeats the ride; a short press ends it.
+                if (button == DeviceButton.RemoteControlLeftLong || button == DeviceButton.RemoteControlRightLong)
                     this.btnAgain_Click(null, null);
-                if (button == DeviceButton.B0 || button == DeviceButton.B2 || button == DeviceButton.B4)
+                if (button == DeviceButton.RemoteControlLeft || button == DeviceButton.RemoteControlMiddle || button == DeviceButton.RemoteControlRight)
                     this.btnEnd_Click(null, null);   
             }
         }

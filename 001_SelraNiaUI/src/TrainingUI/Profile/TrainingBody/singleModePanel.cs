@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SelraNia.UI.GE.Controls;
 using SelraNia.UI.Panels;
-using SelraNia.UI.Graphic;
 using System.Drawing;
 using SelraNia.UI.TrainingUI.Profile.TrainingBody;
 using SelraNia.UI.TrainingUI.Profile.TrainingMultiBody.UserPanel;
@@ -56,9 +55,9 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
 
             // Earlier backgrounds are replaced without being disposed here; teardown happens only
             // on termination or Dispose.
-            GEbackR = new GEControlBackground(google.GoogleControl, GEControlBackgroundType.RightButton, pnlRight, google);
-            GEbackL = new GEControlBackground(google.GoogleControl, GEControlBackgroundType.LeftButton, pmlLeft, google);
-            GEbackM = new GEControlBackground(google.GoogleControl, GEControlBackgroundType.MiddleLabel, pnlMiddle, google);
+            GEbackR = new GEControlBackground(google.GoogleControl, GEControlBackgroundType.LabelRight, pnlRight, google);
+            GEbackL = new GEControlBackground(google.GoogleControl, GEControlBackgroundType.LabelLeft, pmlLeft, google);
+            GEbackM = new GEControlBackground(google.GoogleControl, GEControlBackgroundType.LabelMiddle, pnlMiddle, google);
 
             if (UpdateGoogleRegion) this.UpdateGoogleRegion();
 
@@ -209,16 +208,16 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
 			Graphics gr = Graphics.FromImage(bmp);
 			// Only the first pixel column of the middle art is used, stretched across the whole
 			// middle panel width.
-			gr.DrawImage(Resource.backLabelMiddle,
+			gr.DrawImage(TrainingMultiBody.UserPanel.Resource.backLabelMiddle,
 				pnlMiddle.Bounds,
-				new Rectangle(0, 0, 1, Resource.backLabelMiddle.Height),
+				new Rectangle(0, 0, 1, TrainingMultiBody.UserPanel.Resource.backLabelMiddle.Height),
 				GraphicsUnit.Pixel);
 
-			gr.DrawImage(Resource.backLabelLeft, pmlLeft.Bounds, new Rectangle(0, 0,
-				Resource.backLabelLeft.Width, Resource.backLabelLeft.Height), GraphicsUnit.Pixel);
+			gr.DrawImage(TrainingMultiBody.UserPanel.Resource.backLabelLeft, pmlLeft.Bounds, new Rectangle(0, 0,
+				TrainingMultiBody.UserPanel.Resource.backLabelLeft.Width, TrainingMultiBody.UserPanel.Resource.backLabelLeft.Height), GraphicsUnit.Pixel);
 
-			gr.DrawImage(Resource.backLabelRight, pnlRight.Bounds, new Rectangle(0, 0,
-				Resource.backLabelRight.Width, Resource.backLabelRight.Height), GraphicsUnit.Pixel);
+			gr.DrawImage(TrainingMultiBody.UserPanel.Resource.backLabelRight, pnlRight.Bounds, new Rectangle(0, 0,
+				TrainingMultiBody.UserPanel.Resource.backLabelRight.Width, TrainingMultiBody.UserPanel.Resource.backLabelRight.Height), GraphicsUnit.Pixel);
 
 			StringFormat sf = new StringFormat();
 			sf.LineAlignment = StringAlignment.Center;
@@ -246,16 +245,16 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
 		{
 			Bitmap bmp = new Bitmap(Width, Height);
 			Graphics gr = Graphics.FromImage(bmp);
-			gr.DrawImage(Resource.backLabelMiddle,
+			gr.DrawImage(TrainingMultiBody.UserPanel.Resource.backLabelMiddle,
 				pnlMiddle.Bounds,
-				new Rectangle(0, 0, 1, Resource.backLabelMiddle.Height),
+				new Rectangle(0, 0, 1, TrainingMultiBody.UserPanel.Resource.backLabelMiddle.Height),
 				GraphicsUnit.Pixel);
 
-			gr.DrawImage(Resource.backLabelLeft, pmlLeft.Bounds, new Rectangle(0, 0,
-				Resource.backLabelLeft.Width, Resource.backLabelLeft.Height), GraphicsUnit.Pixel);
+			gr.DrawImage(TrainingMultiBody.UserPanel.Resource.backLabelLeft, pmlLeft.Bounds, new Rectangle(0, 0,
+				TrainingMultiBody.UserPanel.Resource.backLabelLeft.Width, TrainingMultiBody.UserPanel.Resource.backLabelLeft.Height), GraphicsUnit.Pixel);
 
-			gr.DrawImage(Resource.backLabelRight, pnlRight.Bounds, new Rectangle(0, 0,
-				Resource.backLabelRight.Width, Resource.backLabelRight.Height), GraphicsUnit.Pixel);
+			gr.DrawImage(TrainingMultiBody.UserPanel.Resource.backLabelRight, pnlRight.Bounds, new Rectangle(0, 0,
+				TrainingMultiBody.UserPanel.Resource.backLabelRight.Width, TrainingMultiBody.UserPanel.Resource.backLabelRight.Height), GraphicsUnit.Pixel);
 
 			StringFormat sf = new StringFormat();
 			sf.LineAlignment = StringAlignment.Center;
