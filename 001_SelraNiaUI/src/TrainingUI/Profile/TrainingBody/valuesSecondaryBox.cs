@@ -84,7 +84,7 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
                 this.pos = value;
                 // The name is taken from the user whose current profile point is this exact
                 // position; if none matches, the label keeps its previous text.
-                foreach (User u in pos.Training.Users)
+                foreach (Data.User.User u in pos.Training.Users)
                 {
                     if (pos.Training.GetUserProfilePoint(u) == pos)
                     {
@@ -109,12 +109,12 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             // speed are read without their own check, so they rely on every attribute being
             // sampled together. When the count is zero the labels keep the values of the previous
             // position.
-            if (pos.Record.Samples[RecordAtributeType.Heartrate].Values.Count > 0)
+            if (pos.Record.Samples[RecordAtributeType.HeartRate].Values.Count > 0)
             {
                 #region [HRM]
-                lbHrmMax.LabelText = pos.Record.Samples[RecordAtributeType.Heartrate].Values.Maximum.ToString("0");
-                lbHrmMin.LabelText = pos.Record.Samples[RecordAtributeType.Heartrate].Values.Minimum.ToString("0");
-                lbHrmAvg.LabelText = pos.Record.Samples[RecordAtributeType.Heartrate].Values.Average.ToString("0");
+                lbHrmMax.LabelText = pos.Record.Samples[RecordAtributeType.HeartRate].Values.Maximum.ToString("0");
+                lbHrmMin.LabelText = pos.Record.Samples[RecordAtributeType.HeartRate].Values.Minimum.ToString("0");
+                lbHrmAvg.LabelText = pos.Record.Samples[RecordAtributeType.HeartRate].Values.Average.ToString("0");
                 #endregion
 
                 #region [WAT]
@@ -126,9 +126,9 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
                 #region [WAT/KG]
                 // W/kg gets one decimal because its values are small, whereas heart rate, power
                 // and cadence are rounded to whole numbers.
-                lbWatKgAvg.LabelText = pos.Record.Samples[RecordAtributeType.WattPerKilo].Values.Average.ToString("0.0");
-                lbWatKgMax.LabelText = pos.Record.Samples[RecordAtributeType.WattPerKilo].Values.Maximum.ToString("0.0");
-                lbWatKgMin.LabelText = pos.Record.Samples[RecordAtributeType.WattPerKilo].Values.Minimum.ToString("0.0");
+                lbWatKgAvg.LabelText = pos.Record.Samples[RecordAtributeType.WatKG].Values.Average.ToString("0.0");
+                lbWatKgMax.LabelText = pos.Record.Samples[RecordAtributeType.WatKG].Values.Maximum.ToString("0.0");
+                lbWatKgMin.LabelText = pos.Record.Samples[RecordAtributeType.WatKG].Values.Minimum.ToString("0.0");
                 #endregion
 
                 #region [CAD]
@@ -150,9 +150,9 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
                 {
                     // The m/s value is first turned into km/h and then passed through the length
                     // conversion, e.g. 10 m/s becomes 36 km/h before conversion to mph.
-                    lbSPdMax.LabelText = (ProgramImportUnit.ConvertLenghtUnit((float)pos.Record.Samples[RecordAtributeType.Speed].Values.Maximum * 3.6f, ProgramImportUnits.Metric, ProgramImportUnits.Imperial)).ToString("0.0");
-                    lbSpdMin.LabelText = (ProgramImportUnit.ConvertLenghtUnit((float)pos.Record.Samples[RecordAtributeType.Speed].Values.Minimum * 3.6f, ProgramImportUnits.Metric, ProgramImportUnits.Imperial)).ToString("0.0");
-                    lbSpdAvg.LabelText = (ProgramImportUnit.ConvertLenghtUnit((float)pos.Record.Samples[RecordAtributeType.Speed].Values.Average * 3.6f, ProgramImportUnits.Metric, ProgramImportUnits.Imperial)).ToString("0.0");
+                    lbSPdMax.LabelText = (Data.ProgramDataUnit.ConvertLenghtUnit((float)pos.Record.Samples[RecordAtributeType.Speed].Values.Maximum * 3.6f, Data.ProgramDataUnits.Metric, Data.ProgramDataUnits.English)).ToString("0.0");
+                    lbSpdMin.LabelText = (Data.ProgramDataUnit.ConvertLenghtUnit((float)pos.Record.Samples[RecordAtributeType.Speed].Values.Minimum * 3.6f, Data.ProgramDataUnits.Metric, Data.ProgramDataUnits.English)).ToString("0.0");
+                    lbSpdAvg.LabelText = (Data.ProgramDataUnit.ConvertLenghtUnit((float)pos.Record.Samples[RecordAtributeType.Speed].Values.Average * 3.6f, Data.ProgramDataUnits.Metric, Data.ProgramDataUnits.English)).ToString("0.0");
                 }
                 #endregion
             }
