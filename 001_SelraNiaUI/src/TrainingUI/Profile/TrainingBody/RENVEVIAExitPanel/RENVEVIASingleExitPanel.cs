@@ -46,10 +46,9 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody.RENVEVIAExitPanel
 
             InitializeComponent();
 
-            // Only races against a virtual friend or the AI start with the result step; other
-            // rides go straight to the figures.
-            if (trn.ProfileTrainingType == ProfileTrainingType.VirtualFriend ||
-                trn.ProfileTrainingType == ProfileTrainingType.CompetitionAI)
+            // Only local races (against a virtual friend or the AI) start with the result step;
+            // other rides go straight to the figures.
+            if (trn.ProfileTrainingType == ProfileTrainingType.LocalRace)
             {
                 pnlRaceResult = new RENVEVIAExitPanelResult(trn, device);
                 pnlRaceResult.OnContinue += new EventHandler(pnlRaceResult_OnContinue);
