@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -23,6 +24,7 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
 
         protected ISecondarWinMenu menu;
         private DisplayMode mode = DisplayMode.SecondaryView;
+        private Dictionary<DisplayMode, Control> views = new Dictionary<DisplayMode, Control>();
 
         public SingleSecondaryWindow()
             : base()
@@ -46,10 +48,25 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             menu.MenuControl.BringToFront();
         }
 
+        /// <summary>
+        /// The control the window shows in mode m, below the menu; the last one added is shown.
+        /// </summary>
+        public void AddView(DisplayMode m, Control view)
+        {
+            views[m] = view;
+            view.Location = new Point(7, 40);
+            view.Size = new Size(pnlFillMiddle.Width - 14, pnlFillMiddle.Height - 47);
+            view.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right | AnchorStyles.Bottom;
+            pnlFillMiddle.Controls.Add(view);
+            menu_ModeChange(m);
+        }
+
         void menu_ModeChange(DisplayMode m)
         {
             mode = m;
             menu.SetMode(m);
+            foreach (KeyValuePair<DisplayMode, Control> v in views)
+                v.Value.Visible = v.Key == m;
         }
 
         void menu_OnClose(object sender, EventArgs e)

@@ -3,8 +3,8 @@ using System.Drawing;
 namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
 {
     /// <summary>
-    /// The ride screen of one rider over the globe. Its layout settings are shared by the panels
-    /// laid on it (value boxes, disconnect overlays), which read them when they are made.
+    /// The layout settings of the ride screen, shared by the panels laid on it (value boxes,
+    /// disconnect overlays), which read them when they are made.
     /// </summary>
     public partial class singleGEBody
     {
