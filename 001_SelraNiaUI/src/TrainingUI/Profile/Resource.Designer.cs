@@ -158,5 +158,14 @@ namespace SelraNia.UI.TrainingUI.Profile {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Do not show this again.
+        /// </summary>
+        internal static string DevControlInfoDontShow {
+            get {
+                return ResourceManager.GetString("DevControlInfoDontShow", resourceCulture);
+            }
+        }
     }
 }
