@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using SelraNia.UI.TrainingUI_LocalNet.RaceFinishResult;
 using SelraNia.UI.Tracks.LocalDetail.GraphicBoxes;
 using SelraNia.UI.Panels;
 

@@ -36,7 +36,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.ResultList
             // A placing is only shown for finished and did-not-finish riders. The rank still sets
             // the sort value for every status, so sorting by placing works even when the text is
             // blank.
-            if (racer.Status == NetProfileRaceRiderStatus.Finished || racer.Status == NetProfileRaceRiderStatus.DidNotFinish)
+            if (racer.Status == NetProfileRaceRiderStatus.finished || racer.Status == NetProfileRaceRiderStatus.DNF)
             {
                 subRank.Text = racer.Rank.ToString() + ".";
             }
@@ -51,7 +51,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.ResultList
 
             subUser.Text = racer.UserName;
             // The flag appears beside the name, but sorting uses the name only.
-            subUser.Image = Program.Countries.GetCountryImage(racer.CountryCode);
+            subUser.Image = SelraNia.Program.Countries.GetCountryImage(racer.CountryCode);
             subUser.SortValue = racer.UserName;
 
             subDev.Text = racer.DeviceName;
@@ -61,7 +61,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.ResultList
 
             switch (racer.Status)
             {
-                case NetProfileRaceRiderStatus.Finished:
+                case NetProfileRaceRiderStatus.finished:
 
                     subTime.Text = Utils.GetShortestTime(TimeSpan.FromSeconds(racer.RideTime), 2);
                     subTime.SortValue = racer.RideTime;
@@ -82,8 +82,8 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.ResultList
                         subLoss.SortValue = 0d;
                     }
                     break;
-                case NetProfileRaceRiderStatus.DidNotFinish:
-                    subTime.Text = Utils.FormatDistance(racer.Distance, Program.Units);
+                case NetProfileRaceRiderStatus.DNF:
+                    subTime.Text = Utils.FormatDistance(racer.Distance, SelraNia.Program.Units);
                     subLoss.Text = "";
                     // Riders without a finish time sort after all finishers on both the time and
                     // loss columns. The column text here shows the distance covered instead of a
@@ -91,26 +91,26 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.ResultList
                     subTime.SortValue = double.MaxValue;
                     subLoss.SortValue = double.MaxValue;
                     break;
-                case NetProfileRaceRiderStatus.RideStarted:
+                case NetProfileRaceRiderStatus.waiting:
                     subTime.Text = SinglePanel.Resource.StatusLabelWaitStart;
                     subLoss.Text = "";
                     subTime.SortValue = double.MaxValue;
                     subLoss.SortValue = double.MaxValue;
                     break;
-                case NetProfileRaceRiderStatus.Registered:
+                case NetProfileRaceRiderStatus.registred:
                     subTime.Text = SinglePanel.Resource.StatusLabelReg;
                     subLoss.Text = "";
                     subTime.SortValue = double.MaxValue;
                     subLoss.SortValue = double.MaxValue;
                     break;
                 
-                case NetProfileRaceRiderStatus.DidNotStart:
+                case NetProfileRaceRiderStatus.DNS:
                     subTime.Text = SinglePanel.Resource.StatusLabelDNS;
                     subLoss.Text = "";
                     subTime.SortValue = double.MaxValue;
                     subLoss.SortValue = double.MaxValue;
                     break;
-                case NetProfileRaceRiderStatus.Ridding:
+                case NetProfileRaceRiderStatus.running:
                     subTime.Text = SinglePanel.Resource.StatusLabelDNF;
                     subLoss.Text = "";
                     subTime.SortValue = double.MaxValue;

@@ -7,11 +7,9 @@ using System.IO;
 using System.Windows.Forms;
 using SelraNia.UI.GraphicList.GraphicRegionList;
 using SelraNia.UI.Panels;
-using SelraNia.UI.TrainingUI.Profile.NetTraining.MTPanel;
 using SelraNia.UI.User;
 using Data;
 using Data.NetTraining.NetProfileRide;
-using Services;
 
 #endregion
 
@@ -147,8 +145,8 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
                 // Rank and status are only shown for race riders that are racing or finished.
                 // Plain riders and riders who are registered, waiting, DNS or DNF get the country
                 // flag instead.
-                if (raceRider == null ||  (raceRider.Status != NetProfileRaceRiderStatus.Distance
-                                           && raceRider.Status != NetProfileRaceRiderStatus.Finished)) {
+                if (raceRider == null ||  (raceRider.Status != NetProfileRaceRiderStatus.running
+                                           && raceRider.Status != NetProfileRaceRiderStatus.finished)) {
                     if (flag != null) {
                         e.Graphics.DrawImage (flag, flagRect, new Rectangle (0, 0, flag.Width, flag.Height), GraphicsUnit.Pixel);
                     }
@@ -190,7 +188,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
                 e.Graphics.DrawString (rider.UserName, new Font ("Arial", 12, System.Drawing.FontStyle.Bold), Brushes.White, nameRect, strNameFormat);
 
 
-                if (raceRider == null ||  (raceRider.Status == NetProfileRaceRiderStatus.Distance)) {
+                if (raceRider == null ||  (raceRider.Status == NetProfileRaceRiderStatus.running)) {
                     Font fontNormal = new Font ("Arial", 8, System.Drawing.FontStyle.Regular);
                     Font fontBold = new Font ("Arial", 12, System.Drawing.FontStyle.Bold);
 
@@ -237,7 +235,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
                         // length.
                         e.Graphics.DrawString (String.Format ("{0:0.0} kph", rider.Speed * 3.6), fontBold, Brushes.White, rctSpeedVal, strNameFormat);
                     } else {
-                        e.Graphics.DrawString (String.Format ("{0:0.0} mph", ProgramDataUnit.ConvertLenghtUnit ((float)(rider.Speed * 3.6), ProgramDataUnits.Metric, ProgramDataUnits.Imperial)), fontBold, Brushes.White, rctSpeedVal, strNameFormat);
+                        e.Graphics.DrawString (String.Format ("{0:0.0} mph", ProgramDataUnit.ConvertLenghtUnit ((float)(rider.Speed * 3.6), ProgramDataUnits.Metric, ProgramDataUnits.English)), fontBold, Brushes.White, rctSpeedVal, strNameFormat);
                     }
 
                     // The heart-rate icon and value sit in the rectangles named for power, and
@@ -262,19 +260,19 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
                     // Distance never reaches this switch, because that status takes the branch
                     // above. Any status not listed leaves strStatus null.
                     switch( raceRider.Status) {
-                    case NetProfileRaceRiderStatus.AbortRace:
+                    case NetProfileRaceRiderStatus.DNF:
                         strStatus = Resource.StatusLabelDNF;
                         break;
-                    case NetProfileRaceRiderStatus.DidNotStart:
+                    case NetProfileRaceRiderStatus.DNS:
                         strStatus = Resource.StatusLabelDNS;
                         break;
-                    case NetProfileRaceRiderStatus.Finished:
+                    case NetProfileRaceRiderStatus.finished:
                         strStatus = Resource.StatusLabelFinish;
                         break;
-                    case NetProfileRaceRiderStatus.Registered:
+                    case NetProfileRaceRiderStatus.registred:
                         strStatus = Resource.StatusLabelReg;
                         break;
-                    case NetProfileRaceRiderStatus.RegisteredStart:
+                    case NetProfileRaceRiderStatus.waiting:
                         strStatus = Resource.StatusLabelWaitStart;
                         break;
                     }
@@ -282,7 +280,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
 
                     // Only finished riders get a ride time. It starts 30 px before the end of the
                     // status text, so it can overlap a long label.
-                    if( raceRider.Status == NetProfileRaceRiderStatus.Finished) {
+                    if( raceRider.Status == NetProfileRaceRiderStatus.finished) {
                         RectangleF rectTime = RectangleF.FromLTRB (rectStatus.Right -30, rectStatus.Top, e.ClipRectangle.Right , rectStatus.Bottom);
                         TimeSpan ts = TimeSpan.FromSeconds (raceRider.RideTime);
                         e.Graphics.DrawString (Data.Utils.GetShortestTime (ts, 2), fontBold, Brushes.White, rectTime, strFormat);

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using SelraNia.UI.TrainingUI.Profile.TrainingBody;
-using SelraNia.UI.TrainingUI.Profile.TrainingBody.SingleSecondaryWindow;
+using static SelraNia.UI.TrainingUI.Profile.TrainingBody.SingleSecondaryWindow;
 namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
 {
     /// <summary>
@@ -34,9 +34,9 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
                     return;
                 googleMode = value;
                 if (googleMode)
-                    btnVideo.MenuButtonTitle = Resource.ViewTitleGoogle;
+                    btnVideo.MenuButtonTitle = TrainingBody.Resource.ViewTitleGoogle;
                 else
-                    btnVideo.MenuButtonTitle = Resource.ViewTitleVideo;
+                    btnVideo.MenuButtonTitle = TrainingBody.Resource.ViewTitleVideo;
             }
         }
         #endregion
@@ -119,7 +119,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
             // The video view starts as the active choice, which matches the default of
             // videoEnabled being true.
             btnVideo.Activated = true;
-            pnlClose.BackgroundImage = Resource.cross_normal;
+            pnlClose.BackgroundImage = TrainingBody.Resource.cross_normal;
             // Hovering swaps in the hot cross image, and leaving restores the normal one.
             pnlClose.MouseEnter += new EventHandler(pnlClose_MouseEnter);
             pnlClose.MouseLeave += new EventHandler(pnlClose_MouseLeave);
@@ -135,12 +135,12 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
 
         void pnlClose_MouseLeave(object sender, EventArgs e)
         {
-            pnlClose.BackgroundImage = Resource.cross_normal;
+            pnlClose.BackgroundImage = TrainingBody.Resource.cross_normal;
         }
 
         void pnlClose_MouseEnter(object sender, EventArgs e)
         {
-            pnlClose.BackgroundImage = Resource.cross_hot;
+            pnlClose.BackgroundImage = TrainingBody.Resource.cross_hot;
         }
 
         void btnOnLine_MenuButtonClick(object sender, EventArgs e)

@@ -94,15 +94,15 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
 
             // The rank number is shown only while racing or finished. Other riders still sort by
             // Rank but show a blank cell.
-            if (racer.Status == NetProfileRaceRiderStatus.Finished
-                || racer.Status == NetProfileRaceRiderStatus.Distance) {
+            if (racer.Status == NetProfileRaceRiderStatus.finished
+                || racer.Status == NetProfileRaceRiderStatus.running) {
                         subRank.Text = r.Rank.ToString () + ".";
             } else {
                         subRank.Text = "";
             }
 
             switch (racer.Status) {
-            case NetProfileRaceRiderStatus.Finished:
+            case NetProfileRaceRiderStatus.finished:
                         subTime.Text = Data.Utils.GetShortestTime (TimeSpan.FromSeconds (racer.RideTime), 2);
                         // The gap is taken from the winner's time for every rank above 1. With the
                         // winner at 3600 s and this rider at 3725 s, it shows "+ " followed by
@@ -115,25 +115,25 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
                             subLoss.Text = "";
                         }
                         break;
-            case NetProfileRaceRiderStatus.Distance:
+            case NetProfileRaceRiderStatus.running:
                 subTime.Text = Data.Utils.FormatDistance (racer.Distance, Program.Units);
                 subLoss.Text = "";
                 break;
 
-            case NetProfileRaceRiderStatus.RegisteredStart:
+            case NetProfileRaceRiderStatus.waiting:
                         subTime.Text = Resource.StatusLabelWaitStart;
                         subLoss.Text = "";
                         break;
-            case NetProfileRaceRiderStatus.Registered:
+            case NetProfileRaceRiderStatus.registred:
                         subTime.Text = Resource.StatusLabelReg;
                         subLoss.Text = "";
                         break;
-            case NetProfileRaceRiderStatus.DidNotStart:
+            case NetProfileRaceRiderStatus.DNS:
 
                         subTime.Text = Resource.StatusLabelDNS;
                         subLoss.Text = "";
                         break;
-            case NetProfileRaceRiderStatus.AbortRace:
+            case NetProfileRaceRiderStatus.DNF:
                         subTime.Text = Resource.StatusLabelDNF;
                         subLoss.Text = "";
                         break;

@@ -121,9 +121,9 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
             foreach (NetProfileRider rdr in ride.Riders)
             {
                 // Если этот райдер - это мы, то пропускаем
-                User[] users = training.Users;
+                Data.User.User[] users = training.Users;
                 bool skipThisRider = false;
-                foreach (User usr in users)
+                foreach (Data.User.User usr in users)
                 {
                     // Riders whose GID matches one of the local training's users are skipped, so
                     // no cursor is made for ourselves.
