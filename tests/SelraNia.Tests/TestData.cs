@@ -3,6 +3,9 @@ using System.IO;
 using System.Reflection;
 using Xunit;
 
+// Several tests move the program's one static data folder: they run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SelraNia.Tests
 {
     /// <summary>Points the program's data folder (Data.Utils.GetDataPath) at one temporary folder for the test run.</summary>
