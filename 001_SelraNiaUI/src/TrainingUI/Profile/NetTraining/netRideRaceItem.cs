@@ -321,11 +321,11 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 				if (Program.Units == ProgramDataUnits.Metric)
 					e.Graphics.DrawString(string.Format(Resource.RouteDistance, ((float)(trackInfo.Lenght) / 1000).ToString("0.00 km")), textFont, Brushes.White, trackProp1);
 				else
-					e.Graphics.DrawString(string.Format(Resource.RouteDistance, ProgramDataUnit.ConvertLenghtUnit((float)(trackInfo.Lenght) / 1000, ProgramDataUnits.Metric, ProgramDataUnits.Imperial).ToString("0.00 mi")), textFont, Brushes.White, trackProp1);
+					e.Graphics.DrawString(string.Format(Resource.RouteDistance, ProgramDataUnit.ConvertLenghtUnit((float)(trackInfo.Lenght) / 1000, ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0.00 mi")), textFont, Brushes.White, trackProp1);
 				if (Program.Units == ProgramDataUnits.Metric)
 					e.Graphics.DrawString(string.Format(Resource.RouteAscent, trackInfo.Ascent.ToString("0 m")), textFont, Brushes.White, trackProp2);
 				else
-					e.Graphics.DrawString(string.Format(Resource.RouteAscent, ProgramDataUnit.ConvertWeightUnit((float)(trackInfo.Ascent), ProgramDataUnits.Metric, ProgramDataUnits.Imperial).ToString("0 ft")), textFont, Brushes.White, trackProp2);
+					e.Graphics.DrawString(string.Format(Resource.RouteAscent, ProgramDataUnit.ConvertWeightUnit((float)(trackInfo.Ascent), ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0 ft")), textFont, Brushes.White, trackProp2);
 
 				Rectangle trackLoadedTmp1 = new Rectangle(okBox.Right + 5, okBox.Top - 2, boxRoute.Width / 2 - 18, okBox.Height + 4);
 
@@ -477,7 +477,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 					strStatus2 = Resource.RaceStatusFinished;
 					break;
 
-				case NetProfileRaceStatus.Registering:
+				case NetProfileRaceStatus.Entering:
 					e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(30, Color.Green)), boxStatusInside);
 					strStatus2 = Resource.RaceStatusReg;
 					break;
@@ -487,7 +487,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 					strStatus2 = Resource.RaceStatusRunning;
 					break;
 
-				case NetProfileRaceStatus.WaitingForStart:
+				case NetProfileRaceStatus.Planned:
 					e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(30, Color.Orange)), boxStatusInside);
 					strStatus2 = Resource.RaceStatusWaitStart;
 					break;

@@ -55,10 +55,10 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 		/// <param name="trn"> Training object that contains the current training data.</param>
 		public netRideTrainingItem(NetProfileTraining trn)
 		{
-			trackInfo = Program.InternetTracks.GetTrackByID(trn.TrackID);
+			trackInfo = SelraNia.Program.InternetTracks.GetTrackByID(trn.TrackID);
 			
 			this.trn = trn;
-			BackgroundImage = GraphicUserRegionList.Resource.BackgroundImage;
+			BackgroundImage = UI.User.GraphicUserRegionList.Resource.BackgroundImage;
 			
 			subDate	= new GraphicListSubItem();
 			// Negating the binary date reverses the sort direction, so an ascending sort puts the
@@ -106,7 +106,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 					return;
 				
 				trn = value;
-				trackInfo = Program.InternetTracks.GetTrackByID(trn.TrackID);
+				trackInfo = SelraNia.Program.InternetTracks.GetTrackByID(trn.TrackID);
 				subDate.SortValue = trn.StartTime.ToBinary() * -1;
 				// When the new track is unknown, the route sort values keep whatever the previous
 				// training set.
@@ -159,43 +159,43 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 			if(boxLocal == null)
 			{
 				boxLocal = new ImagePanelContent();
-				boxLocal.ImageDown 					= GraphicTracksList.Resource.down;
-				boxLocal.ImageFill 					= GraphicTracksList.Resource.fill;
-				boxLocal.ImageLeft 					= GraphicTracksList.Resource.left;
-				boxLocal.ImageLeftDownCorner 		= GraphicTracksList.Resource.leftDown;
-				boxLocal.ImageLeftTopCorner 		= GraphicTracksList.Resource.LeftTop;
-				boxLocal.ImageRight 				= GraphicTracksList.Resource.right;
-				boxLocal.ImageRightDownCorner 		= GraphicTracksList.Resource.rightDown;
-				boxLocal.ImageRightTopCorner 		= GraphicTracksList.Resource.RightTop;
-				boxLocal.ImageTop 					= GraphicTracksList.Resource.top;
+				boxLocal.ImageDown 					= UI.Tracks.Local.GraphicTracksList.Resource.down;
+				boxLocal.ImageFill 					= UI.Tracks.Local.GraphicTracksList.Resource.fill;
+				boxLocal.ImageLeft 					= UI.Tracks.Local.GraphicTracksList.Resource.left;
+				boxLocal.ImageLeftDownCorner 		= UI.Tracks.Local.GraphicTracksList.Resource.leftDown;
+				boxLocal.ImageLeftTopCorner 		= UI.Tracks.Local.GraphicTracksList.Resource.LeftTop;
+				boxLocal.ImageRight 				= UI.Tracks.Local.GraphicTracksList.Resource.right;
+				boxLocal.ImageRightDownCorner 		= UI.Tracks.Local.GraphicTracksList.Resource.rightDown;
+				boxLocal.ImageRightTopCorner 		= UI.Tracks.Local.GraphicTracksList.Resource.RightTop;
+				boxLocal.ImageTop 					= UI.Tracks.Local.GraphicTracksList.Resource.top;
 			}
 			
 			if(boxPass == null)
 			{
 				boxPass = new ImagePanelContent();
-				boxPass.ImageDown 						= GraphicTracksList.Resource.down;
-				boxPass.ImageFill 						= GraphicTracksList.Resource.fill;
-				boxPass.ImageLeft 						= GraphicTracksList.Resource.left;
-				boxPass.ImageLeftDownCorner 			= GraphicTracksList.Resource.leftDown;
-				boxPass.ImageLeftTopCorner 				= GraphicTracksList.Resource.LeftTop;
-				boxPass.ImageRight 						= GraphicTracksList.Resource.right;
-				boxPass.ImageRightDownCorner 			= GraphicTracksList.Resource.rightDown;
-				boxPass.ImageRightTopCorner 			= GraphicTracksList.Resource.RightTop;
-				boxPass.ImageTop 						= GraphicTracksList.Resource.top;
+				boxPass.ImageDown 						= UI.Tracks.Local.GraphicTracksList.Resource.down;
+				boxPass.ImageFill 						= UI.Tracks.Local.GraphicTracksList.Resource.fill;
+				boxPass.ImageLeft 						= UI.Tracks.Local.GraphicTracksList.Resource.left;
+				boxPass.ImageLeftDownCorner 			= UI.Tracks.Local.GraphicTracksList.Resource.leftDown;
+				boxPass.ImageLeftTopCorner 				= UI.Tracks.Local.GraphicTracksList.Resource.LeftTop;
+				boxPass.ImageRight 						= UI.Tracks.Local.GraphicTracksList.Resource.right;
+				boxPass.ImageRightDownCorner 			= UI.Tracks.Local.GraphicTracksList.Resource.rightDown;
+				boxPass.ImageRightTopCorner 			= UI.Tracks.Local.GraphicTracksList.Resource.RightTop;
+				boxPass.ImageTop 						= UI.Tracks.Local.GraphicTracksList.Resource.top;
 			}
 			
 			if(trackFrame == null)
 			{
 				trackFrame = new ImagePanelContent();
-				trackFrame.ImageDown 					= GraphicUserRegionList.Resource.pnlFoto_ImageDown;
-				trackFrame.ImageFill 					= GraphicUserRegionList.Resource.pnlFoto_ImageFill;
-				trackFrame.ImageLeft 					= GraphicUserRegionList.Resource.pnlFoto_ImageLeft;
-				trackFrame.ImageLeftDownCorner 			= GraphicUserRegionList.Resource.pnlFoto_ImageLeftDownCorner;
-				trackFrame.ImageLeftTopCorner 			= GraphicUserRegionList.Resource.pnlFoto_ImageLeftTopCorner;
-				trackFrame.ImageRight 					= GraphicUserRegionList.Resource.pnlFoto_ImageRight;
-				trackFrame.ImageRightDownCorner 		= GraphicUserRegionList.Resource.pnlFoto_ImageRightDownCorner;
-				trackFrame.ImageRightTopCorner 			= GraphicUserRegionList.Resource.pnlFoto_ImageRightTopCorner;
-				trackFrame.ImageTop 					= GraphicUserRegionList.Resource.pnlFoto_ImageTop;
+				trackFrame.ImageDown 					= UI.User.GraphicUserRegionList.Resource.pnlFoto_ImageDown;
+				trackFrame.ImageFill 					= UI.User.GraphicUserRegionList.Resource.pnlFoto_ImageFill;
+				trackFrame.ImageLeft 					= UI.User.GraphicUserRegionList.Resource.pnlFoto_ImageLeft;
+				trackFrame.ImageLeftDownCorner 			= UI.User.GraphicUserRegionList.Resource.pnlFoto_ImageLeftDownCorner;
+				trackFrame.ImageLeftTopCorner 			= UI.User.GraphicUserRegionList.Resource.pnlFoto_ImageLeftTopCorner;
+				trackFrame.ImageRight 					= UI.User.GraphicUserRegionList.Resource.pnlFoto_ImageRight;
+				trackFrame.ImageRightDownCorner 		= UI.User.GraphicUserRegionList.Resource.pnlFoto_ImageRightDownCorner;
+				trackFrame.ImageRightTopCorner 			= UI.User.GraphicUserRegionList.Resource.pnlFoto_ImageRightTopCorner;
+				trackFrame.ImageTop 					= UI.User.GraphicUserRegionList.Resource.pnlFoto_ImageTop;
 			}
 			
 			// Prepare graphic object to paint information (draw string).
@@ -353,7 +353,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 					32);
 				
 				//Draw the country flag.
-				Image	countryImage	= Program.Countries.GetCountryImage(trackInfo.CountryID);
+				Image	countryImage	= SelraNia.Program.Countries.GetCountryImage(trackInfo.CountryID);
 				
 				if(countryImage != null)
 					e.Graphics.DrawImage(
@@ -402,7 +402,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 				boxLocal.DrawImagePanel(new PaintEventArgs(e.Graphics, rctDownloadState));
 				
 				// Draw track info as col/row text.
-				if(Program.Units == ProgramDataUnits.Metric)
+				if(SelraNia.Program.Units == ProgramDataUnits.Metric)
 					e.Graphics.DrawString(
 						string.Format(Resource.RouteDistance,
 						              (((float)(((float)trackInfo.Lenght) / 1000.0f)).ToString("0.00 km"))),
@@ -414,13 +414,13 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 						string.Format(Resource.RouteDistance,
 						              ProgramDataUnit.ConvertLenghtUnit(((float)trackInfo.Lenght) / 1000.0f,
 						                                                ProgramDataUnits.Metric,
-						                                                ProgramDataUnits.US_Imperial).ToString("0.00 mi")),
+						                                                ProgramDataUnits.English).ToString("0.00 mi")),
 						fntTrnName,
 						Brushes.White,
 						rctTrackLenght);
 				
 				// Draw track info as col/row text.
-				if(Program.Units == ProgramDataUnits.Metric)
+				if(SelraNia.Program.Units == ProgramDataUnits.Metric)
 					e.Graphics.DrawString(
 						string.Format(Resource.RouteAscent,
 						              (trackInfo.Ascent.ToString("0 m"))),
@@ -432,7 +432,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 						string.Format(Resource.RouteAscent,
 						              ProgramDataUnit.ConvertWeightUnit((float)trackInfo.Ascent,
 						                                                     ProgramDataUnits.Metric,
-						                                                     ProgramDataUnits.US_Imperial).ToString("0 ft")),
+						                                                     ProgramDataUnits.English).ToString("0 ft")),
 						fntTrnName,
 						Brushes.White,
 						rctTrackAscend);
@@ -448,7 +448,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 				
 				// A track that is not in the local tracks is drawn with the downloaded box
 				// unchecked.
-				if(Program.LocalTracks.GetTrackByGID(trackInfo.GID) == null)
+				if(SelraNia.Program.LocalTracks.GetTrackByGID(trackInfo.GID) == null)
 				{
 					GraphicBoxCheck.DrawIntoGraphic(
 						new PaintEventArgs(e.Graphics, rctDownloadState),
@@ -461,7 +461,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 					// A track that is present locally is shown checked only when no transfer
 					// exists for it. During a transfer, the box stays unchecked and the progress
 					// is shown.
-					transfare = Program.NetTransfares.GetTrackTransfare(trackInfo);
+					transfare = SelraNia.Program.NetTransfares.GetTrackTransfare(trackInfo);
 					if(transfare != null)
 					{
 						e.Graphics.DrawString(
@@ -588,7 +588,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 				if(rctFrmLoc.Bottom > rctUsers.Bottom)
 					break;
 				
-				Image countryCode = Program.Countries.GetCountryImage(train.CountryCode);
+				Image countryCode = SelraNia.Program.Countries.GetCountryImage(train.CountryCode);
 				if(countryCode != null)
 				{
 					e.Graphics.DrawImage(
