@@ -167,5 +167,50 @@ namespace SelraNia.UI.TrainingUI.Profile {
                 return ResourceManager.GetString("DevControlInfoDontShow", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Speed (km/h).
+        /// </summary>
+        internal static string PresentationSpeed {
+            get {
+                return ResourceManager.GetString("PresentationSpeed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Power (W).
+        /// </summary>
+        internal static string PresentationPower {
+            get {
+                return ResourceManager.GetString("PresentationPower", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cadence (rpm).
+        /// </summary>
+        internal static string PresentationCadence {
+            get {
+                return ResourceManager.GetString("PresentationCadence", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Heart rate (bpm).
+        /// </summary>
+        internal static string PresentationHeartRate {
+            get {
+                return ResourceManager.GetString("PresentationHeartRate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Presentation.
+        /// </summary>
+        internal static string PresentationTitle {
+            get {
+                return ResourceManager.GetString("PresentationTitle", resourceCulture);
+            }
+        }
     }
 }
