@@ -49,7 +49,7 @@ namespace SelraNia.UI.TrainingUI.Profile
             // the first device page.
             if (track != null)
             {
-                CallDeviceShow(Device.ManufacturerType.None);
+                CallDeviceShow(Device.ManufacturerType.Unknown);
             }
             else
             {
@@ -73,7 +73,7 @@ namespace SelraNia.UI.TrainingUI.Profile
 
             google = new GEPanel(false);
             google.Dock = DockStyle.Fill;
-            google.GoogleControl.WindowSettings.Profile = GE_OptionsProfile.Training;
+            google.GoogleControl.WindowSettings.Profile = GE_OptionsProfile.ProfileTraining;
             google.GoogleControl.GoogleEarthInitFinish += GEInitHandler;
             google.GoogleControl.GoogleRunningTerminated += GETerminateHandler;
 
@@ -83,7 +83,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                     tracksPanel.BringToFront();
                 }
             }
-            else if (track.Mode == Data.Track.TrackMode.RLV)
+            else if (track.RLVTrack)
             {
                 // For RLV tracks, Google Earth is started now, or its ready handler is called at
                 // once if it is already running. An init that is already under way is not started
@@ -131,7 +131,7 @@ namespace SelraNia.UI.TrainingUI.Profile
         /// </summary>
         protected void WizzardEndAction(object sender, EventArgs e)
         {
-            google.GoogleControl.WindowSettings.Profile = GE_OptionsProfile.Menu;
+            google.GoogleControl.WindowSettings.Profile = GE_OptionsProfile.User;
             CallExit();
         }
         #endregion
@@ -305,7 +305,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                 {                    
                     // Every device that reports status is marked as being in user selection, not
                     // only the ones that were picked.
-                    monDev.MonitorStatus = Device.DeviceMonitorStatus.User_Selection;   
+                    monDev.MonitorStatus = Device.DeviceMonitorStatus.status_BeforeRide;   
                 }
             }
 
@@ -320,9 +320,9 @@ namespace SelraNia.UI.TrainingUI.Profile
                       if (renveviaDev != null)
                       {
                           // A PowerBeam over BLE, or a non-BLE trainer whose profile type is
-                          // Profile_Direct, adds a calibration step. The step is only turned on
+                          // RU_PowerBeam, adds a calibration step. The step is only turned on
                           // when exactly one device is selected.
-                          if (renveviaDev.BLE_PowerBeam || (!renveviaDev.BLE_Trainer && renveviaDev.RUProfile.ProfileType == Device.TalroDor.TalroDorDeviceProfileType.Profile_Direct))
+                          if (renveviaDev.BLE_PowerBeam || (!renveviaDev.BLE_Trainer && renveviaDev.RUProfile.ProfileType == Device.TalroDor.TalroDorDeviceProfileType.RU_PowerBeam))
                           {
                                 disableGrafs = true;
                                 break;
@@ -442,7 +442,7 @@ namespace SelraNia.UI.TrainingUI.Profile
             }
 
             // CYCLUS
-            if (ProgramSettings.Default.Cyclus2Finding && actPos < Device.ManufacturerType.CYCLUS)
+            if (ProgramSettings.Default.Cyclus2Finding && actPos < Device.ManufacturerType.Cyclus)
             {
                 if (devCyclusSelectPanel == null)
                 {                    
@@ -488,7 +488,7 @@ namespace SelraNia.UI.TrainingUI.Profile
             }
 
             // AIRSTREEM
-            if (ProgramSettings.Default.AirStreemEnabled && actPos < Device.ManufacturerType.AIRSTREEM)
+            if (ProgramSettings.Default.AirStreemEnabled && actPos < Device.ManufacturerType.AirStreem)
             {
                 if (devAirStreemPanel == null)
                 {
@@ -573,12 +573,12 @@ namespace SelraNia.UI.TrainingUI.Profile
        
         private void devAirStreemPanel_WizzardStepNext(object sender, EventArgs e)
         {
-            CallDeviceShow(Device.ManufacturerType.AIRSTREEM);
+            CallDeviceShow(Device.ManufacturerType.AirStreem);
         }
 
         private void devAirStreemPanel_WizzardStepBack(object sender, EventArgs e)
         {
-            CallDeviceShowBack((int)Device.ManufacturerType.AIRSTREEM);
+            CallDeviceShowBack((int)Device.ManufacturerType.AirStreem);
         }
 
         private void devANTSelectPanel_WizzardStepNext(object sender, EventArgs e)
@@ -593,12 +593,12 @@ namespace SelraNia.UI.TrainingUI.Profile
 
         private void devCyclusSelectPanel_WizzardStepBack(object sender, EventArgs e)
         {
-            CallDeviceShowBack((int)Device.ManufacturerType.CYCLUS);
+            CallDeviceShowBack((int)Device.ManufacturerType.Cyclus);
         }
 
         private void devCyclusSelectPanel_WizzardStepNext(object sender, EventArgs e)
         {
-            CallDeviceShow(Device.ManufacturerType.CYCLUS);
+            CallDeviceShow(Device.ManufacturerType.Cyclus);
         }
 
         private void devDaltaniaSelectPanel_WizzardStepNext(object sender, EventArgs e)
@@ -644,7 +644,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                 return;
             }
 
-            if (pos > (int)Device.ManufacturerType.AIRSTREEM && ProgramSettings.Default.AirStreemEnabled)
+            if (pos > (int)Device.ManufacturerType.AirStreem && ProgramSettings.Default.AirStreemEnabled)
             {
                 if (devAirStreemPanel != null)
                 {
@@ -670,7 +670,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                 return;
             }
             
-            if (pos > (int)Device.ManufacturerType.CYCLUS && ProgramSettings.Default.Cyclus2Finding)
+            if (pos > (int)Device.ManufacturerType.Cyclus && ProgramSettings.Default.Cyclus2Finding)
             {
                 if (devCyclusSelectPanel != null)
                 {
@@ -793,7 +793,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                             {
                                  pnlModeSelect = new SelraNia.UI.TrainingUI.ModeSelect.ModeSelectCSG(selectedDevices[0], wizzardNavigation, raceModeAvaliable, track.StreamOnly);
                             }
-                            else if (selectedDevices[0].ManufacturerType == Device.ManufacturerType.CYCLUS)
+                            else if (selectedDevices[0].ManufacturerType == Device.ManufacturerType.Cyclus)
                             {                                
                                 pnlModeSelect = new SelraNia.UI.TrainingUI.ModeSelect.ModeSelectCyclus(selectedDevices[0], wizzardNavigation, raceModeAvaliable, track.StreamOnly);
                             }
@@ -860,7 +860,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                 {
                     pnlModeSelect = new SelraNia.UI.TrainingUI.ModeSelect.ModeSelectCSG(selectedDevices[0], wizzardNavigation, raceModeAvaliable,track.StreamOnly);
                 }
-                else if (selectedDevices[0].ManufacturerType == Device.ManufacturerType.CYCLUS)
+                else if (selectedDevices[0].ManufacturerType == Device.ManufacturerType.Cyclus)
                 {
                     pnlModeSelect = new SelraNia.UI.TrainingUI.ModeSelect.ModeSelectCyclus(selectedDevices[0], wizzardNavigation, raceModeAvaliable, track.StreamOnly);
                 }
@@ -964,7 +964,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                     {
                         pnlModeSelect = new SelraNia.UI.TrainingUI.ModeSelect.ModeSelectCSG(selectedDevices[0], wizzardNavigation, raceModeAvaliable, track.StreamOnly);
                     }
-                    else if (selectedDevices[0].ManufacturerType == Device.ManufacturerType.CYCLUS)
+                    else if (selectedDevices[0].ManufacturerType == Device.ManufacturerType.Cyclus)
                     {
                         pnlModeSelect = new SelraNia.UI.TrainingUI.ModeSelect.ModeSelectCyclus(selectedDevices[0], wizzardNavigation, raceModeAvaliable, track.StreamOnly);
                     }
@@ -1170,7 +1170,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                 {
                     pnlModeSelect = new SelraNia.UI.TrainingUI.ModeSelect.ModeSelectCSG(selectedDevices[0], wizzardNavigation, raceModeAvaliable, track.StreamOnly);
                 }
-                else if (selectedDevices[0].ManufacturerType == Device.ManufacturerType.CYCLUS)
+                else if (selectedDevices[0].ManufacturerType == Device.ManufacturerType.Cyclus)
                 {
                     pnlModeSelect = new SelraNia.UI.TrainingUI.ModeSelect.ModeSelectCyclus(selectedDevices[0], wizzardNavigation, raceModeAvaliable, track.StreamOnly);
                 }
@@ -1221,7 +1221,7 @@ namespace SelraNia.UI.TrainingUI.Profile
             
             // initPanel stays in front while the body is built and refreshed, so the rider does
             // not see half-drawn controls.
-            initPanel.RaceMode = ((Training.Profile.ProfileTraining)training).ProfileTrainingType == Training.Profile.ProfileTrainingType.Race;
+            initPanel.RaceMode = ((Training.Profile.ProfileTraining)training).ProfileTrainingType == Training.Profile.ProfileTrainingType.LocalRace;
             initPanel.Visible = true;
             initPanel.BringToFront();
             Refresh();
@@ -1231,7 +1231,7 @@ namespace SelraNia.UI.TrainingUI.Profile
             // For RLV tracks that are already initialised, the camera and track objects are made
             // here. Otherwise GoogleControl_GoogleEarthInitFinish makes them once training has
             // been set.
-            if (google.GoogleControl.IsInitialized && track.Mode==Data.Track.TrackMode.RLV)
+            if (google.GoogleControl.IsInitialized && track.RLVTrack)
             {
                 camera = new GoogleEarth.GEObjects.GETraining.GEProfileTrainingCamera(google.GoogleControl, (Training.Profile.ProfileTraining)training);
                 GETrack = new GoogleEarth.GEObjects.GETraining.GETrainingTrack(google.GoogleControl, (Training.Profile.ProfileTraining)training);
@@ -1299,7 +1299,7 @@ namespace SelraNia.UI.TrainingUI.Profile
             Program.MainForm.BringToFront();
             Program.MainForm.Activate();
 
-            Device.ManufacturerType dType= Device.ManufacturerType.None;
+            Device.ManufacturerType dType= Device.ManufacturerType.Unknown;
             if (this.training.Devices.Length > 0)
             {
                 dType = this.training.Devices[0].ManufacturerType;
@@ -1308,7 +1308,7 @@ namespace SelraNia.UI.TrainingUI.Profile
             // is a device.
             switch (dType)
             { 
-                 case Device.ManufacturerType.None:
+                 case Device.ManufacturerType.Unknown:
                  {
                      break;
                  }                
@@ -1380,7 +1380,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                     Device.IDeviceStatusMonitor statDev = dev as Device.IDeviceStatusMonitor;
                     if (statDev != null)
                     { 
-                        statDev.MonitorStatus = Device.DeviceMonitorStatus.User_Training_Finished;                   
+                        statDev.MonitorStatus = Device.DeviceMonitorStatus.status_AfterRide;                   
                     }
                  }
              }
@@ -1413,7 +1413,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                     // average is 50 or below, so riders without a heart rate strap still get an
                     // energy estimate.
                     double HRactual = 140;
-                    Data.Record.TrainingRecordSample HRdata = rec.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.HR);
+                    Data.Record.TrainingRecordSample HRdata = rec.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.HeartRate);
                     if (HRdata != null)
                     {                        
                         if (HRdata.Values.Average > 50)
@@ -1445,7 +1445,7 @@ namespace SelraNia.UI.TrainingUI.Profile
             }
             
 
-            google.GoogleControl.WindowSettings.Profile = GE_OptionsProfile.Menu;
+            google.GoogleControl.WindowSettings.Profile = GE_OptionsProfile.User;
 
             foreach (Training.Profile.ProfileTrainingPosition p in ((Training.Profile.ProfileTraining)training).Points)
             {
@@ -1454,15 +1454,15 @@ namespace SelraNia.UI.TrainingUI.Profile
                 {
                     // Every device goes back to Simulation control once the ride ends, so the
                     // trainer stops applying the load from the route.
-                    pP.PointDevice.ControlMode = Device.ControlModeType.Simulation;
+                    pP.PointDevice.ControlMode = Device.ControlModeType.Slope;
                 }
             }
 
-            // In Free mode every rider gets TrackPassage, so route records are always added for
+            // In a local training every rider gets TrackPassage, so route records are always added for
             // them. With one rider in any other mode, the exit panel is shown first and saving
             // waits until it is disposed. With several riders, passages are marked only on stored
             // tracks that are not RLV, and only when DefaultPass is not 2.
-            if (((Training.Profile.ProfileTraining)training).ProfileTrainingType != Training.Profile.ProfileTrainingType.Free)
+            if (((Training.Profile.ProfileTraining)training).ProfileTrainingType != Training.Profile.ProfileTrainingType.LocalTraining)
             {
 
 
@@ -1524,7 +1524,7 @@ namespace SelraNia.UI.TrainingUI.Profile
 
             foreach (Data.Record.TrainingRecord rec in training.Records)
             {
-                rec.Save(Data.Record.TrainingRecord.TrainingRecordStoreType.AutoOnly);
+                rec.Save(Data.Record.TrainingRecord.TrainingRecordStoreType.OutBox);
                 Program.RecordsManager.Add(rec);
 
                 // The track record reads the Speed, Power and PowerRel samples with no null check,
@@ -1535,7 +1535,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                     
                     tRec.AverageSpeed = (float)rec.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.Speed).Values.Average;
                     tRec.AverageWat = (float)rec.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.Power).Values.Average;
-                    tRec.AverageWatKG = (float)rec.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.PowerRel).Values.Average;
+                    tRec.AverageWatKG = (float)rec.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.WatKG).Values.Average;
                     tRec.Date = rec.RecordStart;                    
                     tRec.DeviceName = rec.DeviceName;
                     tRec.KiloJoules = rec.WorkKJ;
@@ -1656,7 +1656,7 @@ namespace SelraNia.UI.TrainingUI.Profile
             // The newly chosen track replaces the current one before Google Earth is prepared for
             // RLV.
             track = tracksPanel.SelectedTrack;
-            if (track.Mode == Data.Track.TrackMode.RLV)
+            if (track.RLVTrack)
             {
                 if (google.GoogleControl.IsInitialized)
                 {
@@ -1670,7 +1670,7 @@ namespace SelraNia.UI.TrainingUI.Profile
                     }
                 }
             }
-            CallDeviceShow(Device.ManufacturerType.None);    
+            CallDeviceShow(Device.ManufacturerType.Unknown);    
         }
 
 
