@@ -18,13 +18,11 @@ using Data.NetTraining.NetProfileRide;
 using NetSync;
 using NetSync.Operations;
 using Video;
-using SelraNia.UI.TrainingUI.Content.Tips;
 using NetVoiceClient;
 using NetVoiceClient.TeamSpeak;
 
 using GoogleEarth.GEObjects.GETraining;
 using Training;
-using SelraNia.UI.MediaMixer;
 using SelraNia.UI.TrainingUI;
 
 namespace SelraNia.UI.TrainingUI.Profile.NetTraining

@@ -11,10 +11,8 @@ using Data.User;
 using Device;
 using Device.TestDevice;
 
-using Training.Data;
 using Training.Profile;
 
-using Training.Data.Profile;
 using Device.TalroDor;
 
 #endregion
@@ -89,11 +87,11 @@ namespace SelraNia.UI.TrainingUI.Profile.Presentation
             this.selectedDevices.Add(device);
 
             // One default user per selected device.
-            Dictionary<User, GeneralDevice> users = new Dictionary<User, GeneralDevice>();
-            User u;
+            Dictionary<Data.User.User, GeneralDevice> users = new Dictionary<Data.User.User, GeneralDevice>();
+            Data.User.User u;
             foreach (GeneralDevice d in this.selectedDevices)
             {
-                u = new User();
+                u = new Data.User.User();
                 u.Weight = 60;
                 u.Height = 150;
                 // Birth date is set about twenty years back, using 365-day years and ignoring leap
