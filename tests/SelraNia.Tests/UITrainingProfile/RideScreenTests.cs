@@ -116,5 +116,42 @@ namespace SelraNia.Tests.UITrainingProfile
                 trn.Dispose();
             }
         }
+            [Fact]
+        public void ValuesBoxFollowsTheRidersRecord()
+        {
+            Track t = new Track();
+            t.AltitudePoints.Add(new AltitudePoint(0, 100) { Latitude = 50.0, Longitude = 14.0 });
+            t.AltitudePoints.Add(new AltitudePoint(100, 100) { Latitude = 50.0009, Longitude = 14.0 });
+            User u = new User();
+            u.UserName = "rider";
+            u.Weight = 80;
+            PresentationDevice dev = new PresentationDevice();
+            dev.SetPresentationData(40f, 240, 90, 140);
+            ProfileTrainingLocal trn = new ProfileTrainingLocal(t, new Dictionary<User, GeneralDevice> { { u, dev } }, false);
+            try
+            {
+                using (valuesSecondaryBox box = new valuesSecondaryBox())
+                {
+                    box.Position = trn.GetUserProfilePoint(u);
+                    Assert.True(trn.Start());
+                    System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
+                    while (!trn.Finished && sw.Elapsed.TotalSeconds < 10)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(10);
+                    }
+                    Func<string, string> text = name => ((SelraNia.UI.Panels.GraphicLabel)typeof(valuesSecondaryBox)
+                        .GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)).LabelText;
+                    Assert.Equal("rider", text("lbUserName"));
+                    Assert.Equal("140", text("lbHrmMax"));
+                    Assert.Equal("240", text("lbWatAvg"));
+                    Assert.Equal((240.0 / 80).ToString("0.0"), text("lbWatKgAvg"));
+                }
+            }
+            finally
+            {
+                trn.Dispose();
+            }
+        }
     }
 }
