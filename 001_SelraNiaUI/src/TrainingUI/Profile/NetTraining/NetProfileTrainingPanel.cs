@@ -168,7 +168,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
             initPanel.Visible = false;
             initPanel.Dock = System.Windows.Forms.DockStyle.Fill;
    
-            CallDeviceShow(ManufacturerType.None);
+            CallDeviceShow(ManufacturerType.Unknown);
             if (google.GoogleControl.IsInitialized)
             {
                 this.GoogleControl_GoogleEarthInitFinish(google.GoogleControl, null);
@@ -285,7 +285,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
                         }
                         if (!isIn)
                         {
-                            if (npi.Status == NetProfileRaceRiderStatus.Riding)
+                            if (npi.Status == NetProfileRaceRiderStatus.running)
                             {
                                 return false;
                             }
@@ -527,24 +527,25 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
                         npi.Power = (int)avgSums[1];
                         npi.CountryCode = u.Country;
 
-                        // Status rules: not started and not finished is Waiting; a positive
-                        // unofficial race time means Disqualified whether or not the race is
-                        // running; finished without such a time is Falled; otherwise Riding.
+                        // Status rules: not started and not finished is waiting; a positive
+                        // unofficial race time (disqualified) is DNF whether or not the race is
+                        // running; finished without such a time (fallen out) is DNF too; otherwise
+                        // running.
                         if (!training.Running)
                         {
                             if (!training.Finished)
                             {
-                                npi.Status = NetProfileRaceRiderStatus.Waiting;
+                                npi.Status = NetProfileRaceRiderStatus.waiting;
                             }
                             else
                             {
                                 if (tpp.Record.UnOfficialRaceTimeInSeconds > 0)
                                 {
-                                    npi.Status = NetProfileRaceRiderStatus.Disqualified;
+                                    npi.Status = NetProfileRaceRiderStatus.DNF;
                                 }
                                 else
                                 {
-                                    npi.Status = NetProfileRaceRiderStatus.Falled;
+                                    npi.Status = NetProfileRaceRiderStatus.DNF;
                                 }
                             }
                         }
@@ -552,11 +553,11 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
                         {
                             if (tpp.Record.UnOfficialRaceTimeInSeconds > 0)
                             {
-                                npi.Status = NetProfileRaceRiderStatus.Disqualified;
+                                npi.Status = NetProfileRaceRiderStatus.DNF;
                             }
                             else
                             {
-                                npi.Status = NetProfileRaceRiderStatus.Riding;
+                                npi.Status = NetProfileRaceRiderStatus.running;
                             }
                         }
 
@@ -607,7 +608,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
                         npi.CountryCode = u.Country;
                         npi.Speed = device.Speed;
                         npi.UserName = u.UserName;
-                        npi.Status = NetProfileRaceRiderStatus.Waiting;
+                        npi.Status = NetProfileRaceRiderStatus.waiting;
                         if (videoCapture != null)
                         {
                             npi.ImageData = videoCapture.GetSnapDataSmall();
@@ -785,7 +786,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
                                 }
                                 else
                                 {
-                                    if (npi.Status == NetProfileRaceRiderStatus.Riding)
+                                    if (npi.Status == NetProfileRaceRiderStatus.running)
                                     {
                                         tFinished = false;
                                     }
@@ -903,7 +904,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 
             // Riders joining a race already in progress start at the distance the server holds for
             // them instead of zero.
-            if ((training as Training.Profile.ProfileTraining).ProfileTrainingType == Training.Profile.ProfileTrainingType.Race)
+            if ((training as Training.Profile.ProfileTraining).ProfileTrainingType == Training.Profile.ProfileTrainingType.InternetRace)
             {
                 foreach (Data.User.User u in training.Users)
                 {

@@ -363,5 +363,59 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connecting to the ride....
+        /// </summary>
+        internal static string ConnectingText {
+            get {
+                return ResourceManager.GetString("ConnectingText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The ride no longer exists..
+        /// </summary>
+        internal static string ConnectRideNotExist {
+            get {
+                return ResourceManager.GetString("ConnectRideNotExist", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You are already connected to this ride..
+        /// </summary>
+        internal static string ConnectAlreadyLoged {
+            get {
+                return ResourceManager.GetString("ConnectAlreadyLoged", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The ride is full..
+        /// </summary>
+        internal static string ConnectCapacityLimit {
+            get {
+                return ResourceManager.GetString("ConnectCapacityLimit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The ride could not be joined..
+        /// </summary>
+        internal static string ConnectGeneralError {
+            get {
+                return ResourceManager.GetString("ConnectGeneralError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The race starts in {0}.
+        /// </summary>
+        internal static string StartIn {
+            get {
+                return ResourceManager.GetString("StartIn", resourceCulture);
+            }
+        }
     }
 }

@@ -251,7 +251,7 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
         /// <summary>
         /// Cuts the regions of the panels over the globe again.
         /// </summary>
-        public void UpdateGoogleRegion()
+        public virtual void UpdateGoogleRegion()
         {
             pnlWat.UpdateGoogleRegion();
             pnlMode.UpdateGoogleRegion();
