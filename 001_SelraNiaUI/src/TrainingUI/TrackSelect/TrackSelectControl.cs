@@ -30,6 +30,7 @@ namespace SelraNia.UI.TrainingUI.TrackSelect
         public Data.Track.Track SelectedTrack
         {
             get { return lstTracks.SelectedItem as Data.Track.Track; }
+            set { lstTracks.SelectedItem = value; }
         }
 
         protected override void CallNextStep()
