@@ -28,6 +28,8 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
         private singleProfileBox pnlProfile;
         private SingleSecondaryWindow pnlSecondary;
         private GraphicPanel pnlClose;
+        private DisconnectPanels.DisconectErgoControl pnlDisconnect;
+        private Device.GeneralDevice device;
         private List<singleProfileCursor> cursors = new List<singleProfileCursor>();
         private Timer tmrValues;
         private bool closedManual = false;
@@ -94,9 +96,21 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             training.PositionAdded += addedHandler;
             training.PositionRemoved += removedHandler;
 
+            // The trainer's overlay stands in the middle while the trainer is not connected.
+            device = training.GetUserDevice(training.Users[0]);
+            pnlDisconnect = new DisconnectPanels.DisconectErgoControl();
+            pnlDisconnect.Anchor = AnchorStyles.None;
+            pnlDisconnect.Visible = false;
+            Controls.Add(pnlDisconnect);
+            pnlDisconnect.BringToFront();
+
             tmrValues = new Timer();
             tmrValues.Interval = 250;
-            tmrValues.Tick += delegate { pnlWat.Wat = rider.RealWat; };
+            tmrValues.Tick += delegate
+            {
+                pnlWat.Wat = rider.RealWat;
+                pnlDisconnect.Visible = device != null && device.DeviceStatus != Device.TalroDor.TalroDorDevice.CONNECTION_STATUS.Connected;
+            };
             tmrValues.Start();
         }
 
@@ -192,11 +206,12 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
         protected override void OnLayout(LayoutEventArgs levent)
         {
             base.OnLayout(levent);
-            if (pnlMode == null)
+            if (pnlDisconnect == null)
                 return;
             UISET_ShortInfoPanels = Height < 700;
             pnlMode.Location = new Point((Width - pnlMode.Width) / 2, 10);
             pnlClose.Location = new Point(Width - pnlClose.Width - 10, 10);
+            pnlDisconnect.Location = new Point((Width - pnlDisconnect.Width) / 2, (Height - pnlDisconnect.Height) / 2);
             pnlSecondary.Location = new Point(Width - pnlSecondary.Width - 10, pnlProfile.Top - pnlSecondary.Height - 10);
             foreach (singleProfileCursor c in cursors)
                 c.UpdatePosition();
