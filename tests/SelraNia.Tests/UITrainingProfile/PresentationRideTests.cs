@@ -22,6 +22,8 @@ namespace SelraNia.Tests.UITrainingProfile
             FieldInfo devices = program.GetField("devices", BindingFlags.NonPublic | BindingFlags.Static);
             FieldInfo mainForm = program.GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static);
             object oldTracks = tracks.GetValue(null), oldDevices = devices.GetValue(null), oldMain = mainForm.GetValue(null);
+            // The program keeps one globe for its life; other tests disposed theirs with their forms.
+            typeof(global::GoogleEarth.UI.GooglePlug).GetField("mainInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             tracks.SetValue(null, new TracksManager());
             devices.SetValue(null, new global::Device.DeviceManagersList());
             Track t = new Track();
