@@ -3,11 +3,13 @@ using System.Windows.Forms;
 using SelraNia.UI.Tab;
 using SelraNia.UI.User.Add;
 using SelraNia.UI.User.Edit;
+using SelraNia.UI.User.GraphicUserRegionList;
 
 namespace SelraNia.UI
 {
     /// <summary>
-    /// The users of the main window: the rider chosen above is edited in the tabs below (general
+    /// The users of the main window: the riders are listed on the left (edit chooses the rider,
+    /// delete removes it); the rider chosen above is edited in the tabs below (general
     /// data, virtual bikes); a new rider is added through frmAddUser.
     /// </summary>
     public partial class frmMain
@@ -17,6 +19,7 @@ namespace SelraNia.UI
         private GraphicTab tabUser;
         private TabUserGeneral tabUserGeneral;
         private tabUserVirtualBike tabUserBike;
+        private GraphicUserRegionList lstUsers;
 
         partial void InitUsers()
         {
@@ -24,6 +27,12 @@ namespace SelraNia.UI
             this.tabUser = new GraphicTab();
             this.tabUser.Dock = DockStyle.Fill;
             this.pnlUsers.Controls.Add(this.tabUser);
+            this.lstUsers = new GraphicUserRegionList(Program.Users, Program.UsersHidden);
+            this.lstUsers.Dock = DockStyle.Left;
+            this.lstUsers.Width = 360;
+            this.lstUsers.UserEdit += delegate(Data.User.User u) { this.cmbUsers.SelectedItem = u; };
+            this.pnlUsers.Controls.Add(this.lstUsers);
+            Program.Users.UserRemoved += delegate { if (InvokeRequired) BeginInvoke(new MethodInvoker(FillUsers)); else FillUsers(); };
 
             FlowLayoutPanel pnlUserTop = new FlowLayoutPanel();
             pnlUserTop.AutoSize = true;

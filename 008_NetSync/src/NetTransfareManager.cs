@@ -322,6 +322,38 @@ namespace NetSync
         }
 
         /// <summary>
+        /// Выкладывает трек в сеть: данные трека уходят операцией NetSetTrackData с паролем его
+        /// владельца, затем файлы трека - трансфером в направлении upload, который встает в очередь
+        /// как и закачки. Новый трек получает id от сервера до отправки файлов.
+        /// </summary>
+        /// <param name="manager">Менеджер локальных треков</param>
+        /// <param name="track">Локальный трек</param>
+        public void UploadTrack(TracksManager manager, Track track)
+        {
+            User owner = usersManager.GetUserByUserID(track.UserOwnerGID);
+            NetSync.Operations.NetSetTrackData op = new NetSync.Operations.NetSetTrackData(track, owner == null ? null : owner.Password);
+            op.Finished += delegate
+            {
+                if (!op.IsError && op.ResultTrackID > 0 && track.GID != op.ResultTrackID)
+                {
+                    track.GID = op.ResultTrackID;
+                    Track.Save(track, null);
+                }
+                NetTrackTransfareControl trans = new NetTrackTransfareControl(sync, manager, op);
+                if (!trans.IsCompleted)
+                    AddTrackTransfare(trans);
+                else if (trans.TransfareError)
+                {
+                    if (OnTrackTransfareFailed != null)
+                        OnTrackTransfareFailed(trans);
+                }
+                else if (OnTrackTransfareFinish != null)
+                    OnTrackTransfareFinish(trans);
+            };
+            sync.Operations.Add(op);
+        }
+
+        /// <summary>
         /// Помещает в очередь трек на загрузку - используется при загрузке откладранных трансферов из настроек
         /// </summary>
         /// <param name="trackTransfare">Контроллер трансфера</param>
