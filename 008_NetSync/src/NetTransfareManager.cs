@@ -337,7 +337,8 @@ namespace NetSync
                 if (!op.IsError && op.ResultTrackID > 0 && track.GID != op.ResultTrackID)
                 {
                     track.GID = op.ResultTrackID;
-                    Track.Save(track, null);
+                    if (track.Dir != null)
+                        Track.Save(track, null);
                 }
                 NetTrackTransfareControl trans = new NetTrackTransfareControl(sync, manager, op);
                 if (!trans.IsCompleted)
