@@ -330,7 +330,7 @@ namespace NetSync
         /// <param name="track">Локальный трек</param>
         public void UploadTrack(TracksManager manager, Track track)
         {
-            User owner = usersManager.GetUserByUserID(track.UserOwnerGID);
+            User owner = track.UserOwnerGID > 0 ? usersManager.GetUserByUserID(track.UserOwnerGID) : null;
             NetSync.Operations.NetSetTrackData op = new NetSync.Operations.NetSetTrackData(track, owner == null ? null : owner.Password);
             op.Finished += delegate
             {
