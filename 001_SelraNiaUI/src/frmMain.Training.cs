@@ -4,6 +4,7 @@ using Training.Section;
 using SelraNia.UI.Dialog;
 using SelraNia.UI.TrainingUI;
 using SelraNia.UI.TrainingUI.Profile;
+using SelraNia.UI.TrainingUI.Profile.NetTraining;
 using SelraNia.UI.TrainingUI.Section;
 using SelraNia.UI.TrainingUI.Section.TrainingProgress;
 using SelraNia.UI.TrainingUI.TrainingTypeSelect;
@@ -19,6 +20,7 @@ namespace SelraNia.UI
     {
         private TrainingSelectPanel pnlTrainingSelect;
         private SectionTrainingProfiles pnlSectionProfiles;
+        private NetRidesBrowser pnlNetRides;
         private TrainingPanel pnlTraining;
 
         partial void InitTraining()
@@ -26,6 +28,7 @@ namespace SelraNia.UI
             this.pnlTrainingSelect = new TrainingSelectPanel();
             this.pnlTrainingSelect.onProfileTraining += new EventHandler(pnlTrainingSelect_onProfileTraining);
             this.pnlTrainingSelect.onSectionTraining += new EventHandler(pnlTrainingSelect_onSectionTraining);
+            this.pnlTrainingSelect.onProfileNetTraining += new EventHandler(pnlTrainingSelect_onProfileNetTraining);
             AddScreenButton("Training", delegate
             {
                 ShowScreen(this.pnlTraining != null ? (Control)this.pnlTraining : this.pnlTrainingSelect);
@@ -36,6 +39,27 @@ namespace SelraNia.UI
         private void pnlTrainingSelect_onProfileTraining(object sender, EventArgs e)
         {
             StartTraining(delegate { return new ProfileTrainingPanel(Program.Devices.TalroDorManager); });
+        }
+
+        /// <summary>
+        /// The online rides: the chosen one is ridden in a NetProfileTrainingPanel.
+        /// </summary>
+        private void pnlTrainingSelect_onProfileNetTraining(object sender, EventArgs e)
+        {
+            if (this.pnlNetRides == null)
+            {
+                this.pnlNetRides = new NetRidesBrowser();
+                this.pnlNetRides.onRideSelect += new NetRideAction(pnlNetRides_onRideSelect);
+                this.pnlNetRides.Rides = new Data.NetTraining.NetProfileRidesList();
+            }
+            else
+                this.pnlNetRides.RefreshRides();
+            ShowScreen(this.pnlNetRides);
+        }
+
+        private void pnlNetRides_onRideSelect(Data.NetTraining.NetProfileRide.NetProfileRide ride)
+        {
+            StartTraining(delegate { return new NetProfileTrainingPanel(Program.Devices.TalroDorManager, ride); });
         }
 
         private void pnlTrainingSelect_onSectionTraining(object sender, EventArgs e)

@@ -12,6 +12,9 @@ using SelraNia.UI;
 using SelraNia.UI.Dialog;
 using SelraNia.UI.GraphicList;
 using SelraNia.UI.TrackEditorUI.RouteImport;
+using SelraNia.UI.TrainingUI.Profile.NetTraining;
+using Data.NetTraining;
+using Data.NetTraining.NetProfileRide;
 using SelraNia.UI.User.GraphicUserRegionList;
 using Xunit;
 
@@ -49,6 +52,7 @@ namespace SelraNia.Tests.UIMain
                 { "transfares", transfers }, { "localTracks", local }, { "netTracks", new TrackNetManager(local) },
                 { "errorManager", new global::Data.Error.ProgramErrorManager() },
                 { "lstCountry", new SelraNia.UI.CountryList.CountryManager() }, { "mainForm", null },
+                { "devices", new global::Device.DeviceManagersList() },
             };
             Dictionary<string, object> old = new Dictionary<string, object>();
             foreach (KeyValuePair<string, object> p in parts)
@@ -214,6 +218,46 @@ namespace SelraNia.Tests.UIMain
                 Application.DoEvents();
                 Assert.Equal("eva", ((global::Data.User.User)list.Items.Cast<GraphicUserRegionListItem>().Single().User).UserName);
                 Assert.Equal(new[] { "eva" }, riders.Items.Cast<global::Data.User.User>().Select(u => u.UserName));
+            });
+        }
+
+        [Fact]
+        public void OnlineRidesListTheServersRideAndThePickedOneIsRidden()
+        {
+            fx.UseClientData();
+            NetProfileTraining offered = new NetProfileTraining();
+            offered.ID = 5;
+            offered.Name = "Evening loop";
+            Directory.CreateDirectory(fx.ServerPath("rides"));
+            File.WriteAllText(fx.ServerPath("rides", "5.xml"), offered.SaveToString());
+            NetProfileTraining known = new NetProfileTraining();
+            known.ID = 5;
+            known.Name = "old name";
+            NetProfileRidesList rides = new NetProfileRidesList();
+            rides.Rides.Add(known);
+            WithMainWindow(new UsersManager(), new TracksManager(), (main, sync, transfers) =>
+            {
+                // The group ride button, once its licence gate has let the rider through.
+                typeof(frmMain).GetMethod("pnlTrainingSelect_onProfileNetTraining", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
+                NetRidesBrowser browser = Find<NetRidesBrowser>(main).Single();
+                Assert.True(browser.Visible);
+                browser.Rides = rides;
+                netRideTrainingItem row = (netRideTrainingItem)browser.Items.Cast<GraphicListItem>().Single();
+                Assert.True(RunPumping(sync, () => row.Training.Name == "Evening loop"));
+
+                global::Device.DeviceManagersList devices = (global::Device.DeviceManagersList)program.GetField("devices", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                devices.AddManager(new global::Device.TalroDor.TalroDorDeviceManager());
+                devices.AddManager(new global::Device.ANTDevice.AntDevicesManager());
+                NetProfileRide picked = null;
+                browser.onRideSelect += delegate(NetProfileRide r) { picked = r; };
+                MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                MethodInfo dbl = typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                down.Invoke(browser.Painter, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
+                dbl.Invoke(browser.Painter, new object[] { EventArgs.Empty });
+                Assert.Same(row.Training, picked);
+                object training = typeof(frmMain).GetField("pnlTraining", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+                Assert.IsType<NetProfileTrainingPanel>(training);
+                Assert.Same(picked, typeof(NetProfileTrainingPanel).GetField("ride", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(training));
             });
         }
 
