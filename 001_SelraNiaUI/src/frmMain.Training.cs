@@ -42,7 +42,8 @@ namespace SelraNia.UI
         }
 
         /// <summary>
-        /// The online rides: the chosen one is ridden in a NetProfileTrainingPanel.
+        /// The online rides: the chosen one is ridden in a NetProfileTrainingPanel. The web service
+        /// has no operation that lists rides, so the list starts empty; its rides are refreshed.
         /// </summary>
         private void pnlTrainingSelect_onProfileNetTraining(object sender, EventArgs e)
         {

@@ -248,16 +248,30 @@ namespace SelraNia.Tests.UIMain
                 global::Device.DeviceManagersList devices = (global::Device.DeviceManagersList)program.GetField("devices", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 devices.AddManager(new global::Device.TalroDor.TalroDorDeviceManager());
                 devices.AddManager(new global::Device.ANTDevice.AntDevicesManager());
-                NetProfileRide picked = null;
-                browser.onRideSelect += delegate(NetProfileRide r) { picked = r; };
-                MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
-                MethodInfo dbl = typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic);
-                down.Invoke(browser.Painter, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
-                dbl.Invoke(browser.Painter, new object[] { EventArgs.Empty });
-                Assert.Same(row.Training, picked);
-                object training = typeof(frmMain).GetField("pnlTraining", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
-                Assert.IsType<NetProfileTrainingPanel>(training);
-                Assert.Same(picked, typeof(NetProfileTrainingPanel).GetField("ride", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(training));
+                try
+                {
+                    NetProfileRide picked = null;
+                    browser.onRideSelect += delegate(NetProfileRide r) { picked = r; };
+                    MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                    MethodInfo dbl = typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                    down.Invoke(browser.Painter, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
+                    dbl.Invoke(browser.Painter, new object[] { EventArgs.Empty });
+                    Assert.Same(row.Training, picked);
+                    object training = typeof(frmMain).GetField("pnlTraining", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+                    Assert.IsType<NetProfileTrainingPanel>(training);
+                    Assert.Same(picked, typeof(NetProfileTrainingPanel).GetField("ride", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(training));
+                }
+                finally
+                {
+                    // The ride's device step found the ANT stick stand-in: it is shut for the tests after.
+                    devices.TalroDorManager.Dispose();
+                    foreach (ANT_Managed_Library.ANT_Device s in global::Device.ANTDevice.GlobalANT.freeAlocatedDevices.ToArray())
+                    {
+                        ANT_Managed_Library.ANT_Device stick = s;
+                        ANT_Managed_Library.ANT_Device.shutdownDeviceInstance(ref stick);
+                    }
+                    global::Device.ANTDevice.GlobalANT.freeAlocatedDevices.Clear();
+                }
             });
         }
 
