@@ -259,6 +259,36 @@ namespace DataImport
             return -1;
         }
 
+        /// <summary>
+        /// Preview of the file importers that read one record a file: 0; -1 when the interface is not
+        /// File; -2 when a file gives no record or fails (the error is reported).
+        /// </summary>
+        protected int PreviewFileRecords(Boolean bIsRouteImport, Func<string, DataImportRecord> read)
+        {
+            if (comm_interface != enumCommInterface.File)
+                return -1;
+
+            int recordId = 0;
+            foreach (string file in FilePath)
+            {
+                DataImportRecord rec;
+                try
+                {
+                    rec = read(file);
+                }
+                catch (Exception ex)
+                {
+                    Data.Program.ProgramError(ex);
+                    return -2;
+                }
+                if (rec == null)
+                    return -2;
+                rec.RecordID = recordId++;
+                AddRecord(rec, bIsRouteImport);
+            }
+            return 0;
+        }
+
         public virtual int DeleteRecords()
         {
             return -1;

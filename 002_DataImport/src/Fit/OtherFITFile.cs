@@ -18,7 +18,6 @@ namespace DataImport.Fit
         // FIT times count seconds from 1989-12-31 00:00 UTC.
         private static readonly DateTime FitEpoch = new DateTime(1989, 12, 31, 0, 0, 0, DateTimeKind.Utc);
 
-        private int nRecordId;
 
         private class FieldDef
         {
@@ -60,28 +59,7 @@ namespace DataImport.Fit
         /// </summary>
         public override int PreviewRecords(bool bIsRouteImport)
         {
-            if (comm_interface != enumCommInterface.File)
-                return -1;
-
-            nRecordId = 0;
-            foreach (string file in FilePath)
-            {
-                DataImportRecord rec;
-                try
-                {
-                    rec = Decode(File.ReadAllBytes(file));
-                }
-                catch (Exception ex)
-                {
-                    Program.ProgramError(ex);
-                    return -2;
-                }
-                if (rec == null)
-                    return -2;
-                rec.RecordID = nRecordId++;
-                AddRecord(rec, bIsRouteImport);
-            }
-            return 0;
+            return PreviewFileRecords(bIsRouteImport, file => Decode(File.ReadAllBytes(file)));
         }
 
         private static long Read(byte[] data, int pos, int size, bool bigEndian)

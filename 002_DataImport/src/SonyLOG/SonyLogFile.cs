@@ -12,7 +12,6 @@ namespace DataImport.SonyLOG
     /// </summary>
     public class SonyLogFile : ImportDataObject
     {
-        private int nRecordId;
 
         public SonyLogFile()
         {
@@ -39,28 +38,7 @@ namespace DataImport.SonyLOG
         /// </summary>
         public override int PreviewRecords(bool bIsRouteImport)
         {
-            if (comm_interface != enumCommInterface.File)
-                return -1;
-
-            nRecordId = 0;
-            foreach (string file in FilePath)
-            {
-                DataImportRecord rec;
-                try
-                {
-                    rec = ReadLog(file);
-                }
-                catch (Exception ex)
-                {
-                    Program.ProgramError(ex);
-                    return -2;
-                }
-                if (rec == null)
-                    return -2;
-                rec.RecordID = nRecordId++;
-                AddRecord(rec, bIsRouteImport);
-            }
-            return 0;
+            return PreviewFileRecords(bIsRouteImport, ReadLog);
         }
 
         private DataImportRecord ReadLog(string file)

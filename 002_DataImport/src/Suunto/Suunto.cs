@@ -9,7 +9,6 @@ namespace DataImport.Suunto
     /// </summary>
     public class Suunto : ImportDataObject
     {
-        private int nRecordId;
 
         public Suunto()
         {
@@ -36,29 +35,7 @@ namespace DataImport.Suunto
         /// </summary>
         public override int PreviewRecords(bool bIsRouteImport)
         {
-            if (comm_interface != enumCommInterface.File)
-                return -1;
-
-            nRecordId = 0;
-            DataImport.XML.XMLParser reader = new DataImport.XML.XMLParser();
-            foreach (string file in FilePath)
-            {
-                DataImportRecord rec;
-                try
-                {
-                    rec = reader.ReadLog(file, DeviceBrands.suunto);
-                }
-                catch (Exception ex)
-                {
-                    Program.ProgramError(ex);
-                    return -2;
-                }
-                if (rec == null)
-                    return -2;
-                rec.RecordID = nRecordId++;
-                AddRecord(rec, bIsRouteImport);
-            }
-            return 0;
+            return PreviewFileRecords(bIsRouteImport, file => new DataImport.XML.XMLParser().ReadLog(file, DeviceBrands.suunto));
         }
     }
 }

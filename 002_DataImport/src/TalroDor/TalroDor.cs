@@ -23,7 +23,6 @@ namespace DataImport.TalroDor
         private const char Separator = ';';
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
-        private int nRecordId;
 
         public TalroDor()
         {
@@ -52,34 +51,13 @@ namespace DataImport.TalroDor
         /// </summary>
         public override int PreviewRecords(bool bIsRouteImport)
         {
-            if (comm_interface != enumCommInterface.File)
-                return -1;
-
-            nRecordId = 0;
-            foreach (string file in FilePath)
+            return PreviewFileRecords(bIsRouteImport, file =>
             {
-                DataImportRecord rec;
-                try
-                {
-                    if (file.ToUpper().EndsWith(".BIN"))
-                        rec = ReadBin(file);
-                    else
-                        rec = ReadCsv(file);
-                }
-                catch (Exception ex)
-                {
-                    Program.ProgramError(ex);
-                    return -2;
-                }
-
-                if (rec == null)
-                    return -2;
-
-                rec.RecordID = nRecordId++;
-                rec.DeviceTypeId = DeviceBrands.talrodor;
-                AddRecord(rec, bIsRouteImport);
-            }
-            return 0;
+                DataImportRecord rec = file.ToUpper().EndsWith(".BIN") ? ReadBin(file) : ReadCsv(file);
+                if (rec != null)
+                    rec.DeviceTypeId = DeviceBrands.talrodor;
+                return rec;
+            });
         }
 
         /// <summary>

@@ -13,7 +13,6 @@ namespace DataImport.XML
     /// </summary>
     public class XMLParser : ImportDataObject
     {
-        private int nRecordId;
 
         public XMLParser()
         {
@@ -40,28 +39,7 @@ namespace DataImport.XML
         /// </summary>
         public override int PreviewRecords(bool bIsRouteImport)
         {
-            if (comm_interface != enumCommInterface.File)
-                return -1;
-
-            nRecordId = 0;
-            foreach (string file in FilePath)
-            {
-                DataImportRecord rec;
-                try
-                {
-                    rec = ReadLog(file, DeviceBrands.suuntoxml);
-                }
-                catch (Exception ex)
-                {
-                    Program.ProgramError(ex);
-                    return -2;
-                }
-                if (rec == null)
-                    return -2;
-                rec.RecordID = nRecordId++;
-                AddRecord(rec, bIsRouteImport);
-            }
-            return 0;
+            return PreviewFileRecords(bIsRouteImport, file => ReadLog(file, DeviceBrands.suuntoxml));
         }
 
         /// <summary>
