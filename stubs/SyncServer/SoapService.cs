@@ -481,7 +481,7 @@ namespace SyncServer
             long videoSize = a.Long("videoSize");
             string video = (string)route.Element("Video");
             WriteRouteInfo(gid, (string)route.Element("Name") ?? "", version, string.IsNullOrEmpty(video) ? 0 : videoSize,
-                route.Descendants("Sound").Any(s => !string.IsNullOrEmpty(s.Value)));
+                route.Descendants("Sound").Any(s => !string.IsNullOrEmpty(s.Value)), Data.Track.Track.LoadFromString(route.ToString(), false));
             return new Record { { "TrackID", gid }, { "TrackCurVersion", version }, { "CountryID", 0 },
                 { "returnCode", !string.IsNullOrEmpty(video) && videoSize > 0 ? 2 : 1 } };
         }
@@ -519,9 +519,11 @@ namespace SyncServer
         }
 
         /// <summary>
-        /// The list entry of a route kept by SetTrackData (what the REST API answers).
+        /// The list entry of a route kept by SetTrackData (what the REST API answers), with what
+        /// the route list and its filters read from the route's points: length (m), climb (m),
+        /// the steepest and the mean slope (%), place, difficulty, ergo and owner.
         /// </summary>
-        private void WriteRouteInfo(int gid, string name, int version, long videoSize, bool sounds)
+        private void WriteRouteInfo(int gid, string name, int version, long videoSize, bool sounds, Data.Track.Track track)
         {
             Newtonsoft.Json.Linq.JObject info = new Newtonsoft.Json.Linq.JObject();
             string file = Path.Combine(RouteDir(gid), "info.json");
@@ -531,6 +533,27 @@ namespace SyncServer
             info["name"] = name;
             info["version"] = version;
             info["sounds"] = sounds;
+            if (track != null)
+            {
+                Data.Track.AltitudePointsList points = track.AltitudePoints;
+                double maxSlope = 0;
+                for (int i = 1; i < points.Count; i++)
+                    maxSlope = Math.Max(maxSlope, Data.Utils.GetSlopeValue(points[i - 1].Distance, points[i].Distance, points[i - 1].Altitude, points[i].Altitude));
+                info["length"] = Math.Round(track.Distance, 1);
+                info["upclimb"] = Math.Round(track.Ascent, 1);
+                info["maxslope"] = Math.Round(maxSlope, 2);
+                info["avgslope"] = points.Count < 2 || track.Distance <= 0 ? 0 : Math.Round((points[points.Count - 1].Altitude - points[0].Altitude) / track.Distance * 100, 2);
+                info["location"] = new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty("latitude", track.Latitude), new Newtonsoft.Json.Linq.JProperty("longitude", track.Longitude));
+                info["difficulty"] = (int)track.Difficulty;
+                info["ergo"] = track.ErgoTrack;
+                info["ownerid"] = track.UserOwnerGID;
+                foreach (string f in Directory.GetFiles(Dir("users"), "*.xml"))
+                {
+                    XElement u = XElement.Load(f);
+                    if ((int?)u.Element("GID") == track.UserOwnerGID)
+                        info["owner"] = (string)u.Element("UserName");
+                }
+            }
             if (videoSize > 0)
             {
                 info["videosize"] = videoSize;

@@ -9,7 +9,7 @@ namespace SelraNia.UI.Tracks.RatingControl
 		/// <summary>
 		/// The value of the track rate
 		/// </summary>
-		private float RateValue
+		public float RateValue
 		{
 			get
 			{
