@@ -107,7 +107,7 @@ namespace SelraNia.UI.DeviceUI
                     return;
 
             }
-            this.Dispose();
+            this.Close();
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace SelraNia.UI.DeviceUI
             tabAir.Save();
             tabElite.Save();
             tabErgoLine.Save();
-            this.Dispose();
+            this.Close();
         }
 
         protected override void Dispose(bool disposing)

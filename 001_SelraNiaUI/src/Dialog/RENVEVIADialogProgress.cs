@@ -148,37 +148,37 @@ namespace SelraNia.UI.Dialog
 
         #region Event
         /// <summary>
-        /// Disposing ends ShowDialog, which returns on the dialog's own thread.
+        /// Closing ends ShowDialog, which returns on the dialog's own thread.
         /// </summary>
         private void btnOK_Click( object sender, EventArgs e )
         {
             this.DialogResult = DialogResult.OK;
-            Dispose();
+            Close();
         }
 
         private void btnCancel_Click( object sender, EventArgs e )
         {
             this.DialogResult = DialogResult.Cancel;
-            Dispose();
+            Close();
         }
 
         private void btnYes_Click( object sender, EventArgs e )
         {
             this.DialogResult = DialogResult.Yes;
-            Dispose();
+            Close();
         }
 
         private void btnNo_Click( object sender, EventArgs e )
         {
             this.DialogResult = DialogResult.No;
-            Dispose();
+            Close();
         }
         #endregion
 
         private delegate void InitAction( string dTitle, string dText, string dHelpText );
         /// <summary>
         /// Thread entry point. A thread start takes no arguments, so the texts come through the
-        /// static inf. ShowDialog blocks this thread until the dialog is disposed.
+        /// static inf. ShowDialog blocks this thread until the dialog is closed; then it is disposed.
         /// </summary>
         private static void Init() 
         {
@@ -192,11 +192,12 @@ namespace SelraNia.UI.Dialog
             // Published once the window is up, so the waiting caller can Invoke on it at once.
             Dialog.Load += delegate { retDialog = Dialog; };
             Dialog.ShowDialog();
+            Dialog.Dispose();
         }
 
         private static void DisposeCall( object sender, EventArgs e ) 
         {
-            ( (RENVEVIADialogProgress)sender ).Dispose();
+            ( (RENVEVIADialogProgress)sender ).Close();
         }
 
         private delegate void ValueSetAction( RENVEVIADialogProgress sender, float val );
@@ -207,7 +208,7 @@ namespace SelraNia.UI.Dialog
         }
 
         /// <summary>
-        /// Polls IsAccessible up to 5 times at 50 ms (about 250 ms in all). Then it posts Dispose
+        /// Polls IsAccessible up to 5 times at 50 ms (about 250 ms in all). Then it posts Close
         /// to the dialog thread without waiting for it to run.
         /// </summary>
         public static void DisposeInDifferentThread( RENVEVIADialogProgress dialog ) 

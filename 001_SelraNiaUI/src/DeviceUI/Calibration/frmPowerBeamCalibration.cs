@@ -299,12 +299,12 @@ namespace SelraNia.UI.DeviceUI.Calibration
         }
 
         /// <summary>
-        /// Every WizzardEnd, and the button in status 4, closes the wizard by disposing it, which
-        /// also cancels calibration and unhooks the device.
+        /// Every WizzardEnd, and the button in status 4, closes the wizard; disposing it then
+        /// cancels calibration and unhooks the device.
         /// </summary>
         void PanelWizzardEnd(object sender, EventArgs e)
         {
-            this.Dispose();
+            this.Close();
         }
 
         /// <summary>

@@ -180,7 +180,7 @@ namespace SelraNia.UI.TrackEditorUI.InterestPoint{
 		}
 
 		private void btnClose_Click(object sender, System.EventArgs e){
-			Dispose();		
+			Close();		
 		}
 
 		private void btnFotoDelete_Click(object sender, System.EventArgs e){
@@ -272,13 +272,13 @@ namespace SelraNia.UI.TrackEditorUI.InterestPoint{
 				track.GetLatLonFromDest(pnt.Distance, out lat, out lon, out kai);
 				pnt.SetLatLon(lat, lon);
 			}
-			Dispose();
+			Close();
 		}
 
 		private void btnDelete_Click(object sender, System.EventArgs e){
 			// Removes the point from the track and closes without applying any edits.
 			track.InterestingPoints.Remove(pnt);
-			Dispose();		
+			Close();		
 		}
 
 		private void imgFoto_Click(object sender, System.EventArgs e){

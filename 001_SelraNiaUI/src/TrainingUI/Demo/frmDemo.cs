@@ -104,7 +104,7 @@ namespace SelraNia.UI.TrainingUI.Demo
         private void btnClose_Click(object sender, EventArgs e)
         {
             // Closes without setting the result, so the caller reads None.
-            Dispose();
+            Close();
         }
 
         private void btnDemo_Click(object sender, EventArgs e)
@@ -176,13 +176,13 @@ namespace SelraNia.UI.TrainingUI.Demo
             }
 
             res = DemoDialogresult.DemoTraining;
-            Dispose();
+            Close();
         }
 
         private void btnActivation_Click(object sender, EventArgs e)
         {
             res = DemoDialogresult.Activation;
-            Dispose();
+            Close();
         }
 
         private void btnDemoWeb_Click(object sender, EventArgs e)
@@ -218,7 +218,7 @@ namespace SelraNia.UI.TrainingUI.Demo
         private void btnBuy_Click(object sender, EventArgs e)
         {
             res = DemoDialogresult.Buy;
-            Dispose();
+            Close();
         }
 
 
@@ -226,7 +226,7 @@ namespace SelraNia.UI.TrainingUI.Demo
         {
             // The presentation button reports its choice as Interval.
             res = DemoDialogresult.Interval;
-            Dispose();
+            Close();
         }
 
         #region Designer

@@ -26,6 +26,7 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect
             lstDevices = new CheckedListBox();
             lstDevices.Dock = DockStyle.Fill;
             lstDevices.CheckOnClick = true;
+            lstDevices.FormattingEnabled = true;
             lstDevices.Format += delegate(object s, ListControlConvertEventArgs e) { e.Value = GeneralDevice.GetDeviceTypeName((GeneralDevice)e.ListItem); };
             pnlContent.Controls.Add(lstDevices);
             btnBack = WizzardPagePanel.AddButton(pnlDown, "<<", new Point(pnlDown.Width - 270, pnlDown.Height - 40));

@@ -1329,7 +1329,8 @@ namespace SelraNia.UI.TrainingUI.Profile
                             {
                                 infoForm.Dispose();
                             }
-                            infoForm.ShowDialog(Program.MainForm);
+                            else
+                                infoForm.ShowDialog(Program.MainForm);
                             Program.MainForm.Focus();
                             Program.MainForm.BringToFront();
                             Program.MainForm.Activate();

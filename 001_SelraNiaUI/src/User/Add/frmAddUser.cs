@@ -54,7 +54,7 @@ namespace SelraNia.UI.User.Add
 
 		private void OnCloseClick(object sender, EventArgs e)
 		{
-			Dispose();
+			Close();
 		}
 
 		private void tabFind_OnResultGet(object sender, EventArgs e)

@@ -190,13 +190,13 @@ namespace SelraNia.UI.User.Add
 
 		 void opFinish_onFinish(OAuthOperation op)
 		{
-		 	// Results are copied into fields so the public getters still return them after Dispose
-		 	// closes the form.
+		 	// Results are copied into fields so the public getters still return them after the form
+		 	// closes.
 		 	usrName = opFinish.UserName;
 			usrToken = opFinish.UserToken;
 			nUser = opFinish.IsNewUser;
 		 
-			Dispose();
+			Close();
 		}
 
 		private void button1_Click(object sender, EventArgs e)

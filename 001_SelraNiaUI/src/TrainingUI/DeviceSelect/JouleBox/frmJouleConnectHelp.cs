@@ -28,8 +28,9 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect.JouleBox
         }
 
         private void btnNext_Click(object sender, EventArgs e) {
-            // Disposing also disposes the timer through components, which stops the polling.
-            base.Dispose();
+            // Closing ends the dialog; the timer is stopped so the polling ends with it.
+            tmrCheck.Enabled = false;
+            base.Close();
         }
 
         private void tmrCheck_Tick(object sender, EventArgs e) {

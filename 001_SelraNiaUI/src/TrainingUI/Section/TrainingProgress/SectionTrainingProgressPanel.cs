@@ -212,7 +212,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             // the profile.
             if (training.Profile.ContainsDownloadedVideo)
             {
-                frmvAdd.Dispose();
+                frmvAdd.Close();
                 pnlStart.Video = false;
             }
         }

@@ -134,7 +134,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.ResultList
 
 		private void btnClose_Click(object sender, EventArgs e)
 		{
-			base.Dispose();
+			base.Close();
 		}
 
 		protected override void Dispose(bool disposing)
