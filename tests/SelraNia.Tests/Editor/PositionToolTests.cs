@@ -118,5 +118,15 @@ namespace SelraNia.Tests.Editor
             Assert.Empty(track.AltitudePoints);
             Assert.False(editor.EditUndoEnabled);
         }
+
+        [Fact]
+        public void EditorOnAGlobeWithoutItsPluginCanBeClosed()
+        {
+            Track track = new Track();
+            track.AltitudePoints.Add(new AltitudePoint(0, 200));
+            TrackEditorController editor = new TrackEditorController(new GooglePlug(), track, ProgramDataUnits.Metric, new ContextMenuStrip());
+            editor.GPSTool.Active = false;
+            editor.GPSTool.Dispose();
+        }
     }
 }

@@ -147,7 +147,7 @@ namespace GoogleEarth.GEObjects.Editor
 		/// </summary>
 		public override void Dispose()
 		{
-			if (screenUpHandler != null)
+			if (screenUpHandler != null && plugin.ScreenWin != null)
 			{
 				plugin.ScreenWin.mouseUp -= screenUpHandler;
 				plugin.ScreenWin.mouseDown -= screenDownHandler;
