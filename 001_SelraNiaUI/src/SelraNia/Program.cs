@@ -389,6 +389,12 @@ namespace SelraNia
             }
             catch { }
 
+            // The settings are checked (and a broken file recovered) before any part reads them.
+            if (!SettingsBackUp.Init())
+                return;
+            ProgramSettings.KeepDefaults(GESetup.Settings.Default, UpdateSettings.Default, UI.TrainingUI.Profile.TrainingBody.SingleProfileTrainingSettings.Default,
+                UI.TrainingUI.Profile.NetTraining.NetSettings.Default, UI.TrainingUI.Section.TrainingProgress.Settings.SectionTrainingSettings.Default,
+                UI.AppWizzards.Settings.Default, NetVoiceClient.VoiceClientSettings.Default);
 
             NetSync.Program.ErrorManager = errorManager;
             Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("en");
@@ -397,9 +403,6 @@ namespace SelraNia
             NetSync.Program.onProgramError += new NetSync.ErrorInput(Program_onNetSyncError);
             Device.Program.onProgramError += new Device.ErrorInput(Program_onDeviceSyncError);
             NetVoiceClient.Program.onProgramError += NetVoice_OnError;
-
-            if (!SettingsBackUp.Init())
-                return;
 
             if (!ProgramSettings.Default.CorrectLastExit)
             {
@@ -826,14 +829,14 @@ namespace SelraNia
             }
             catch { }
 
+            if (!SettingsBackUp.Init())
+                return;
+
             NetSync.Program.ErrorManager = errorManager;
             Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("en");
 
             Video.Program.OnVideoError += new Video.ErrorInput(Program_OnVideoError);
             NetSync.Program.onProgramError += new NetSync.ErrorInput(Program_onNetSyncError);
-
-            if (!SettingsBackUp.Init())
-                return;
 
 
             if (ProgramSettings.Default.LastVersion != 4210)

@@ -8,6 +8,31 @@ namespace SelraNia
     /// </summary>
     public sealed partial class ProgramSettings
     {
+        public ProgramSettings()
+        {
+            KeepDefaults(this);
+        }
+
+        /// <summary>
+        /// Under Mono the settings file provider writes every user setting at a save, and one that
+        /// was never set as an empty value, which the next start reads in place of the default
+        /// (LangCode the invariant culture, no trainer address, no service URL). Before each save
+        /// every setting is given its own value, so it is written as it is.
+        /// </summary>
+        internal static void KeepDefaults(params global::System.Configuration.ApplicationSettingsBase[] all)
+        {
+            foreach (global::System.Configuration.ApplicationSettingsBase settings in all)
+            {
+                global::System.Configuration.ApplicationSettingsBase s = settings;
+                s.SettingsSaving += delegate
+                {
+                    foreach (global::System.Configuration.SettingsPropertyValue value in s.PropertyValues)
+                        if (!value.Property.IsReadOnly)
+                            s[value.Name] = value.PropertyValue;
+                };
+            }
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute(@"http://127.0.0.1:8780/scgservice.asmx")]
         public string SyncServiceURL

@@ -4,6 +4,7 @@ namespace SelraNia
     using System;
     using System.Configuration;
     using System.IO;
+    using System.Reflection;
     using System.Windows.Forms;
 
     public static class SettingsBackUp
@@ -12,10 +13,9 @@ namespace SelraNia
         {
             try
             {
-                Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
                 // The existing backup is overwritten on each call, so a corrupt file backed up
                 // here replaces the last good copy.
-                File.Copy(configuration.FilePath, Utils.GetDataPath() + "settingsBackup.cfg", true);
+                File.Copy(SettingsFile(), Utils.GetDataPath() + "settingsBackup.cfg", true);
             }
             catch (Exception exception)
             {
@@ -23,11 +23,36 @@ namespace SelraNia
             }
         }
 
+        /// <summary>
+        /// The file the program's settings are kept in. Under Mono the settings provider keeps it
+        /// in a folder of its own, not the one OpenExeConfiguration names; its provider tells it.
+        /// </summary>
+        private static string SettingsFile()
+        {
+            object provider = ProgramSettings.Default.Providers["LocalFileSettingsProvider"];
+            FieldInfo impl = typeof(LocalFileSettingsProvider).GetField("impl", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (impl == null)
+                return ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
+            object paths = impl.GetValue(provider);
+            return (string)paths.GetType().GetProperty("UserLocalFullPath", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(paths, null);
+        }
+
+        /// <summary>
+        /// Opening the configuration and reading the program's settings checks the file they are
+        /// kept in (under Mono only the reading reaches it).
+        /// </summary>
+        private static void Open()
+        {
+            ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
+            ProgramSettings.Default.Reload();
+            int version = ProgramSettings.Default.LastVersion;
+        }
+
         public static bool Init()
         {
             try
             {
-                ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
+                Open();
                 return true;
             }
             catch (ConfigurationException exception)
@@ -43,7 +68,7 @@ namespace SelraNia
                     {
                         // Opening again checks that the restored copy parses; a backup that is
                         // also corrupt falls through to deletion.
-                        ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
+                        Open();
                         reloaded = true;
                     }
                     catch
