@@ -63,7 +63,6 @@ namespace SelraNia.UI.GraphicCombo
                 TextRenderer.DrawText(g, graphicItem.DrawString, this.Font, new Rectangle(e.Bounds.Left + left_space, e.Bounds.Top, e.Bounds.Width - left_space, e.Bounds.Height), this.ForeColor, Color.Transparent, TextFormatFlags.VerticalCenter);
 
 
-            e.Graphics.Dispose();
             base.OnDrawItem(e);
             GC.Collect();
         }
