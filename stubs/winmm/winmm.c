@@ -129,9 +129,14 @@ static void update(media_t *m)
 
 static void reply(char *ret, unsigned int ret_len, const char *text)
 {
+    /* only the text and its NUL are written (strncpy would pad up to ret_len, past a smaller
+       buffer than the caller claims) */
     if (ret && ret_len > 0) {
-        strncpy(ret, text, ret_len - 1);
-        ret[ret_len - 1] = 0;
+        size_t len = strlen(text);
+        if (len > ret_len - 1)
+            len = ret_len - 1;
+        memcpy(ret, text, len);
+        ret[len] = 0;
     }
 }
 
