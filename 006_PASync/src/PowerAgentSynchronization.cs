@@ -197,6 +197,8 @@ namespace PASync
                                         }
                                         usr.UpdateFromPowerAgent(userPA.UserData); // using ignore list!! check if this user existed before
                                         // the usr.changed will be fired by himself
+                                        // The edit is kept on disk, as an added user is.
+                                        usr.Save();
                                     }
                                     else // the user was not in the list so we create a new one
                                     {

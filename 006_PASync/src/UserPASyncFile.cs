@@ -126,12 +126,11 @@ namespace PASync
                     {
                         // The XML string is encoded with the system ANSI code page and then
                         // converted to UTF-8, so characters outside that code page are lost on the
-                        // way.
-                        byte[] toSave = System.Text.Encoding.Convert(System.Text.Encoding.Default, System.Text.Encoding.UTF8, System.Text.Encoding.Default.GetBytes(SaveToString()));
-                        // The first byte is always skipped on the assumption that it is the
-                        // preamble; if the buffer has no preamble, real content is dropped
-                        // instead.
-                        w.Write(toSave, 1, toSave.Length - 1); // write without preamble!
+                        // way. Its first character is the preamble the XML writer put first
+                        // (U+FEFF); it is left out, whatever number of bytes the system code page
+                        // gives it (one for an ANSI page, three for UTF-8 under Mono).
+                        byte[] toSave = System.Text.Encoding.Convert(System.Text.Encoding.Default, System.Text.Encoding.UTF8, System.Text.Encoding.Default.GetBytes(SaveToString().Substring(1)));
+                        w.Write(toSave); // write without preamble!
                     }
                 }
                 return true;
