@@ -42,8 +42,8 @@ namespace SelraNia.UI
         }
 
         /// <summary>
-        /// The online rides: the chosen one is ridden in a NetProfileTrainingPanel. The web service
-        /// has no operation that lists rides, so the list starts empty; its rides are refreshed.
+        /// The online rides: the rides of the riders' web profiles, downloaded each time; the
+        /// chosen one is ridden in a NetProfileTrainingPanel.
         /// </summary>
         private void pnlTrainingSelect_onProfileNetTraining(object sender, EventArgs e)
         {
@@ -51,10 +51,8 @@ namespace SelraNia.UI
             {
                 this.pnlNetRides = new NetRidesBrowser();
                 this.pnlNetRides.onRideSelect += new NetRideAction(pnlNetRides_onRideSelect);
-                this.pnlNetRides.Rides = new Data.NetTraining.NetProfileRidesList();
             }
-            else
-                this.pnlNetRides.RefreshRides();
+            this.pnlNetRides.DownloadRides(Program.Users);
             ShowScreen(this.pnlNetRides);
         }
 

@@ -189,13 +189,15 @@ namespace SyncServer
                 case "CreateNetRide":
                     return CreateNetRide(a);
                 case "ConnectToRide":
-                case "DisconnectFromRide":
                     return a.Int("logNumber") < 1 ? -4 : (File.Exists(RidePath(a.Str("ride"))) ? 0 : -1);
+                case "DisconnectFromRide":
+                    return a.Int("logNumber") < 1 ? -4 : (MergeRiders(a.Str("ride"), false) != null ? 0 : -1);
                 case "DeactivateRide":
                     return DeactivateRide(a);
                 case "RefreshRideData":
-                    string ride = RidePath(a.Str("ride"));
-                    return a.Int("logNumber") >= 1 && File.Exists(ride) ? File.ReadAllText(ride) : null;
+                    return a.Int("logNumber") >= 1 ? MergeRiders(a.Str("ride"), true) : null;
+                case "GetProfileRidesList":
+                    return GetProfileRidesList(a);
             }
             throw new InvalidOperationException("unknown operation " + op);
         }
@@ -321,6 +323,11 @@ namespace SyncServer
                 return null;
             string path = UserPath(a.Str("userName"));
             if (path == null || !File.Exists(path))
+                return null;
+            // A rider asked for by name and password (an account added on a computer) must give
+            // the account's password; the update of a known rider gives none.
+            string password = a.Str("password");
+            if (password != null && (string)XElement.Load(path).Element("Password") != password)
                 return null;
             if (File.Exists(Path.ChangeExtension(path, ".deactivated")))
                 return "deactivated";
@@ -591,6 +598,58 @@ namespace SyncServer
                 ride.Element("ID").Value = id.ToString(CultureInfo.InvariantCulture);
             ride.Save(Path.Combine(Dir("rides"), id + ".xml"));
             return id;
+        }
+
+        /// <summary>
+        /// The riders a computer sends with a ride are its riders in it: kept in the ride (their
+        /// values replaced) while they ride, taken out of a training when they leave (a race keeps
+        /// them for its results). Every rider ever in a ride is noted in ID.joined. Answers the ride
+        /// with all its riders; null for an unknown ride.
+        /// </summary>
+        private string MergeRiders(string rideXml, bool riding)
+        {
+            string path = RidePath(rideXml);
+            Data.NetTraining.NetProfileRide.NetProfileRide sent = Data.NetTraining.NetProfileRide.NetProfileRide.LoadFromString(rideXml);
+            if (sent == null || !File.Exists(path))
+                return null;
+            Data.NetTraining.NetProfileRide.NetProfileRide ride = Data.NetTraining.NetProfileRide.NetProfileRide.LoadFromString(File.ReadAllText(path));
+            string joined = Path.ChangeExtension(path, ".joined");
+            List<string> names = File.Exists(joined) ? File.ReadAllLines(joined).ToList() : new List<string>();
+            foreach (Data.NetTraining.NetProfileRide.NetProfileRider r in sent.Riders)
+            {
+                ride.Riders.RemoveAll(o => string.Equals(o.UserName, r.UserName, StringComparison.OrdinalIgnoreCase));
+                if (riding || ride is Data.NetTraining.NetProfileRide.NetProfileRace)
+                    ride.Riders.Add(r);
+                if (!names.Contains(r.UserName, StringComparer.OrdinalIgnoreCase))
+                    names.Add(r.UserName);
+            }
+            File.WriteAllLines(joined, names);
+            string xml = ride.SaveToString();
+            File.WriteAllText(path, xml, Encoding.UTF8);
+            return xml;
+        }
+
+        /// <summary>
+        /// The rides of a rider's profile: those the rider created (owner) or joined, for the
+        /// rider's name and password; nothing for an unknown rider or a wrong password.
+        /// </summary>
+        private string GetProfileRidesList(Args a)
+        {
+            XElement user = LoadUser(a.Str("userName"));
+            if (a.Int("logNumber") < 1 || user == null || (string)user.Element("Password") != a.Str("password"))
+                return null;
+            string name = a.Str("userName");
+            Data.NetTraining.NetProfileRidesList list = new Data.NetTraining.NetProfileRidesList();
+            list.TimeOfCreate = DateTime.UtcNow;
+            foreach (string f in Directory.GetFiles(Dir("rides"), "*.xml"))
+            {
+                Data.NetTraining.NetProfileRide.NetProfileRide ride = Data.NetTraining.NetProfileRide.NetProfileRide.LoadFromString(File.ReadAllText(f));
+                string joined = Path.ChangeExtension(f, ".joined");
+                if (ride != null && (string.Equals(ride.OwnerUserName, name, StringComparison.OrdinalIgnoreCase)
+                    || (File.Exists(joined) && File.ReadAllLines(joined).Contains(name, StringComparer.OrdinalIgnoreCase))))
+                    list.Rides.Add(ride);
+            }
+            return list.SaveToString();
         }
 
         private int DeactivateRide(Args a)

@@ -39,6 +39,7 @@ namespace NetSync.RENVEVIAService {
         private SendOrPostCallback GeometryReconstructionOperationCompleted;
         private SendOrPostCallback TracksReconstructionOperationCompleted;
         private SendOrPostCallback DownloadUserOperationCompleted;
+        private SendOrPostCallback GetProfileRidesListOperationCompleted;
         private SendOrPostCallback UploadUserSyncOperationCompleted;
         private SendOrPostCallback FindUserOperationCompleted;
         private SendOrPostCallback UsersListUpdateOperationCompleted;
@@ -624,6 +625,32 @@ namespace NetSync.RENVEVIAService {
             }
         }
 
+        public event GetProfileRidesListCompletedEventHandler GetProfileRidesListCompleted;
+
+        [SoapDocumentMethod("http://tempuri.org/GetProfileRidesList", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public string GetProfileRidesList(string userName, string password, int logNumber) {
+            object[] results = this.Invoke("GetProfileRidesList", new object[] { userName, password, logNumber });
+            return ((string)(results[0]));
+        }
+
+        public void GetProfileRidesListAsync(string userName, string password, int logNumber) {
+            this.GetProfileRidesListAsync(userName, password, logNumber, null);
+        }
+
+        public void GetProfileRidesListAsync(string userName, string password, int logNumber, object userState) {
+            if ((this.GetProfileRidesListOperationCompleted == null)) {
+                this.GetProfileRidesListOperationCompleted = new SendOrPostCallback(this.OnGetProfileRidesListOperationCompleted);
+            }
+            this.InvokeAsync("GetProfileRidesList", new object[] { userName, password, logNumber }, this.GetProfileRidesListOperationCompleted, userState);
+        }
+
+        private void OnGetProfileRidesListOperationCompleted(object arg) {
+            if ((this.GetProfileRidesListCompleted != null)) {
+                InvokeCompletedEventArgs invokeArgs = ((InvokeCompletedEventArgs)(arg));
+                this.GetProfileRidesListCompleted(this, new GetProfileRidesListCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+
         public event UploadUserSyncCompletedEventHandler UploadUserSyncCompleted;
 
         [SoapDocumentMethod("http://tempuri.org/UploadUserSync", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
@@ -1133,6 +1160,24 @@ namespace NetSync.RENVEVIAService {
         private object[] results;
 
         internal DownloadUserCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        public string Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((string)(this.results[0]));
+            }
+        }
+    }
+
+    public delegate void GetProfileRidesListCompletedEventHandler(object sender, GetProfileRidesListCompletedEventArgs e);
+
+    public partial class GetProfileRidesListCompletedEventArgs : AsyncCompletedEventArgs {
+        private object[] results;
+
+        internal GetProfileRidesListCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) :
                 base(exception, cancelled, userState) {
             this.results = results;
         }

@@ -222,28 +222,33 @@ namespace SelraNia.Tests.UIMain
         }
 
         [Fact]
-        public void OnlineRidesListTheServersRideAndThePickedOneIsRidden()
+        public void OnlineRidesListTheRidersRidesOfTheServerAndThePickedOneIsRidden()
         {
             fx.UseClientData();
+            Directory.CreateDirectory(fx.ServerPath("users"));
+            new System.Xml.Linq.XElement("User", new System.Xml.Linq.XElement("UserName", "gina"), new System.Xml.Linq.XElement("GID", 12),
+                new System.Xml.Linq.XElement("Password", "hash-of-gina")).Save(fx.ServerPath("users", "gina.xml"));
+            Directory.CreateDirectory(fx.ServerPath("rides"));
             NetProfileTraining offered = new NetProfileTraining();
             offered.ID = 5;
             offered.Name = "Evening loop";
-            Directory.CreateDirectory(fx.ServerPath("rides"));
+            offered.OwnerUserName = "gina";
             File.WriteAllText(fx.ServerPath("rides", "5.xml"), offered.SaveToString());
-            NetProfileTraining known = new NetProfileTraining();
-            known.ID = 5;
-            known.Name = "old name";
-            NetProfileRidesList rides = new NetProfileRidesList();
-            rides.Rides.Add(known);
-            WithMainWindow(new UsersManager(), new TracksManager(), (main, sync, transfers) =>
+            NetProfileTraining others = new NetProfileTraining();
+            others.ID = 6;
+            others.OwnerUserName = "hugo";
+            File.WriteAllText(fx.ServerPath("rides", "6.xml"), others.SaveToString());
+            UsersManager users = new UsersManager();
+            users.Add(new User { UserName = "gina", Password = "hash-of-gina" });
+            WithMainWindow(users, new TracksManager(), (main, sync, transfers) =>
             {
                 // The group ride button, once its licence gate has let the rider through.
                 typeof(frmMain).GetMethod("pnlTrainingSelect_onProfileNetTraining", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
                 NetRidesBrowser browser = Find<NetRidesBrowser>(main).Single();
                 Assert.True(browser.Visible);
-                browser.Rides = rides;
+                Assert.True(RunPumping(sync, () => browser.Items.Count > 0));
                 netRideTrainingItem row = (netRideTrainingItem)browser.Items.Cast<GraphicListItem>().Single();
-                Assert.True(RunPumping(sync, () => row.Training.Name == "Evening loop"));
+                Assert.Equal("Evening loop", row.Training.Name);
 
                 global::Device.DeviceManagersList devices = (global::Device.DeviceManagersList)program.GetField("devices", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 devices.AddManager(new global::Device.TalroDor.TalroDorDeviceManager());

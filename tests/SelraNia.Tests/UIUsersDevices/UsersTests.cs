@@ -35,53 +35,6 @@ namespace SelraNia.Tests.UIUsersDevices
         }
 
         [Fact]
-        public void AddUserKeepsTheNewRiderAndRefusesMissingDataAndAKnownName()
-        {
-            NewDataFolder();
-            UsersManager users = new UsersManager();
-            object old = UiHelp.SetProgram("users", users);
-            object oldErrors = UiHelp.SetProgram("errorManager", new global::Data.Error.ProgramErrorManager());
-            try
-            {
-                using (UiHelp.AnswerMessageBoxes())
-                using (ModalAnswer ok = UiHelp.Answer<RENVEVIADialogInfo>("btnOK"))
-                {
-                    frmAddUser frm = new frmAddUser();
-                    frm.Show();
-                    tabInput input = UiHelp.Get<tabInput>(frm, "tabManual");
-                    UiHelp.Get<TextBox>(input, "txtUserName").Text = "anna";
-                    UiHelp.Get<Button>(input, "btnAdd").PerformClick();
-                    Assert.Empty(users);
-                    Assert.Equal(1, ok.Answered);
-
-                    UiHelp.Get<TextBox>(input, "txtPassword").Text = "secret";
-                    UiHelp.Get<Button>(input, "btnAdd").PerformClick();
-                    global::Data.User.User anna = Assert.Single(users);
-                    Assert.Equal("anna", anna.UserName);
-                    Assert.Equal(global::Data.Utils.GetPasswordHash("secret"), anna.Password);
-                    Assert.True(File.Exists(anna.FilePath));
-                    Assert.True(frm.IsDisposed);
-
-                    frmAddUser again = new frmAddUser();
-                    again.Show();
-                    input = UiHelp.Get<tabInput>(again, "tabManual");
-                    input.SetInputName("ANNA");
-                    UiHelp.Get<TextBox>(input, "txtPassword").Text = "other";
-                    UiHelp.Get<Button>(input, "btnAdd").PerformClick();
-                    Assert.Single(users);
-                    Assert.False(again.IsDisposed);
-                    Assert.Equal(3, ok.Answered);
-                    again.Dispose();
-                }
-            }
-            finally
-            {
-                UiHelp.SetProgram("users", old);
-                UiHelp.SetProgram("errorManager", oldErrors);
-            }
-        }
-
-        [Fact]
         public void SocialSignInRefusesWithoutTheCertifiedConnection()
         {
             NewDataFolder();

@@ -2,16 +2,18 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Data;
+using NetSync;
 using NetSync.OAuth;
+using NetSync.Operations;
 using SelraNia.UI.Dialog;
 using SelraNia.UI.Tab;
 
 namespace SelraNia.UI.User.Add
 {
     /// <summary>
-    /// Adds a rider by the user name and password of the web account: the new rider is kept
-    /// locally at once and the synchronization downloads the account's data once the password
-    /// proves it. The rider can also sign in through a social service (frmAddUserSocial).
+    /// Adds a rider by the user name and password of the web account: the account's rider is
+    /// downloaded (NetDownloadUser, behind the certification) and kept locally. The rider can also
+    /// sign in through a social service (frmAddUserSocial).
     /// </summary>
     public class tabInput : GraphicTabPanel
     {
@@ -24,6 +26,7 @@ namespace SelraNia.UI.User.Add
         private Button btnClose;
         private Button btnFacebook;
         private Button btnTwitter;
+        private NetDownloadUser opDownload;
 
         public tabInput()
         {
@@ -68,7 +71,41 @@ namespace SelraNia.UI.User.Add
                 ShowInfo(Resource.InputNoPassTitle, Resource.InputNoPassText, Resource.InputNoPassHelp);
                 return;
             }
-            if (!AddUser(name, Utils.GetPasswordHash(txtPassword.Text)))
+            if (Program.Users.ContainUserName(name))
+            {
+                ShowInfo(Resource.InputUserAlreadyAddedTitle, Resource.InputUserAlreadyAddedText, Resource.InputUserAlreadyAddedHelp);
+                return;
+            }
+            if (Program.NetControl == null || !Program.NetControl.Certificated)
+            {
+                ShowInfo(Resource.FindingNotCertificate, Resource.FindingNotCertificateText, Resource.FindingNotCertificateHelp);
+                return;
+            }
+            btnAdd.Enabled = false;
+            opDownload = new NetDownloadUser(name, Utils.GetPasswordHash(txtPassword.Text));
+            opDownload.Finished += new NetOperationAction(opDownload_Finished);
+            Program.NetControl.Operations.Add(opDownload);
+        }
+
+        /// <summary>
+        /// The account's rider, as the server answers for the name and password, becomes a rider
+        /// of this computer; a refusal says why.
+        /// </summary>
+        private void opDownload_Finished(NetOperation op)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new NetOperationAction(opDownload_Finished), op);
+                return;
+            }
+            btnAdd.Enabled = true;
+            NetDownloadUser down = (NetDownloadUser)op;
+            if (op.IsError || down.UserDownloaded == null)
+            {
+                ShowInfo(down.UserName, op.ErrorDescription, "");
+                return;
+            }
+            if (!AddUser(down.UserDownloaded))
                 return;
             ShowInfo(Resource.InputUserDownloadedTitle, Resource.InputUserDownloadedText, Resource.InputUserDownloadedHelp);
             if (OnUserAdded != null)
@@ -76,21 +113,15 @@ namespace SelraNia.UI.User.Add
         }
 
         /// <summary>
-        /// Keeps a new rider of that user name and (hashed) password among the program's users;
-        /// a name already there is refused.
+        /// Keeps the rider among the program's users; a name already there is refused.
         /// </summary>
-        private bool AddUser(string name, string passwordHash)
+        private bool AddUser(Data.User.User usr)
         {
-            if (Program.Users.ContainUserName(name))
+            if (Program.Users.ContainUserName(usr.UserName))
             {
                 ShowInfo(Resource.InputUserAlreadyAddedTitle, Resource.InputUserAlreadyAddedText, Resource.InputUserAlreadyAddedHelp);
                 return false;
             }
-            Data.User.User usr = new Data.User.User();
-            usr.UserName = name;
-            usr.Password = passwordHash;
-            // MinValue: not changed locally, so the account's data is taken from the web.
-            usr.LastChange = DateTime.MinValue;
             if (!usr.Save())
                 return false;
             Program.Users.Add(usr);
@@ -115,7 +146,12 @@ namespace SelraNia.UI.User.Add
             }
             if (String.IsNullOrEmpty(name) || String.IsNullOrEmpty(token))
                 return;
-            if (!AddUser(name, token))
+            Data.User.User usr = new Data.User.User();
+            usr.UserName = name;
+            usr.Password = token;
+            // MinValue: not changed locally, so the account's data is taken from the web.
+            usr.LastChange = DateTime.MinValue;
+            if (!AddUser(usr))
                 return;
             if (newUser)
                 ShowInfo(Resource.SocialNewUserTitle, Resource.SocialNewUserText, Resource.SocialNewUserHelp);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Data.NetTraining;
 using Data.NetTraining.NetProfileRide;
@@ -12,9 +13,9 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
     public delegate void NetRideAction(NetProfileRide ride);
 
     /// <summary>
-    /// The online rides to choose from: one netRideRaceItem or netRideTrainingItem a ride of the
-    /// list, each ride asked of the sync server again (NetRefreshRideData) and its row shown as the
-    /// server answers. A double click on a row hands its ride on through onRideSelect.
+    /// The online rides to choose from: the rides of the riders' web profiles, downloaded from
+    /// the sync server (NetGetProfileRidesList, one a rider), one netRideRaceItem or
+    /// netRideTrainingItem a ride. A double click on a row hands its ride on through onRideSelect.
     /// </summary>
     public class NetRidesBrowser : SelraNia.UI.GraphicList.GraphicList
     {
@@ -36,7 +37,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
         }
 
         /// <summary>
-        /// The rides listed; setting it lists them and asks the server for each.
+        /// The rides listed; setting it lists them.
         /// </summary>
         public NetProfileRidesList Rides
         {
@@ -56,44 +57,39 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
                         items.Add(new netRideTrainingItem((NetProfileTraining)r));
                 }
                 SortItems();
-                RefreshRides();
             }
         }
 
         /// <summary>
-        /// Asks the server for the current data of every listed ride.
+        /// Lists anew the rides of these riders' web profiles, as the server answers for each.
         /// </summary>
-        public void RefreshRides()
+        public void DownloadRides(IEnumerable<Data.User.User> users)
         {
-            foreach (NetProfileRide r in rides.Rides)
+            Rides = new NetProfileRidesList();
+            foreach (Data.User.User u in users)
             {
-                NetRefreshRideData op = new NetRefreshRideData(r, r);
-                op.Finished += new NetOperationAction(operationRefresh_Finished);
+                NetGetProfileRidesList op = new NetGetProfileRidesList(u);
+                op.Finished += new NetOperationAction(operationRides_Finished);
                 Program.NetControl.Operations.Add(op);
             }
         }
 
-        private void operationRefresh_Finished(NetOperation op)
+        private void operationRides_Finished(NetOperation op)
         {
             if (this.InvokeRequired)
             {
-                this.BeginInvoke(new NetOperationAction(operationRefresh_Finished), op);
+                this.BeginInvoke(new NetOperationAction(operationRides_Finished), op);
                 return;
             }
-            NetRefreshRideData refresh = (NetRefreshRideData)op;
-            if (refresh.IsError || refresh.RideRefreshed == null)
+            NetGetProfileRidesList get = (NetGetProfileRidesList)op;
+            if (get.IsError || get.RidesList == null)
                 return;
-            int i = rides.Rides.IndexOf(refresh.RideToRefresh);
-            if (i < 0)
-                return;
-            rides.Rides[i] = refresh.RideRefreshed;
-            foreach (GraphicListItem item in items)
+            foreach (NetProfileRide r in get.RidesList.Rides)
             {
-                if (item is netRideRaceItem && ((netRideRaceItem)item).Race == refresh.RideToRefresh)
-                    ((netRideRaceItem)item).Race = refresh.RideRefreshed as NetProfileRace;
-                else if (item is netRideTrainingItem && ((netRideTrainingItem)item).Training == refresh.RideToRefresh)
-                    ((netRideTrainingItem)item).Training = refresh.RideRefreshed as NetProfileTraining;
+                if (r is NetProfileRace ? !rides.ContainsRace(r.ID) : !rides.ContainsTraining(r.ID))
+                    rides.Rides.Add(r);
             }
+            Rides = rides;
         }
 
         private void regionPainter_ItemDoubleClick(GraphicListItem item)
