@@ -624,13 +624,19 @@ namespace SyncServer
                     names.Add(r.UserName);
             }
             File.WriteAllLines(joined, names);
+            // A race runs from its start and is finished once each of its riders has finished,
+            // given up or not started.
+            Data.NetTraining.NetProfileRide.NetProfileRace race = ride as Data.NetTraining.NetProfileRide.NetProfileRace;
+            if (race != null && race.StartTime <= DateTime.UtcNow)
+                race.Status = race.Riders.Count > 0 && race.Riders.Cast<Data.NetTraining.NetProfileRide.NetProfileRaceRider>().All(r => r.Status >= Data.NetTraining.NetProfileRide.NetProfileRaceRiderStatus.finished)
+                    ? Data.NetTraining.NetProfileRide.NetProfileRaceStatus.Finished : Data.NetTraining.NetProfileRide.NetProfileRaceStatus.Running;
             string xml = ride.SaveToString();
             File.WriteAllText(path, xml, Encoding.UTF8);
             return xml;
         }
 
         /// <summary>
-        /// The rides of a rider's profile: those the rider created (owner) or joined, for the
+        /// The rides of a rider's profile: those the rider created (owner), is in or joined, for the
         /// rider's name and password; nothing for an unknown rider or a wrong password.
         /// </summary>
         private string GetProfileRidesList(Args a)
@@ -646,6 +652,7 @@ namespace SyncServer
                 Data.NetTraining.NetProfileRide.NetProfileRide ride = Data.NetTraining.NetProfileRide.NetProfileRide.LoadFromString(File.ReadAllText(f));
                 string joined = Path.ChangeExtension(f, ".joined");
                 if (ride != null && (string.Equals(ride.OwnerUserName, name, StringComparison.OrdinalIgnoreCase)
+                    || ride.Riders.Any(r => string.Equals(r.UserName, name, StringComparison.OrdinalIgnoreCase))
                     || (File.Exists(joined) && File.ReadAllLines(joined).Contains(name, StringComparer.OrdinalIgnoreCase))))
                     list.Rides.Add(ride);
             }

@@ -527,10 +527,9 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
                         npi.Power = (int)avgSums[1];
                         npi.CountryCode = u.Country;
 
-                        // Status rules: not started and not finished is waiting; a positive
-                        // unofficial race time (disqualified) is DNF whether or not the race is
-                        // running; finished without such a time (fallen out) is DNF too; otherwise
-                        // running.
+                        // Status rules: not started and not finished is waiting; a rider with a
+                        // race time (past the finish line) has finished; a training finished
+                        // without one is DNF; otherwise running.
                         if (!training.Running)
                         {
                             if (!training.Finished)
@@ -541,7 +540,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
                             {
                                 if (tpp.Record.UnOfficialRaceTimeInSeconds > 0)
                                 {
-                                    npi.Status = NetProfileRaceRiderStatus.DNF;
+                                    npi.Status = NetProfileRaceRiderStatus.finished;
                                 }
                                 else
                                 {
@@ -553,7 +552,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
                         {
                             if (tpp.Record.UnOfficialRaceTimeInSeconds > 0)
                             {
-                                npi.Status = NetProfileRaceRiderStatus.DNF;
+                                npi.Status = NetProfileRaceRiderStatus.finished;
                             }
                             else
                             {

@@ -15,7 +15,8 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
     /// <summary>
     /// The online rides to choose from: the rides of the riders' web profiles, downloaded from
     /// the sync server (NetGetProfileRidesList, one a rider), one netRideRaceItem or
-    /// netRideTrainingItem a ride. A double click on a row hands its ride on through onRideSelect.
+    /// netRideTrainingItem a ride. A double click on a row hands its ride on through onRideSelect,
+    /// or shows the results of a finished race (frmResultList).
     /// </summary>
     public class NetRidesBrowser : SelraNia.UI.GraphicList.GraphicList
     {
@@ -99,6 +100,14 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
                 r = ((netRideRaceItem)item).Race;
             else if (item is netRideTrainingItem)
                 r = ((netRideTrainingItem)item).Training;
+            // A finished race is not ridden any more: its results are shown.
+            NetProfileRace race = r as NetProfileRace;
+            if (race != null && race.Status >= NetProfileRaceStatus.Finished)
+            {
+                using (ResultList.frmResultList results = new ResultList.frmResultList(race))
+                    results.ShowDialog(FindForm());
+                return;
+            }
             if (r != null && onRideSelect != null)
                 onRideSelect(r);
         }
