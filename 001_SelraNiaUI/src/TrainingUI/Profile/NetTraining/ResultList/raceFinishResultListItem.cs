@@ -118,12 +118,13 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.ResultList
                     break;
             }
 
-            // The order of these calls is the order of the sub-items in the row.
+            // The order of these calls is the order of the sub-items in the row: the list's
+            // columns 0, 1 and 2 show the rank, the rider and the time.
             this.Add(subRank);
-            this.Add(subRaceNum);
             this.Add(subUser);
-            this.Add(subDev);
             this.Add(subTime);
+            this.Add(subRaceNum);
+            this.Add(subDev);
             this.Add(subLoss);
         }
     }
