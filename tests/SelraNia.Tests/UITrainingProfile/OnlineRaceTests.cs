@@ -91,6 +91,10 @@ namespace SelraNia.Tests.UITrainingProfile
             race.TrackID = 40;
             race.MaxUsersCount = 2;
             race.DeviceFilter = 7;
+            // Voice on: the ride joins its channel through the voice client (no voice server
+            // answers its stand-in).
+            race.SoundEnabled = true;
+            race.SoundChannel = 3;
             race.StartTime = DateTime.UtcNow.AddSeconds(-1);
             race.Riders.Add(Rider("rita", 31, NetProfileRaceRiderStatus.registred, 0, 0));
             race.Riders.Add(Rider("otto", 32, NetProfileRaceRiderStatus.registred, 0, 0));
