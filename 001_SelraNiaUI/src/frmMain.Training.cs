@@ -101,6 +101,14 @@ namespace SelraNia.UI
 
         private void StartTraining(TrainingPanelCreate create)
         {
+            // Not activated: the demo dialog comes instead (frmMain.Licence.cs).
+            if (TrainingActivationNeed())
+                return;
+            ShowTraining(create);
+        }
+
+        private void ShowTraining(TrainingPanelCreate create)
+        {
             RENVEVIADialogWait wait = RENVEVIADialogWait.ShowInDifferentThread(Resource.TrainingStartWaitTitle, Resource.TrainingStartWaitText, Resource.TrainingStartWaitHelp);
             try
             {

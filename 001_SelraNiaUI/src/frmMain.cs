@@ -38,6 +38,7 @@ namespace SelraNia.UI
             InitUsers();
             InitDevices();
             InitRecords();
+            InitLicence();
 
             Program.NetControl.CertificationSuccess += new NetSynchronizationAction(NetControl_CertificationFinished);
             Program.NetControl.CertificationFailed += new NetSynchronizationAction(NetControl_CertificationFinished);
@@ -51,6 +52,7 @@ namespace SelraNia.UI
         partial void InitUsers();
         partial void InitDevices();
         partial void InitRecords();
+        partial void InitLicence();
         partial void CheckTrainingClose(ref bool cancel);
         partial void CheckEditorClose(ref bool cancel);
 
@@ -140,7 +142,7 @@ namespace SelraNia.UI
                 this.lbLicence.Text = "";
         }
 
-        private string GetConnectStatus()
+        internal static string GetConnectStatus()
         {
             NetSynchronization net = Program.NetControl;
             if (net.Certificated)

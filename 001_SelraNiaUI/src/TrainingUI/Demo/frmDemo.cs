@@ -99,6 +99,27 @@ namespace SelraNia.UI.TrainingUI.Demo
 
         private DemoDialogresult res=DemoDialogresult.None;
 
+        /// <summary>
+        /// The fail panel's title, text and help: why the training did not start.
+        /// </summary>
+        public string DialogTitle
+        {
+            get { return this.lbTitle.Text; }
+            set { this.lbTitle.Text = value; }
+        }
+
+        public string DialogText
+        {
+            get { return this.lbText.Text; }
+            set { this.lbText.Text = value; }
+        }
+
+        public string DialogHelpText
+        {
+            get { return this.lbHelp.Text; }
+            set { this.lbHelp.Text = value; }
+        }
+
         #endregion
 
         private void btnClose_Click(object sender, EventArgs e)
