@@ -125,7 +125,7 @@ namespace SelraNia.UI.TrainingUI.Demo
         private void btnClose_Click(object sender, EventArgs e)
         {
             // Closes without setting the result, so the caller reads None.
-            Dispose();
+            Close();
         }
 
         private void btnDemo_Click(object sender, EventArgs e)
@@ -197,13 +197,13 @@ namespace SelraNia.UI.TrainingUI.Demo
             }
 
             res = DemoDialogresult.DemoTraining;
-            Dispose();
+            Close();
         }
 
         private void btnActivation_Click(object sender, EventArgs e)
         {
             res = DemoDialogresult.Activation;
-            Dispose();
+            Close();
         }
 
         private void btnDemoWeb_Click(object sender, EventArgs e)
@@ -239,7 +239,7 @@ namespace SelraNia.UI.TrainingUI.Demo
         private void btnBuy_Click(object sender, EventArgs e)
         {
             res = DemoDialogresult.Buy;
-            Dispose();
+            Close();
         }
 
 
@@ -247,7 +247,7 @@ namespace SelraNia.UI.TrainingUI.Demo
         {
             // The presentation button reports its choice as Interval.
             res = DemoDialogresult.Interval;
-            Dispose();
+            Close();
         }
 
         #region Designer
