@@ -24,6 +24,9 @@ namespace SelraNia.UI.TrainingUI.Profile.Presentation
             ShowInTaskbar = false;
             TopMost = true;
             ClientSize = new Size(320, 4 * 56 + 10);
+            // Beside the ride: the top right corner of the screen.
+            StartPosition = FormStartPosition.Manual;
+            Location = new Point(Screen.PrimaryScreen.WorkingArea.Right - Width, Screen.PrimaryScreen.WorkingArea.Top);
             tbSpeed = AddSlider(Resource.PresentationSpeed, 0, 60, 30, 0);
             tbPower = AddSlider(Resource.PresentationPower, 0, 600, 200, 1);
             tbCadence = AddSlider(Resource.PresentationCadence, 0, 150, 90, 2);
@@ -42,8 +45,9 @@ namespace SelraNia.UI.TrainingUI.Profile.Presentation
             tb.Maximum = max;
             tb.Value = value;
             tb.TickStyle = TickStyle.None;
+            tb.AutoSize = false;
             tb.Location = new Point(10, 28 + row * 56);
-            tb.Width = 300;
+            tb.Size = new Size(300, 26);
             tb.ValueChanged += delegate { SendValues(); };
             Controls.Add(l);
             Controls.Add(tb);
