@@ -19,6 +19,9 @@ namespace SelraNia.Tests.UITrackEditor
             using (pnlDeviceSelect page = new pnlDeviceSelect(header))
             {
                 Assert.Null(page.selectedImportObject);
+                // No interface can be used before a source is chosen (its handler would have no importer).
+                Assert.False(page.Controls.Find("btFileChoose", true)[0].Enabled);
+                Assert.False(page.Controls.Find("chkInterfaceFILE", true)[0].Enabled);
 
                 ((RadioButton)page.Controls.Find("chkGPX", true)[0]).Checked = true;
                 Assert.IsType<DataImport.Gpx.GPXFile>(page.selectedImportObject);
