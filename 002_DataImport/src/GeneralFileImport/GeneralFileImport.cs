@@ -45,7 +45,7 @@ namespace DataImport.GeneralFileImport
 
 		/// <summary>
 		/// Returns 0 on success, -1 when the interface is not File, and -2 when any session lacks a
-		/// start date; sessions with dates are still kept in that case.
+		/// start date (not for a route import); sessions with dates are still kept in that case.
 		/// </summary>
 		public override int PreviewRecords(bool bIsRouteImport)
 		{
@@ -119,8 +119,8 @@ namespace DataImport.GeneralFileImport
 			            foreach (DataImportRecord rec in import.Records)
 			            {
 			                // Year 1 is DateTime.MinValue, the default for an unset date, so such
-			                // sessions are excluded from Records.
-			                if (rec.StartTime.Year == 1)
+			                // sessions are excluded from Records; a route (KML, a course) needs no date.
+			                if (rec.StartTime.Year == 1 && !bIsRouteImport)
 			                    nRetVal = -2;
 			                    else 
 			                        Records.Add(rec);

@@ -1,4 +1,6 @@
 using System.Windows.Forms;
+using SelraNia.Tests.UIUsersDevices;
+using SelraNia.UI.Dialog;
 using SelraNia.UI.TrackEditorUI.RouteImport;
 using SelraNia.UI.TrainingUI.Wizzard;
 using Xunit;
@@ -59,6 +61,28 @@ namespace SelraNia.Tests.UITrackEditor
                 Assert.Equal(3, t.AltitudePoints.Count);
                 Assert.Equal(212, t.AltitudePoints[2].Altitude, 3);
                 Assert.InRange(t.Distance, 200, 245);
+            }
+        }
+        // A route file without times (KML) chosen in the "any route file" row still becomes the route.
+        [Fact]
+        public void AnyRouteFileWithoutTimesBecomesARoute()
+        {
+            string kml = System.IO.Path.Combine(TestData.NewDir("Import").FullName, "Pass.kml");
+            System.IO.File.WriteAllText(kml, "<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Placemark><LineString><coordinates>" +
+                "14.0,50.0,200 14.0,50.001,205 14.001,50.002,212</coordinates></LineString></Placemark></kml>");
+            using (frmRouteImport import = new frmRouteImport())
+            using (UiHelp.Answer<RENVEVIADialogInfo>(null))
+            {
+                import.Show();
+                pnlDeviceSelect page = (pnlDeviceSelect)import.Controls[0];
+                // What the row's Choose... hands the page after its file dialog.
+                page.selectedImportObject = new DataImport.GeneralFileImport.GeneralFileImport();
+                page.selectedImportObject.FilePath = new string[] { kml };
+                ((Button)import.Controls.Find("btnNext", true)[0]).PerformClick();
+
+                Assert.Equal(DialogResult.OK, import.DialogResult);
+                Assert.Equal("Pass", import.ImportedTrack.Name);
+                Assert.Equal(3, import.ImportedTrack.AltitudePoints.Count);
             }
         }
     }
