@@ -117,11 +117,9 @@ namespace GoogleEarth.GEObjects.Editor
 				track.AltitudePoints.PointDeleted += handlerDel;
 				track.AltitudePoints.PointGeometryChange += handlerChange;
 				screenDownHandler = new GEMouseEvent(ScreenWin_mouseDown);
-				// Set once the screen has taken both: Dispose takes them back only then (without
-				// a screen the subscription fails, and Dispose failed on it).
-				plugin.ScreenWin.mouseUp += new GEMouseEvent(ScreenWin_mouseUp);
-				plugin.ScreenWin.mouseDown += screenDownHandler;
 				screenUpHandler = new GEMouseEvent(ScreenWin_mouseUp);
+				plugin.ScreenWin.mouseUp += screenUpHandler;
+				plugin.ScreenWin.mouseDown += screenDownHandler;
 				menuScreen = new ContextMenuStrip();
 				menuEnd = new ToolStripMenuItem(Resource.InsertGPSPointAtEnd);
 				menuEnd.Click += new EventHandler(menuEnd_Click);
