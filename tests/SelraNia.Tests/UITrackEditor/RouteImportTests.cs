@@ -39,12 +39,12 @@ namespace SelraNia.Tests.UITrackEditor
         [Fact]
         public void GpxFileBecomesANewRoute()
         {
+            // More points than a list sorts stably: the route keeps them in the file's order.
             string gpx = System.IO.Path.Combine(TestData.NewDir("Import").FullName, "Ridge.gpx");
-            System.IO.File.WriteAllText(gpx, "<gpx creator=\"test\"><trk><trkseg>" +
-                "<trkpt lat=\"50.0\" lon=\"14.0\"><ele>200</ele><time>2024-05-02T10:00:00Z</time></trkpt>" +
-                "<trkpt lat=\"50.001\" lon=\"14.0\"><ele>205</ele><time>2024-05-02T10:00:05Z</time></trkpt>" +
-                "<trkpt lat=\"50.002\" lon=\"14.0\"><ele>212</ele><time>2024-05-02T10:00:10Z</time></trkpt>" +
-                "</trkseg></trk></gpx>");
+            System.Text.StringBuilder pts = new System.Text.StringBuilder();
+            for (int i = 0; i < 20; i++)
+                pts.AppendFormat("<trkpt lat=\"50.{0:000}\" lon=\"14.0\"><ele>{1}</ele></trkpt>", i, 200 + i);
+            System.IO.File.WriteAllText(gpx, "<gpx creator=\"test\"><trk><trkseg>" + pts + "</trkseg></trk></gpx>");
             using (frmRouteImport import = new frmRouteImport())
             {
                 import.Show();
@@ -58,9 +58,10 @@ namespace SelraNia.Tests.UITrackEditor
                 Assert.Equal(DialogResult.OK, import.DialogResult);
                 global::Data.Track.Track t = import.ImportedTrack;
                 Assert.Equal("Ridge", t.Name);
-                Assert.Equal(3, t.AltitudePoints.Count);
-                Assert.Equal(212, t.AltitudePoints[2].Altitude, 3);
-                Assert.InRange(t.Distance, 200, 245);
+                Assert.Equal(20, t.AltitudePoints.Count);
+                for (int i = 0; i < 20; i++)
+                    Assert.Equal(200 + i, t.AltitudePoints[i].Altitude, 3);
+                Assert.InRange(t.Distance, 2100, 2140);
             }
         }
         // A route file without times (KML) chosen in the "any route file" row still becomes the route.

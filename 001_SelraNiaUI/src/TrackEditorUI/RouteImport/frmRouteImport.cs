@@ -78,7 +78,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteImport
 
         /// <summary>
         /// The route of the first record with at least two GPS positions: one route point per
-        /// position (with its altitude), distances measured along the positions.
+        /// position (with its altitude) in the record's order, distances measured along the positions.
         /// </summary>
         public static Track TrackFromRecords(IEnumerable<DataImportRecord> records)
         {
@@ -89,7 +89,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteImport
                 {
                     if (s.GPS == null || (s.GPS.Latitude == 0 && s.GPS.Longitude == 0))
                         continue;
-                    AltitudePoint p = new AltitudePoint(0, s.Altitude);
+                    AltitudePoint p = new AltitudePoint(t.AltitudePoints.Count, s.Altitude);
                     p.SetLanLon(s.GPS.Latitude, s.GPS.Longitude, s.Altitude);
                     t.AltitudePoints.Add(p);
                 }
