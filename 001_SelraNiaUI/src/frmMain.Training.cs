@@ -20,6 +20,7 @@ namespace SelraNia.UI
     {
         private TrainingSelectPanel pnlTrainingSelect;
         private SectionTrainingProfiles pnlSectionProfiles;
+        private SelraNia.UI.TrainingUI.Section.Editor.SectionProfileEditor pnlSectionEditor;
         private NetRidesBrowser pnlNetRides;
         private TrainingPanel pnlTraining;
 
@@ -72,8 +73,27 @@ namespace SelraNia.UI
                 this.pnlSectionProfiles = new SectionTrainingProfiles();
                 this.pnlSectionProfiles.OnUserSelect += new Data.User.UserAction(SelectWorkoutsOwner);
                 this.pnlSectionProfiles.onProfileTraining += new SectionsProfileAction(pnlSectionProfiles_onProfileTraining);
+                this.pnlSectionProfiles.onProfileCreate += new SectionsProfileAction(pnlSectionProfiles_onProfileEdit);
+                this.pnlSectionProfiles.onProfileEdit += new SectionsProfileAction(pnlSectionProfiles_onProfileEdit);
             }
+            this.pnlSectionProfiles.ReloadItems();
             ShowScreen(this.pnlSectionProfiles);
+        }
+
+        /// <summary>
+        /// New (null) and Edit open the workout editor; it saves into the rider's list and goes
+        /// back to the workouts when closed.
+        /// </summary>
+        private void pnlSectionProfiles_onProfileEdit(SectionsProfile p)
+        {
+            if (this.pnlSectionEditor == null)
+            {
+                this.pnlSectionEditor = new SelraNia.UI.TrainingUI.Section.Editor.SectionProfileEditor();
+                this.pnlSectionEditor.onProfileSaved += delegate { this.pnlSectionProfiles.ReloadItems(); };
+                this.pnlSectionEditor.onClose += delegate { ShowScreen(this.pnlSectionProfiles); };
+            }
+            this.pnlSectionEditor.Profile = p;
+            ShowScreen(this.pnlSectionEditor);
         }
 
         /// <summary>
@@ -84,8 +104,12 @@ namespace SelraNia.UI
             SectionsProfileList profiles = SectionsProfileList.GetUserWorkoutsList(u);
             if (profiles == null)
             {
+                // A rider without a server id has no workouts file: the list lives until the
+                // program ends.
                 profiles = new SectionsProfileList();
                 profiles.ListOwner = u;
+                if (this.Visible)
+                    ShowMessage(Resource.SectionTrainigTempTitle, Resource.SectionTrainigTempText, Resource.SectionTrainigTempHelp, RENVEVIADialogButton.OK);
             }
             Program.SectionsProfiles = profiles;
             Program.NetControl.WorkoutsSynchronization.Profiles = profiles;

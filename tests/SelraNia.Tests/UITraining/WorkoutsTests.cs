@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Data.Track;
+using Data.User;
+using NetSync;
+using SelraNia.Tests.NetSync;
+using SelraNia.UI;
+using SelraNia.UI.GraphicList;
+using SelraNia.UI.TrainingUI.Section;
+using Training.Section;
+using Xunit;
+
+namespace SelraNia.Tests.UITraining
+{
+    /// <summary>
+    /// The interval workouts of the main window: the workouts screen lists the rider's workouts
+    /// as the sync brings them, the editor saves a workout into the rider's list. The program's
+    /// parts (SelraNia.Program) are set for each test with the sync server stand-in behind
+    /// NetSync, and put back after it.
+    /// </summary>
+    [Collection("UI")]
+    public class WorkoutsTests : IClassFixture<SyncServerFixture>
+    {
+        static readonly Type program = typeof(frmMain).Assembly.GetType("SelraNia.Program", true);
+        readonly SyncServerFixture fx;
+
+        public WorkoutsTests(SyncServerFixture fixture)
+        {
+            fx = fixture;
+            fx.UseClientData();
+        }
+
+        void WithMainWindow(UsersManager users, Action<frmMain> body)
+        {
+            NetSynchronization sync = new NetSynchronization();
+            TracksManager local = new TracksManager();
+            ((Timer)typeof(NetSynchronization).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sync)).Stop();
+            Dictionary<string, object> parts = new Dictionary<string, object>
+            {
+                { "users", users }, { "usersHidden", new UsersManager() }, { "netSync", sync },
+                { "localTracks", local }, { "netTracks", new TrackNetManager(local) },
+                { "transfares", new NetTransfareManager(users, sync, new global::Data.Record.TrainingRecordManager(new DirectoryInfo(fx.ClientData))) },
+                { "errorManager", new global::Data.Error.ProgramErrorManager() }, { "lstCountry", new SelraNia.UI.CountryList.CountryManager() },
+                { "mainForm", null }, { "devices", new global::Device.DeviceManagersList() }, { "sectionProfiles", null },
+            };
+            Dictionary<string, object> old = new Dictionary<string, object>();
+            foreach (KeyValuePair<string, object> p in parts)
+            {
+                FieldInfo f = program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic);
+                old[p.Key] = f.GetValue(null);
+                f.SetValue(null, p.Value);
+            }
+            try
+            {
+                using (frmMain main = new frmMain())
+                {
+                    program.GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
+                    global::NetSync.Program.MainForm = main;
+                    main.Show();
+                    try
+                    {
+                        body(main);
+                    }
+                    finally
+                    {
+                        global::NetSync.Program.MainForm = null;
+                        GoogleEarth.UI.GooglePlug.MainInstance.SetParentControl(null);
+                    }
+                }
+            }
+            finally
+            {
+                foreach (KeyValuePair<string, object> p in old)
+                    program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, p.Value);
+                sync.Dispose();
+            }
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return done();
+        }
+
+        static UsersManager Rider(string name, int gid)
+        {
+            UsersManager users = new UsersManager();
+            global::Data.User.User u = new global::Data.User.User();
+            u.UserName = name;
+            global::Data.User.User.SerializationActive = true;
+            if (gid > 0)
+                u.GID = gid;
+            global::Data.User.User.SerializationActive = false;
+            users.Add(u);
+            return users;
+        }
+
+        /// <summary>
+        /// Opens the workouts screen from the choice of training, as the user does.
+        /// </summary>
+        static SectionTrainingProfiles OpenWorkouts(frmMain main)
+        {
+            Control choice = Field<Control>(main, "pnlTrainingSelect");
+            Field<Button>(choice, "btnSectionTraining").PerformClick();
+            return Field<SectionTrainingProfiles>(main, "pnlSectionProfiles");
+        }
+
+        [Fact]
+        public void WorkoutsScreenListsTheRidersWorkoutsTheSyncBrings()
+        {
+            Directory.CreateDirectory(fx.ServerPath("workouts"));
+            File.WriteAllText(fx.ServerPath("workouts", "1.json"),
+                "{\"id\":1,\"name\":\"Server intervals\",\"userid\":42,\"username\":\"coach\",\"lastupdate\":1000,\"intervaltypeid\":0,\"segments\":[],\"instructions\":[]}");
+            File.WriteAllText(fx.ServerPath("workouts", "links.txt"), "42 1\n");
+            WithMainWindow(Rider("coach", 42), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                GraphicList list = Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List;
+                Assert.True(Pump(() => list.Items.Count == 1));
+                Assert.Equal("Server intervals", ((ProfilesListItem)list.Items[0]).Profile.Name);
+            });
+        }
+    }
+}
