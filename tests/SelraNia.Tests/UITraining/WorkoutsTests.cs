@@ -11,6 +11,7 @@ using SelraNia.Tests.NetSync;
 using SelraNia.UI;
 using SelraNia.UI.GraphicList;
 using SelraNia.UI.TrainingUI.Section;
+using SelraNia.UI.TrainingUI.Section.Editor;
 using Training.Section;
 using Xunit;
 
@@ -133,6 +134,68 @@ namespace SelraNia.Tests.UITraining
                 Assert.True(Pump(() => list.Items.Count == 1));
                 Assert.Equal("Server intervals", ((ProfilesListItem)list.Items[0]).Profile.Name);
             });
+        }
+    
+        /// <summary>
+        /// New opens the editor; the sections and the instruction put in are saved into the
+        /// rider's list, which the screen lists.
+        /// </summary>
+        [Fact]
+        public void EditorSavesTheNewWorkoutIntoTheRidersList()
+        {
+            WithMainWindow(Rider("eva", 43), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                Field<Button>(screen, "btnProfAdd").PerformClick();
+                SectionProfileEditor editor = Field<SectionProfileEditor>(main, "pnlSectionEditor");
+                Assert.True(editor.Visible);
+                Field<TextBox>(editor, "txtName").Text = "Pyramid";
+                Tab(editor, "Sections");
+                foreach (int watts in new[] { 150, 250, 100 })
+                {
+                    Field<NumericUpDown>(editor, "nudSecSec").Value = 30;
+                    Field<NumericUpDown>(editor, "nudValue1").Value = watts;
+                    Click(editor, "btnSectionAdd");
+                }
+                Tab(editor, "Instructions");
+                Field<TextBox>(editor, "txtInsText").Text = "Climb";
+                Click(editor, "btnInstructionAdd");
+                using (Timer ok = CloseDialogs())
+                    Click(editor, "btnSave");
+
+                SectionsProfile saved = ((SectionsProfileList)program.GetField("sectionProfiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Single();
+                Assert.Equal("Pyramid", saved.Name);
+                Assert.Equal(90, saved.Sections.ProfileLenght);
+                Assert.Equal("Climb", saved.Instructions.Single().Text);
+                Assert.Equal("Pyramid", SectionsProfileList.LoadFromFile(Path.Combine(fx.ClientData, "Users", "SectionsProfiles_43.xml")).Single().Name);
+                GraphicList list = Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List;
+                Assert.Same(saved, ((ProfilesListItem)list.Items.Cast<GraphicListItem>().Single()).Profile);
+            });
+        }
+
+        /// <summary>The user opens a page of the editor by its header.</summary>
+        static void Tab(Control editor, string title)
+        {
+            Field<global::SelraNia.UI.Tab.GraphicTab>(editor, "tab").Controls.Find("pnlButtons", false)[0].Controls.Cast<Button>().First(b => b.Text == title).PerformClick();
+        }
+
+        static void Click(Control c, string button)
+        {
+            c.Controls.Find(button, true).Cast<Button>().First().PerformClick();
+        }
+
+        /// <summary>The user answers each dialog of the program with its default button.</summary>
+        static Timer CloseDialogs()
+        {
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.OfType<global::SelraNia.UI.Dialog.RENVEVIADialog>().ToArray())
+                    if (f.Visible)
+                        f.DialogResult = DialogResult.OK;
+            };
+            t.Start();
+            return t;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
         public MediaList()
         {
             string[] columns = { "#", "Media", "Length", "Type" };
-            float[] sizes = { 0.1f, 0.5f, 0.2f, 0.2f };
+            float[] sizes = { 10, 50, 20, 20 };
             for (int i = 0; i < columns.Length; i++)
             {
                 GraphicListColumn col = new GraphicListColumn();

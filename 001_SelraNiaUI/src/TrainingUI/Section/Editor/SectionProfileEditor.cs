@@ -140,7 +140,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
             this.listInstructions = new GraphicTextList();
             this.listInstructions.Dock = DockStyle.Fill;
             Columns(this.listInstructions, new string[] { resources.GetString("ColumnTime"), resources.GetString("ColumnShowTime"), resources.GetString("ColumnText") },
-                new float[] { 0.2f, 0.2f, 0.6f });
+                new float[] { 20, 20, 55 });
             this.listInstructions.Items.ItemSelectChange += new GraphicListItemAction(this.listInstructions_ItemSelectChange);
             pan.Controls.Add(this.listInstructions);
             edit = Row();
@@ -208,7 +208,8 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
         private static void Columns(GraphicList.GraphicList list, string[] texts, float[] sizes)
         {
-            list.Columns.Clear();
+            while (list.Columns.Count > 0)
+                list.Columns.Remove(list.Columns[0]);
             for (int i = 0; i < texts.Length; i++)
             {
                 GraphicListColumn col = new GraphicListColumn();
@@ -323,10 +324,10 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
             bool running = this.prof.SectionsMode == SectionControlType.running;
             if (running)
                 Columns(this.listSections, new string[] { resources.GetString("ColumnLength"), val1, Resource.ColumnSlope, resources.GetString("ColumnText"), resources.GetString("ColumnMediaTime") },
-                    new float[] { 0.15f, 0.15f, 0.15f, 0.4f, 0.15f });
+                    new float[] { 15, 15, 15, 35, 15 });
             else
                 Columns(this.listSections, new string[] { resources.GetString("ColumnLength"), val1, resources.GetString("ColumnText"), resources.GetString("ColumnMediaTime") },
-                    new float[] { 0.15f, 0.2f, 0.5f, 0.15f });
+                    new float[] { 15, 20, 45, 15 });
             // Running takes the speed as its first value and the slope as its second (Value2, Value1).
             this.lbValue1.Text = val1;
             this.lbValue2.Text = Resource.ColumnSlope;
