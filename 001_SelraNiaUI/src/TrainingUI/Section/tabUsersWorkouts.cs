@@ -16,7 +16,7 @@ namespace SelraNia.UI.TrainingUI.Section
         {
             workoutsList = new WorkoutsListBox();
             workoutsList.Dock = DockStyle.Fill;
-            Controls.Add(workoutsList);
+            pnlTabBody.Controls.Add(workoutsList);
         }
 
         public WorkoutsListBox WorkoutsList
