@@ -426,7 +426,10 @@ namespace Data.User
                 foreach (TrainingProfile p in this)
                     if (p.DefaultProfileWAT)
                         return p;
-                return null;
+                // A rider made here (not by the web service) has no zones yet: the default ones.
+                TrainingProfile d = CreateDefaultWATTrainingProfile();
+                this.Add(d);
+                return d;
             }
         }
         public TrainingProfile DefaultHRMProfile
@@ -436,7 +439,10 @@ namespace Data.User
                 foreach (TrainingProfile p in this)
                     if (p.DefaultProfileHRM)
                         return p;
-                return null;
+                // A rider made here (not by the web service) has no zones yet: the default ones.
+                TrainingProfile d = CreateDefaultHRMTrainingProfile();
+                this.Add(d);
+                return d;
             }
         }
 

@@ -39,14 +39,17 @@ namespace SelraNia.Tests.UITraining
         {
             NetSynchronization sync = new NetSynchronization();
             TracksManager local = new TracksManager();
+            global::Device.DeviceManagersList devices = new global::Device.DeviceManagersList();
+            devices.AddManager(new global::Device.TalroDor.TalroDorDeviceManager());
+            global::Data.Record.TrainingRecordManager records = new global::Data.Record.TrainingRecordManager(new DirectoryInfo(fx.ClientData));
             ((Timer)typeof(NetSynchronization).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sync)).Stop();
             Dictionary<string, object> parts = new Dictionary<string, object>
             {
                 { "users", users }, { "usersHidden", new UsersManager() }, { "netSync", sync },
                 { "localTracks", local }, { "netTracks", new TrackNetManager(local) },
-                { "transfares", new NetTransfareManager(users, sync, new global::Data.Record.TrainingRecordManager(new DirectoryInfo(fx.ClientData))) },
+                { "transfares", new NetTransfareManager(users, sync, records) }, { "recordManager", records },
                 { "errorManager", new global::Data.Error.ProgramErrorManager() }, { "lstCountry", new SelraNia.UI.CountryList.CountryManager() },
-                { "mainForm", null }, { "devices", new global::Device.DeviceManagersList() }, { "sectionProfiles", null },
+                { "mainForm", null }, { "devices", devices }, { "sectionProfiles", null },
             };
             Dictionary<string, object> old = new Dictionary<string, object>();
             foreach (KeyValuePair<string, object> p in parts)
@@ -61,6 +64,7 @@ namespace SelraNia.Tests.UITraining
                 {
                     program.GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
                     global::NetSync.Program.MainForm = main;
+                    global::NetSync.Program.Users = users;
                     main.Show();
                     try
                     {
@@ -69,6 +73,7 @@ namespace SelraNia.Tests.UITraining
                     finally
                     {
                         global::NetSync.Program.MainForm = null;
+                        global::NetSync.Program.Users = null;
                         GoogleEarth.UI.GooglePlug.MainInstance.SetParentControl(null);
                     }
                 }
@@ -171,6 +176,50 @@ namespace SelraNia.Tests.UITraining
                 GraphicList list = Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List;
                 Assert.Same(saved, ((ProfilesListItem)list.Items.Cast<GraphicListItem>().Single()).Profile);
             });
+        }
+
+        /// <summary>
+        /// Start rides the chosen workout; at its end the record is saved to the outbox, kept by
+        /// the records manager and queued for upload.
+        /// </summary>
+        [Fact]
+        public void RiddenWorkoutsRecordIsSavedKeptAndQueued()
+        {
+            WithMainWindow(Rider("ivo", 44), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                SectionsProfile p = new SectionsProfile(SectionControlType.power);
+                p.Name = "Short";
+                foreach (double w in new[] { 150.0, 200.0 })
+                    p.Sections.Add(new global::Training.Section.SectionsListItem { Lenght = 2, Value1 = w });
+                ((SectionsProfileList)program.GetField("sectionProfiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Add(p);
+                screen.ReloadItems();
+                GraphicList list = Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List;
+                list.Items[0].Selected = true;
+                Field<Button>(screen, "btnProfStart").PerformClick();
+
+                // The rider picks a trainer that pedals at 150 W; the program goes on from the
+                // rider's step.
+                Control ride = Field<Control>(main, "pnlTraining");
+                global::Device.TestDevice.PresentationDevice dev = new global::Device.TestDevice.PresentationDevice();
+                dev.SetPresentationData(8f, 150, 90, 120);
+                Field<List<global::Device.GeneralDevice>>(ride, "selectedDevices").Add(dev);
+                ride.GetType().GetMethod("usrSelectPanel_WizzardStepNext", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ride, new object[] { null, null });
+                Control progress = Field<Control>(ride, "panProgress");
+                Assert.True(Pump(() => Field<Control>(progress, "pnlEnd") != null && Field<Control>(progress, "pnlEnd").Visible));
+                Field<Control>(progress, "pnlEnd").Controls.Cast<Control>().OfType<Button>().First(b => b.Text == "X").PerformClick();
+
+                global::Data.Record.TrainingRecord rec = Assert.Single(global::SelraNia.Tests.UITraining.WorkoutsTests.Records());
+                Assert.Equal("Short", rec.TrainingName);
+                Assert.NotEmpty(Directory.GetFiles(global::Data.Record.TrainingRecord.GetRecordFolder(global::Data.Record.TrainingRecord.TrainingRecordStoreType.OutBox)));
+                Assert.Single(((NetTransfareManager)program.GetField("transfares", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).RecordsTransfares);
+                Assert.Null(Field<Control>(main, "pnlTraining"));
+            });
+        }
+
+        static global::Data.Record.TrainingRecordManager Records()
+        {
+            return (global::Data.Record.TrainingRecordManager)program.GetField("recordManager", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
         }
 
         /// <summary>The user opens a page of the editor by its header.</summary>

@@ -329,6 +329,9 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             if (training.RunningTime.TotalSeconds > 2)
             {
                 training.Records[0].Save(TrainingRecordStoreType.OutBox);
+                // The records manager keeps it in the records list and hands it to the PowerAgent
+                // exchange, as the route ride does.
+                Program.RecordsManager.Add(training.Records[0]);
                 Program.NetTransfares.AddRecordTransfare(new NetRecordTransfareControl(training.Records[0], Program.NetControl, Program.Users));
             }
             CallExit();
