@@ -46,9 +46,13 @@ namespace NetSync
                 syncRequired = true;
                 return;
             }
-            // Nothing to sync without a list or a positive user ID.
+            // Nothing to sync without a list or a positive user ID: the run ends at once.
             if(profiles == null || profiles.UserID <= 0)
+            {
+                if(onSyncComplete != null)
+                    onSyncComplete(this, null);
                 return;
+            }
 
             curSyncProfiles = profiles;
             operationCounter = 0;

@@ -284,15 +284,26 @@ namespace SyncServer
 
         /// <summary>
         /// The search of /interval/list: name and author contain the text, my (the user's
-        /// linked workouts), interval type.
+        /// linked workouts), interval types (a list "[ 1 ]" or one number), ranges of duration
+        /// (seconds, the sum of the segments) and difficulty, video, certified, least rating.
         /// </summary>
         private bool WorkoutMatches(JObject w, Dictionary<string, string> p)
         {
             string name = Get(p, "name"), author = Get(p, "createdby");
             if (name != null && ((string)w["name"] ?? "").IndexOf(name, StringComparison.OrdinalIgnoreCase) < 0) return false;
             if (author != null && ((string)w["username"] ?? "").IndexOf(author, StringComparison.OrdinalIgnoreCase) < 0) return false;
-            double? type = Number(p, "intervaltypeid");
-            if (type.HasValue && Value(w, "intervaltypeid") != type.Value) return false;
+            string types = Get(p, "intervaltypeid");
+            if (types != null && !types.Trim('[', ']', ' ').Split(',').Select(t => t.Trim()).Contains(Value(w, "intervaltypeid").ToString(CultureInfo.InvariantCulture))) return false;
+            double duration = (w["segments"] as JArray ?? new JArray()).Sum(s => Value((JObject)s, "duration"));
+            double? from = Number(p, "durationfrom"), to = Number(p, "durationto");
+            if ((from.HasValue && duration < from.Value) || (to.HasValue && duration > to.Value)) return false;
+            from = Number(p, "difficultyfrom");
+            to = Number(p, "difficultyto");
+            if ((from.HasValue && Value(w, "difficulty") < from.Value) || (to.HasValue && Value(w, "difficulty") > to.Value)) return false;
+            if (Get(p, "video") == "1" && Value(w, "videobrandid") <= 0 && string.IsNullOrEmpty((string)w["download"])) return false;
+            if (Get(p, "certified") == "1" && Value(w, "certified") != 1) return false;
+            double? rating = Number(p, "rating");
+            if (rating.HasValue && Value(w, "rating") < rating.Value) return false;
             if (Get(p, "my") == "1")
             {
                 int user = int.Parse(Get(p, "userid") ?? "-1", CultureInfo.InvariantCulture);

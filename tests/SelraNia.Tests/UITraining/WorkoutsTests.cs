@@ -217,6 +217,34 @@ namespace SelraNia.Tests.UITraining
             });
         }
 
+        /// <summary>
+        /// The public search sends the filter (here the workout type) and lists what the server
+        /// finds; "Add to my list" links the found workout to the rider and puts it in the list.
+        /// </summary>
+        [Fact]
+        public void PublicSearchListsTheWorkoutsOfTheChosenTypeAndLinksOne()
+        {
+            Directory.CreateDirectory(fx.ServerPath("workouts"));
+            File.WriteAllText(fx.ServerPath("workouts", "11.json"), "{\"id\":11,\"name\":\"Watts ladder\",\"userid\":5,\"username\":\"coach\",\"lastupdate\":1,\"intervaltypeid\":0,\"segments\":[{\"duration\":600,\"value\":200}]}");
+            File.WriteAllText(fx.ServerPath("workouts", "12.json"), "{\"id\":12,\"name\":\"Hill repeats\",\"userid\":5,\"username\":\"coach\",\"lastupdate\":1,\"intervaltypeid\":3,\"segments\":[{\"duration\":600,\"value\":5}]}");
+            WithMainWindow(Rider("ota", 45), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                Field<ComboBox>(screen, "cmbFilterType").SelectedItem = SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.slope);
+                screen.GetType().GetMethod("btnFilter_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { null, null });
+                GraphicList found = Field<tabUsersWorkouts>(screen, "tabPublicWorkouts").WorkoutsList.List;
+                Assert.True(Pump(() => found.Items.Count > 0));
+                Assert.Equal(new[] { "Hill repeats" }, found.Items.Cast<ProfilesListItem>().Select(i => i.Profile.Name).ToArray());
+
+                found.Items[0].Selected = true;
+                Field<Button>(screen, "btnProfDelete").PerformClick();
+                SectionsProfileList mine = (SectionsProfileList)program.GetField("sectionProfiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Assert.True(Pump(() => mine.Count == 1));
+                Assert.Equal(12, mine[0].ID);
+                Assert.Contains("45 12", File.ReadAllText(fx.ServerPath("workouts", "links.txt")));
+            });
+        }
+
         static global::Data.Record.TrainingRecordManager Records()
         {
             return (global::Data.Record.TrainingRecordManager)program.GetField("recordManager", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
