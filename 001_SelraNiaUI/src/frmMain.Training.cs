@@ -68,8 +68,8 @@ namespace SelraNia.UI
         {
             if (this.pnlSectionProfiles == null)
             {
-                if (Program.Users.Count > 0)
-                    SelectWorkoutsOwner(Program.Users[0]);
+                // With no rider yet the list has no owner (and nothing is kept).
+                SelectWorkoutsOwner(Program.Users.Count > 0 ? Program.Users[0] : null);
                 this.pnlSectionProfiles = new SectionTrainingProfiles();
                 this.pnlSectionProfiles.OnUserSelect += new Data.User.UserAction(SelectWorkoutsOwner);
                 this.pnlSectionProfiles.onProfileTraining += new SectionsProfileAction(pnlSectionProfiles_onProfileTraining);
@@ -108,7 +108,7 @@ namespace SelraNia.UI
                 // program ends.
                 profiles = new SectionsProfileList();
                 profiles.ListOwner = u;
-                if (this.Visible)
+                if (u != null && this.Visible)
                     ShowMessage(Resource.SectionTrainigTempTitle, Resource.SectionTrainigTempText, Resource.SectionTrainigTempHelp, RENVEVIADialogButton.OK);
             }
             Program.SectionsProfiles = profiles;
