@@ -207,7 +207,7 @@ namespace SelraNia.Tests.UITraining
                 ride.GetType().GetMethod("usrSelectPanel_WizzardStepNext", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ride, new object[] { null, null });
                 Control progress = Field<Control>(ride, "panProgress");
                 Assert.True(Pump(() => Field<Control>(progress, "pnlEnd") != null && Field<Control>(progress, "pnlEnd").Visible));
-                Field<Control>(progress, "pnlEnd").Controls.Cast<Control>().OfType<Button>().First(b => b.Text == "X").PerformClick();
+                Field<Control>(progress, "pnlEnd").Controls.Cast<Control>().OfType<Button>().First(b => b.Text == "End").PerformClick();
 
                 global::Data.Record.TrainingRecord rec = Assert.Single(global::SelraNia.Tests.UITraining.WorkoutsTests.Records());
                 Assert.Equal("Short", rec.TrainingName);

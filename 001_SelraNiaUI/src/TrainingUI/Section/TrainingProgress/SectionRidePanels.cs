@@ -50,7 +50,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
         public PanelStart(bool video)
         {
             AddAction("Start", delegate { Raise(OnStart); });
-            AddAction("X", delegate { Raise(OnEnd); });
+            AddAction("End", delegate { Raise(OnEnd); });
             btnVideo = AddAction("Video", delegate { Raise(OnVideo); });
             Video = video;
         }
@@ -72,8 +72,8 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
 
         public PanelPause()
         {
-            AddAction(">", delegate { Raise(OnResume); });
-            AddAction("X", delegate { Raise(OnEnd); });
+            AddAction("Resume", delegate { Raise(OnResume); });
+            AddAction("End", delegate { Raise(OnEnd); });
         }
     }
 
@@ -88,7 +88,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
         public PanelEnd()
         {
             AddAction("Repeat", delegate { Raise(OnRepeat); });
-            AddAction("X", delegate { Raise(OnEnd); });
+            AddAction("End", delegate { Raise(OnEnd); });
         }
     }
 
