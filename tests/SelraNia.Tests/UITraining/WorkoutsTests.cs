@@ -1,0 +1,278 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Data.Track;
+using Data.User;
+using NetSync;
+using SelraNia.Tests.NetSync;
+using SelraNia.UI;
+using SelraNia.UI.GraphicList;
+using SelraNia.UI.TrainingUI.Section;
+using SelraNia.UI.TrainingUI.Section.Editor;
+using Training.Section;
+using Xunit;
+
+namespace SelraNia.Tests.UITraining
+{
+    /// <summary>
+    /// The interval workouts of the main window: the workouts screen lists the rider's workouts
+    /// as the sync brings them, the editor saves a workout into the rider's list. The program's
+    /// parts (SelraNia.Program) are set for each test with the sync server stand-in behind
+    /// NetSync, and put back after it.
+    /// </summary>
+    [Collection("UI")]
+    public class WorkoutsTests : IClassFixture<SyncServerFixture>
+    {
+        static readonly Type program = typeof(frmMain).Assembly.GetType("SelraNia.Program", true);
+        readonly SyncServerFixture fx;
+
+        public WorkoutsTests(SyncServerFixture fixture)
+        {
+            fx = fixture;
+            fx.UseClientData();
+        }
+
+        void WithMainWindow(UsersManager users, Action<frmMain> body)
+        {
+            NetSynchronization sync = new NetSynchronization();
+            TracksManager local = new TracksManager();
+            global::Device.DeviceManagersList devices = new global::Device.DeviceManagersList();
+            devices.AddManager(new global::Device.TalroDor.TalroDorDeviceManager());
+            global::Data.Record.TrainingRecordManager records = new global::Data.Record.TrainingRecordManager(new DirectoryInfo(fx.ClientData));
+            ((Timer)typeof(NetSynchronization).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sync)).Stop();
+            Dictionary<string, object> parts = new Dictionary<string, object>
+            {
+                { "users", users }, { "usersHidden", new UsersManager() }, { "netSync", sync },
+                { "localTracks", local }, { "netTracks", new TrackNetManager(local) },
+                { "transfares", new NetTransfareManager(users, sync, records) }, { "recordManager", records },
+                { "errorManager", new global::Data.Error.ProgramErrorManager() }, { "lstCountry", new SelraNia.UI.CountryList.CountryManager() },
+                { "mainForm", null }, { "devices", devices }, { "sectionProfiles", null },
+            };
+            Dictionary<string, object> old = new Dictionary<string, object>();
+            foreach (KeyValuePair<string, object> p in parts)
+            {
+                FieldInfo f = program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic);
+                old[p.Key] = f.GetValue(null);
+                f.SetValue(null, p.Value);
+            }
+            try
+            {
+                using (frmMain main = new frmMain())
+                {
+                    program.GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
+                    global::NetSync.Program.MainForm = main;
+                    global::NetSync.Program.Users = users;
+                    main.Show();
+                    try
+                    {
+                        body(main);
+                    }
+                    finally
+                    {
+                        global::NetSync.Program.MainForm = null;
+                        global::NetSync.Program.Users = null;
+                        GoogleEarth.UI.GooglePlug.MainInstance.SetParentControl(null);
+                    }
+                }
+            }
+            finally
+            {
+                foreach (KeyValuePair<string, object> p in old)
+                    program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, p.Value);
+                sync.Dispose();
+            }
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return done();
+        }
+
+        static UsersManager Rider(string name, int gid)
+        {
+            UsersManager users = new UsersManager();
+            global::Data.User.User u = new global::Data.User.User();
+            u.UserName = name;
+            global::Data.User.User.SerializationActive = true;
+            if (gid > 0)
+                u.GID = gid;
+            global::Data.User.User.SerializationActive = false;
+            users.Add(u);
+            return users;
+        }
+
+        /// <summary>
+        /// Opens the workouts screen from the choice of training, as the user does.
+        /// </summary>
+        static SectionTrainingProfiles OpenWorkouts(frmMain main)
+        {
+            Control choice = Field<Control>(main, "pnlTrainingSelect");
+            Field<Button>(choice, "btnSectionTraining").PerformClick();
+            return Field<SectionTrainingProfiles>(main, "pnlSectionProfiles");
+        }
+
+        [Fact]
+        public void WorkoutsScreenListsTheRidersWorkoutsTheSyncBrings()
+        {
+            Directory.CreateDirectory(fx.ServerPath("workouts"));
+            File.WriteAllText(fx.ServerPath("workouts", "1.json"),
+                "{\"id\":1,\"name\":\"Server intervals\",\"userid\":42,\"username\":\"coach\",\"lastupdate\":1000,\"intervaltypeid\":0,\"segments\":[],\"instructions\":[]}");
+            File.WriteAllText(fx.ServerPath("workouts", "links.txt"), "42 1\n");
+            WithMainWindow(Rider("coach", 42), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                GraphicList list = Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List;
+                Assert.True(Pump(() => list.Items.Count == 1));
+                Assert.Equal("Server intervals", ((ProfilesListItem)list.Items[0]).Profile.Name);
+            });
+        }
+    
+        /// <summary>
+        /// New opens the editor; the sections and the instruction put in are saved into the
+        /// rider's list, which the screen lists.
+        /// </summary>
+        [Fact]
+        public void EditorSavesTheNewWorkoutIntoTheRidersList()
+        {
+            WithMainWindow(Rider("eva", 43), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                Field<Button>(screen, "btnProfAdd").PerformClick();
+                SectionProfileEditor editor = Field<SectionProfileEditor>(main, "pnlSectionEditor");
+                Assert.True(editor.Visible);
+                Field<TextBox>(editor, "txtName").Text = "Pyramid";
+                Tab(editor, "Sections");
+                foreach (int watts in new[] { 150, 250, 100 })
+                {
+                    Field<NumericUpDown>(editor, "nudSecSec").Value = 30;
+                    Field<NumericUpDown>(editor, "nudValue1").Value = watts;
+                    Click(editor, "btnSectionAdd");
+                }
+                Tab(editor, "Instructions");
+                Field<TextBox>(editor, "txtInsText").Text = "Climb";
+                Click(editor, "btnInstructionAdd");
+                using (Timer ok = CloseDialogs())
+                    Click(editor, "btnSave");
+
+                SectionsProfile saved = ((SectionsProfileList)program.GetField("sectionProfiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Single();
+                Assert.Equal("Pyramid", saved.Name);
+                Assert.Equal(90, saved.Sections.ProfileLenght);
+                Assert.Equal("Climb", saved.Instructions.Single().Text);
+                Assert.Equal("Pyramid", SectionsProfileList.LoadFromFile(Path.Combine(fx.ClientData, "Users", "SectionsProfiles_43.xml")).Single().Name);
+                GraphicList list = Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List;
+                Assert.Same(saved, ((ProfilesListItem)list.Items.Cast<GraphicListItem>().Single()).Profile);
+            });
+        }
+
+        /// <summary>
+        /// Start rides the chosen workout; at its end the record is saved to the outbox, kept by
+        /// the records manager and queued for upload.
+        /// </summary>
+        [Fact]
+        public void RiddenWorkoutsRecordIsSavedKeptAndQueued()
+        {
+            WithMainWindow(Rider("ivo", 44), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                SectionsProfile p = new SectionsProfile(SectionControlType.power);
+                p.Name = "Short";
+                foreach (double w in new[] { 150.0, 200.0 })
+                    p.Sections.Add(new global::Training.Section.SectionsListItem { Lenght = 2, Value1 = w });
+                ((SectionsProfileList)program.GetField("sectionProfiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Add(p);
+                screen.ReloadItems();
+                GraphicList list = Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List;
+                list.Items[0].Selected = true;
+                Field<Button>(screen, "btnProfStart").PerformClick();
+
+                // The rider picks a trainer that pedals at 150 W; the program goes on from the
+                // rider's step.
+                Control ride = Field<Control>(main, "pnlTraining");
+                global::Device.TestDevice.PresentationDevice dev = new global::Device.TestDevice.PresentationDevice();
+                dev.SetPresentationData(8f, 150, 90, 120);
+                Field<List<global::Device.GeneralDevice>>(ride, "selectedDevices").Add(dev);
+                ride.GetType().GetMethod("usrSelectPanel_WizzardStepNext", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ride, new object[] { null, null });
+                Control progress = Field<Control>(ride, "panProgress");
+                Assert.True(Pump(() => Field<Control>(progress, "pnlEnd") != null && Field<Control>(progress, "pnlEnd").Visible));
+                Field<Control>(progress, "pnlEnd").Controls.Cast<Control>().OfType<Button>().First(b => b.Text == "End").PerformClick();
+
+                global::Data.Record.TrainingRecord rec = Assert.Single(global::SelraNia.Tests.UITraining.WorkoutsTests.Records());
+                Assert.Equal("Short", rec.TrainingName);
+                Assert.NotEmpty(Directory.GetFiles(global::Data.Record.TrainingRecord.GetRecordFolder(global::Data.Record.TrainingRecord.TrainingRecordStoreType.OutBox)));
+                Assert.Single(((NetTransfareManager)program.GetField("transfares", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).RecordsTransfares);
+                Assert.Null(Field<Control>(main, "pnlTraining"));
+            });
+        }
+
+        /// <summary>
+        /// The public search sends the filter (here the workout type) and lists what the server
+        /// finds; "Add to my list" links the found workout to the rider and puts it in the list.
+        /// </summary>
+        [Fact]
+        public void PublicSearchListsTheWorkoutsOfTheChosenTypeAndLinksOne()
+        {
+            Directory.CreateDirectory(fx.ServerPath("workouts"));
+            File.WriteAllText(fx.ServerPath("workouts", "11.json"), "{\"id\":11,\"name\":\"Watts ladder\",\"userid\":5,\"username\":\"coach\",\"lastupdate\":1,\"intervaltypeid\":0,\"segments\":[{\"duration\":600,\"value\":200}]}");
+            File.WriteAllText(fx.ServerPath("workouts", "12.json"), "{\"id\":12,\"name\":\"Hill repeats\",\"userid\":5,\"username\":\"coach\",\"lastupdate\":1,\"intervaltypeid\":3,\"segments\":[{\"duration\":600,\"value\":5}]}");
+            WithMainWindow(Rider("ota", 45), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                Field<ComboBox>(screen, "cmbFilterType").SelectedItem = SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.slope);
+                screen.GetType().GetMethod("btnFilter_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { null, null });
+                GraphicList found = Field<tabUsersWorkouts>(screen, "tabPublicWorkouts").WorkoutsList.List;
+                Assert.True(Pump(() => found.Items.Count > 0));
+                Assert.Equal(new[] { "Hill repeats" }, found.Items.Cast<ProfilesListItem>().Select(i => i.Profile.Name).ToArray());
+
+                found.Items[0].Selected = true;
+                Field<Button>(screen, "btnProfDelete").PerformClick();
+                SectionsProfileList mine = (SectionsProfileList)program.GetField("sectionProfiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Assert.True(Pump(() => mine.Count == 1));
+                Assert.Equal(12, mine[0].ID);
+                Assert.Contains("45 12", File.ReadAllText(fx.ServerPath("workouts", "links.txt")));
+            });
+        }
+
+        static global::Data.Record.TrainingRecordManager Records()
+        {
+            return (global::Data.Record.TrainingRecordManager)program.GetField("recordManager", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        }
+
+        /// <summary>The user opens a page of the editor by its header.</summary>
+        static void Tab(Control editor, string title)
+        {
+            Field<global::SelraNia.UI.Tab.GraphicTab>(editor, "tab").Controls.Find("pnlButtons", false)[0].Controls.Cast<Button>().First(b => b.Text == title).PerformClick();
+        }
+
+        static void Click(Control c, string button)
+        {
+            c.Controls.Find(button, true).Cast<Button>().First().PerformClick();
+        }
+
+        /// <summary>The user answers each dialog of the program with its default button.</summary>
+        static Timer CloseDialogs()
+        {
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.OfType<global::SelraNia.UI.Dialog.RENVEVIADialog>().ToArray())
+                    if (f.Visible)
+                        f.DialogResult = DialogResult.OK;
+            };
+            t.Start();
+            return t;
+        }
+    }
+}
