@@ -438,10 +438,6 @@ namespace SelraNia
             if (!String.IsNullOrEmpty(ProgramSettings.Default.SyncApiURL))
                 NetSync.Program.API_URL = ProgramSettings.Default.SyncApiURL;
 
-            // The UI thread posts web answers through its synchronisation context; under Mono that
-            // context marshals through one control made by the first thread that asks, which must
-            // be this one and not the splash thread (which ends).
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             UI.frmRENVEVIAStartProgress.ShowStarting();
             ProgramSettings.Default.ShellCount++;
             Program.frstUIStart = ProgramSettings.Default.ShellCount == 1;
