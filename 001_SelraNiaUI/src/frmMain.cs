@@ -51,6 +51,7 @@ namespace SelraNia.UI
         partial void InitUsers();
         partial void InitDevices();
         partial void InitRecords();
+        partial void ShowFirstRun();
         partial void CheckTrainingClose(ref bool cancel);
         partial void CheckEditorClose(ref bool cancel);
 
@@ -231,6 +232,8 @@ namespace SelraNia.UI
             {
                 ShowMessage(Resource.GoogleNeedUpdateTitle, Resource.GoogleNeedUpdateText, Resource.GoogleNeedUpdateHelp, RENVEVIADialogButton.OK);
             }
+
+            ShowFirstRun();
 
             if (!ProgramSettings.Default.DevFindTalroDor && !ProgramSettings.Default.DevFindANT && !ProgramSettings.Default.DevLowEnd
                 && !ProgramSettings.Default.DevFindElnerio && !ProgramSettings.Default.DaltaniaFinding && !ProgramSettings.Default.Cyclus2Finding
