@@ -74,6 +74,9 @@ namespace SelraNia.UI.GraphicList
 
             base.Add(c);
             c.Change += changeHandler;
+            // A column added to the list shows in the header panel as one put on the panel does.
+            if (c.Parent != owner)
+                owner.Controls.Add(c);
             
 
             if (ColumnAdded != null)
