@@ -38,6 +38,7 @@ namespace SelraNia.UI
             InitUsers();
             InitDevices();
             InitRecords();
+            InitLicence();
 
             Program.NetControl.CertificationSuccess += new NetSynchronizationAction(NetControl_CertificationFinished);
             Program.NetControl.CertificationFailed += new NetSynchronizationAction(NetControl_CertificationFinished);
@@ -51,6 +52,7 @@ namespace SelraNia.UI
         partial void InitUsers();
         partial void InitDevices();
         partial void InitRecords();
+        partial void InitLicence();
         partial void ShowFirstRun();
         partial void CheckTrainingClose(ref bool cancel);
         partial void CheckEditorClose(ref bool cancel);
@@ -141,7 +143,7 @@ namespace SelraNia.UI
                 this.lbLicence.Text = "";
         }
 
-        private string GetConnectStatus()
+        internal static string GetConnectStatus()
         {
             NetSynchronization net = Program.NetControl;
             if (net.Certificated)
@@ -214,8 +216,8 @@ namespace SelraNia.UI
         #endregion
 
         /// <summary>
-        /// At the first showing: the warnings of the Google Earth version and of a start with no
-        /// device searching on.
+        /// At the first showing: the warnings of the Google Earth version, the first-run wizard at
+        /// the program's first start and the warning of a start with no device searching on.
         /// </summary>
         protected override void OnShown(EventArgs e)
         {

@@ -189,13 +189,15 @@ namespace SyncServer
                 case "CreateNetRide":
                     return CreateNetRide(a);
                 case "ConnectToRide":
-                case "DisconnectFromRide":
                     return a.Int("logNumber") < 1 ? -4 : (File.Exists(RidePath(a.Str("ride"))) ? 0 : -1);
+                case "DisconnectFromRide":
+                    return a.Int("logNumber") < 1 ? -4 : (MergeRiders(a.Str("ride"), false) != null ? 0 : -1);
                 case "DeactivateRide":
                     return DeactivateRide(a);
                 case "RefreshRideData":
-                    string ride = RidePath(a.Str("ride"));
-                    return a.Int("logNumber") >= 1 && File.Exists(ride) ? File.ReadAllText(ride) : null;
+                    return a.Int("logNumber") >= 1 ? MergeRiders(a.Str("ride"), true) : null;
+                case "GetProfileRidesList":
+                    return GetProfileRidesList(a);
             }
             throw new InvalidOperationException("unknown operation " + op);
         }
@@ -321,6 +323,11 @@ namespace SyncServer
                 return null;
             string path = UserPath(a.Str("userName"));
             if (path == null || !File.Exists(path))
+                return null;
+            // A rider asked for by name and password (an account added on a computer) must give
+            // the account's password; the update of a known rider gives none.
+            string password = a.Str("password");
+            if (password != null && (string)XElement.Load(path).Element("Password") != password)
                 return null;
             if (File.Exists(Path.ChangeExtension(path, ".deactivated")))
                 return "deactivated";
@@ -481,7 +488,7 @@ namespace SyncServer
             long videoSize = a.Long("videoSize");
             string video = (string)route.Element("Video");
             WriteRouteInfo(gid, (string)route.Element("Name") ?? "", version, string.IsNullOrEmpty(video) ? 0 : videoSize,
-                route.Descendants("Sound").Any(s => !string.IsNullOrEmpty(s.Value)));
+                route.Descendants("Sound").Any(s => !string.IsNullOrEmpty(s.Value)), Data.Track.Track.LoadFromString(route.ToString(), false));
             return new Record { { "TrackID", gid }, { "TrackCurVersion", version }, { "CountryID", 0 },
                 { "returnCode", !string.IsNullOrEmpty(video) && videoSize > 0 ? 2 : 1 } };
         }
@@ -519,9 +526,11 @@ namespace SyncServer
         }
 
         /// <summary>
-        /// The list entry of a route kept by SetTrackData (what the REST API answers).
+        /// The list entry of a route kept by SetTrackData (what the REST API answers), with what
+        /// the route list and its filters read from the route's points: length (m), climb (m),
+        /// the steepest and the mean slope (%), place, difficulty, ergo and owner.
         /// </summary>
-        private void WriteRouteInfo(int gid, string name, int version, long videoSize, bool sounds)
+        private void WriteRouteInfo(int gid, string name, int version, long videoSize, bool sounds, Data.Track.Track track)
         {
             Newtonsoft.Json.Linq.JObject info = new Newtonsoft.Json.Linq.JObject();
             string file = Path.Combine(RouteDir(gid), "info.json");
@@ -531,6 +540,27 @@ namespace SyncServer
             info["name"] = name;
             info["version"] = version;
             info["sounds"] = sounds;
+            if (track != null)
+            {
+                Data.Track.AltitudePointsList points = track.AltitudePoints;
+                double maxSlope = 0;
+                for (int i = 1; i < points.Count; i++)
+                    maxSlope = Math.Max(maxSlope, Data.Utils.GetSlopeValue(points[i - 1].Distance, points[i].Distance, points[i - 1].Altitude, points[i].Altitude));
+                info["length"] = Math.Round(track.Distance, 1);
+                info["upclimb"] = Math.Round(track.Ascent, 1);
+                info["maxslope"] = Math.Round(maxSlope, 2);
+                info["avgslope"] = points.Count < 2 || track.Distance <= 0 ? 0 : Math.Round((points[points.Count - 1].Altitude - points[0].Altitude) / track.Distance * 100, 2);
+                info["location"] = new Newtonsoft.Json.Linq.JObject(new Newtonsoft.Json.Linq.JProperty("latitude", track.Latitude), new Newtonsoft.Json.Linq.JProperty("longitude", track.Longitude));
+                info["difficulty"] = (int)track.Difficulty;
+                info["ergo"] = track.ErgoTrack;
+                info["ownerid"] = track.UserOwnerGID;
+                foreach (string f in Directory.GetFiles(Dir("users"), "*.xml"))
+                {
+                    XElement u = XElement.Load(f);
+                    if ((int?)u.Element("GID") == track.UserOwnerGID)
+                        info["owner"] = (string)u.Element("UserName");
+                }
+            }
             if (videoSize > 0)
             {
                 info["videosize"] = videoSize;
@@ -591,6 +621,65 @@ namespace SyncServer
                 ride.Element("ID").Value = id.ToString(CultureInfo.InvariantCulture);
             ride.Save(Path.Combine(Dir("rides"), id + ".xml"));
             return id;
+        }
+
+        /// <summary>
+        /// The riders a computer sends with a ride are its riders in it: kept in the ride (their
+        /// values replaced) while they ride, taken out of a training when they leave (a race keeps
+        /// them for its results). Every rider ever in a ride is noted in ID.joined. Answers the ride
+        /// with all its riders; null for an unknown ride.
+        /// </summary>
+        private string MergeRiders(string rideXml, bool riding)
+        {
+            string path = RidePath(rideXml);
+            Data.NetTraining.NetProfileRide.NetProfileRide sent = Data.NetTraining.NetProfileRide.NetProfileRide.LoadFromString(rideXml);
+            if (sent == null || !File.Exists(path))
+                return null;
+            Data.NetTraining.NetProfileRide.NetProfileRide ride = Data.NetTraining.NetProfileRide.NetProfileRide.LoadFromString(File.ReadAllText(path));
+            string joined = Path.ChangeExtension(path, ".joined");
+            List<string> names = File.Exists(joined) ? File.ReadAllLines(joined).ToList() : new List<string>();
+            foreach (Data.NetTraining.NetProfileRide.NetProfileRider r in sent.Riders)
+            {
+                ride.Riders.RemoveAll(o => string.Equals(o.UserName, r.UserName, StringComparison.OrdinalIgnoreCase));
+                if (riding || ride is Data.NetTraining.NetProfileRide.NetProfileRace)
+                    ride.Riders.Add(r);
+                if (!names.Contains(r.UserName, StringComparer.OrdinalIgnoreCase))
+                    names.Add(r.UserName);
+            }
+            File.WriteAllLines(joined, names);
+            // A race runs from its start and is finished once each of its riders has finished,
+            // given up or not started.
+            Data.NetTraining.NetProfileRide.NetProfileRace race = ride as Data.NetTraining.NetProfileRide.NetProfileRace;
+            if (race != null && race.StartTime <= DateTime.UtcNow)
+                race.Status = race.Riders.Count > 0 && race.Riders.Cast<Data.NetTraining.NetProfileRide.NetProfileRaceRider>().All(r => r.Status >= Data.NetTraining.NetProfileRide.NetProfileRaceRiderStatus.finished)
+                    ? Data.NetTraining.NetProfileRide.NetProfileRaceStatus.Finished : Data.NetTraining.NetProfileRide.NetProfileRaceStatus.Running;
+            string xml = ride.SaveToString();
+            File.WriteAllText(path, xml, Encoding.UTF8);
+            return xml;
+        }
+
+        /// <summary>
+        /// The rides of a rider's profile: those the rider created (owner), is in or joined, for the
+        /// rider's name and password; nothing for an unknown rider or a wrong password.
+        /// </summary>
+        private string GetProfileRidesList(Args a)
+        {
+            XElement user = LoadUser(a.Str("userName"));
+            if (a.Int("logNumber") < 1 || user == null || (string)user.Element("Password") != a.Str("password"))
+                return null;
+            string name = a.Str("userName");
+            Data.NetTraining.NetProfileRidesList list = new Data.NetTraining.NetProfileRidesList();
+            list.TimeOfCreate = DateTime.UtcNow;
+            foreach (string f in Directory.GetFiles(Dir("rides"), "*.xml"))
+            {
+                Data.NetTraining.NetProfileRide.NetProfileRide ride = Data.NetTraining.NetProfileRide.NetProfileRide.LoadFromString(File.ReadAllText(f));
+                string joined = Path.ChangeExtension(f, ".joined");
+                if (ride != null && (string.Equals(ride.OwnerUserName, name, StringComparison.OrdinalIgnoreCase)
+                    || ride.Riders.Any(r => string.Equals(r.UserName, name, StringComparison.OrdinalIgnoreCase))
+                    || (File.Exists(joined) && File.ReadAllLines(joined).Contains(name, StringComparer.OrdinalIgnoreCase))))
+                    list.Rides.Add(ride);
+            }
+            return list.SaveToString();
         }
 
         private int DeactivateRide(Args a)

@@ -1,4 +1,6 @@
 using System.Windows.Forms;
+using SelraNia.Tests.UIUsersDevices;
+using SelraNia.UI.Dialog;
 using SelraNia.UI.TrackEditorUI.RouteImport;
 using SelraNia.UI.TrainingUI.Wizzard;
 using Xunit;
@@ -19,6 +21,9 @@ namespace SelraNia.Tests.UITrackEditor
             using (pnlDeviceSelect page = new pnlDeviceSelect(header))
             {
                 Assert.Null(page.selectedImportObject);
+                // No interface can be used before a source is chosen (its handler would have no importer).
+                Assert.False(page.Controls.Find("btFileChoose", true)[0].Enabled);
+                Assert.False(page.Controls.Find("chkInterfaceFILE", true)[0].Enabled);
 
                 ((RadioButton)page.Controls.Find("chkGPX", true)[0]).Checked = true;
                 Assert.IsType<DataImport.Gpx.GPXFile>(page.selectedImportObject);
@@ -34,12 +39,12 @@ namespace SelraNia.Tests.UITrackEditor
         [Fact]
         public void GpxFileBecomesANewRoute()
         {
+            // More points than a list sorts stably: the route keeps them in the file's order.
             string gpx = System.IO.Path.Combine(TestData.NewDir("Import").FullName, "Ridge.gpx");
-            System.IO.File.WriteAllText(gpx, "<gpx creator=\"test\"><trk><trkseg>" +
-                "<trkpt lat=\"50.0\" lon=\"14.0\"><ele>200</ele><time>2024-05-02T10:00:00Z</time></trkpt>" +
-                "<trkpt lat=\"50.001\" lon=\"14.0\"><ele>205</ele><time>2024-05-02T10:00:05Z</time></trkpt>" +
-                "<trkpt lat=\"50.002\" lon=\"14.0\"><ele>212</ele><time>2024-05-02T10:00:10Z</time></trkpt>" +
-                "</trkseg></trk></gpx>");
+            System.Text.StringBuilder pts = new System.Text.StringBuilder();
+            for (int i = 0; i < 20; i++)
+                pts.AppendFormat("<trkpt lat=\"50.{0:000}\" lon=\"14.0\"><ele>{1}</ele></trkpt>", i, 200 + i);
+            System.IO.File.WriteAllText(gpx, "<gpx creator=\"test\"><trk><trkseg>" + pts + "</trkseg></trk></gpx>");
             using (frmRouteImport import = new frmRouteImport())
             {
                 import.Show();
@@ -53,9 +58,32 @@ namespace SelraNia.Tests.UITrackEditor
                 Assert.Equal(DialogResult.OK, import.DialogResult);
                 global::Data.Track.Track t = import.ImportedTrack;
                 Assert.Equal("Ridge", t.Name);
-                Assert.Equal(3, t.AltitudePoints.Count);
-                Assert.Equal(212, t.AltitudePoints[2].Altitude, 3);
-                Assert.InRange(t.Distance, 200, 245);
+                Assert.Equal(20, t.AltitudePoints.Count);
+                for (int i = 0; i < 20; i++)
+                    Assert.Equal(200 + i, t.AltitudePoints[i].Altitude, 3);
+                Assert.InRange(t.Distance, 2100, 2140);
+            }
+        }
+        // A route file without times (KML) chosen in the "any route file" row still becomes the route.
+        [Fact]
+        public void AnyRouteFileWithoutTimesBecomesARoute()
+        {
+            string kml = System.IO.Path.Combine(TestData.NewDir("Import").FullName, "Pass.kml");
+            System.IO.File.WriteAllText(kml, "<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Placemark><LineString><coordinates>" +
+                "14.0,50.0,200 14.0,50.001,205 14.001,50.002,212</coordinates></LineString></Placemark></kml>");
+            using (frmRouteImport import = new frmRouteImport())
+            using (UiHelp.Answer<RENVEVIADialogInfo>(null))
+            {
+                import.Show();
+                pnlDeviceSelect page = (pnlDeviceSelect)import.Controls[0];
+                // What the row's Choose... hands the page after its file dialog.
+                page.selectedImportObject = new DataImport.GeneralFileImport.GeneralFileImport();
+                page.selectedImportObject.FilePath = new string[] { kml };
+                ((Button)import.Controls.Find("btnNext", true)[0]).PerformClick();
+
+                Assert.Equal(DialogResult.OK, import.DialogResult);
+                Assert.Equal("Pass", import.ImportedTrack.Name);
+                Assert.Equal(3, import.ImportedTrack.AltitudePoints.Count);
             }
         }
     }

@@ -99,12 +99,33 @@ namespace SelraNia.UI.TrainingUI.Demo
 
         private DemoDialogresult res=DemoDialogresult.None;
 
+        /// <summary>
+        /// The fail panel's title, text and help: why the training did not start.
+        /// </summary>
+        public string DialogTitle
+        {
+            get { return this.lbTitle.Text; }
+            set { this.lbTitle.Text = value; }
+        }
+
+        public string DialogText
+        {
+            get { return this.lbText.Text; }
+            set { this.lbText.Text = value; }
+        }
+
+        public string DialogHelpText
+        {
+            get { return this.lbHelp.Text; }
+            set { this.lbHelp.Text = value; }
+        }
+
         #endregion
 
         private void btnClose_Click(object sender, EventArgs e)
         {
             // Closes without setting the result, so the caller reads None.
-            Dispose();
+            Close();
         }
 
         private void btnDemo_Click(object sender, EventArgs e)
@@ -176,13 +197,13 @@ namespace SelraNia.UI.TrainingUI.Demo
             }
 
             res = DemoDialogresult.DemoTraining;
-            Dispose();
+            Close();
         }
 
         private void btnActivation_Click(object sender, EventArgs e)
         {
             res = DemoDialogresult.Activation;
-            Dispose();
+            Close();
         }
 
         private void btnDemoWeb_Click(object sender, EventArgs e)
@@ -218,7 +239,7 @@ namespace SelraNia.UI.TrainingUI.Demo
         private void btnBuy_Click(object sender, EventArgs e)
         {
             res = DemoDialogresult.Buy;
-            Dispose();
+            Close();
         }
 
 
@@ -226,7 +247,7 @@ namespace SelraNia.UI.TrainingUI.Demo
         {
             // The presentation button reports its choice as Interval.
             res = DemoDialogresult.Interval;
-            Dispose();
+            Close();
         }
 
         #region Designer
