@@ -53,6 +53,7 @@ namespace SelraNia.UI
         partial void InitDevices();
         partial void InitRecords();
         partial void InitLicence();
+        partial void ShowFirstRun();
         partial void CheckTrainingClose(ref bool cancel);
         partial void CheckEditorClose(ref bool cancel);
 
@@ -215,8 +216,8 @@ namespace SelraNia.UI
         #endregion
 
         /// <summary>
-        /// At the first showing: the warnings of the Google Earth version and of a start with no
-        /// device searching on.
+        /// At the first showing: the warnings of the Google Earth version, the first-run wizard at
+        /// the program's first start and the warning of a start with no device searching on.
         /// </summary>
         protected override void OnShown(EventArgs e)
         {
@@ -233,6 +234,8 @@ namespace SelraNia.UI
             {
                 ShowMessage(Resource.GoogleNeedUpdateTitle, Resource.GoogleNeedUpdateText, Resource.GoogleNeedUpdateHelp, RENVEVIADialogButton.OK);
             }
+
+            ShowFirstRun();
 
             if (!ProgramSettings.Default.DevFindTalroDor && !ProgramSettings.Default.DevFindANT && !ProgramSettings.Default.DevLowEnd
                 && !ProgramSettings.Default.DevFindElnerio && !ProgramSettings.Default.DaltaniaFinding && !ProgramSettings.Default.Cyclus2Finding
