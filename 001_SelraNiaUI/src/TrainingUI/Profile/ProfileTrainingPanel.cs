@@ -1458,14 +1458,11 @@ namespace SelraNia.UI.TrainingUI.Profile
                 }
             }
 
-            // In a local training every rider gets TrackPassage, so route records are always added for
-            // them. With one rider in any other mode, the exit panel is shown first and saving
-            // waits until it is disposed. With several riders, passages are marked only on stored
-            // tracks that are not RLV, and only when DefaultPass is not 2.
-            if (((Training.Profile.ProfileTraining)training).ProfileTrainingType != Training.Profile.ProfileTrainingType.LocalTraining)
+            // With one rider the exit panel is shown first and saving waits until it is disposed
+            // (this version has no free ride, which once saved without it). With several riders,
+            // passages are marked only on stored tracks that are not RLV, and only when DefaultPass
+            // is not 2.
             {
-
-
                 if (training.Users.Length == 1)
                 {
                     pnlExit = new UI.TrainingUI.Profile.TrainingBody.RENVEVIAExitPanel.RENVEVIASingleExitPanel(((Training.Profile.ProfileTraining)training), training.Devices[0]);
@@ -1492,13 +1489,6 @@ namespace SelraNia.UI.TrainingUI.Profile
                             }
                         }
                     }
-                }
-            }
-            else
-            {
-                foreach (Training.Profile.ProfileTrainingPosition p in ((Training.Profile.ProfileTraining)training).Points)
-                {
-                    p.Record.TrackPassage = true;
                 }
             }
             // With no exit panel to wait for, saving starts right away through the same handler.

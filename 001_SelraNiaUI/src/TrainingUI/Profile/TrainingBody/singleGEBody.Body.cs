@@ -29,6 +29,7 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
         private SingleSecondaryWindow pnlSecondary;
         private GraphicPanel pnlClose;
         private DisconnectPanels.DisconectErgoControl pnlDisconnect;
+        private ISemaphoreControl semaphore;
         private Device.GeneralDevice device;
         private List<singleProfileCursor> cursors = new List<singleProfileCursor>();
         private Timer tmrValues;
@@ -103,6 +104,12 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             pnlDisconnect.Visible = false;
             Controls.Add(pnlDisconnect);
             pnlDisconnect.BringToFront();
+
+            // The countdown stands in the middle once the screen is up; the ride starts when it ends.
+            semaphore = new SemaphoreControl();
+            semaphore.OnStart += delegate { training.Start(); };
+            Controls.Add(semaphore.GEControl);
+            semaphore.GEControl.Google = google;
 
             tmrValues = new Timer();
             tmrValues.Interval = 250;
@@ -212,9 +219,24 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             pnlMode.Location = new Point((Width - pnlMode.Width) / 2, 10);
             pnlClose.Location = new Point(Width - pnlClose.Width - 10, 10);
             pnlDisconnect.Location = new Point((Width - pnlDisconnect.Width) / 2, (Height - pnlDisconnect.Height) / 2);
+            semaphore.GEControl.Location = new Point((Width - semaphore.GEControl.Width) / 2, (Height - semaphore.GEControl.Height) / 2);
             pnlSecondary.Location = new Point(Width - pnlSecondary.Width - 10, pnlProfile.Top - pnlSecondary.Height - 10);
             foreach (singleProfileCursor c in cursors)
                 c.UpdatePosition();
+        }
+
+        /// <summary>
+        /// Once the ride screen is up (and a ride not started by its panel), the countdown begins.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible && IsHandleCreated)
+                BeginInvoke((MethodInvoker)delegate
+                {
+                    if (!IsDisposed && Visible && !training.IsRunning && !training.Finished)
+                        semaphore.BeginStartCounting();
+                });
         }
 
         #region ITrainingBodyContent

@@ -22,6 +22,7 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingMultiBody
         private ProfileTraining training;
         private singleProfileBox pnlProfile;
         private SecondaryWinMulti pnlSecondary;
+        private ISemaphoreControl semaphore;
         private List<singleProfileCursor> cursors = new List<singleProfileCursor>();
         private TrainingSceneDefinition scene = new TrainingSceneDefinition();
 
@@ -62,6 +63,11 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingMultiBody
             Controls.Add(pnlSecondary);
             pnlSecondary.BringToFront();
             pnlSecondary.Google = google;
+            // The countdown stands in the middle once the screen is up; the ride starts when it ends.
+            semaphore = new SemaphoreControl();
+            semaphore.OnStart += delegate { training.Start(); };
+            Controls.Add(semaphore.GEControl);
+            semaphore.GEControl.Google = google;
             ResumeLayout(false);
 
             foreach (ProfileTrainingPosition p in training.Points)
@@ -80,8 +86,23 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingMultiBody
             if (pnlSecondary == null)
                 return;
             pnlSecondary.Location = new Point(Width - pnlSecondary.Width - 10, pnlProfile.Top - pnlSecondary.Height - 10);
+            semaphore.GEControl.Location = new Point((Width - semaphore.GEControl.Width) / 2, (Height - semaphore.GEControl.Height) / 2);
             foreach (singleProfileCursor c in cursors)
                 c.UpdatePosition();
+        }
+
+        /// <summary>
+        /// Once the ride screen is up (and a ride not started by its panel), the countdown begins.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible && IsHandleCreated)
+                BeginInvoke((MethodInvoker)delegate
+                {
+                    if (!IsDisposed && Visible && !training.IsRunning && !training.Finished)
+                        semaphore.BeginStartCounting();
+                });
         }
 
         public bool TrainingClosedManual
