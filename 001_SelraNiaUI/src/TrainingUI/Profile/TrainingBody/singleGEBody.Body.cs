@@ -97,6 +97,12 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             training.PositionAdded += addedHandler;
             training.PositionRemoved += removedHandler;
 
+            // The countdown stands in the middle once the screen is up; the ride starts when it ends.
+            semaphore = new SemaphoreControl();
+            semaphore.OnStart += delegate { training.Start(); };
+            Controls.Add(semaphore.GEControl);
+            semaphore.GEControl.Google = google;
+
             // The trainer's overlay stands in the middle while the trainer is not connected.
             device = training.GetUserDevice(training.Users[0]);
             pnlDisconnect = new DisconnectPanels.DisconectErgoControl();
@@ -104,12 +110,6 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             pnlDisconnect.Visible = false;
             Controls.Add(pnlDisconnect);
             pnlDisconnect.BringToFront();
-
-            // The countdown stands in the middle once the screen is up; the ride starts when it ends.
-            semaphore = new SemaphoreControl();
-            semaphore.OnStart += delegate { training.Start(); };
-            Controls.Add(semaphore.GEControl);
-            semaphore.GEControl.Google = google;
 
             tmrValues = new Timer();
             tmrValues.Interval = 250;
