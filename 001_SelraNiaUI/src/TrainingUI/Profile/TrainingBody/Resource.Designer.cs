@@ -327,6 +327,15 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody {
         /// <summary>
         ///   Looks up a localized string.
         /// </summary>
+        internal static string EndRideTitle {
+            get {
+                return ResourceManager.GetString("EndRideTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
         internal static string SamaphoreText {
             get {
                 return ResourceManager.GetString("SamaphoreText", resourceCulture);

@@ -27,7 +27,7 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
         private singleModePanel pnlMode;
         private singleProfileBox pnlProfile;
         private SingleSecondaryWindow pnlSecondary;
-        private GraphicPanel pnlClose;
+        private GraphicLabel pnlClose;
         private DisconnectPanels.DisconectErgoControl pnlDisconnect;
         private ISemaphoreControl semaphore;
         private Device.GeneralDevice device;
@@ -61,8 +61,12 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             pnlMode.Anchor = AnchorStyles.Top;
             pnlMode.OnModeChanged += new EventHandler(pnlMode_OnModeChanged);
 
-            pnlClose = new GraphicPanel();
-            pnlClose.Size = new Size(24, 24);
+            pnlClose = new GraphicLabel();
+            pnlClose.Size = new Size(60, 24);
+            pnlClose.LabelText = Resource.EndRideTitle;
+            pnlClose.ForeColor = Color.White;
+            pnlClose.HorizontalTextAligment = StringAlignment.Far;
+            pnlClose.VerticalStringAligment = StringAlignment.Center;
             pnlClose.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             pnlClose.BackgroundImage = Resource.cross_normal;
             pnlClose.BackgroundImageLayout = ImageLayout.Stretch;
