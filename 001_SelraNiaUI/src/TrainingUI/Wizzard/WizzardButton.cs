@@ -38,6 +38,9 @@ namespace SelraNia.UI.TrainingUI.Wizzard
                 if (stepActive == value)
                     return;
                 stepActive = value;
+                // The wizard turns later steps off and then activates each as it is reached.
+                if (stepActive)
+                    StepEnabled = true;
                 Invalidate();
                 if (stepActive && StepActivated != null)
                     StepActivated(this, EventArgs.Empty);
