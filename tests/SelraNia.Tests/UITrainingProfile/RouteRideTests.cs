@@ -52,8 +52,8 @@ namespace SelraNia.Tests.UITrainingProfile
         /// <summary>
         /// From the rider step on, as the route and device steps leave the wizard: the partner step
         /// (ride alone), the mode step's Next; the countdown starts the ride, which ends on its
-        /// figures, and the record is saved to Records/ToSend and kept for upload. The test never
-        /// starts the training itself.
+        /// figures, the record is saved to Records/ToSend once and kept for upload, and the screen
+        /// exits once. The test never starts the training itself.
         /// </summary>
         [Fact]
         public void OneRiderRideStartsAfterTheCountdownAndEndsOnItsFiguresWithTheRecordQueued()
@@ -95,6 +95,9 @@ namespace SelraNia.Tests.UITrainingProfile
                 ProfileTrainingPanel p = new ProfileTrainingPanel(null);
                 p.Dock = DockStyle.Fill;
                 main.Controls.Add(p);
+                // As the main window does: the exit closes the training screen.
+                int exits = 0;
+                p.OnTrainingExit += delegate { exits++; main.Controls.Remove(p); p.Dispose(); };
                 main.Show();
 
                 // Where the route and device steps leave the wizard.
@@ -128,6 +131,7 @@ namespace SelraNia.Tests.UITrainingProfile
                 All(exit).OfType<Button>().Single(b => b.Text == "Continue").PerformClick();
 
                 FileInfo saved = Assert.Single(toSend.GetFiles());
+                Assert.Equal(1, exits);
                 global::Data.Record.TrainingRecord rec = Assert.Single(trn.Records);
                 Assert.Contains(rec, (global::Data.Record.TrainingRecordManager)fields[3].GetValue(null));
                 Assert.True(rec.RecordDistance >= 100);

@@ -1498,9 +1498,9 @@ namespace SelraNia.UI.TrainingUI.Profile
 
         private void pnlExit_Disposed(object sender, EventArgs e)
         {
-            // Dispose clears training to null, so closing the exit panel during teardown must not
-            // try to save.
-            if (training == null)
+            // Dispose clears training to null, and the teardown that CallExit starts disposes the
+            // exit panel again, so closing it once the records are saved must not save or exit again.
+            if (training == null || saved)
             {
                 return;
             }            
