@@ -1459,14 +1459,11 @@ namespace SelraNia.UI.TrainingUI.Profile
                 }
             }
 
-            // In a local training every rider gets TrackPassage, so route records are always added for
-            // them. With one rider in any other mode, the exit panel is shown first and saving
-            // waits until it is disposed. With several riders, passages are marked only on stored
-            // tracks that are not RLV, and only when DefaultPass is not 2.
-            if (((Training.Profile.ProfileTraining)training).ProfileTrainingType != Training.Profile.ProfileTrainingType.LocalTraining)
+            // With one rider the exit panel is shown first and saving waits until it is disposed
+            // (this version has no free ride, which once saved without it). With several riders,
+            // passages are marked only on stored tracks that are not RLV, and only when DefaultPass
+            // is not 2.
             {
-
-
                 if (training.Users.Length == 1)
                 {
                     pnlExit = new UI.TrainingUI.Profile.TrainingBody.RENVEVIAExitPanel.RENVEVIASingleExitPanel(((Training.Profile.ProfileTraining)training), training.Devices[0]);
@@ -1495,22 +1492,15 @@ namespace SelraNia.UI.TrainingUI.Profile
                     }
                 }
             }
-            else
-            {
-                foreach (Training.Profile.ProfileTrainingPosition p in ((Training.Profile.ProfileTraining)training).Points)
-                {
-                    p.Record.TrackPassage = true;
-                }
-            }
             // With no exit panel to wait for, saving starts right away through the same handler.
             pnlExit_Disposed(null, null);            
         }
 
         private void pnlExit_Disposed(object sender, EventArgs e)
         {
-            // Dispose clears training to null, so closing the exit panel during teardown must not
-            // try to save.
-            if (training == null)
+            // Dispose clears training to null, and the teardown that CallExit starts disposes the
+            // exit panel again, so closing it once the records are saved must not save or exit again.
+            if (training == null || saved)
             {
                 return;
             }            

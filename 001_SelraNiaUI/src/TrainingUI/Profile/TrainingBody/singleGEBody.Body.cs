@@ -27,8 +27,9 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
         private singleModePanel pnlMode;
         private singleProfileBox pnlProfile;
         private SingleSecondaryWindow pnlSecondary;
-        private GraphicPanel pnlClose;
+        private GraphicLabel pnlClose;
         private DisconnectPanels.DisconectErgoControl pnlDisconnect;
+        private ISemaphoreControl semaphore;
         private Device.GeneralDevice device;
         private List<singleProfileCursor> cursors = new List<singleProfileCursor>();
         private Timer tmrValues;
@@ -60,8 +61,12 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             pnlMode.Anchor = AnchorStyles.Top;
             pnlMode.OnModeChanged += new EventHandler(pnlMode_OnModeChanged);
 
-            pnlClose = new GraphicPanel();
-            pnlClose.Size = new Size(24, 24);
+            pnlClose = new GraphicLabel();
+            pnlClose.Size = new Size(60, 24);
+            pnlClose.LabelText = Resource.EndRideTitle;
+            pnlClose.ForeColor = Color.White;
+            pnlClose.HorizontalTextAligment = StringAlignment.Far;
+            pnlClose.VerticalStringAligment = StringAlignment.Center;
             pnlClose.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             pnlClose.BackgroundImage = Resource.cross_normal;
             pnlClose.BackgroundImageLayout = ImageLayout.Stretch;
@@ -95,6 +100,12 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             removedHandler = new ProfileTrainingPosition.ProfileTrainingPositionAction(training_PositionRemoved);
             training.PositionAdded += addedHandler;
             training.PositionRemoved += removedHandler;
+
+            // The countdown stands in the middle once the screen is up; the ride starts when it ends.
+            semaphore = new SemaphoreControl();
+            semaphore.OnStart += delegate { training.Start(); };
+            Controls.Add(semaphore.GEControl);
+            semaphore.GEControl.Google = google;
 
             // The trainer's overlay stands in the middle while the trainer is not connected.
             device = training.GetUserDevice(training.Users[0]);
@@ -212,9 +223,24 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
             pnlMode.Location = new Point((Width - pnlMode.Width) / 2, 10);
             pnlClose.Location = new Point(Width - pnlClose.Width - 10, 10);
             pnlDisconnect.Location = new Point((Width - pnlDisconnect.Width) / 2, (Height - pnlDisconnect.Height) / 2);
+            semaphore.GEControl.Location = new Point((Width - semaphore.GEControl.Width) / 2, (Height - semaphore.GEControl.Height) / 2);
             pnlSecondary.Location = new Point(Width - pnlSecondary.Width - 10, pnlProfile.Top - pnlSecondary.Height - 10);
             foreach (singleProfileCursor c in cursors)
                 c.UpdatePosition();
+        }
+
+        /// <summary>
+        /// Once the ride screen is up (and a ride not started by its panel), the countdown begins.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible && IsHandleCreated)
+                BeginInvoke((MethodInvoker)delegate
+                {
+                    if (!IsDisposed && Visible && !training.IsRunning && !training.Finished)
+                        semaphore.BeginStartCounting();
+                });
         }
 
         #region ITrainingBodyContent
