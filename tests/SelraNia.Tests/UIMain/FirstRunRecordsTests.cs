@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Data.Record;
 using Data.Track;
@@ -15,6 +14,7 @@ using SelraNia.UI.GraphicList;
 using SelraNia.UI.GraphicList.GraphicTextList;
 using SelraNia.UI.Settings.FirstRun;
 using Xunit;
+using static SelraNia.Tests.UIMain.MainWindowHost;
 
 namespace SelraNia.Tests.UIMain
 {
@@ -25,7 +25,6 @@ namespace SelraNia.Tests.UIMain
     [Collection("UI")]
     public class FirstRunRecordsTests : IClassFixture<SyncServerFixture>
     {
-        static readonly Type program = typeof(frmMain).Assembly.GetType("SelraNia.Program", true);
         readonly SyncServerFixture fx;
 
         public FirstRunRecordsTests(SyncServerFixture fixture)
@@ -53,52 +52,25 @@ namespace SelraNia.Tests.UIMain
                 { "lstCountry", new SelraNia.UI.CountryList.CountryManager() }, { "devices", new global::Device.DeviceManagersList() },
                 { "frstUIStart", firstStart },
             };
-            Dictionary<string, object> old = new Dictionary<string, object>();
-            foreach (KeyValuePair<string, object> p in parts)
+            using (Timer t = new Timer { Interval = 50 })
             {
-                FieldInfo f = program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic);
-                old[p.Key] = f.GetValue(null);
-                f.SetValue(null, p.Value);
-            }
-            try
-            {
-                using (Timer t = new Timer { Interval = 50 })
-                using (frmMain main = new frmMain())
+                t.Tick += user;
+                MainWindowHost.Run(parts, main =>
                 {
-                    t.Tick += user;
-                    t.Start();
-                    main.Show();
                     for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end; )
                         Application.DoEvents();
                     body(main);
-                    GoogleEarth.UI.GooglePlug.MainInstance.SetParentControl(null);
-                }
-            }
-            finally
-            {
-                foreach (KeyValuePair<string, object> p in old)
-                    program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, p.Value);
-                sync.Dispose();
+                }, beforeShow: main => t.Start());
             }
         }
 
+        /// <summary>Presses the shown button of this text, if there is one (the shared Press wants one).</summary>
         static bool Press(Control c, string text)
         {
             Button b = Find<Button>(c).FirstOrDefault(x => x.Text == text && x.Visible);
             if (b != null)
                 b.PerformClick();
             return b != null;
-        }
-
-        static IEnumerable<T> Find<T>(Control c) where T : Control
-        {
-            foreach (Control child in c.Controls)
-            {
-                if (child is T)
-                    yield return (T)child;
-                foreach (T t in Find<T>(child))
-                    yield return t;
-            }
         }
 
         readonly List<Form> answered = new List<Form>();
@@ -121,11 +93,6 @@ namespace SelraNia.Tests.UIMain
                 }
             }
             return true;
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
 
         [Fact]

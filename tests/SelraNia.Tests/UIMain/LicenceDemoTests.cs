@@ -17,6 +17,7 @@ using SelraNia.UI.TrainingUI.Profile;
 using SelraNia.UI.TrainingUI.Profile.Presentation;
 using SelraNia.UI.TrainingUI.TrainingTypeSelect;
 using Xunit;
+using static SelraNia.Tests.UIMain.MainWindowHost;
 
 namespace SelraNia.Tests.UIMain
 {
@@ -28,7 +29,6 @@ namespace SelraNia.Tests.UIMain
     [Collection("UI")]
     public class LicenceDemoTests : IClassFixture<SyncServerFixture>
     {
-        static readonly Type program = typeof(frmMain).Assembly.GetType("SelraNia.Program", true);
         readonly SyncServerFixture fx;
 
         public LicenceDemoTests(SyncServerFixture fixture)
@@ -50,20 +50,6 @@ namespace SelraNia.Tests.UIMain
         }
 
         /// <summary>
-        /// Pumps messages (the sync's timer certifies on them) until done() holds.
-        /// </summary>
-        static bool Pump(Func<bool> done, int seconds = 30)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            return done();
-        }
-
-        /// <summary>
         /// The main window over the program's parts, once the certification has refused the
         /// licence; the dialogs it opens are handed to answer, which closes them.
         /// </summary>
@@ -82,48 +68,29 @@ namespace SelraNia.Tests.UIMain
                 { "lstCountry", new SelraNia.UI.CountryList.CountryManager() }, { "mainForm", null },
                 { "devices", devices },
             };
-            Dictionary<string, object> old = new Dictionary<string, object>();
-            foreach (KeyValuePair<string, object> p in parts)
-            {
-                FieldInfo f = program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic);
-                old[p.Key] = f.GetValue(null);
-                f.SetValue(null, p.Value);
-            }
             ProgramSettings s = ProgramSettings.Default;
             string oldSerial = s.SerialNumber;
             try
             {
-                Assert.True(Pump(() => sync.ActivationFailed));
-                using (frmMain main = new frmMain())
-                using (Timer t = new Timer { Interval = 50 })
+                MainWindowHost.Run(parts, main =>
                 {
-                    program.GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
-                    main.Show();
-                    t.Tick += delegate
+                    using (Timer t = new Timer { Interval = 50 })
                     {
-                        foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                            if (f != main && f.Visible && answer(f))
-                                return;
-                    };
-                    t.Start();
-                    try
-                    {
+                        t.Tick += delegate
+                        {
+                            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                                if (f != main && f.Visible && answer(f))
+                                    return;
+                        };
+                        t.Start();
                         body(main, sync);
                     }
-                    finally
-                    {
-                        t.Stop();
-                        GoogleEarth.UI.GooglePlug.MainInstance.SetParentControl(null);
-                    }
-                }
+                }, beforeWindow: () => Assert.True(Pump(() => sync.ActivationFailed)));
             }
             finally
             {
                 s.SerialNumber = oldSerial;
                 s.Save();
-                foreach (KeyValuePair<string, object> p in old)
-                    program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, p.Value);
-                sync.Dispose();
                 devices.TalroDorManager.Dispose();
             }
         }

@@ -17,6 +17,7 @@ using Data.NetTraining;
 using Data.NetTraining.NetProfileRide;
 using SelraNia.UI.User.GraphicUserRegionList;
 using Xunit;
+using static SelraNia.Tests.UIMain.MainWindowHost;
 
 namespace SelraNia.Tests.UIMain
 {
@@ -28,7 +29,6 @@ namespace SelraNia.Tests.UIMain
     [Collection("UI")]
     public class MainWindowTests : IClassFixture<SyncServerFixture>
     {
-        static readonly Type program = typeof(frmMain).Assembly.GetType("SelraNia.Program", true);
         readonly SyncServerFixture fx;
 
         public MainWindowTests(SyncServerFixture fixture)
@@ -46,60 +46,14 @@ namespace SelraNia.Tests.UIMain
         {
             NetSynchronization sync = new NetSynchronization();
             NetTransfareManager transfers = new NetTransfareManager(users, sync, new global::Data.Record.TrainingRecordManager(new DirectoryInfo(fx.ClientData)));
-            Dictionary<string, object> parts = new Dictionary<string, object>
+            MainWindowHost.Run(new Dictionary<string, object>
             {
                 { "users", users }, { "usersHidden", new UsersManager() }, { "netSync", sync },
                 { "transfares", transfers }, { "localTracks", local }, { "netTracks", new TrackNetManager(local) },
                 { "errorManager", new global::Data.Error.ProgramErrorManager() },
                 { "lstCountry", new SelraNia.UI.CountryList.CountryManager() }, { "mainForm", null },
                 { "devices", new global::Device.DeviceManagersList() },
-            };
-            Dictionary<string, object> old = new Dictionary<string, object>();
-            foreach (KeyValuePair<string, object> p in parts)
-            {
-                FieldInfo f = program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic);
-                old[p.Key] = f.GetValue(null);
-                f.SetValue(null, p.Value);
-            }
-            try
-            {
-                using (frmMain main = new frmMain())
-                {
-                    program.GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
-                    main.Show();
-                    try
-                    {
-                        body(main, sync, transfers);
-                    }
-                    finally
-                    {
-                        // The one map of the program outlives the window that shows it.
-                        GoogleEarth.UI.GooglePlug.MainInstance.SetParentControl(null);
-                    }
-                }
-            }
-            finally
-            {
-                foreach (KeyValuePair<string, object> p in old)
-                    program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, p.Value);
-                sync.Dispose();
-            }
-        }
-
-        static void Press(Control c, string text)
-        {
-            Find<Button>(c).First(b => b.Text == text).PerformClick();
-        }
-
-        static IEnumerable<T> Find<T>(Control c) where T : Control
-        {
-            foreach (Control child in c.Controls)
-            {
-                if (child is T)
-                    yield return (T)child;
-                foreach (T t in Find<T>(child))
-                    yield return t;
-            }
+            }, main => body(main, sync, transfers));
         }
 
         static Track Route(string name, int points)
@@ -250,7 +204,7 @@ namespace SelraNia.Tests.UIMain
                 netRideTrainingItem row = (netRideTrainingItem)browser.Items.Cast<GraphicListItem>().Single();
                 Assert.Equal("Evening loop", row.Training.Name);
 
-                global::Device.DeviceManagersList devices = (global::Device.DeviceManagersList)program.GetField("devices", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                global::Device.DeviceManagersList devices = Part<global::Device.DeviceManagersList>("devices");
                 devices.AddManager(new global::Device.TalroDor.TalroDorDeviceManager());
                 devices.AddManager(new global::Device.ANTDevice.AntDevicesManager());
                 try
@@ -278,24 +232,6 @@ namespace SelraNia.Tests.UIMain
                     global::Device.ANTDevice.GlobalANT.freeAlocatedDevices.Clear();
                 }
             });
-        }
-
-        /// <summary>
-        /// The scheduler's work behind the certification gate (SyncServerFixture.RunBehindGate),
-        /// one job at a time, with the window's messages pumped: the replies of the web service
-        /// come back on the window's thread. NetSync's own timer is stopped, as the gate would.
-        /// </summary>
-        static bool RunPumping(NetSynchronization sync, Func<bool> done)
-        {
-            ((Timer)typeof(NetSynchronization).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sync)).Stop();
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!done() && DateTime.Now < end)
-            {
-                int steps = 0;
-                SyncServerFixture.RunBehindGate(sync.Operations, () => steps++ > 0 || done());
-                Application.DoEvents();
-            }
-            return done();
         }
 
         /// <summary>A mouse click in the middle of a button the row draws.</summary>

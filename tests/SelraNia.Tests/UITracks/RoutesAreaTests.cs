@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Data.Track;
 using Data.User;
 using NetSync;
 using SelraNia.Tests.NetSync;
+using SelraNia.Tests.UIMain;
 using SelraNia.UI;
 using SelraNia.UI.FilterPanel;
 using SelraNia.UI.Tracks.Internet.Find;
@@ -16,6 +16,7 @@ using SelraNia.UI.Tracks.Local;
 using SelraNia.UI.Tracks.Local.GraphicTracksList;
 using SelraNia.UI.Tracks.LocalDetail;
 using Xunit;
+using static SelraNia.Tests.UIMain.MainWindowHost;
 
 namespace SelraNia.Tests.UITracks
 {
@@ -26,7 +27,6 @@ namespace SelraNia.Tests.UITracks
     [Collection("UI")]
     public class RoutesAreaTests : IClassFixture<SyncServerFixture>
     {
-        static readonly Type program = typeof(frmMain).Assembly.GetType("SelraNia.Program", true);
         readonly SyncServerFixture fx;
 
         public RoutesAreaTests(SyncServerFixture fixture)
@@ -42,86 +42,17 @@ namespace SelraNia.Tests.UITracks
             NetSynchronization sync = new NetSynchronization();
             UsersManager users = new UsersManager();
             NetTransfareManager transfers = new NetTransfareManager(users, sync, new global::Data.Record.TrainingRecordManager(new DirectoryInfo(fx.ClientData)));
-            Dictionary<string, object> parts = new Dictionary<string, object>
+            MainWindowHost.Run(new Dictionary<string, object>
             {
                 { "users", users }, { "usersHidden", new UsersManager() }, { "netSync", sync }, { "transfares", transfers },
                 { "localTracks", local }, { "netTracks", new TrackNetManager(local) }, { "errorManager", new global::Data.Error.ProgramErrorManager() },
                 { "lstCountry", new SelraNia.UI.CountryList.CountryManager() }, { "mainForm", null }, { "devices", new global::Device.DeviceManagersList() },
-            };
-            Dictionary<string, object> old = parts.Keys.ToDictionary(k => k, k => Field(k).GetValue(null));
-            foreach (KeyValuePair<string, object> p in parts)
-                Field(p.Key).SetValue(null, p.Value);
-            try
-            {
-                using (frmMain main = new frmMain())
-                {
-                    Field("mainForm").SetValue(null, main);
-                    main.Show();
-                    try
-                    {
-                        body(main, sync, transfers);
-                    }
-                    finally
-                    {
-                        GoogleEarth.UI.GooglePlug.MainInstance.SetParentControl(null);
-                    }
-                }
-            }
-            finally
-            {
-                foreach (KeyValuePair<string, object> p in old)
-                    Field(p.Key).SetValue(null, p.Value);
-                sync.Dispose();
-            }
-        }
-
-        static FieldInfo Field(string name)
-        {
-            return program.GetField(name, BindingFlags.Static | BindingFlags.NonPublic);
-        }
-
-        static IEnumerable<T> Find<T>(Control c) where T : Control
-        {
-            foreach (Control child in c.Controls)
-            {
-                if (child is T)
-                    yield return (T)child;
-                foreach (T t in Find<T>(child))
-                    yield return t;
-            }
-        }
-
-        static void Press(Control c, string text)
-        {
-            Find<Button>(c).First(b => b.Text == text).PerformClick();
+            }, main => body(main, sync, transfers));
         }
 
         static void Call(object target, string method, params object[] args)
         {
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
-        }
-
-        static bool Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return done();
-        }
-
-        /// <summary>The scheduler's work behind the certification gate, with the window's messages.</summary>
-        static bool Gate(NetSynchronization sync, Func<bool> done)
-        {
-            ((System.Windows.Forms.Timer)typeof(NetSynchronization).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sync)).Stop();
-            return Pump(() =>
-            {
-                int steps = 0;
-                SyncServerFixture.RunBehindGate(sync.Operations, () => steps++ > 0 || done());
-                return done();
-            });
         }
 
         /// <summary>A route of points 200 m apart climbing 5 m a point from 200 m.</summary>
@@ -211,7 +142,7 @@ namespace SelraNia.Tests.UITracks
                 bool sentAll = false;
                 transfers.OnTrackTransfareFinish += delegate { sentAll = true; };
                 transfers.UploadTrack(others, sent);
-                Assert.True(Gate(sync, () => sentAll));
+                Assert.True(RunPumping(sync, () => sentAll));
                 Assert.True(sent.GID > 0);
 
                 Press(main, "Routes");
@@ -225,7 +156,7 @@ namespace SelraNia.Tests.UITracks
                 Search(search, "txtFilterName", "climb");
                 Call(search, "Painter_ItemClick", Find<NetFindResultList>(search).Single().Items[0]);
                 Assert.Single(Find<SelraNia.UI.Tracks.Download.tabDownloadProgress>(main));
-                Assert.True(Gate(sync, () => local.GetTrackByGID(sent.GID) != null));
+                Assert.True(RunPumping(sync, () => local.GetTrackByGID(sent.GID) != null));
                 GraphicTracksList list = Find<GraphicTracksList>(Find<tabLocal>(main).Single()).Single();
                 Assert.True(Pump(() => list.Items.Cast<LocalTracksListItem>().Any(i => i.Track.GID == sent.GID)));
                 Assert.Equal(16, local.GetTrackByGID(sent.GID).AltitudePoints.Count);

@@ -8,12 +8,14 @@ using Data.Track;
 using Data.User;
 using NetSync;
 using SelraNia.Tests.NetSync;
+using SelraNia.Tests.UIMain;
 using SelraNia.UI;
 using SelraNia.UI.GraphicList;
 using SelraNia.UI.TrainingUI.Section;
 using SelraNia.UI.TrainingUI.Section.Editor;
 using Training.Section;
 using Xunit;
+using static SelraNia.Tests.UIMain.MainWindowHost;
 
 namespace SelraNia.Tests.UITraining
 {
@@ -26,7 +28,6 @@ namespace SelraNia.Tests.UITraining
     [Collection("UI")]
     public class WorkoutsTests : IClassFixture<SyncServerFixture>
     {
-        static readonly Type program = typeof(frmMain).Assembly.GetType("SelraNia.Program", true);
         readonly SyncServerFixture fx;
 
         public WorkoutsTests(SyncServerFixture fixture)
@@ -42,64 +43,30 @@ namespace SelraNia.Tests.UITraining
             global::Device.DeviceManagersList devices = new global::Device.DeviceManagersList();
             devices.AddManager(new global::Device.TalroDor.TalroDorDeviceManager());
             global::Data.Record.TrainingRecordManager records = new global::Data.Record.TrainingRecordManager(new DirectoryInfo(fx.ClientData));
-            ((Timer)typeof(NetSynchronization).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sync)).Stop();
-            Dictionary<string, object> parts = new Dictionary<string, object>
+            Field<Timer>(sync, "timer").Stop();
+            MainWindowHost.Run(new Dictionary<string, object>
             {
                 { "users", users }, { "usersHidden", new UsersManager() }, { "netSync", sync },
                 { "localTracks", local }, { "netTracks", new TrackNetManager(local) },
                 { "transfares", new NetTransfareManager(users, sync, records) }, { "recordManager", records },
                 { "errorManager", new global::Data.Error.ProgramErrorManager() }, { "lstCountry", new SelraNia.UI.CountryList.CountryManager() },
                 { "mainForm", null }, { "devices", devices }, { "sectionProfiles", null },
-            };
-            Dictionary<string, object> old = new Dictionary<string, object>();
-            foreach (KeyValuePair<string, object> p in parts)
+            }, main =>
             {
-                FieldInfo f = program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic);
-                old[p.Key] = f.GetValue(null);
-                f.SetValue(null, p.Value);
-            }
-            try
-            {
-                using (frmMain main = new frmMain())
+                try
                 {
-                    program.GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
-                    global::NetSync.Program.MainForm = main;
-                    global::NetSync.Program.Users = users;
-                    main.Show();
-                    try
-                    {
-                        body(main);
-                    }
-                    finally
-                    {
-                        global::NetSync.Program.MainForm = null;
-                        global::NetSync.Program.Users = null;
-                        GoogleEarth.UI.GooglePlug.MainInstance.SetParentControl(null);
-                    }
+                    body(main);
                 }
-            }
-            finally
+                finally
+                {
+                    global::NetSync.Program.MainForm = null;
+                    global::NetSync.Program.Users = null;
+                }
+            }, beforeShow: main =>
             {
-                foreach (KeyValuePair<string, object> p in old)
-                    program.GetField(p.Key, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, p.Value);
-                sync.Dispose();
-            }
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
-        static bool Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            return done();
+                global::NetSync.Program.MainForm = main;
+                global::NetSync.Program.Users = users;
+            });
         }
 
         static UsersManager Rider(string name, int gid)
@@ -136,7 +103,7 @@ namespace SelraNia.Tests.UITraining
             {
                 SectionTrainingProfiles screen = OpenWorkouts(main);
                 GraphicList list = Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List;
-                Assert.True(Pump(() => list.Items.Count == 1));
+                Assert.True(Pump(() => list.Items.Count == 1, 20));
                 Assert.Equal("Server intervals", ((ProfilesListItem)list.Items[0]).Profile.Name);
             });
         }
@@ -168,7 +135,7 @@ namespace SelraNia.Tests.UITraining
                 using (Timer ok = CloseDialogs())
                     Click(editor, "btnSave");
 
-                SectionsProfile saved = ((SectionsProfileList)program.GetField("sectionProfiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Single();
+                SectionsProfile saved = Part<SectionsProfileList>("sectionProfiles").Single();
                 Assert.Equal("Pyramid", saved.Name);
                 Assert.Equal(90, saved.Sections.ProfileLenght);
                 Assert.Equal("Climb", saved.Instructions.Single().Text);
@@ -192,7 +159,7 @@ namespace SelraNia.Tests.UITraining
                 p.Name = "Short";
                 foreach (double w in new[] { 150.0, 200.0 })
                     p.Sections.Add(new global::Training.Section.SectionsListItem { Lenght = 2, Value1 = w });
-                ((SectionsProfileList)program.GetField("sectionProfiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Add(p);
+                Part<SectionsProfileList>("sectionProfiles").Add(p);
                 screen.ReloadItems();
                 GraphicList list = Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List;
                 list.Items[0].Selected = true;
@@ -206,13 +173,13 @@ namespace SelraNia.Tests.UITraining
                 Field<List<global::Device.GeneralDevice>>(ride, "selectedDevices").Add(dev);
                 ride.GetType().GetMethod("usrSelectPanel_WizzardStepNext", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ride, new object[] { null, null });
                 Control progress = Field<Control>(ride, "panProgress");
-                Assert.True(Pump(() => Field<Control>(progress, "pnlEnd") != null && Field<Control>(progress, "pnlEnd").Visible));
+                Assert.True(Pump(() => Field<Control>(progress, "pnlEnd") != null && Field<Control>(progress, "pnlEnd").Visible, 20));
                 Field<Control>(progress, "pnlEnd").Controls.Cast<Control>().OfType<Button>().First(b => b.Text == "End").PerformClick();
 
-                global::Data.Record.TrainingRecord rec = Assert.Single(global::SelraNia.Tests.UITraining.WorkoutsTests.Records());
+                global::Data.Record.TrainingRecord rec = Assert.Single(Part<global::Data.Record.TrainingRecordManager>("recordManager"));
                 Assert.Equal("Short", rec.TrainingName);
                 Assert.NotEmpty(Directory.GetFiles(global::Data.Record.TrainingRecord.GetRecordFolder(global::Data.Record.TrainingRecord.TrainingRecordStoreType.OutBox)));
-                Assert.Single(((NetTransfareManager)program.GetField("transfares", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).RecordsTransfares);
+                Assert.Single(Part<NetTransfareManager>("transfares").RecordsTransfares);
                 Assert.Null(Field<Control>(main, "pnlTraining"));
             });
         }
@@ -233,21 +200,16 @@ namespace SelraNia.Tests.UITraining
                 Field<ComboBox>(screen, "cmbFilterType").SelectedItem = SectionTrainingProfiles.GetWorkoutProfileTypeName(SectionControlType.slope);
                 screen.GetType().GetMethod("btnFilter_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { null, null });
                 GraphicList found = Field<tabUsersWorkouts>(screen, "tabPublicWorkouts").WorkoutsList.List;
-                Assert.True(Pump(() => found.Items.Count > 0));
+                Assert.True(Pump(() => found.Items.Count > 0, 20));
                 Assert.Equal(new[] { "Hill repeats" }, found.Items.Cast<ProfilesListItem>().Select(i => i.Profile.Name).ToArray());
 
                 found.Items[0].Selected = true;
                 Field<Button>(screen, "btnProfDelete").PerformClick();
-                SectionsProfileList mine = (SectionsProfileList)program.GetField("sectionProfiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-                Assert.True(Pump(() => mine.Count == 1));
+                SectionsProfileList mine = Part<SectionsProfileList>("sectionProfiles");
+                Assert.True(Pump(() => mine.Count == 1, 20));
                 Assert.Equal(12, mine[0].ID);
                 Assert.Contains("45 12", File.ReadAllText(fx.ServerPath("workouts", "links.txt")));
             });
-        }
-
-        static global::Data.Record.TrainingRecordManager Records()
-        {
-            return (global::Data.Record.TrainingRecordManager)program.GetField("recordManager", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
         }
 
         /// <summary>The user opens a page of the editor by its header.</summary>
