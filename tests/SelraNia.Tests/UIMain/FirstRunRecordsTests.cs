@@ -49,7 +49,7 @@ namespace SelraNia.Tests.UIMain
                 { "transfares", new NetTransfareManager(users, sync, new TrainingRecordManager(new DirectoryInfo(fx.ClientData))) },
                 { "localTracks", local }, { "netTracks", new TrackNetManager(local) },
                 { "errorManager", new global::Data.Error.ProgramErrorManager() },
-                { "lstCountry", new SelraNia.UI.CountryList.CountryManager() }, { "devices", new global::Device.DeviceManagersList() },
+                { "lstCountry", Countries() }, { "devices", new global::Device.DeviceManagersList() },
                 { "frstUIStart", firstStart },
             };
             using (Timer t = new Timer { Interval = 50 })

@@ -65,7 +65,7 @@ namespace SelraNia.Tests.UIMain
                 { "transfares", new NetTransfareManager(users, sync, new global::Data.Record.TrainingRecordManager(new DirectoryInfo(fx.ClientData))) },
                 { "localTracks", local }, { "netTracks", net },
                 { "errorManager", new global::Data.Error.ProgramErrorManager() },
-                { "lstCountry", new SelraNia.UI.CountryList.CountryManager() }, { "mainForm", null },
+                { "lstCountry", Countries() }, { "mainForm", null },
                 { "devices", devices },
             };
             ProgramSettings s = ProgramSettings.Default;

@@ -62,6 +62,24 @@ namespace SelraNia.Tests.UIMain
             return program.GetField(name, BindingFlags.Static | BindingFlags.NonPublic);
         }
 
+        /// <summary>
+        /// The program's countries. An earlier test's window may still be writing the server's list
+        /// into the shared data folder (its answer comes after that test has ended): a list caught
+        /// half written is left out.
+        /// </summary>
+        public static SelraNia.UI.CountryList.CountryManager Countries()
+        {
+            try
+            {
+                return new SelraNia.UI.CountryList.CountryManager();
+            }
+            catch (InvalidOperationException)
+            {
+                System.IO.File.Delete(global::Data.Utils.GetDataPath() + "apiCountries.xml");
+                return new SelraNia.UI.CountryList.CountryManager();
+            }
+        }
+
         /// <summary>The program's part of this name.</summary>
         public static T Part<T>(string name)
         {

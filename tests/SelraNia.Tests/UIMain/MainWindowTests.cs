@@ -51,7 +51,7 @@ namespace SelraNia.Tests.UIMain
                 { "users", users }, { "usersHidden", new UsersManager() }, { "netSync", sync },
                 { "transfares", transfers }, { "localTracks", local }, { "netTracks", new TrackNetManager(local) },
                 { "errorManager", new global::Data.Error.ProgramErrorManager() },
-                { "lstCountry", new SelraNia.UI.CountryList.CountryManager() }, { "mainForm", null },
+                { "lstCountry", Countries() }, { "mainForm", null },
                 { "devices", new global::Device.DeviceManagersList() },
             }, main => body(main, sync, transfers));
         }

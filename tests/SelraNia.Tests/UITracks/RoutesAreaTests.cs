@@ -46,7 +46,7 @@ namespace SelraNia.Tests.UITracks
             {
                 { "users", users }, { "usersHidden", new UsersManager() }, { "netSync", sync }, { "transfares", transfers },
                 { "localTracks", local }, { "netTracks", new TrackNetManager(local) }, { "errorManager", new global::Data.Error.ProgramErrorManager() },
-                { "lstCountry", new SelraNia.UI.CountryList.CountryManager() }, { "mainForm", null }, { "devices", new global::Device.DeviceManagersList() },
+                { "lstCountry", Countries() }, { "mainForm", null }, { "devices", new global::Device.DeviceManagersList() },
             }, main => body(main, sync, transfers));
         }
 

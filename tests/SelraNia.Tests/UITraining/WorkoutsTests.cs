@@ -49,7 +49,7 @@ namespace SelraNia.Tests.UITraining
                 { "users", users }, { "usersHidden", new UsersManager() }, { "netSync", sync },
                 { "localTracks", local }, { "netTracks", new TrackNetManager(local) },
                 { "transfares", new NetTransfareManager(users, sync, records) }, { "recordManager", records },
-                { "errorManager", new global::Data.Error.ProgramErrorManager() }, { "lstCountry", new SelraNia.UI.CountryList.CountryManager() },
+                { "errorManager", new global::Data.Error.ProgramErrorManager() }, { "lstCountry", Countries() },
                 { "mainForm", null }, { "devices", devices }, { "sectionProfiles", null },
             }, main =>
             {
