@@ -67,7 +67,7 @@ namespace SelraNia.Tests.Device
                     dev.Slope = 0.04f;
                     Assert.True(Ui.WaitFor(() => peer.Received.Contains("load=6,4.00"), 20), string.Join(" | ", peer.Received.Skip(Math.Max(0, peer.Received.Length - 5))));
                     // Uphill the rider pushes harder: 150 + 25 * 4 = 250 W.
-                    Assert.True(Ui.WaitFor(() => dev.RealWat == 250, 10), "power " + dev.RealWat);
+                    Assert.True(Ui.WaitFor(() => dev.RealWat == 250, 10), "power " + dev.RealWat + " " + string.Join(" | ", peer.Received.Skip(Math.Max(0, peer.Received.Length - 12))));
                 }
                 finally
                 {
