@@ -1,7 +1,9 @@
 // Stand-in for a Cyclus2 trainer on TCP port 25000 (part of the TrainerPeer stand-in). It speaks the
 // line protocol of the device code: every command line ("slave=", "ctrl=", "data=", "cycle1=",
 // "text=", "user1=", "rings=", "cassette=", "load=") is answered "ok", "vers?" with the firmware
-// version, and after "data=7" a 15-field "data,..." line goes out twice a second.
+// version, and after "data=7" a 15-field "data,..." line goes out twice a second. The device code
+// parses only the first line of what one read brings, so a data line waits until the last answer has
+// had time to be read on its own.
 using System;
 using System.Globalization;
 using System.IO;
@@ -27,6 +29,7 @@ namespace TrainerPeer
             var stream = client.GetStream();
             var writeLock = new object();
             bool streaming = false;
+            DateTime lastAnswer = DateTime.MinValue;
             var reader = new StreamReader(stream, Encoding.ASCII);
             var sender = new Thread(() =>
             {
@@ -38,6 +41,9 @@ namespace TrainerPeer
                         Thread.Sleep(500);
                         if (!streaming)
                             continue;
+                        TimeSpan sinceAnswer = DateTime.Now - lastAnswer;
+                        if (sinceAnswer.TotalMilliseconds >= 0 && sinceAnswer.TotalMilliseconds < 150)
+                            Thread.Sleep(150 - (int)sinceAnswer.TotalMilliseconds);
                         string line = string.Format(CultureInfo.InvariantCulture,
                             "data,{0:0},{1:0.0},0,0,{2:0},{3:0},{4:0.0},0,0,{5:0},0,0,{6},{7}\r\n",
                             (DateTime.Now - start).TotalSeconds, rider.Distance, rider.Cadence, rider.HeartRate,
@@ -94,6 +100,7 @@ namespace TrainerPeer
                         break;
                 }
                 Write(stream, writeLock, "ok\r\n");
+                lastAnswer = DateTime.Now;
             }
         }
 
