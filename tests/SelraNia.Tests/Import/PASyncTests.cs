@@ -77,6 +77,41 @@ namespace SelraNia.Tests.Import
             Assert.Empty(Directory.GetFiles(Outbox));
         }
 
+        // The program reads back the user file it writes into the outbox.
+        [Fact]
+        public void OwnOutboxUserFileReadsBack()
+        {
+            sync = new PowerAgentSynchronization(dirPA, users, usersHidden, records);
+            User anna = new User();
+            anna.UserName = "anna";
+            anna.FirstName = "Anna";
+            users.Add(anna);
+
+            UserPASyncFile back = UserPASyncFile.LoadUserPASyncFileFromFile(Assert.Single(Directory.GetFiles(Outbox)));
+            Assert.Equal(UserPASyncOperationType.Added, back.Operation);
+            Assert.Equal("Anna", back.UserData.FirstName);
+        }
+
+        [Fact]
+        public void IncomingEditIsKeptOnDisk()
+        {
+            User anna = new User();
+            anna.UserName = "anna";
+            anna.Save();
+            users.Add(anna);
+            sync = new PowerAgentSynchronization(dirPA, users, usersHidden, records);
+            File.WriteAllText(Path.Combine(Inbox, "sync_1.xml"),
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><UserPASyncFile><UserName>anna</UserName><Operation>Edited</Operation>" +
+                "<data><UserName>anna</UserName><FirstName>Anna</FirstName></data></UserPASyncFile>");
+
+            PumpUntil(() => Directory.GetFiles(Inbox).Length == 0);
+
+            Assert.Equal("Anna", anna.FirstName);
+            Assert.Equal("Anna", User.LoadUserFromFile(anna.FilePath).FirstName);
+            // The edit came from PowerAgent, so it is not sent back.
+            Assert.Empty(Directory.GetFiles(Outbox));
+        }
+
         [Fact]
         public void RecordFileInInboxAddsTheRecord()
         {
