@@ -305,7 +305,7 @@ namespace SelraNia.UI.User.Edit
             // Names that are empty or only whitespace are rejected; an accepted name is stored
             // untrimmed.
             if (dlg.DialogResult != DialogResult.OK ||
-                String.IsNullOrEmpty(dlg.DialogInputText.Trim()))
+                String.IsNullOrWhiteSpace(dlg.DialogInputText))
                 return;
 
             Data.User.BikeProfile newbp = new Data.User.BikeProfile();
