@@ -32,6 +32,7 @@ namespace SelraNia.UI
             this.lstUsers.Width = 360;
             this.lstUsers.UserEdit += delegate(Data.User.User u) { this.cmbUsers.SelectedItem = u; };
             this.pnlUsers.Controls.Add(this.lstUsers);
+            Program.Users.UserAdded += delegate { if (InvokeRequired) BeginInvoke(new MethodInvoker(FillUsers)); else FillUsers(); };
             Program.Users.UserRemoved += delegate { if (InvokeRequired) BeginInvoke(new MethodInvoker(FillUsers)); else FillUsers(); };
 
             FlowLayoutPanel pnlUserTop = new FlowLayoutPanel();
