@@ -20,7 +20,7 @@ namespace SelraNia.Tests.UI
             {
                 Directory.CreateDirectory(dir);
                 using (Bitmap b = new Bitmap(24, 24))
-                    b.Save(Path.Combine(dir, "5.png"), System.Drawing.Imaging.ImageFormat.Png);
+                    b.Save(Path.Combine(dir, "12.png"), System.Drawing.Imaging.ImageFormat.Png);
             }
             CultureInfo lang = ProgramSettings.Default.LangCode;
             try
@@ -28,13 +28,19 @@ namespace SelraNia.Tests.UI
                 ProgramSettings.Default.LangCode = new CultureInfo("en");
                 CountryManager countries = new CountryManager();
 
-                Assert.Equal("Australia", countries.GetCountryName(5));
-                Assert.Equal(5, countries.GetCountryIDByCode(countries.GetCountryShortName(5).ToUpper()));
-                Assert.Equal(5, countries.GetCountryByCountryID(5).CountryCode);
+                Assert.Equal("Austria", countries.GetCountryName(12));
+                Assert.Equal(12, countries.GetCountryIDByCode(countries.GetCountryShortName(12).ToUpper()));
+                Assert.Equal(12, countries.GetCountryByCountryID(12).CountryCode);
+                // Entry n is the country whose ISO code the rider's file keeps for n, both ways.
+                global::Data.User.User rider = new global::Data.User.User();
+                rider.Country = countries.GetCountryByCountryID(12).CountryCode;
+                Assert.Equal(40, rider.CountryISO);
+                rider.CountryISO = 840;
+                Assert.Equal("United States", countries.GetCountryName(rider.Country));
                 // Entry 0 is no country, and only the countries with a flag file get an image.
                 Assert.Null(countries.GetCountryByCountryID(0));
                 Assert.Null(countries.GetCountryName(0));
-                Assert.NotNull(countries.GetCountryImage(5));
+                Assert.NotNull(countries.GetCountryImage(12));
                 Assert.Null(countries.GetCountryImage(1));
 
                 ProgramSettings.Default.LangCode = new CultureInfo("ja");
