@@ -24,6 +24,9 @@ namespace SelraNia.UI.Tracks.Internet
         private GraphicLabel lbTargetTitle;
         private GraphicLabel lbTarget;
         private LocationResultList resultList;
+        private GraphicPanel pnlFind;
+        private TextBox txtPlace;
+        private Button btnFind;
 
         /// <summary>
         /// Handlers are swapped in with a compare-and-exchange loop rather than a lock: if another
@@ -136,6 +139,14 @@ namespace SelraNia.UI.Tracks.Internet
             this.splitter.onMinimalize += new EventHandler(this.splitter_onMinimalize);
         }
 
+        /// <summary>
+        /// The typed place is looked for by the globe's finder.
+        /// </summary>
+        private void btnFind_Click(object sender, EventArgs e)
+        {
+            this.Find(this.txtPlace.Text, GooglePlug.MainInstance.FindControl, GooglePlug.MainInstance.PositionControl);
+        }
+
         private void Painter_ItemClick(GraphicListItem item)
         {
             // The cast relies on OnFindFinish adding only GraphicLocResultListItem entries.
@@ -167,8 +178,12 @@ namespace SelraNia.UI.Tracks.Internet
             this.resultList = new LocationResultList();
             this.lbTarget = new GraphicLabel();
             this.lbTargetTitle = new GraphicLabel();
+            this.pnlFind = new GraphicPanel();
+            this.txtPlace = new TextBox();
+            this.btnFind = new Button();
             this.pnlTabBody.SuspendLayout();
             this.pnlTrackBody.SuspendLayout();
+            this.pnlFind.SuspendLayout();
             base.SuspendLayout();
             manager.ApplyResources(this.pnlTabBody, "pnlTabBody");
             this.pnlTabBody.BackgroundImage = null;
@@ -185,8 +200,23 @@ namespace SelraNia.UI.Tracks.Internet
             this.pnlTrackBody.Controls.Add(this.resultList);
             this.pnlTrackBody.Controls.Add(this.lbTarget);
             this.pnlTrackBody.Controls.Add(this.lbTargetTitle);
+            this.pnlTrackBody.Controls.Add(this.pnlFind);
             this.pnlTrackBody.Font = null;
             this.pnlTrackBody.Name = "pnlTrackBody";
+            manager.ApplyResources(this.pnlFind, "pnlFind");
+            this.pnlFind.Controls.Add(this.txtPlace);
+            this.pnlFind.Controls.Add(this.btnFind);
+            this.pnlFind.Name = "pnlFind";
+            manager.ApplyResources(this.txtPlace, "txtPlace");
+            this.txtPlace.BackColor = Color.White;
+            this.txtPlace.ForeColor = Color.Black;
+            this.txtPlace.Name = "txtPlace";
+            manager.ApplyResources(this.btnFind, "btnFind");
+            this.btnFind.BackColor = Color.WhiteSmoke;
+            this.btnFind.ForeColor = Color.Black;
+            this.btnFind.Name = "btnFind";
+            this.btnFind.UseVisualStyleBackColor = false;
+            this.btnFind.Click += new EventHandler(this.btnFind_Click);
             manager.ApplyResources(this.resultList, "resultList");
             this.resultList.BackColor = Color.Transparent;
             this.resultList.BackgroundImage = null;
@@ -233,6 +263,8 @@ namespace SelraNia.UI.Tracks.Internet
             this.pnlTabBody.ResumeLayout(false);
             this.pnlTrackBody.ResumeLayout(false);
             this.pnlTrackBody.PerformLayout();
+            this.pnlFind.ResumeLayout(false);
+            this.pnlFind.PerformLayout();
             base.ResumeLayout(false);
         }
     }
