@@ -11,6 +11,7 @@ using SelraNia.Tests.NetSync;
 using SelraNia.Tests.UIMain;
 using SelraNia.UI;
 using SelraNia.UI.FilterPanel;
+using SelraNia.UI.Tracks.Internet;
 using SelraNia.UI.Tracks.Internet.Find;
 using SelraNia.UI.Tracks.Local;
 using SelraNia.UI.Tracks.Local.GraphicTracksList;
@@ -160,6 +161,24 @@ namespace SelraNia.Tests.UITracks
                 GraphicTracksList list = Find<GraphicTracksList>(Find<tabLocal>(main).Single()).Single();
                 Assert.True(Pump(() => list.Items.Cast<LocalTracksListItem>().Any(i => i.Track.GID == sent.GID)));
                 Assert.Equal(16, local.GetTrackByGID(sent.GID).AltitudePoints.Count);
+            });
+        }
+
+        [Fact]
+        public void APlaceTypedAndSearchedForEndsWithAnEmptyListWhenTheMapsServiceDoesNotAnswer()
+        {
+            WithMainWindow(new TracksManager(), (main, sync, transfers) =>
+            {
+                Press(main, "Routes");
+                Press(main, "Find a place");
+                tabResult page = Find<tabResult>(main).Single();
+                Find<TextBox>(page).Single(t => t.Name == "txtPlace").Text = "Prague";
+                Press(page, "Find");
+                Assert.Single(Find<FindProgressPanel>(page));
+                // No maps service answers here: the finder ends the search with no results, the wait panel goes.
+                Assert.True(Pump(() => !Find<FindProgressPanel>(page).Any()));
+                Assert.Equal("Prague", Field<SelraNia.UI.Panels.GraphicLabel>(page, "lbTarget").LabelText);
+                Assert.Empty(Find<LocationResultList>(page).Single().Items);
             });
         }
     }
