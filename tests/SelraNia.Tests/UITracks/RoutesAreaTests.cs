@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using Data.Track;
@@ -167,19 +168,29 @@ namespace SelraNia.Tests.UITracks
         [Fact]
         public void APlaceTypedAndSearchedForEndsWithAnEmptyListWhenTheMapsServiceDoesNotAnswer()
         {
-            WithMainWindow(new TracksManager(), (main, sync, transfers) =>
+            // The maps service is reached through a proxy that refuses, so the test needs no network.
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:9", true);
+            try
             {
-                Press(main, "Routes");
-                Press(main, "Find a place");
-                tabResult page = Find<tabResult>(main).Single();
-                Find<TextBox>(page).Single(t => t.Name == "txtPlace").Text = "Prague";
-                Press(page, "Find");
-                Assert.Single(Find<FindProgressPanel>(page));
-                // No maps service answers here: the finder ends the search with no results, the wait panel goes.
-                Assert.True(Pump(() => !Find<FindProgressPanel>(page).Any()));
-                Assert.Equal("Prague", Field<SelraNia.UI.Panels.GraphicLabel>(page, "lbTarget").LabelText);
-                Assert.Empty(Find<LocationResultList>(page).Single().Items);
-            });
+                WithMainWindow(new TracksManager(), (main, sync, transfers) =>
+                {
+                    Press(main, "Routes");
+                    Press(main, "Find a place");
+                    tabResult page = Find<tabResult>(main).Single();
+                    Find<TextBox>(page).Single(t => t.Name == "txtPlace").Text = "Prague";
+                    Press(page, "Find");
+                    Assert.Single(Find<FindProgressPanel>(page));
+                    // No maps service answers here: the finder ends the search with no results, the wait panel goes.
+                    Assert.True(Pump(() => !Find<FindProgressPanel>(page).Any()));
+                    Assert.Equal("Prague", Field<SelraNia.UI.Panels.GraphicLabel>(page, "lbTarget").LabelText);
+                    Assert.Empty(Find<LocationResultList>(page).Single().Items);
+                });
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+            }
         }
     }
 }
