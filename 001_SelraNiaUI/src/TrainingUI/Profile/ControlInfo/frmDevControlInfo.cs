@@ -42,7 +42,7 @@ namespace SelraNia.UI.TrainingUI.Profile.ControlInfo
 
             Panel pnlDown = new Panel();
             pnlDown.Dock = DockStyle.Bottom;
-            pnlDown.Height = 44;
+            pnlDown.Size = new Size(ClientSize.Width, 44);
             chkDontShow = new CheckBox();
             chkDontShow.Text = Resource.DevControlInfoDontShow;
             chkDontShow.AutoSize = true;
