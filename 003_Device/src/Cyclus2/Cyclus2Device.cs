@@ -671,8 +671,9 @@ namespace Device.Cyclus2
                         {
                             // After Dispose, a connected device is sent "ctrl=0" once before the
                             // link is closed, and the thread ends. The step only moves from 0 to 1
-                            // when that command is acknowledged. Any exception, or any state other
-                            // than connected, closes the link at once.
+                            // when that command is acknowledged; a ride's later step starts it at 0.
+                            // Any exception, or any state other than connected, closes the link at
+                            // once.
                             if (disposed)
                             {
                                 try
@@ -703,6 +704,7 @@ namespace Device.Cyclus2
                                                     }
                                                     return;
                                                 default:
+                                                    subState = 0;
                                                     break;
                                             }
 
