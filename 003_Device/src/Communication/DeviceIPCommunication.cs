@@ -70,11 +70,12 @@ namespace Device.Communication
 
         /// <summary>
         /// Marshals to the UI thread with a blocking Invoke, so the worker waits until the handlers
-        /// finish.
+        /// finish. Once the main window is gone (the program ending), they run on this thread, so a
+        /// device still hears the answer to its last command.
         /// </summary>
         private void CallDataRecieve()
         {
-            if (Program.MainForm.InvokeRequired)
+            if (Program.MainForm.InvokeRequired && Program.MainForm.IsHandleCreated)
             {
                 Program.MainForm.Invoke(new ThreadStart(CallDataRecieve));
                 return;
