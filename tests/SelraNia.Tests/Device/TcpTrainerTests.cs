@@ -77,6 +77,48 @@ namespace SelraNia.Tests.Device
             }
         }
 
+        // As at the program's end after a route ride: the trainer, disposed in the middle of its
+        // slope steps and once the main window is gone, is told ctrl=0 and its link closes.
+        [Fact]
+        public void Cyclus2_disposed_during_a_slope_ride_after_the_main_window_is_gone_ends()
+        {
+            Ui.EnsureMainForm();
+            using (var peer = new Cyclus2Peer(IPAddress.Loopback, 25000))
+            {
+                var manager = new Cyclus2DeviceManager();
+                manager.IPFindList.Add("127.0.0.1");
+                GeneralDevice connected = null;
+                manager.onDeviceConnected += d => connected = d;
+                manager.FindNewDevices();
+                try
+                {
+                    Assert.True(Ui.WaitFor(() => connected != null, 30), "no connect");
+                    var dev = (Cyclus2Device)connected;
+                    var comm = dev.Communication;
+                    dev.User = Rider();
+                    dev.BikeProfile = Bike();
+                    dev.ControlMode = ControlModeType.Slope;
+                    dev.Slope = 0.02f;
+                    Assert.True(Ui.WaitFor(() => peer.Received.Contains("load=6,2.00"), 20), "no slope load");
+
+                    var gone = new System.Windows.Forms.Form();
+                    IntPtr h = gone.Handle;
+                    gone.Dispose();
+                    global::Device.Program.MainForm = gone;
+                    manager.Dispose();
+                    Assert.True(Ui.WaitFor(() => dev.Communication == null && comm.ConnectionStatus == TalroDorDevice.CONNECTION_STATUS.Disconnected, 10),
+                        string.Join(" | ", peer.Received.Skip(Math.Max(0, peer.Received.Length - 5))));
+                    Assert.Equal("ctrl=0", peer.Received.Last());
+                }
+                finally
+                {
+                    manager.Dispose();
+                    Ui.EnsureMainForm();
+                    Ui.WaitFor(() => false, 1.5);
+                }
+            }
+        }
+
         [Fact]
         public void Daltania_premium_connects_reads_values_and_sends_the_watts()
         {
