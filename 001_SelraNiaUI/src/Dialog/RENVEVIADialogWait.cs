@@ -59,8 +59,10 @@ namespace SelraNia.UI.Dialog
         }
 
         /// <summary>
-        /// Thread entry: the texts come through the statics; ShowDialog blocks this thread until
-        /// the dialog is closed, then the dialog is disposed and the thread ends.
+        /// Thread entry: the texts come through the statics; the dialog's own message loop blocks
+        /// this thread until the dialog is closed, then the dialog is disposed and the thread ends.
+        /// Not ShowDialog: under Mono it disables and re-enables every open form of the program
+        /// from this thread, walking the main window's controls while its thread changes them.
         /// </summary>
         private static void Init()
         {
@@ -70,7 +72,7 @@ namespace SelraNia.UI.Dialog
             dialog.DialogTitle = initTitle;
             dialog.Text = initTitle;
             retDialog = dialog;
-            dialog.ShowDialog();
+            Application.Run(dialog);
             dialog.Dispose();
         }
 
