@@ -83,5 +83,21 @@ namespace SelraNia.Tests.UITraining
                 Assert.Equal(new[] { "SaveNoNameTitle", "SaveNoSectionTitle", "SaveShortLenghtTitle" }.Select(k => texts.GetString(k)).ToArray(), titles.ToArray());
             }
         }
+
+        /// <summary>
+        /// Minutes typed and left by a click on another field count for the section added next
+        /// (under Mono the typed text was not marked as typed and the old value stayed).
+        /// </summary>
+        [Fact]
+        public void EditorTakesTypedMinutesWhenTheFieldIsLeft()
+        {
+            using (SectionProfileEditor editor = new SectionProfileEditor())
+            {
+                NumericUpDown minutes = (NumericUpDown)editor.GetType().GetField("nudSecMin", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+                minutes.Controls.OfType<TextBox>().First().Text = "2";
+                typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(minutes, new object[] { System.EventArgs.Empty });
+                Assert.Equal(2m, minutes.Value);
+            }
+        }
     }
 }

@@ -203,6 +203,9 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
             n.Maximum = max;
             n.DecimalPlaces = decimals;
             n.Width = 70;
+            // Under Mono a number typed right after the value was set in code is not marked as typed,
+            // and leaving the box by a click kept the old value: the typed text is taken on leaving.
+            n.Leave += delegate { decimal typed; if (decimal.TryParse(n.Text, out typed) && typed >= n.Minimum && typed <= n.Maximum) n.Value = typed; };
             return n;
         }
 
