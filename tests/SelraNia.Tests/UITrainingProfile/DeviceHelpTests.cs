@@ -18,14 +18,14 @@ namespace SelraNia.Tests.UITrainingProfile
     [Collection("UI")]
     public class DeviceHelpTests
     {
-        /// <summary>A trainer of a maker that has a control help (none of whose pictures ship here).</summary>
+        /// <summary>A trainer of a maker that has a control help (its picture is the blank placeholder).</summary>
         class MakerDevice : PresentationDevice
         {
             public override ManufacturerType ManufacturerType { get { return ManufacturerType.TalroDor; } }
         }
 
         [Fact]
-        public void RideStartWithoutTheMakersHelpPicturesLeavesTheMainWindowUsable()
+        public void RideStartShowsTheMakersHelpUntilItsBoxTurnsItOff()
         {
             Type program = typeof(PresentationProfileTrainingPanel).Assembly.GetType("SelraNia.Program");
             FieldInfo tracks = program.GetField("localTracks", BindingFlags.NonPublic | BindingFlags.Static);
@@ -51,10 +51,26 @@ namespace SelraNia.Tests.UITrainingProfile
                 typeof(SelraNia.UI.TrainingUI.TrainingPanel).GetField("training", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(p,
                     new ProfileTrainingLocal(t, new Dictionary<User, GeneralDevice> { { new User(), new MakerDevice() } }, false));
 
-                panel.GetMethod("StartTraining", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p, null);
+                // The rider ticks "don't show again" and presses OK.
+                int shown = 0;
+                using (Timer answer = new Timer { Interval = 50 })
+                {
+                    answer.Tick += delegate
+                    {
+                        foreach (frmDevControlInfo help in Application.OpenForms.OfType<frmDevControlInfo>().Where(h => h.Visible).ToArray())
+                        {
+                            shown++;
+                            ((CheckBox)typeof(frmDevControlInfo).GetField("chkDontShow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(help)).Checked = true;
+                            help.AcceptButton.PerformClick();
+                        }
+                    };
+                    answer.Start();
+                    panel.GetMethod("StartTraining", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p, null);
+                }
 
+                Assert.Equal(1, shown);
+                Assert.False(SingleProfileTrainingSettings.Default.StartDevInfoHelp);
                 Assert.True(f.Enabled);
-                Assert.Empty(Application.OpenForms.OfType<frmDevControlInfo>());
                 p.Dispose();
             }
             finally
