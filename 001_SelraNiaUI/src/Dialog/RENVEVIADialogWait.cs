@@ -7,8 +7,7 @@ namespace SelraNia.UI.Dialog
 {
     /// <summary>
     /// Wait dialog with a sliding bar, run with its own message loop on a separate thread (like
-    /// RENVEVIADialogProgress) so it keeps moving while the calling thread is busy; under Mono it
-    /// runs on the calling thread (see ShowInDifferentThread).
+    /// RENVEVIADialogProgress) so it keeps moving while the calling thread is busy.
     /// </summary>
     public class RENVEVIADialogWait : RENVEVIADialog, ISCGWaitDialog
     {
@@ -67,20 +66,14 @@ namespace SelraNia.UI.Dialog
         /// </summary>
         private static void Init()
         {
-            RENVEVIADialogWait dialog = Create();
-            retDialog = dialog;
-            Application.Run(dialog);
-            dialog.Dispose();
-        }
-
-        private static RENVEVIADialogWait Create()
-        {
             RENVEVIADialogWait dialog = new RENVEVIADialogWait();
             dialog.DialogHelpText = initHelp;
             dialog.DialogText = initText;
             dialog.DialogTitle = initTitle;
             dialog.Text = initTitle;
-            return dialog;
+            retDialog = dialog;
+            Application.Run(dialog);
+            dialog.Dispose();
         }
 
         public static RENVEVIADialogWait ShowInDifferentThread(string dTitle, string dText, string dHelpText)
@@ -89,17 +82,6 @@ namespace SelraNia.UI.Dialog
             initText = dText;
             initHelp = dHelpText;
             retDialog = null;
-            // Under Mono all threads share one X connection: a message loop on a second thread
-            // takes the event that a scroll on the calling thread waits for (XplatUIX11.ScrollWindow,
-            // e.g. the point list's scroll bar moving back in an Undo), and both hang. There the
-            // dialog is shown on the calling thread, without a message loop of its own.
-            if (Type.GetType("Mono.Runtime") != null)
-            {
-                RENVEVIADialogWait dialog = Create();
-                dialog.Show();
-                dialog.Refresh();
-                return dialog;
-            }
             Thread tr = new Thread(Init);
             tr.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
             tr.IsBackground = true;
@@ -115,8 +97,8 @@ namespace SelraNia.UI.Dialog
         }
 
         /// <summary>
-        /// Has the dialog's thread close the dialog, which then disposes it (at once when that is
-        /// the calling thread); a dialog whose window is not up yet closes as soon as it is shown.
+        /// Has the dialog's thread close the dialog, which then disposes it; a dialog whose window
+        /// is not up yet closes as soon as it is shown.
         /// </summary>
         public static void DisposeInDifferentThread(RENVEVIADialogWait dialog)
         {
@@ -124,9 +106,7 @@ namespace SelraNia.UI.Dialog
             dialog.closeRequested = true;
             try
             {
-                if (dialog.IsHandleCreated && !dialog.InvokeRequired)
-                    dialog.Close();
-                else if (dialog.IsHandleCreated)
+                if (dialog.IsHandleCreated)
                     dialog.BeginInvoke(new EventHandler(CloseCall), new object[] { dialog, EventArgs.Empty });
             }
             catch (InvalidOperationException)

@@ -29,16 +29,14 @@ namespace SelraNia.Tests.UI
             }
         }
 
-        // Under Mono a message loop on a second thread takes the X events that a scroll on this
-        // thread waits for (an Undo in the route editor hung), so the wait dialog runs here.
         [Fact]
-        public void WaitDialogRunsOnTheCallingThreadUntilDisposed()
+        public void WaitDialogRunsOnItsOwnThreadUntilDisposed()
         {
             RENVEVIADialogWait wait = RENVEVIADialogWait.ShowInDifferentThread("title", "text", "help");
             Assert.Equal("text", wait.DialogText);
-            Assert.True(wait.Visible);
-            Assert.False(wait.InvokeRequired);
             RENVEVIADialogWait.DisposeInDifferentThread(wait);
+            for (int i = 0; i < 100 && !wait.IsDisposed; i++)
+                System.Threading.Thread.Sleep(20);
             Assert.True(wait.IsDisposed);
         }
     }
