@@ -323,7 +323,7 @@ namespace NetSync.OAuth
                 success = false;
                 if (Program.MainForm.InvokeRequired)
                 {
-                    Program.MainForm.BeginInvoke(new System.Threading.ThreadStart(SaveFinishCall));
+                    Program.MainForm.Invoke(new System.Threading.ThreadStart(SaveFinishCall));
                 }
                 else
                 {
@@ -338,7 +338,7 @@ namespace NetSync.OAuth
                 success = false;
                 if (Program.MainForm != null && Program.MainForm.InvokeRequired)
                 {
-                    Program.MainForm.BeginInvoke(new System.Threading.ThreadStart(SaveFinishCall));
+                    Program.MainForm.Invoke(new System.Threading.ThreadStart(SaveFinishCall));
                 }
                 else
                 {
@@ -370,7 +370,7 @@ namespace NetSync.OAuth
                             OperationResult(o2);
                             if (Program.MainForm != null && Program.MainForm.InvokeRequired)
                             {
-                                Program.MainForm.BeginInvoke(new System.Threading.ThreadStart(SaveFinishCall));
+                                Program.MainForm.Invoke(new System.Threading.ThreadStart(SaveFinishCall));
                             }
                             else
                             {
@@ -385,7 +385,7 @@ namespace NetSync.OAuth
                 success = false;
                 if (Program.MainForm != null && Program.MainForm.InvokeRequired)
                 {
-                    Program.MainForm.BeginInvoke(new System.Threading.ThreadStart(SaveFinishCall));
+                    Program.MainForm.Invoke(new System.Threading.ThreadStart(SaveFinishCall));
                 }
                 else
                 {
@@ -403,7 +403,7 @@ namespace NetSync.OAuth
                 success = false;
                 if (Program.MainForm != null && Program.MainForm.InvokeRequired)
                 {
-                    Program.MainForm.BeginInvoke(new System.Threading.ThreadStart(SaveFinishCall));
+                    Program.MainForm.Invoke(new System.Threading.ThreadStart(SaveFinishCall));
                 }
                 else
                 {
