@@ -32,8 +32,9 @@ namespace SelraNia.UI
             this.lstUsers.Width = 360;
             this.lstUsers.UserEdit += delegate(Data.User.User u) { this.cmbUsers.SelectedItem = u; };
             this.pnlUsers.Controls.Add(this.lstUsers);
-            Program.Users.UserAdded += delegate { if (InvokeRequired) BeginInvoke(new MethodInvoker(FillUsers)); else FillUsers(); };
-            Program.Users.UserRemoved += delegate { if (InvokeRequired) BeginInvoke(new MethodInvoker(FillUsers)); else FillUsers(); };
+            Data.User.UserAction refill = delegate { if (InvokeRequired) BeginInvoke(new MethodInvoker(FillUsers)); else FillUsers(); };
+            Program.Users.UserAdded += refill;
+            Program.Users.UserRemoved += refill;
 
             FlowLayoutPanel pnlUserTop = new FlowLayoutPanel();
             pnlUserTop.AutoSize = true;
@@ -70,7 +71,6 @@ namespace SelraNia.UI
         {
             using (frmAddUser frm = new frmAddUser())
                 frm.ShowDialog(this);
-            FillUsers();
         }
 
         private void cmbUsers_SelectedIndexChanged(object sender, EventArgs e)
