@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using SelraNia.UI.Panels;
 
@@ -198,6 +199,14 @@ namespace SelraNia.UI.GraphicList
         }
 
         /// <summary>
+        /// Under Mono every thread's windows share one X connection, and a shown scroll bar whose
+        /// thumb moves waits for the X server's answer to the copy of its window. The message loop
+        /// of a wait box on its own thread (RENVEVIADialogWait) would take that answer away, so the
+        /// thumb moves under Mono's X library lock, which keeps that loop out meanwhile.
+        /// </summary>
+        private static readonly FieldInfo xlibLock = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11")?.GetField("XlibLock", BindingFlags.Static | BindingFlags.NonPublic);
+
+        /// <summary>
         /// Fits the scroll bar to the rows and to the rows the painter shows; the first row shown
         /// moves back when rows are gone.
         /// </summary>
@@ -205,12 +214,15 @@ namespace SelraNia.UI.GraphicList
         {
             int shown = (painter != null) ? Math.Max(1, painter.DisplayedItemsCount) : 1;
             int max = Math.Max(0, items.Count - 1);
-            ScrollBar.LargeChange = shown;
-            ScrollBar.SmallChange = 1;
-            ScrollBar.Maximum = max;
             int top = Math.Max(0, items.Count - shown);
-            if (ScrollBar.Value > top)
-                ScrollBar.Value = top;
+            lock (xlibLock?.GetValue(null) ?? this)
+            {
+                ScrollBar.LargeChange = shown;
+                ScrollBar.SmallChange = 1;
+                ScrollBar.Maximum = max;
+                if (ScrollBar.Value > top)
+                    ScrollBar.Value = top;
+            }
             ScrollBar.Enabled = items.Count > shown;
             if (painter != null && painter.ItemOffset > top)
                 painter.ItemOffset = top;

@@ -271,5 +271,38 @@ namespace SelraNia.Tests.UITrackEditor
                 Assert.Equal(lastLat, t.AltitudePoints.OrderBy(p => p.Distance).Last().Latitude, 6);
             }
         }
+
+        /// <summary>
+        /// Under Mono the wait box's thread shares the X connection: an Undo that moves the
+        /// scrolled point list's scroll bar while the box is up must still end.
+        /// </summary>
+        [Fact]
+        public void UndoWithThePointListScrolledDownEnds()
+        {
+            using (Form form = new Form())
+            using (TrackEditorControl ctl = new TrackEditorControl())
+            {
+                ctl.Dock = DockStyle.Fill;
+                form.Size = new System.Drawing.Size(1000, 700);
+                form.Controls.Add(ctl);
+                // The globe's panel goes with the editor that held it: a fresh one, as at the program's start.
+                typeof(GoogleEarth.UI.GooglePlug).GetField("mainInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                form.Show();
+                ctl.EditTrack(Route(400));
+                TrackEditorEditControl edit = ctl.EditorControler;
+                ToolStrip tools = Find<EditorToolFunctions>(edit).Single().Controls.Find("toolRoad", true).OfType<ToolStrip>().Single();
+                tools.Items["toolLap"].PerformClick();
+                Application.DoEvents();
+                SelraNia.UI.GraphicList.GraphicList points = Find<SelraNia.UI.GraphicList.GraphicList>(edit).First(l => l.Items.Count == 800);
+                ScrollBar bar = (ScrollBar)typeof(SelraNia.UI.GraphicList.GraphicList).GetField("ScrollBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(points);
+                bar.Value = bar.Maximum - bar.LargeChange + 1;
+                Application.DoEvents();
+
+                tools.Items["toolUndo"].PerformClick();
+                Assert.Equal(400, edit.Track.AltitudePoints.Count);
+                // The one map of the program outlives the editor that shows it.
+                GoogleEarth.UI.GooglePlug.MainInstance.SetParentControl(null);
+            }
+        }
     }
 }
