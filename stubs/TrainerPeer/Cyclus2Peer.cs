@@ -76,7 +76,8 @@ namespace TrainerPeer
                 switch (name)
                 {
                     case "ctrl":
-                        rider.SetPaused(value == "2");
+                        // 1 runs the trainer; 0 (stopped, as in the handshake) and 2 (paused) hold the rider.
+                        rider.SetPaused(value != "1");
                         break;
                     case "data":
                         streaming = value == "7";
