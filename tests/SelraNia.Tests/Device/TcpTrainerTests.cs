@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using Data.User;
@@ -36,6 +37,19 @@ namespace SelraNia.Tests.Device
             return b;
         }
 
+        /// <summary>
+        /// Has the manager look for its trainer on 127.0.0.1 and waits until the device is connected.
+        /// </summary>
+        static GeneralDevice Connect(DeviceManager manager, List<string> ipFindList)
+        {
+            ipFindList.Add("127.0.0.1");
+            GeneralDevice connected = null;
+            manager.onDeviceConnected += d => connected = d;
+            manager.FindNewDevices();
+            Assert.True(Ui.WaitFor(() => connected != null, 30), "no connect");
+            return connected;
+        }
+
         [Fact]
         public void Cyclus2_connects_reads_values_and_sends_the_load()
         {
@@ -43,14 +57,9 @@ namespace SelraNia.Tests.Device
             using (var peer = new Cyclus2Peer(IPAddress.Loopback, 25000))
             {
                 var manager = new Cyclus2DeviceManager();
-                manager.IPFindList.Add("127.0.0.1");
-                GeneralDevice connected = null;
-                manager.onDeviceConnected += d => connected = d;
-                manager.FindNewDevices();
                 try
                 {
-                    Assert.True(Ui.WaitFor(() => connected != null, 30), "no connect");
-                    var dev = (Cyclus2Device)connected;
+                    var dev = (Cyclus2Device)Connect(manager, manager.IPFindList);
                     Assert.Equal(TalroDorDevice.CONNECTION_STATUS.Connected, dev.DeviceStatus);
                     Assert.Contains(peer.Received, c => c.StartsWith("vers?"));
 
@@ -86,14 +95,9 @@ namespace SelraNia.Tests.Device
             using (var peer = new Cyclus2Peer(IPAddress.Loopback, 25000))
             {
                 var manager = new Cyclus2DeviceManager();
-                manager.IPFindList.Add("127.0.0.1");
-                GeneralDevice connected = null;
-                manager.onDeviceConnected += d => connected = d;
-                manager.FindNewDevices();
                 try
                 {
-                    Assert.True(Ui.WaitFor(() => connected != null, 30), "no connect");
-                    var dev = (Cyclus2Device)connected;
+                    var dev = (Cyclus2Device)Connect(manager, manager.IPFindList);
                     var comm = dev.Communication;
                     dev.User = Rider();
                     dev.BikeProfile = Bike();
@@ -127,14 +131,9 @@ namespace SelraNia.Tests.Device
             {
                 var manager = new DaltaniaDeviceManager();
                 manager.IPFinding = true;
-                manager.IPFindList.Add("127.0.0.1");
-                GeneralDevice connected = null;
-                manager.onDeviceConnected += d => connected = d;
-                manager.FindNewDevices();
                 try
                 {
-                    Assert.True(Ui.WaitFor(() => connected != null, 30), "no connect");
-                    var dev = (DaltaniaDevicePremium)connected;
+                    var dev = (DaltaniaDevicePremium)Connect(manager, manager.IPFindList);
                     Assert.Equal(Device_Type.DALTANIA_ErgoBike_Premium, dev.DeviceType);
 
                     dev.ControlMode = ControlModeType.Wat;
