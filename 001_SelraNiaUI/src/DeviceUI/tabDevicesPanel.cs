@@ -149,7 +149,7 @@ namespace SelraNia.UI.DeviceUI
             dlg.DialogHelpText = Resource.RenameDialogHelp;
             dlg.DialogButtonsFormat = SelraNia.UI.Dialog.RENVEVIADialogButton.OK | SelraNia.UI.Dialog.RENVEVIADialogButton.Cancel;
             dlg.DialogInputText = p.ProfileName;
-            if (dlg.ShowDialog(ParentForm) != DialogResult.OK || String.IsNullOrEmpty(dlg.DialogInputText.Trim()))
+            if (dlg.ShowDialog(ParentForm) != DialogResult.OK || String.IsNullOrWhiteSpace(dlg.DialogInputText))
                 return;
             p.ProfileName = dlg.DialogInputText;
             bChanged = true;
