@@ -212,6 +212,27 @@ namespace SelraNia.Tests.UITraining
             });
         }
 
+        /// <summary>The author typed into the Author box is sent; only that author's workouts are found.</summary>
+        [Fact]
+        public void PublicSearchByAuthorFindsOnlyThatAuthorsWorkouts()
+        {
+            Directory.CreateDirectory(fx.ServerPath("workouts"));
+            string[] authors = { "mara", "mara", "tomas" };
+            for (int i = 0; i < 3; i++)
+                File.WriteAllText(fx.ServerPath("workouts", (21 + i) + ".json"), "{\"id\":" + (21 + i) + ",\"name\":\"Tempo " + i + "\",\"userid\":6,\"username\":\"" + authors[i] + "\",\"lastupdate\":1,\"intervaltypeid\":0,\"segments\":[{\"duration\":600,\"value\":200}]}");
+            WithMainWindow(Rider("ota", 45), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                TextBox author = Field<TextBox>(screen, "txtFilterAuthor");
+                screen.GetType().GetMethod("txtFilter_Enter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { author, null });
+                author.Text = "mara";
+                screen.GetType().GetMethod("txtFilter_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { author, new KeyEventArgs(Keys.Return) });
+                GraphicList found = Field<tabUsersWorkouts>(screen, "tabPublicWorkouts").WorkoutsList.List;
+                Assert.True(Pump(() => found.Items.Count > 0, 20));
+                Assert.Equal(new[] { "Tempo 0", "Tempo 1" }, found.Items.Cast<ProfilesListItem>().Select(i => i.Profile.Name).OrderBy(n => n).ToArray());
+            });
+        }
+
         /// <summary>The user opens a page of the editor by its header.</summary>
         static void Tab(Control editor, string title)
         {

@@ -698,6 +698,8 @@ namespace SelraNia.UI.TrainingUI.Section
             // Placeholder text is italic and must not be sent as a name filter.
             if (!String.IsNullOrEmpty(this.txtFilterName.Text) && this.txtFilterName.Font.Style != FontStyle.Italic)
                 this.opFind.Name = this.txtFilterName.Text;
+            if (!String.IsNullOrEmpty(this.txtFilterAuthor.Text) && this.txtFilterAuthor.Font.Style != FontStyle.Italic)
+                this.opFind.Author = this.txtFilterAuthor.Text;
 
             this.opFind.Video = this.filterVideo.Checked;
             this.opFind.Certified = this.filterCertificated.Checked;            
