@@ -83,12 +83,14 @@ namespace SelraNia.Tests.UITraining
         }
 
         /// <summary>
-        /// Opens the workouts screen from the choice of training, as the user does.
+        /// Opens the workouts screen from the choice of training, as the user does, and waits
+        /// while its sync box is up.
         /// </summary>
         static SectionTrainingProfiles OpenWorkouts(frmMain main)
         {
             Control choice = Field<Control>(main, "pnlTrainingSelect");
             Field<Button>(choice, "btnSectionTraining").PerformClick();
+            Assert.True(Pump(() => !Part<NetSynchronization>("netSync").WorkoutsSynchronization.SynchronizationInProgress, 20));
             return Field<SectionTrainingProfiles>(main, "pnlSectionProfiles");
         }
 
