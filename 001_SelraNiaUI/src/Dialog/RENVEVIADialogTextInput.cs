@@ -21,7 +21,7 @@ namespace SelraNia.UI.Dialog
         }
 
         /// <summary>
-        /// The getter returns the last non-empty text, or null before any was entered. The setter
+        /// The getter returns the box's text, or null before any was entered. The setter
         /// writes the box, and TextChanged copies the text over.
         /// </summary>
         public string DialogInputText
@@ -38,11 +38,6 @@ namespace SelraNia.UI.Dialog
 
         private void txtInput_TextChanged( object sender, EventArgs e )
         {
-            // Empty text is skipped, so clearing the box keeps the previous value.
-            if (string.IsNullOrEmpty(txtInput.Text)) 
-            {
-                return;
-            }
             retInput = txtInput.Text;
         }
 

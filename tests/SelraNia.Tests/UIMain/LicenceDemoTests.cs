@@ -160,6 +160,7 @@ namespace SelraNia.Tests.UIMain
         {
             const string serial = "2010111122223333444";
             string told = null;
+            bool emptied = false;
             WithRefusedLicence(new TracksManager(), new TrackNetManager(), f =>
             {
                 RENVEVIADialog dlg = f as RENVEVIADialog;
@@ -167,7 +168,16 @@ namespace SelraNia.Tests.UIMain
                     return false;
                 if (dlg is RENVEVIADialogTextInput)
                 {
-                    ((RENVEVIADialogTextInput)dlg).DialogInputText = serial;
+                    // First the box is typed in and emptied again, as with Backspace; then the serial.
+                    TextBox box = (TextBox)dlg.Controls.Find("txtInput", true)[0];
+                    if (!emptied)
+                    {
+                        box.Text = "ab";
+                        box.Text = "";
+                        emptied = true;
+                    }
+                    else
+                        ((RENVEVIADialogTextInput)dlg).DialogInputText = serial;
                     dlg.DialogResult = DialogResult.OK;
                 }
                 else
@@ -183,6 +193,11 @@ namespace SelraNia.Tests.UIMain
                 object refused = Get(typeof(NetSynchronization), sync, "certification");
                 Assert.NotNull(refused);
                 Button entry = main.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == Text("menuActivation"));
+                string before = ProgramSettings.Default.SerialNumber;
+                entry.PerformClick();
+                Assert.True(emptied);
+                Assert.Equal(before, ProgramSettings.Default.SerialNumber);
+                Assert.Same(refused, Get(typeof(NetSynchronization), sync, "certification"));
                 entry.PerformClick();
                 Assert.Equal(serial, ProgramSettings.Default.SerialNumber);
                 Assert.Equal(serial, global::Data.PCIdentificator.CurrentID.SerialNumber);
