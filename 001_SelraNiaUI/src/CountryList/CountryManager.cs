@@ -156,11 +156,14 @@ namespace SelraNia.UI.CountryList
                 {
                     System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(List<Data.Track.CountryAPI>));
 
-                    object o = sx.Deserialize(r);
+                    try
+                    {
+                        object o = sx.Deserialize(r);
 
-                    // If the file holds another type, the cast yields null and CountriesAPI
-                    // returns null.
-                    apiCountries = o as List<Data.Track.CountryAPI>;
+                        // If the file cannot be read as this list, the empty list stays in place.
+                        apiCountries = (o as List<Data.Track.CountryAPI>) ?? apiCountries;
+                    }
+                    catch { }
                 }                          
             }            
         }
