@@ -23,8 +23,7 @@ namespace SelraNia.UI.DeviceUI.Calibration
 
         /// <summary>
         /// Starts at Double.MaxValue so that the first RealWat/Speed sample always replaces it. If
-        /// no sample arrives, it stays at MaxValue, but the pass handler only stores it when
-        /// minCntr &gt; 0.
+        /// no sample arrives, it stays at MaxValue.
         /// </summary>
         double minVal = Double.MaxValue;
         double minFunc = 0;
@@ -143,10 +142,10 @@ namespace SelraNia.UI.DeviceUI.Calibration
             if (pnlProgress != null) pnlProgress.ManualFinish();
             if (minCntr > 0)
             {
-                // minFunc is the average of the samples, while the profile gets minVal, the lowest
-                // sample. For example, samples 2.0, 1.5 and 2.5 give minFunc 2.0 and store 1.5.
+                // minFunc is the average of the samples, and the profile gets minFunc. For
+                // example, samples 2.0, 1.5 and 2.5 give minFunc 2.0 and store 2.0.
                 this.minFunc = this.minBuffer / minCntr;
-                if (profile != null) profile.CalibrationFunction = this.minVal;
+                if (profile != null) profile.CalibrationFunction = this.minFunc;
                 Program.Devices.TalroDorManager.Save();
             }
             status = 4;
