@@ -44,6 +44,8 @@ namespace SelraNia.UI.Dialog
             RENVEVIADialogTrackSave Dialog = new RENVEVIADialogTrackSave();
             // TopMost keeps the dialog above other windows while the save runs.
             Dialog.TopMost = true;
+            // Create the window handle before publishing the dialog so Invoke works at once.
+            IntPtr handle = Dialog.Handle;
             retDialog = Dialog;
             Dialog.ShowDialog();
         }
