@@ -90,7 +90,7 @@ namespace SelraNia.UI.Panels
 
                     Region reg = new Region(gp);
                     // Assigning Region clips the control's visible area to the bevelled outline;
-                    // for PanelShapeType.All no case applies and the region is left as it was.
+                    // for PanelShapeType.All the region is cleared to the whole area.
                     Region = reg;
 
                     // Because of DrawLines drawes beyond borders
@@ -99,6 +99,11 @@ namespace SelraNia.UI.Panels
                     pt[4].X = Width - 1;
                     pt[4].Y = Height - 1;
                     pt[5].Y = Height - 1;
+                    break;
+                }
+                case PanelShapeType.All:
+                {
+                    Region = null;
                     break;
                 }
             }
