@@ -54,6 +54,7 @@ namespace SelraNia.UI.Settings.RecordsManager
                 // change.
                 if (store == value) return;
                 store = value;
+                if (!correct) return;
                 SetStatusText();
                 SetErrText();
             }
