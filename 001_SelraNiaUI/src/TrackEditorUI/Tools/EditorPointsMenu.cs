@@ -79,7 +79,7 @@ namespace SelraNia.UI.TrackEditorUI.Tools
 
                 base.Editor = value;
 
-                if (editor != null)
+                if (editor != null && editor.Track != null)
                 {
                     editor.Track.AltitudePoints.PointSelectChange += handlerGpsSelect;
                 }
