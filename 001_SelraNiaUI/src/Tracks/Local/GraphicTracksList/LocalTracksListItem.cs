@@ -532,8 +532,10 @@ namespace SelraNia.UI.Tracks.Local.GraphicTracksList
                 Rectangle prect = new Rectangle(gpsRect.Left - gpsRect.Width * 2 - 6, gpsRect.Top, gpsRect.Width * 2 + (ergoRect.Left - gpsRect.Right), gpsRect.Height * 2 + 6);
                 // The profile is skipped when it would reach into the name; prect.X is then moved
                 // so the text row below has room up to the MAX column.
+                bool profileDrawn = false;
                 if (prect.Left > trect.Right)
                 {
+                    profileDrawn = true;
                     //Vykreslime profil trate
                     Rectangle presize = new Rectangle(prect.X + 1, prect.Y, prect.Width - 1, prect.Height + 1);
                     // The profile bitmap is generated once, at the size of the first draw that
@@ -599,12 +601,15 @@ namespace SelraNia.UI.Tracks.Local.GraphicTracksList
                 {
                     grf.DrawString(tText, fnt, new SolidBrush(Color.White), x, y);
                     x += difsize.Width + 12;
-                    //Vykreslime profil trate
-                    Rectangle presize = new Rectangle(prect.X + 1, prect.Y, prect.Width - 1, prect.Height + 1);
-                    if (btmpProfile == null)
-                        //Kreslim pouze pokud neni kesovany obrazek
-                        btmpProfile = TrackGraphic.GenerateProfile(presize, track);
-                    grf.DrawImageUnscaled(btmpProfile, presize.X, presize.Y);
+                    if (profileDrawn)
+                    {
+                        //Vykreslime profil trate
+                        Rectangle presize = new Rectangle(prect.X + 1, prect.Y, prect.Width - 1, prect.Height + 1);
+                        if (btmpProfile == null)
+                            //Kreslim pouze pokud neni kesovany obrazek
+                            btmpProfile = TrackGraphic.GenerateProfile(presize, track);
+                        grf.DrawImageUnscaled(btmpProfile, presize.X, presize.Y);
+                    }
                 }
 
                 //Lenght LABEL
