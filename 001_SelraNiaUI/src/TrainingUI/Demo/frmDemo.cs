@@ -135,7 +135,7 @@ namespace SelraNia.UI.TrainingUI.Demo
             track = Program.LocalTracks.GetTrackByGID(DEMO_ROUTE_ID);
             TrackNetInfo trinf = Program.InternetTracks.GetTrackByID(DEMO_ROUTE_ID);
             // The online record is checked first because the download dialog below needs it.
-            if (trinf == null)
+            if (trinf == null && track == null)
             {
                 RENVEVIADialogInfo info = new RENVEVIADialogInfo();
                 info.DialogTitle = Resource.TrackNoNetInfoTitle;
