@@ -198,12 +198,15 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect.ANT
         /// Reset device selection
         public void ResetSelection()
         {
-            tmrBLE.Enabled = true;
+            if (prtWat != null)
+                tmrBLE.Enabled = true;
             if (selectedDevices.Count > 0)
             {
                 dev = selectedDevices[0];
                 selectedDevices.Clear();
                 prtWat.ResetSelection();
+                prtCad.ResetSelection();
+                prtHRM.ResetSelection();
                 prtJoule.ResetText();
 
                 prtWat.SelectedProfile = dev.WatProfile;
