@@ -140,17 +140,19 @@ namespace SelraNia.UI.TrainingUI.DeviceSelect
         /// <summary>
         /// Brings the pickers back to the first selected device's profiles and clears the
         /// selection, so selecting starts again from index 0. With nothing selected only the BLE
-        /// timer is restarted.
+        /// timer is restarted, and only once the pickers are built.
         /// </summary>
         public void ResetSelection()
         {
-            tmrBLE.Enabled = true;
+            if (prtRU != null)
+                tmrBLE.Enabled = true;
             if (selectedDevices.Count > 0)
             {
                 dev = selectedDevices[0];
                 selectedDevices.Clear();
                 prtRU.ResetSelection();
                 prtCad.ResetSelection();
+                prtHRM.ResetSelection();
                 prtJoule.ResetText();
                 prtRU.SelectedProfile = dev.RUProfile;
                 prtJoule.SetDevice(null,dev,0);
