@@ -248,13 +248,13 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 
 
         /// <summary>
-        /// Returns true when the training may end now. A manual close always ends it; otherwise
-        /// only a finished race that was not yet confirmed may end, and only once no remote rider
-        /// is still Riding.
+        /// Returns true when the training may end now. A manual close or a confirmed end always
+        /// ends it; otherwise only a finished race that was not yet confirmed may end, and only
+        /// once no remote rider is still Riding.
         /// </summary>
         protected override bool TrainingEndConfirmtaion()
         {
-            if (((ITrainingBodyContent)pnlTraining).TrainingClosedManual)
+            if ((((ITrainingBodyContent)pnlTraining).TrainingClosedManual) || (endConfirmed))
             {
                 return true;
             }
