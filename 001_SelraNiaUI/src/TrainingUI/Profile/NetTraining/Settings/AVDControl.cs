@@ -62,8 +62,12 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.Settings
                 // The boundary is truncated to a whole pixel.
                 float l = (int)((Width * (at / 100f)));
 
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(100,Color.Red)), new RectangleF(0f, 0f, l, Height));
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(100,Color.Green)), new RectangleF(l+1f, 0f, Width - l + 1f, Height));
+                using (SolidBrush redBrush = new SolidBrush(Color.FromArgb(100,Color.Red)))
+                using (SolidBrush greenBrush = new SolidBrush(Color.FromArgb(100,Color.Green)))
+                {
+                    e.Graphics.FillRectangle(redBrush, new RectangleF(0f, 0f, l, Height));
+                    e.Graphics.FillRectangle(greenBrush, new RectangleF(l+1f, 0f, Width - l + 1f, Height));
+                }
             }
         }
     }
