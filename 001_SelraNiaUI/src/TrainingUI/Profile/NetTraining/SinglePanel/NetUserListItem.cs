@@ -310,10 +310,13 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
                 subDist.SortValue = r.RaceNumber;
             }
 
-            // The stream is created from the image data and closed at once, so img stays null
-            // after a refresh and no photo is drawn.
+            // The photo is decoded from the image data and copied, so the stream can be closed
+            // at once.
             if(rider.ImageData != null) {
                 MemoryStream ms = new MemoryStream(rider.ImageData);
+                using (Image decoded = Image.FromStream(ms)) {
+                    img = new Bitmap(decoded);
+                }
                 ms.Close();
                 ms.Dispose();
             }
