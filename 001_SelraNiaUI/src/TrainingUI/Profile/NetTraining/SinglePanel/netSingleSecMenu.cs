@@ -276,7 +276,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining.SinglePanel
                         btnSplit.ForeColor = Color.White;
                     else
                         btnSplit.ForeColor = Color.Gray;
-                    btnValues.ForeColor = Color.Gold;
+                    btnValues.ForeColor = Color.White;
 
                     if (this.videoEnabled)
                         btnVideo.ForeColor = Color.White;
