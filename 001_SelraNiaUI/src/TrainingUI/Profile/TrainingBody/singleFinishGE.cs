@@ -54,6 +54,8 @@ namespace SelraNia.UI.TrainingUI.Profile.TrainingBody
         {
             // Unsubscribes before raising OnFinish so a press during or after finishing cannot end
             // twice; nulling device also makes Dispose skip unsubscribing.
+            if (this.device == null)
+                return;
             this.device.ButtonClick -= handlerButton;
             this.device = null;
             if (OnFinish != null)
