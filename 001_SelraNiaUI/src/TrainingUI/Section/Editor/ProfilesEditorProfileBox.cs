@@ -61,9 +61,12 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 				// 1800.
 				scale = 30;
 
-				prof.Sections.onSectionAdded += handlerAction;
-				prof.Sections.onSectionChanged += handlerAction;
-				prof.Sections.onSectionRemoved += handlerAction;
+				if (prof != null)
+				{
+					prof.Sections.onSectionAdded += handlerAction;
+					prof.Sections.onSectionChanged += handlerAction;
+					prof.Sections.onSectionRemoved += handlerAction;
+				}
 
 				// Builds the section rectangles at once; mouse and paint code index them for every
 				// section.
@@ -1085,7 +1088,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 
 				// The real power line is read only when the first device reports real watts.
-				if (training.Devices[0].SupportRealWat)
+				if (training != null && training.Devices[0].SupportRealWat)
 
 				{
 
