@@ -379,7 +379,7 @@ namespace SelraNia.UI.TrainingUI.Section
                     // into this method, the author check then passes, and it goes straight to the
                     // editor instead of copying again.
                     this.btnProfCopy_Click(null, null); //make a copy
-                    if (this.selectedProfile == null) return;
+                    return;
                 }
 
                 // Public profiles that are still not in the user's list are never opened in the
