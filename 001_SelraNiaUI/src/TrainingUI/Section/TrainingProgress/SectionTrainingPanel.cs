@@ -230,8 +230,14 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             }
             else
             {
-                // The calibration panel is kept while this page lives, so going back and forward
-                // reuses the same instance and its handlers are added once.
+                // The calibration panel is built for the device selected now; one left from an
+                // earlier pass is removed and disposed first, so its handlers are added once.
+                if (pnlCalib != null)
+                {
+                    Controls.Remove(pnlCalib);
+                    pnlCalib.Dispose();
+                    pnlCalib = null;
+                }
                 if (pnlCalib == null)
                 {
                     // Only reached when needCalibration is true, which only a TalroDor device can
