@@ -295,8 +295,8 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
                 CheckMainVideoMode();
             }
             
-            // List positions are 1-based, while mediaIndex is 0-based.
-            mediaIndex = mi.Position - 1;
+            // mediaIndex is the item's current 0-based position in the profile's media list.
+            mediaIndex = training.Profile.Media.IndexOf(mi.MediaInfo);
 
             // The chosen item starts at once instead of waiting for the next timer tick.
             tmrMediaCheck_Tick(null, null);
@@ -980,7 +980,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             }
             else
             {
-                box.OffSet = 0;
+                box.OffSet = boxSlope.OffSet = 0;
             }
         }
 
