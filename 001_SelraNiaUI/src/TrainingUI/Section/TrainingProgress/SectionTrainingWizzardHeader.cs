@@ -22,12 +22,12 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
         {
             get
             {
-                return btnCalibrate.Visible;
+                return btnCalibrate.StepVisible;
             }
             set
             {
                 // An unchanged value leaves the step positions untouched.
-                if (value == btnCalibrate.Visible)
+                if (value == btnCalibrate.StepVisible)
                     return;
 
                 btnCalibrate.Visible = value;
