@@ -33,6 +33,7 @@ namespace SelraNia.UI.User.Add
 			}
 
 			tab.Panels.Add(tabManual);
+			tab.Panels.Add(tabFind);
 			tab.ActivatePanel(tabManual);
 
 			tabFind.OnResultGet += new EventHandler(tabFind_OnResultGet);
