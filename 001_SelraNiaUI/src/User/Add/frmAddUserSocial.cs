@@ -94,9 +94,9 @@ namespace SelraNia.UI.User.Add
 			// Only one finish operation is ever created per form.
 			if (opFinish != null)
 				return;
-			// Acts only while the host of the browser's current address contains this text. Other
+			// Acts only while the host of the navigation target's address contains this text. Other
 			// pages load normally.
-			if (!web.Url.Host.ToLower().Contains("evrinia"))
+			if (e.Url == null || !e.Url.Host.ToLower().Contains("evrinia"))
 				return;
 
 			switch (opInit.OpSocialType)
@@ -104,18 +104,17 @@ namespace SelraNia.UI.User.Add
 				#region Facebook
 				case OAuthOpUserSocialInitLogin.SocialType.facebook:
 					{
-						if (!web.Url.Query.Contains("code="))
+						if (!e.Url.Query.Contains("code="))
 							break;
 
-						string sLine = web.Url.Query;
+						string sLine = e.Url.Query;
 						int i = sLine.IndexOf("code=");
 						sLine = sLine.Substring(i + "code=".Length);
-						// The code is taken only when another parameter follows it, so
+						// The code runs up to the next parameter or the end of the query, so
 						// "?code=abc&state=1" yields "abc".
-						if (!sLine.Contains("&"))
-							break;
 						i = sLine.IndexOf("&");
-						sLine = sLine.Substring(0, i);
+						if (i >= 0)
+							sLine = sLine.Substring(0, i);
 
 						web.Visible = false;
 						lbWait.Visible = true;
@@ -140,10 +139,10 @@ namespace SelraNia.UI.User.Add
 				#region Twitter
 				case OAuthOpUserSocialInitLogin.SocialType.twitter:
 					{
-						if (!web.Url.Query.Contains("token="))
+						if (!e.Url.Query.Contains("token="))
 							break;
 
-						string sLine = web.Url.Query;
+						string sLine = e.Url.Query;
 						// "token=" also matches inside "oauth_token=". For
 						// "?oauth_token=T&oauth_verifier=V" this gives token T and verifier V.
 						int i = sLine.IndexOf("token=");
@@ -155,7 +154,7 @@ namespace SelraNia.UI.User.Add
 							{
 								sLine = sLine.Substring(0, i);
 							}
-							string verifier = web.Url.Query;
+							string verifier = e.Url.Query;
 							if (!verifier.Contains("verifier="))
 								return;
 
