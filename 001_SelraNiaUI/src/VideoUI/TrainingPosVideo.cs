@@ -85,6 +85,12 @@ namespace SelraNia.UI.VideoUI
                 pos.onChange -= changeHandler;
                 pos = null;
             }
+
+            if (training != null)
+            {
+                training.onPause -= new Training.Training.TrainingAction(training_onPause);
+                training.onResume -= new Training.Training.TrainingAction(training_onResume);
+            }
         }
 
         /// <summary>
@@ -115,8 +121,7 @@ namespace SelraNia.UI.VideoUI
 
         protected void InitializeLocal()
         {
-            // These subscriptions are not removed in Dispose, so the training keeps a reference to
-            // this control.
+            // These subscriptions are removed again in Dispose.
             training.onPause += new Training.Training.TrainingAction(training_onPause);
             training.onResume += new Training.Training.TrainingAction(training_onResume);
             changeHandler = new ProfileTrainingPosition.ProfileTrainingPositionAction(position_Change);
