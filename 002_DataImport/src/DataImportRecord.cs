@@ -889,10 +889,10 @@ namespace DataImport
                         this.Samples.Insert(nPos++, rNewRec);
                     }
 
-                    // The inner loop has already moved nPos past the inserted samples. nPos - 1 is
-                    // the last inserted index, so rRecTemp's time is one second after the last
+                    // The inner loop has already moved nPos past the inserted samples. nPos is
+                    // rRecTemp's new index, so rRecTemp's time is one second after the last
                     // inserted sample.
-                    dtTime = rStartSample.Time.AddSeconds(nPos - 1);
+                    dtTime = rStartSample.Time.AddSeconds(nPos);
                 }
                 else
                 {// already counted time is ok
