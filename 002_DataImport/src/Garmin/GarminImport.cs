@@ -130,7 +130,7 @@ namespace DataImport.Garmin
 			int tmp1 = (int)(dTotalTimeSeconds % 3600.0) / 60;
 			int tmp2 = (int)(dTotalTimeSeconds % 3600.0) % 60;
 			
-			return new DateTime(0, 0, 0, tmp, tmp1, tmp2);
+			return new DateTime(1, 1, 1).AddHours(tmp).AddMinutes(tmp1).AddSeconds(tmp2);
 		}
 
 		public double DistanceMeters
@@ -348,7 +348,7 @@ namespace DataImport.Garmin
 			int tmp1 = (int)(dTotalTimeSeconds % 3600.0) / 60;
 			int tmp2 = (int)(dTotalTimeSeconds % 3600.0) % 60;
 
-			return new DateTime(0, 0, 0, tmp, tmp1, tmp2);
+			return new DateTime(1, 1, 1).AddHours(tmp).AddMinutes(tmp1).AddSeconds(tmp2);
 		}
 
 		public double DistanceMeters
