@@ -545,11 +545,10 @@ namespace DataImport.Garmin {
                                                 }
                                             }
                                             if (apptp.Name.ToUpper() == "EXTENSIONS" && apptp.NodeType == XmlNodeType.Element) {
-                                                // Course extensions are searched one level deeper
-                                                // than activity extensions: the points are looked
-                                                // for in the grandchildren of Extensions, not the
-                                                // children.
-                                                foreach (XmlNode appparent in apptp.ChildNodes) {
+                                                // Course extensions are searched at the same level
+                                                // as activity extensions: the points are looked
+                                                // for in the children of Extensions.
+                                                foreach (XmlNode appparent in new XmlNode[] { apptp }) {
                                                     foreach (XmlNode appchild in appparent.ChildNodes) {
                                                         if (appchild.Name.ToUpper() == "ACTIVITYTRACKPOINTEXTENSION" || appchild.Name.ToUpper() == "NS3:TPX" || appchild.Name.ToUpper() == "TPX") {
                                                             if (appchild.NodeType == XmlNodeType.Element) {
