@@ -141,7 +141,7 @@ namespace DataImport.Gpx
                                                             // base. Each later point stores its offset from it
                                                             // as a DateTime counted from year 1, e.g. base
                                                             // 10:00:00 and point 10:05:30 give 00:05:30.
-                                                            if (track.Samples.Count == 0)
+                                                            if (dtFirst.Year == 1)
                                                                 dtFirst = dt;
 
                                                             try
@@ -237,7 +237,7 @@ namespace DataImport.Gpx
                                                     // For routes, StartTime is set by the first timed
                                                     // point only when neither metadata nor an earlier
                                                     // point set it.
-                                                    if (track.StartTime.Year == 1 && track.Samples.Count == 0)
+                                                    if (track.StartTime.Year == 1)
                                                     {
                                                         track.StartTime = dt;
                                                         dtFirst = dt;
