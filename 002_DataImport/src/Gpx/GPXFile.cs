@@ -238,14 +238,15 @@ namespace DataImport.Gpx
 
                     stringReader = null;
                     // Seeking the base stream does not clear the StreamReader's buffer, so
-                    // ReadLine may continue from buffered data instead of the start.
+                    // the buffered data is discarded before reading from the start again.
                     myFile.BaseStream.Seek(0, SeekOrigin.Begin);
+                    myFile.DiscardBufferedData();
 
                     string sXmlContent = myFile.ReadLine();
                     int nLenght = sXmlContent.IndexOf("?>");
 
                     if (nLenght < 0)
-                        nLenght = -4;
+                        nLenght = -2;
 
                     MemoryStream ms = new MemoryStream();
                     StreamWriter writer = new StreamWriter(ms);
@@ -254,11 +255,11 @@ namespace DataImport.Gpx
                     writer.WriteLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
                     writer.Flush();
 
-                    // Skips past "?>" plus the two bytes of the line break and prepends a fresh
-                    // UTF-8 declaration. When no "?>" exists, -4 + 4 gives offset 0, so the whole
-                    // content is kept.
-                    myFile.BaseStream.Seek(nLenght + 4, SeekOrigin.Begin);
-                    writer.Write(myFile.ReadToEnd());
+                    // Skips past "?>" and prepends a fresh UTF-8 declaration. When no "?>"
+                    // exists, -2 + 2 gives offset 0, so the whole content is kept.
+                    myFile.BaseStream.Seek(0, SeekOrigin.Begin);
+                    myFile.DiscardBufferedData();
+                    writer.Write(myFile.ReadToEnd().Substring(nLenght + 2));
                     writer.Flush();
                     ms.Seek(0, SeekOrigin.Begin);
 
@@ -275,6 +276,7 @@ namespace DataImport.Gpx
 
                         stringReader = null;
                         myFile.BaseStream.Seek(0, SeekOrigin.Begin);
+                        myFile.DiscardBufferedData();
 
                         sXmlContent = myFile.ReadLine();
                         nLenght = sXmlContent.IndexOf("?>");
@@ -291,8 +293,9 @@ namespace DataImport.Gpx
                         writer.WriteLine("<?xml version=\"1.0\" encoding=\"ASCII\"?>");
                         writer.Flush();
 
-                        myFile.BaseStream.Seek(nLenght + 2, SeekOrigin.Begin);
-                        writer.Write(myFile.ReadToEnd());
+                        myFile.BaseStream.Seek(0, SeekOrigin.Begin);
+                        myFile.DiscardBufferedData();
+                        writer.Write(myFile.ReadToEnd().Substring(nLenght + 2));
                         writer.Flush();
                         ms.Seek(0, SeekOrigin.Begin);
 
@@ -338,6 +341,11 @@ namespace DataImport.Gpx
             {
 
                 return false;
+            }
+            finally
+            {
+                if (myFile != null)
+                    myFile.Close();
             }
 
         }
