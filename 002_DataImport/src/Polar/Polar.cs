@@ -477,7 +477,8 @@ namespace DataImport.Polar
                 {
                     // count is the column cursor. HR is always column 0, and the optional columns
                     // follow only for flags that are set, in the order speed, cadence, altitude,
-                    // power, balance, pedal index. With only speed and altitude set, the columns
+                    // power, balance, pedal index; balance and pedal index share one column when
+                    // both are set. With only speed and altitude set, the columns
                     // are HR 0, speed 1, altitude 2.
                     int count = 1;
                     sSplitParts = sSplits.Split(delimiter);
@@ -517,7 +518,7 @@ namespace DataImport.Polar
                         // Only the low byte is kept as the balance; a cell of 7730 (0x1E32) gives
                         // 50.
                         Sample.PowerBalance = Int32.Parse(sSplitParts[count]) & 0xFF;
-                        count++;
+                        if (!bPedalIndex) { count++; }
                     }
                     if (bPedalIndex)
                     {
