@@ -75,7 +75,8 @@ namespace Device.AirStreem
             }
 
             int end = start + 1;
-            dataByte = inDataBytes[end];
+            if (end < inDataBytes.Length)
+                dataByte = inDataBytes[end];
 
 
             while (end < inDataBytes.Length)
@@ -107,12 +108,17 @@ namespace Device.AirStreem
             }
 
             // When no closing 0x17 is found, end reaches the buffer length, data stays empty and
-            // endData stays null.
+            // the bytes from the start byte on are kept in endData.
             if (end < inDataBytes.Length - 1)
             {
                 endData = new byte[inDataBytes.Length - end - 1];
                 for (int c = end + 1; c < inDataBytes.Length; c++)
                     endData[c - end - 1] = inDataBytes[c];
+            }
+            else if (end >= inDataBytes.Length)
+            {
+                endData = new byte[inDataBytes.Length - start];
+                Array.Copy(inDataBytes, start, endData, 0, endData.Length);
             }
 
             inDataBytes = data.ToArray();
