@@ -164,9 +164,8 @@ namespace Device.BLE
                                 if (ret != 0) { return; }
                             }
 
-                            // A characteristic with no descriptors is stored with null. Indexing
-                            // it in the notify thread then throws, and that exception is caught
-                            // there.
+                            // A characteristic with no descriptors is stored with null. The
+                            // notify thread skips such entries.
                             desctiptorsByChar.Add(ch.AttributeHandle, desck);
                         }
                     }
@@ -189,6 +188,7 @@ namespace Device.BLE
                 {
                     API.BTH_LE_GATT_CHARACTERISTIC c = cr;
                     if (!desctiptorsByChar.ContainsKey(c.AttributeHandle)) continue;
+                    if (desctiptorsByChar[c.AttributeHandle] == null || desctiptorsByChar[c.AttributeHandle].Length == 0) continue;
                     if ((c.CharacteristicUuid.LongUuid.CompareTo(API.GUID_CHAR_KICKER) == 0) || //we dont need set notify fo kicker
                         (c.CharacteristicUuid.LongUuid.CompareTo(API.GUID_CHAR_POWERBEAM) == 0)) continue;
                     // Only the first descriptor is written, on the assumption that it is the
