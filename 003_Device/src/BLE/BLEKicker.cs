@@ -232,8 +232,8 @@ namespace Device.BLE
 			lastErgSet = DateTime.Now;
 			// Grade is clamped to -1..1 and shifted to 0..2, then scaled so the full range spans
 			// 0..65535. For example, a grade of 0 becomes 1 * 65536 / 2 = 32768, -1 becomes 0, and
-			// +1 would give 65536, which wraps to 0 in the ushort cast.
-			ushort usGrade = (ushort)( fGrade * 65536 / 2 );
+			// +1 gives 65536, which is held at 65535 before the ushort cast.
+			ushort usGrade = (ushort)Math.Min( fGrade * 65536 / 2, 65535f );
 
 			API.BTH_LE_GATT_CHARACTERISTIC_VALUE3 ch;
 			ch = new API.BTH_LE_GATT_CHARACTERISTIC_VALUE3();
