@@ -23,6 +23,10 @@ namespace Device.BLE
         DateTime lastWritePropSet = DateTime.MinValue;
         double gearRatioToSet = -1;
         double curGearRation = -1;
+        IntPtr eventHandle = IntPtr.Zero;
+
+        [DllImport("BluetoothApis.dll")]
+        private static extern UInt32 BluetoothGATTUnregisterEvent(IntPtr EventHandle, UInt32 Flags);
 
         bool calibrating = false;
         bool calibratingInitied = false;
@@ -195,7 +199,11 @@ namespace Device.BLE
             cnt.Characteristic = chSet;
 
 
-            IntPtr eventHandle = IntPtr.Zero;
+            if (eventHandle != IntPtr.Zero)
+            {
+                BluetoothGATTUnregisterEvent(eventHandle, 0);
+                eventHandle = IntPtr.Zero;
+            }
             UInt32 reg = API.BluetoothGATTRegisterEvent(tst, 0, ref cnt, cDelegate, 0, out eventHandle, 0);
 
 
@@ -292,9 +300,8 @@ namespace Device.BLE
                 CallGetGear();
                 return;
             }
-            // With no target set, gearRatioToSet stays -1, which differs from any known ratio, so
-            // a set is attempted with that value.
-            if (Math.Abs(curGearRation - gearRatioToSet) > 0.1)
+            // With no target set, gearRatioToSet stays -1 and no set is attempted.
+            if (gearRatioToSet >= 0 && Math.Abs(curGearRation - gearRatioToSet) > 0.1)
                 CallSetGear();
         }
 
