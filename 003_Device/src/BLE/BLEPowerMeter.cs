@@ -203,9 +203,9 @@ namespace Device.BLE
                         if (revCount >= lastRevWheel && revTime > lastTimeWheel)
                         {
                             lastRecieveSpeed = DateTime.Now;
-                            // Event time counts in 1/1024 s: 10 revolutions over 2048 ticks gives
+                            // Event time counts in 1/2048 s: 10 revolutions over 4096 ticks gives
                             // 5 rev/s.
-                            speed = ((double)(revCount - lastRevWheel)) / (((double)(revTime - lastTimeWheel)) / 1024);
+                            speed = ((double)(revCount - lastRevWheel)) / (((double)(revTime - lastTimeWheel)) / 2048);
                         }
                     }
                     lastTimeWheel = revTime;
