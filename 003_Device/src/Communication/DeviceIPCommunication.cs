@@ -338,7 +338,17 @@ namespace Device.Communication
                 // ConnectFinished clears it on the next connect.
                 if (errSendCounter >= 3)
                 {
-                    CloseConnection();
+                    // SendData runs under the queue lock; release it while the disconnect event
+                    // is raised on the UI thread.
+                    Monitor.Exit(dataToSend);
+                    try
+                    {
+                        CloseConnection();
+                    }
+                    finally
+                    {
+                        Monitor.Enter(dataToSend);
+                    }
                 }
             }
         }
