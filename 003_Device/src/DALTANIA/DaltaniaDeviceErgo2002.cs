@@ -308,11 +308,12 @@ namespace Device.DALTANIA
             {
                 return bike;
             }
-            // For bikes the profile starts at gear index 2, and the bike's weight is added onto
-            // the current weight. Setting the profile again adds it once more. Resetting gang to
-            // -1 makes the loop send the gear again.
+            // For bikes the profile starts at gear index 2, and the bike's weight replaces the
+            // previous bike's weight in the current weight. Resetting gang to -1 makes the loop
+            // send the gear again.
             set
             {
+                Data.User.BikeProfile oldBike = bike;
                 bike = value;
                 if (type == DeviceSportType.walking)
                 {
@@ -321,7 +322,7 @@ namespace Device.DALTANIA
                 else
                 {
                     bike.ActualGerIndex = 2;
-                    weight = (int)(weight + bike.Weight);
+                    weight = (int)(weight - (oldBike != null ? oldBike.Weight : 0) + bike.Weight);
                 }
                 gang = -1;
             }
@@ -748,7 +749,7 @@ namespace Device.DALTANIA
             byte[] read = null;
 
             // A serial link gives raw bytes. Other links give a string that is turned back into
-            // ASCII bytes.
+            // bytes, one per character.
             DeviceComCommunication d = c as DeviceComCommunication;
 
             if (d != null)
@@ -758,7 +759,7 @@ namespace Device.DALTANIA
             }
             else
             {
-                read = System.Text.Encoding.ASCII.GetBytes(comm.ReadIncommingData());
+                read = System.Text.Encoding.GetEncoding(28591).GetBytes(comm.ReadIncommingData());
             }
             
             switch (status)

@@ -212,18 +212,19 @@ namespace Device.DALTANIA
         public override DeviceSportType DeviceSport { get { return type; } }
 
         /// <summary>
-        /// Setting a profile resets it to gear 1 and adds the bike weight on top of the current
-        /// rider weight. On walking machines it also forces gear 9 and queues a gear packet. A null
-        /// value throws at the first dereference.
+        /// Setting a profile resets it to gear 1 and puts the bike weight in place of the previous
+        /// bike's on top of the rider weight. On walking machines it also forces gear 9 and queues
+        /// a gear packet. A null value throws at the first dereference.
         /// </summary>
         public Data.User.BikeProfile BikeProfile
         {
             get { return bike; }
             set
             {
+                Data.User.BikeProfile oldBike = bike;
                 bike = value;
                 bike.ActualGerIndex = 1;
-                weight = (int)(weight + bike.Weight);
+                weight = (int)(weight - (oldBike != null ? oldBike.Weight : 0) + bike.Weight);
                 if (type == DeviceSportType.walking)
                 {
                     walkGear = 9;
