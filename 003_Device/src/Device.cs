@@ -566,7 +566,7 @@ namespace Device
 				{
 					// In power mode, changing a limit moves the target to the middle of the range,
 					// for example limits 100 and 300 give 200.
-					int c = watMin + ((watMax - watMin) / 2);
+					int c = MidWattage();
 					if (c != wat)
 						ChangeWattage(c);
 				}
@@ -662,11 +662,20 @@ namespace Device
 				base.WatLowLimit = value;
 				if (mode == ControlModeType.Wat)
 				{
-					int v = watMin + ((watMax - watMin) / 2);
+					int v = MidWattage();
 					if (v != wat)
 						ChangeWattage(v);
 				}
 			}
+		}
+
+		private int MidWattage()
+		{
+			if (watMin == int.MinValue)
+				return watMax;
+			if (watMax == int.MaxValue)
+				return watMin;
+			return watMin + ((watMax - watMin) / 2);
 		}
 
 		private DateTime lastSet = DateTime.MinValue;
@@ -792,8 +801,8 @@ namespace Device
 						while (GearIndex > 0 && power > gr.MaxGearWattage)
 						{
 							GearDown();
-							power = TalroDorPowerMath.GetWattFromSpeed(speed_ms, weight, slope);
 							speed_ms = GearRatio * (cad / 60.0) * wheelSize;
+							power = TalroDorPowerMath.GetWattFromSpeed(speed_ms, weight, slope);
 						}
 
 						// Smoothed power moves toward the computed power by a bounded step per

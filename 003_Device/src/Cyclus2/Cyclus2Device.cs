@@ -904,6 +904,12 @@ namespace Device.Cyclus2
                                                     // 250 give 200 W. Integer division drops a half
                                                     // watt.
                                                     int nw = Math.Min(watMin, watMax) + (Math.Max(watMax, watMin) - Math.Min(watMax, watMin)) / 2;
+                                                    // With only one limit set, the other still at
+                                                    // its int default, that limit is the target.
+                                                    if (watMin == int.MinValue && watMax != int.MaxValue)
+                                                        nw = watMax;
+                                                    else if (watMax == int.MaxValue && watMin != int.MinValue)
+                                                        nw = watMin;
                                                     SendData(String.Format(System.Globalization.CultureInfo.InvariantCulture,"load=5,{0:0} ", nw));
                                                     // The step is set back to 3, so the power load is
                                                     // resent on every acknowledged cycle.
