@@ -187,8 +187,8 @@ namespace Device.ELNERIO
         {
             get
             {
-                // On walking machines the gear count is taken from the base GearIndex.
-                if (type == DeviceSportType.walking) return base.GearIndex;
+                // On walking machines the gear count is the number of walking gears.
+                if (type == DeviceSportType.walking) return WALK_GEARS_COUNT;
                 if (bike != null) return bike.Gears.Count;
                 return 1;
             }
@@ -254,7 +254,7 @@ namespace Device.ELNERIO
                     walkGear = value;
                     return;
                 }
-                if (gearIndex == value) return;
+                if (GearIndex == value) return;
                 gearIndex = value;
                 if (bike != null) bike.ActualGerIndex = gearIndex;
             }
@@ -816,7 +816,7 @@ namespace Device.ELNERIO
                     {
                         try
                         { OpenCom(); }
-                        catch { state = ElnerioConnectionStatus.Disconnected; }
+                        catch { ClosePort(); state = ElnerioConnectionStatus.Disconnected; }
                     }
                     System.Threading.Thread.Sleep(100);
                 }

@@ -331,7 +331,7 @@ namespace Device.ErgoLine
             }
             set
             {
-                if (gearIndex == value)
+                if (GearIndex == value)
                     return;
                 gearIndex = value;
                 if (bike != null)

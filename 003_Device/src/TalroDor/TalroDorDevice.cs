@@ -3324,7 +3324,7 @@ namespace Device.TalroDor
             }
             set
             {
-                if (gearIndex == value) return;
+                if (GearIndex == value) return;
                 gearIndex = value;
                 if (bike != null)
                     bike.ActualGerIndex = gearIndex;
