@@ -500,7 +500,7 @@ namespace Device.Elite
                         uint deltaSpeedCounter = (uint)((data[startIndex + 5] * 256) + data[startIndex + 6]);
                         uint deltaCadanceCounter = (uint)((data[startIndex + 7] * 256) + data[startIndex + 8]);
 
-                        if (deltaTimeStamp == 65535 || deltaSpeedCounter == 0)
+                        if (deltaTimeStamp == 65535 || deltaTimeStamp == 0 || deltaSpeedCounter == 0)
                         {
                             deltaTimeStamp = 0;
                             this.speed = 0.0f;
