@@ -155,9 +155,13 @@ namespace Device.ErgoLine
             if (buffer.Length == 0)
                 return;
             string b = buffer.ToString();
-            // Clears the buffer before parsing, so each piece of text is parsed only once.
-            buffer.Remove(0, b.Length);
-            string[] msg = b.Split('\r');
+            int end = b.LastIndexOf('\r');
+            if (end < 0)
+                return;
+            // Removes the complete lines from the buffer before parsing, so each piece of text is
+            // parsed only once. An unterminated tail stays in the buffer for the next tick.
+            buffer.Remove(0, end + 1);
+            string[] msg = b.Substring(0, end).Split('\r');
 
             foreach (string ms in msg)
             {
