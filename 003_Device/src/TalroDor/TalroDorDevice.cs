@@ -1081,6 +1081,18 @@ namespace Device.TalroDor
             }
             catch
             {
+                device.deviceResponse -= handlerDevice;
+                channelRU.channelResponse -= handlerRU;
+                channelCad.channelResponse -= handlerCad;
+                channelHUB.channelResponse -= handlerHUB;
+                channelHrm.channelResponse -= handlerHRM;
+                if (channelJoule != null)
+                    channelJoule.channelResponse -= handlerJoule;
+                try
+                {
+                    ANT_Device.shutdownDeviceInstance(ref device);
+                }
+                catch { }
                 device = null;
                 return false;
             }
@@ -3351,11 +3363,11 @@ namespace Device.TalroDor
             }
             else
                 gearIndex++;
-            // bike is dereferenced here as well, so a BLE PowerBeam needs a BikeProfile when
-            // shifting.
+            // Without a BikeProfile, the shift is sent without updating the gear ratio.
             if (bleTrainer  && BleManager.PowerBeamDevice != null)
             {
-                BleManager.PowerBeamDevice.GearRatio = bike.ActualGear.Ratio;
+                if (bike != null)
+                    BleManager.PowerBeamDevice.GearRatio = bike.ActualGear.Ratio;
                 BleManager.PowerBeamDevice.Gear();
             }
         }
@@ -3378,7 +3390,8 @@ namespace Device.TalroDor
                 gearIndex--;
             if (bleTrainer && BleManager.PowerBeamDevice != null)
             {
-                BleManager.PowerBeamDevice.GearRatio = bike.ActualGear.Ratio;
+                if (bike != null)
+                    BleManager.PowerBeamDevice.GearRatio = bike.ActualGear.Ratio;
                 BleManager.PowerBeamDevice.Gear();
             }
         }
@@ -3535,7 +3548,7 @@ namespace Device.TalroDor
                                     ss[5] = (byte)0;
                                     ss[6] = (byte)0;
                                 }
-                                if (slope < 0.0f)
+                                if (calcSlope < 0.0f)
                                     ss[7] = 8;
                                 else
                                     ss[7] = 0;
@@ -3548,7 +3561,7 @@ namespace Device.TalroDor
                                 // If it is below CalibrationFunction × speed, it is forced to 0.
                                 DYN_WAT = (int)TalroDorPowerMath.GetWattFromSpeed(speedRU, this.weight, calcSlope);
 
-                                double combination = this.RUProfile.CalibrationFunction * speedRU;
+                                double combination = this.RUProfile != null ? this.RUProfile.CalibrationFunction * speedRU : 0.0;
                                 if (combination > DYN_WAT)
                                     DYN_WAT = 0;
                                 if (DYN_WAT < 0)
