@@ -53,9 +53,9 @@ namespace GoogleEarth.GEObjects.Editor
 				{
 				track = t;
 				StringWriter sw = new StringWriter();
-				// The track name goes into the KML text unescaped, and the colour is KML aabbggrr,
+				// The track name goes into the KML text XML-escaped, and the colour is KML aabbggrr,
 				// so 66FF0000 is a translucent blue line.
-				sw.Write("<Placemark><name>" + t.Name + "</name><Style><LineStyle><color>66FF0000</color><width>10</width><outline>1</outline></LineStyle><BalloonStyle><textColor>ff000000</textColor><displayMode>hide</displayMode></BalloonStyle></Style><LineString><extrude>0</extrude><tessellate>1</tessellate><altitudeMode>clampToGround</altitudeMode><coordinates>");
+				sw.Write("<Placemark><name>" + System.Security.SecurityElement.Escape(t.Name) + "</name><Style><LineStyle><color>66FF0000</color><width>10</width><outline>1</outline></LineStyle><BalloonStyle><textColor>ff000000</textColor><displayMode>hide</displayMode></BalloonStyle></Style><LineString><extrude>0</extrude><tessellate>1</tessellate><altitudeMode>clampToGround</altitudeMode><coordinates>");
 				foreach (AltitudePoint tp in track.AltitudePoints)
 					{
 					// ToString uses the current culture, so a decimal comma is turned into a point
