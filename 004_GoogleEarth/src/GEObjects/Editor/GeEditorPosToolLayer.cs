@@ -284,6 +284,7 @@ namespace GoogleEarth.GEObjects.Editor
 				KmlPlacemarkCoClass pm = (KmlPlacemarkCoClass)plugin.Plugin.parseKml(str);
 				GeEditorPosToolPoint pmObj = new GeEditorPosToolPoint(plugin, pm, ap, unit, menuStrip, "npedt" + pntNew.ToString());
 				pmObj.OnPointSelectChange += new Data.Track.AltitudePointAction(pGE_OnPointSelectChange);
+				pmObj.mouseDown += (handlerPointDown);
 				pointMap.Add(ap, pmObj);
 				plugin.objectsIDTable.Add(pmObj.GooglePointID, pmObj);
 				// Each placemark is dispatched through objectsIDTable by its id, not through the
@@ -343,6 +344,7 @@ namespace GoogleEarth.GEObjects.Editor
 			if (!pointMap.ContainsKey((Data.Track.AltitudePoint)p)) return;
 			Data.Track.AltitudePoint curr = (Data.Track.AltitudePoint)p;
 			GeEditorPosToolPoint pm = pointMap[curr];
+			pm.mouseDown -= handlerPointDown;
 			docPoints.getFeatures().removeChild(pm.placemarkObject);
 			plugin.objectsIDTable.Remove(pm.GooglePointID);
 			pm.Dispose();
