@@ -416,8 +416,8 @@ namespace GoogleEarth.GEObjects.Editor
         }
 
         /// <summary>
-        /// Unhooks the point events once; handlerChange acts as the "already done" flag. If a drag
-        /// is in progress, it also drops the screen handlers and turns globe navigation back on.
+        /// Unhooks the point events once; handlerChange acts as the "already done" flag. It drops the
+        /// screen handlers, and if a drag is in progress it also turns globe navigation back on.
         /// Errors during that part are ignored.
         /// </summary>
         public void Dispose(bool selfDispose)
@@ -430,6 +430,8 @@ namespace GoogleEarth.GEObjects.Editor
             }
             try
             {
+                plugin.ScreenWin.mouseMove -= screenMoveHandler;
+                plugin.ScreenWin.mouseUp -= screenUpHandler;
                 if (moving)
                 {
                     plugin.ScreenWin.mouseMove -= screenMoveHandler;
