@@ -62,7 +62,7 @@ namespace GoogleEarth.GEObjects.Editor
 				track = t;
 				StringWriter sw = new StringWriter();
 				// The line starts empty and gets its points from SetAllCordinates below.
-				sw.Write("<Placemark><name>" + t.Name + "</name><Style><LineStyle><color>FF0000FF</color><width>10</width><outline>1</outline></LineStyle><BalloonStyle><textColor>ff000000</textColor><displayMode>hide</displayMode></BalloonStyle></Style><LineString><extrude>0</extrude><tessellate>1</tessellate><altitudeMode>clampToGround</altitudeMode><coordinates></coordinates></LineString></Placemark>");
+				sw.Write("<Placemark><name>" + System.Security.SecurityElement.Escape(t.Name) + "</name><Style><LineStyle><color>FF0000FF</color><width>10</width><outline>1</outline></LineStyle><BalloonStyle><textColor>ff000000</textColor><displayMode>hide</displayMode></BalloonStyle></Style><LineString><extrude>0</extrude><tessellate>1</tessellate><altitudeMode>clampToGround</altitudeMode><coordinates></coordinates></LineString></Placemark>");
 
 				plc = (KmlPlacemarkCoClass)plugin.Plugin.parseKml(sw.ToString());
 				plugin.Plugin.getFeatures().appendChild(plc);
