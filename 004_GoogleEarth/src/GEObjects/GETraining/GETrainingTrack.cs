@@ -107,7 +107,7 @@ namespace GoogleEarth.GEObjects.GETraining
             // A checkpoint that already has a marker is skipped, so duplicate add events do not
             // throw.
             if (mapPoints.ContainsKey(p)) return;
-            // Unlike markers made in the constructor, a marker added here is not set visible.
+            // Like markers made in the constructor, a marker added here is set visible.
             GEProfileTrainingPosition gtr = new GEProfileTrainingPosition(this.plugin,p,this.track);
             mapPoints.Add(p, gtr);
             if (training.ProfileTrainingType == Training.Profile.ProfileTrainingType.LocalRace ||
@@ -119,6 +119,8 @@ namespace GoogleEarth.GEObjects.GETraining
             {
                 gtr.MovingEnabled = true;
             }
+
+            gtr.Visible = true;
         }
 
         /// <summary>
