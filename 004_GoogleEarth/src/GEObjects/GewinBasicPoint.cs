@@ -37,7 +37,7 @@ namespace GoogleEarth.GEObjects
 				{
 					// Releases style map, point and placemark together; any failure is swallowed
 					// so the placemark reference is still cleared below.
-					stl.release();
+					if (stl != null) stl.release();
 					pnt.release();
 					place.release();
 				}
