@@ -27,9 +27,9 @@ namespace GoogleEarth.GEObjects.Track
                 MouseClickEnabled = false;
                 //Преобразуем список точек в Kml документ
                 System.IO.StringWriter sw = new System.IO.StringWriter();
-                // The track name is inserted into the KML as is, with no escaping.
+                // The track name is XML-escaped before it is inserted into the KML.
                 sw.Write(@"<Document><name>LineStyle.kml</name><open>1</open><Style id=""linestyleExample""><LineStyle><color>66FF0000</color><width>10</width><outline>1</outline></LineStyle><BalloonStyle><textColor>ff000000</textColor><displayMode>hide</displayMode></BalloonStyle></Style><Placemark><name>"
-                    + t.Name + @"</name><styleUrl>#linestyleExample</styleUrl><LineString><extrude>0</extrude><tessellate>1</tessellate><altitudeMode>clampToGround</altitudeMode><coordinates>");
+                    + System.Security.SecurityElement.Escape(t.Name) + @"</name><styleUrl>#linestyleExample</styleUrl><LineString><extrude>0</extrude><tessellate>1</tessellate><altitudeMode>clampToGround</altitudeMode><coordinates>");
                 foreach (AltitudePoint point in track.AltitudePoints)
                 {
                     // Invariant culture keeps the decimal point a dot, since a comma would also
