@@ -267,6 +267,8 @@ namespace GoogleEarth.GoogleMaps
             // Clears the play track first, so the map shows either a play track or an edit track.
             SetTrack(null);
 
+            if (editTrack != null)
+                DetachEditTrack(editTrack);
             editTrack = track;
 
             // Before the page reports GoogleMapsLoaded, only the track is stored. GoogleMapsLoaded
@@ -283,8 +285,8 @@ namespace GoogleEarth.GoogleMaps
                 web.Document.InvokeScript("SetVideoPoints");
                 return;
             }
-            // Handlers are attached on every call that has a track. The same track passed twice
-            // gets them twice.
+            // Handlers are attached on every call that has a track. Those of the previous edit
+            // track are removed first, so each track gets them once.
             track.AltitudePoints.PointAdded += AltitudePoints_PointAdded;
             track.AltitudePoints.PointDeleted += AltitudePoints_PointDeleted;
             track.AltitudePoints.PointGeometryChange += AltitudePoints_PointGeometryChange;
@@ -409,6 +411,21 @@ namespace GoogleEarth.GoogleMaps
         }
         #endregion
         #region Private methods
+
+        private void DetachEditTrack(Track t)
+        {
+            t.AltitudePoints.PointAdded -= AltitudePoints_PointAdded;
+            t.AltitudePoints.PointDeleted -= AltitudePoints_PointDeleted;
+            t.AltitudePoints.PointGeometryChange -= AltitudePoints_PointGeometryChange;
+            t.AltitudePoints.PointSelectChange -= AltitudePoints_PointGeometryChange;
+            t.InterestingPoints.PointAdded -= InterestingPoints_PointAdded;
+            t.InterestingPoints.PointChanged -= InterestingPoints_PointChanged;
+            t.InterestingPoints.PointDeleted -= InterestingPoints_PointDeleted;
+            t.VideoPoints.PointAdded -= VideoPoints_PointAdded;
+            t.VideoPoints.PointDeleted -= VideoPoints_PointDeleted;
+            t.VideoPoints.PointChanged -= VideoPoints_PointChanged;
+            t.VideoPoints.PointSelectChange -= VideoPoints_PointChanged;
+        }
 
         private void VideoPoints_PointChanged(Data.Track.TrackPoint p)
         {
@@ -1042,12 +1059,15 @@ namespace GoogleEarth.GoogleMaps
                 }
 
                 // The last kept vertex becomes the new position and distance of pntRoad, and the
-                // rest are inserted before it. This needs at least one vertex to survive the
-                // 10-unit filter.
-                AltitudePoint end = points[points.Count - 1];
-                points.Remove(end);
-                pntRoad.SetLanLon(end.Latitude, end.Longitude, end.Altitude);
-                pntRoad.Distance = end.Distance;
+                // rest are inserted before it. If no vertex survives the 10-unit filter, pntRoad
+                // keeps its position.
+                if (points.Count > 0)
+                {
+                    AltitudePoint end = points[points.Count - 1];
+                    points.Remove(end);
+                    pntRoad.SetLanLon(end.Latitude, end.Longitude, end.Altitude);
+                    pntRoad.Distance = end.Distance;
+                }
                 // BeginEdit/EndEdit group the additions. RefreshAltPoints below re-sends the whole
                 // list to the page anyway.
                 editTrack.AltitudePoints.BeginEdit();
@@ -1085,9 +1105,12 @@ namespace GoogleEarth.GoogleMaps
                     last = temp;
                     points.Add(temp);
                 }
-                AltitudePoint start = points[0];
-                points.Remove(start);
-                pntRoad.SetLanLon(start.Latitude, start.Longitude, start.Altitude);
+                if (points.Count > 0)
+                {
+                    AltitudePoint start = points[0];
+                    points.Remove(start);
+                    pntRoad.SetLanLon(start.Latitude, start.Longitude, start.Altitude);
+                }
                 editTrack.AltitudePoints.BeginEdit();
 
                 if (points.Count > 0)
