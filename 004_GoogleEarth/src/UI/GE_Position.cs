@@ -29,10 +29,10 @@ namespace GoogleEarth.UI
                 // camera to the target point.
                 KmlLookAtCoClass look = plugin.getView().copyAsLookAt(plugin.ALTITUDE_ABSOLUTE);
                 double range = look.getRange();
-                // Angles are divided by 180 here, and every angle found below is multiplied by 180
-                // again. The returned values are therefore in the same degree units as the input.
-                double lat = look.getLatitude() / 180.0;
-                double lon = look.getLongitude() / 180.0;
+                // Angles are converted to radians here, and every angle found below is converted
+                // back. The returned values are therefore in the same degree units as the input.
+                double lat = look.getLatitude() * Math.PI / 180.0;
+                double lon = look.getLongitude() * Math.PI / 180.0;
                 // An edge that cannot be found stays NaN, so each of the six fields can be NaN on
                 // its own.
                 double latTop = double.NaN, latDown = double.NaN;
@@ -101,7 +101,7 @@ namespace GoogleEarth.UI
 					{
 						latTop = Math.Asin(tp2_y1 / Earthradius);
 					}
-                    latTop *= 180;
+                    latTop *= 180 / Math.PI;
 				}
 
 				// Same intersection with the other aim point gives the lower edge.
@@ -130,12 +130,12 @@ namespace GoogleEarth.UI
 					{
 						latDown = Math.Asin(tp4_y2 / Earthradius);
 					}
-                    latDown *= 180;
+                    latDown *= 180 / Math.PI;
 				}
 
 				// The longitude pass works on the circle of latitude latTop, with radius
 				// R*cos(lat). If latTop is NaN, every value in this pass becomes NaN.
-				double circleRadius = Earthradius * Math.Cos(latTop / 180);
+				double circleRadius = Earthradius * Math.Cos(latTop * Math.PI / 180);
 				xMid = Math.Sin(lon) * yMidStart;
 				// This equals yMidStart*cos(lon). A longitude of exactly 0 gives 0/0, which is
 				// NaN, and both longitude passes then yield NaN.
@@ -189,7 +189,7 @@ namespace GoogleEarth.UI
 					{
 						lngRightTop = Math.Asin(tp6_y3 / circleRadius);
 					}
-                    lngRightTop *= 180;
+                    lngRightTop *= 180 / Math.PI;
 				}
 
 				AchordEndX2 = BchordMidx1 - yMid;
@@ -217,12 +217,12 @@ namespace GoogleEarth.UI
 					{
 						lngLeftTop = Math.Asin(tp8_y4 / circleRadius);
 					}
-                    lngLeftTop *= 180;
+                    lngLeftTop *= 180 / Math.PI;
 				}
 
 				// Repeats the longitude pass on the circle of latitude latDown, for the lower
 				// corners.
-				circleRadius = Earthradius * Math.Cos(latDown / 180);
+				circleRadius = Earthradius * Math.Cos(latDown * Math.PI / 180);
 				xMid = Math.Sin(lon) * yMidStart;
 				yMid = xMid / Math.Tan(lon);
 				range = Math.Sqrt((Math.Pow(yMid, 2)) + (Math.Pow(xMid, 2))) - circleRadius;
@@ -272,7 +272,7 @@ namespace GoogleEarth.UI
 					{
 						lngRightDown = Math.Asin(tp10_y5 / circleRadius);
 					}
-                    lngRightDown *= 180;
+                    lngRightDown *= 180 / Math.PI;
 				}
 
 				AchordEndX2 = BchordMidx1 - yMid;
@@ -300,7 +300,7 @@ namespace GoogleEarth.UI
 					{
 						lngLeftDown = Math.Asin(tp12_y6 / circleRadius);
 					}
-                    lngLeftDown *= 180;
+                    lngLeftDown *= 180 / Math.PI;
 				}
 
                 return new ViewRegion()
