@@ -115,8 +115,10 @@ namespace TrackEditor.VideoTool
         /// </summary>
         void ScreenWin_mouseUp(GEwinObject TargetObject, GEMouseEventArgs r)
         {
-            if (!active) return;
-            if (Math.Abs(r.screenX - pClick.X) > 10 || Math.Abs(r.screenY - pClick.Y) > 10)
+            if (!active || pClick == Point.Empty) return;
+            Point start = pClick;
+            pClick = Point.Empty;
+            if (Math.Abs(r.screenX - start.X) > 10 || Math.Abs(r.screenY - start.Y) > 10)
             {
                 return;
             }
