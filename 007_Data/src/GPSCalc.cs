@@ -152,7 +152,11 @@ namespace Data
         {
             double rt;
 
-            if (p1.Latitude == p2.Latitude) // Same latitude - calculate with dependence of lon
+            if (p1.Latitude == p2.Latitude && p1.Longitude == p2.Longitude) // Same point - distance to that point
+            {
+                rt = GetDistance( p.Latitude , p.Longitude , p1.Latitude , p1.Longitude );
+            }
+            else if (p1.Latitude == p2.Latitude) // Same latitude - calculate with dependence of lon
             {
                 rt = GetDistance( p.Latitude , p.Longitude , p1.Latitude , p.Longitude );
             }
