@@ -679,11 +679,14 @@ namespace Data.Record
 		{
 			try
 			{
+				string xmlText = this.SaveToString();
+				if (xmlText == null)
+					return false;
 				using (FileStream fs = new FileStream(file.FullName, FileMode.Create, FileAccess.Write))
 				{
 					using (StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.UTF8))
 					{
-						sw.Write(this.SaveToString());
+						sw.Write(xmlText);
 					}
 				}
 				return true;
@@ -711,7 +714,7 @@ namespace Data.Record
 			{
 				s.Values.RemoveAt(0);
 				foreach (TrainingRecordSample _tmpSample in this.Samples)
-					if ((_tmpSample != s) && (_tmpSample.Values.Count >= s.Values.Count))
+					if ((_tmpSample != s) && (_tmpSample.Values.Count > s.Values.Count))
 						_tmpSample.Values.RemoveAt(0);
 			}
 
@@ -719,7 +722,7 @@ namespace Data.Record
 			{
 				s.Values.RemoveAt(s.Values.Count - 1);
 				foreach (TrainingRecordSample _tmpSample in this.Samples)
-					if ((_tmpSample != s) && (_tmpSample.Values.Count >= s.Values.Count))
+					if ((_tmpSample != s) && (_tmpSample.Values.Count > s.Values.Count))
 						_tmpSample.Values.RemoveAt(_tmpSample.Values.Count - 1);
 			}
 
