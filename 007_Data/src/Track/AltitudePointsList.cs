@@ -412,6 +412,7 @@ namespace Data.Track
 				}
 				else this.editingDeleting = true;
 			}
+			else if (!editing) this.UpdateCalc();
 			if (PointDeleted != null) PointDeleted(p);
 			return true;
 		}
@@ -435,6 +436,7 @@ namespace Data.Track
 			AltitudePoint[] ps = new AltitudePoint[Count];
 			CopyTo(ps, 0);
 			base.Clear();
+			this.UpdateCalc();
 			foreach (AltitudePoint p in ps)
 			{
 				p.onChange -= this.handler;
