@@ -120,11 +120,12 @@ namespace Data.Track {
                             dZn += tmpZ;
 
                         slope = Utils.GetSlopeValue(aPts[pos].Distance, aPts[pos + 1].Distance, aPts[pos].Altitude, aPts[pos + 1].Altitude);
-                        // The first window seeds min and max. Only later windows add slope times
+                        // The first window seeds min and max. Every window adds slope times
                         // segment length to the weighted sum.
                         if (pos == 0) {
                             minSlope = slope;
                             maxSlope = slope;
+                            dAvgSlope_sum += slope * (aPts[pos + 1].Distance - aPts[pos].Distance);
                         } else {
                             minSlope = minSlope > slope ? slope : minSlope;
                             maxSlope = maxSlope < slope ? slope : maxSlope;
@@ -164,10 +165,11 @@ namespace Data.Track {
                         if (pos == 0) {
                             minSlope = slope;
                             maxSlope = slope;
+                            dAvgSlope_sum += slope * dist;
                         } else {
                             minSlope = minSlope > slope ? slope : minSlope;
                             maxSlope = maxSlope < slope ? slope : maxSlope;
-                            dAvgSlope_sum += slope * (aPts[pos + 1].Distance - aPts[pos].Distance);
+                            dAvgSlope_sum += slope * dist;
                         }
 
                         pos += (int)size - 1;
@@ -309,6 +311,7 @@ namespace Data.Track {
                             if (pos == 0) {
                                 minSlope = slope;
                                 maxSlope = slope;
+                                avgSlope += slope * (aPts[pos + 1].Distance - aPts[pos].Distance);
                             } else {
                                 minSlope = minSlope > slope ? slope : minSlope;
                                 maxSlope = maxSlope < slope ? slope : maxSlope;
@@ -340,10 +343,11 @@ namespace Data.Track {
                             if (pos == 0) {
                                 minSlope = slope;
                                 maxSlope = slope;
+                                avgSlope += slope * distEnd;
                             } else {
                                 minSlope = minSlope > slope ? slope : minSlope;
                                 maxSlope = maxSlope < slope ? slope : maxSlope;
-                                avgSlope += slope * (aPts[pos + 1].Distance - aPts[pos].Distance);
+                                avgSlope += slope * distEnd;
                             }
 
                             pos += (int)size - 1;
@@ -362,6 +366,15 @@ namespace Data.Track {
                             pt.Latitude = tr[j].Latitude;
                             pt.AltitudeLocked = true;
                             aPts.Add(pt);
+                            tmpZ = aPts[pos].Altitude - aPts[pos - 1].Altitude;
+                            if (tmpZ > 0)
+                                dZp += tmpZ;
+                            else
+                                dZn += tmpZ;
+                            slope = Utils.GetSlopeValue(aPts[pos - 1].Distance, aPts[pos].Distance, aPts[pos - 1].Altitude, aPts[pos].Altitude);
+                            minSlope = minSlope > slope ? slope : minSlope;
+                            maxSlope = maxSlope < slope ? slope : maxSlope;
+                            avgSlope += slope * (aPts[pos].Distance - aPts[pos - 1].Distance);
                         }
                     }
                 }
@@ -545,6 +558,21 @@ namespace Data.Track {
                             pt.Latitude = tr[j].Latitude;
                             pt.AltitudeLocked = true;
                             aPts.Add(pt);
+                            tmpZ = aPts[pos].Altitude - aPts[pos - 1].Altitude;
+                            if (tmpZ > 0)
+                                dZp += tmpZ;
+                            else
+                                dZn += tmpZ;
+                            slope = Utils.GetSlopeValue(aPts[pos - 1].Distance, aPts[pos].Distance, aPts[pos - 1].Altitude, aPts[pos].Altitude);
+                            if (pos == 1) {
+                                minSlope = slope;
+                                maxSlope = slope;
+                                avgSlope = slope;
+                            } else {
+                                minSlope = minSlope > slope ? slope : minSlope;
+                                maxSlope = maxSlope < slope ? slope : maxSlope;
+                                avgSlope = (avgSlope + slope) / 2.0;
+                            }
                         }
                     }
                 }
@@ -640,9 +668,11 @@ namespace Data.Track {
                     if (pos == aPts.Count) {
                         //If this is last known point then calc linearly from last but one known to last known point.
                         double slope = (aPts[aPts.Count - 2].Altitude - aPts[aPts.Count - 1].Altitude) / (aPts[aPts.Count - 2].Distance - aPts[aPts.Count - 1].Distance);
-                        double deltaAlt = (dist - aPts[aPts.Count - 1].Distance) * slope;
-                        points[pointCount - 1].X = (float)dist;
-                        points[pointCount - 1].Y = (float)(points[pointCount - 2].Y + deltaAlt);
+                        for (int k = i; k < pointCount; k++) {
+                            double deltaAlt = (intSize * k - aPts[aPts.Count - 1].Distance) * slope;
+                            points[k].X = (float)(intSize * k);
+                            points[k].Y = (float)(aPts[aPts.Count - 1].Altitude + deltaAlt);
+                        }
                         break;
                     }
                 }
@@ -759,8 +789,8 @@ namespace Data.Track {
                 // in case there is less then 3 points we don't have to 
                 // calculate any bezier curving
                 if (segment.Count <= 2) {
-                    foreach (AltitudePoint alti in segment) {
-                        new_alts.Add((AltitudePoint)alti.Clone());
+                    for (int k = new_alts.Count > 0 ? 1 : 0; k < segment.Count; k++) {
+                        new_alts.Add((AltitudePoint)segment[k].Clone());
                     }
                     segment.Clear();
                     continue;
