@@ -168,7 +168,7 @@ namespace Data.Track
          * Musi byt pro Xml Serializata       
          * 
          */
-        public TrackKey() { }
+        public TrackKey() { pnts = new List<AltitudePoint>(); }
         
         [XmlArray]
         public List<AltitudePoint> CalcPoint
