@@ -915,9 +915,9 @@ namespace Data.Track
                         }
                         else
                         {
-                            double speed = (deltad / deltat);
+                            double speed = (deltad / deltat * 3.6);
 
-                            unsync = (speed >= 500);
+                            unsync = (speed >= TRACK_VIDEO_SYNC_SPEED_LIMIT);
                         }
 
                         if (unsync)
