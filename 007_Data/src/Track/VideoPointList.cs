@@ -208,8 +208,8 @@ namespace Data.Track {
             }
             distv = trPnt.Distance;
             localCount = 1;
-            maxTime = Math.Max(trPnt.VideoTime, maxTime);
-            minTime = Math.Min(trPnt.VideoTime, minTime);
+            maxTime = trPnt.VideoTime;
+            minTime = trPnt.VideoTime;
           }
         }
         // A point whose time is below the largest time at any earlier distance is out of order and
