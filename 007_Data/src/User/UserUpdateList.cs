@@ -120,7 +120,7 @@ namespace Data.User
 				if (value != null)
 				{
 					Add(value);
-					infos.Add(u.UserName, value);
+					infos[u.UserName] = value;
 				}
 			}
 		}
