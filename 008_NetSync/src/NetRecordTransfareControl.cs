@@ -48,7 +48,7 @@ namespace NetSync {
 		public double Progress {
 			get {
 				long fileSize = RecordSize;
-				if (fileSize <= 0) {
+				if (fileSize <= 0 || operation == null) {
 					return 0;
 				}
 				// Fraction of the file already sent, from the count of finished segments. Example:
