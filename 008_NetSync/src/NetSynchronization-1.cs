@@ -90,19 +90,21 @@ namespace NetSync
         }
 
         /// <summary>
-        /// FileMode.Create truncates the file first; if SaveToString returns null,
-        /// StreamWriter.Write writes nothing and the file ends up empty while this still returns
-        /// true.
+        /// FileMode.Create truncates the file, so SaveToString is called first; if it returns
+        /// null, the file is left untouched and this returns false.
         /// </summary>
         public bool SaveToFile(FileInfo file)
         {
             try
             {
+                string data = this.SaveToString();
+                if (data == null)
+                    return false;
                 using (FileStream fs = new FileStream(file.FullName, FileMode.Create, FileAccess.Write))
                 {
                     using (StreamWriter sw = new StreamWriter(fs))
                     {
-                        sw.Write(this.SaveToString());
+                        sw.Write(data);
                     }
                 }
                 return true;
