@@ -131,8 +131,13 @@ namespace NetSync
             //upload New/deleted sections
             foreach(SectionsProfile section in clll)
             {
-                // Items without a server ID are uploaded; each started operation raises
-                // operationCounter, and the run ends when it drops back to zero.
+                // Items without a server ID are uploaded, or only dropped locally if deleted; each
+                // started operation raises operationCounter, and the run ends when it drops back to zero.
+                if(section.ID <= 0 && section.Deleted)
+                {
+                    curSyncProfiles.Remove(section);
+                    continue;
+                }
                 if(section.ID <= 0)
                 {
                     OAuthUploadWorkout opUpload = new OAuthUploadWorkout(curSyncProfiles.UserID, section);
