@@ -89,6 +89,7 @@ namespace NetSync.OAuth
 
             // Local tracks with a GID that the server did not return are removed, so a partial
             // answer also deletes tracks locally.
+            if (manager.LocalTracksForUpdating != null)
             foreach (Track t in manager.LocalTracksForUpdating)
             {
                 if(t.GID >0 && man.GetTrackByID(t.GID) == null)
