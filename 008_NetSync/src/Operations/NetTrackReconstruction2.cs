@@ -22,9 +22,9 @@ namespace NetSync.Operations
 
         protected override void CallWebMethod()
         {
-            // This is the synchronous call, so the GeometryReconstructionCompleted handler
-            // subscribed in Initialize is not raised by it.
-            service.GeometryReconstruction("rakovnik");
+            // This is the asynchronous call, so the GeometryReconstructionCompleted handler
+            // subscribed in Initialize is raised by it.
+            service.GeometryReconstructionAsync("rakovnik");
             
         }
 
