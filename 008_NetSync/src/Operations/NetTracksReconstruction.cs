@@ -18,7 +18,7 @@ namespace NetSync.Operations {
         }
 
         protected override void CallWebMethod() {
-            service.TracksReconstruction(logNumber);
+            service.TracksReconstructionAsync(logNumber);
         }
 
         #region INetOperation kostra metody
