@@ -82,6 +82,9 @@ namespace NetVoiceClient.TeamSpeak
         public static extern uint ts3client_requestClientMove(ulong srvID, ushort clientID, ulong channelID,string pass, string retCode);
 
         [DllImport("ts3client_win32.dll")]
+        private static extern uint ts3client_getClientID(UInt64 arg0, out UInt16 result);
+
+        [DllImport("ts3client_win32.dll")]
         public static extern uint ts3client_getConnectionStatus(UInt64 arg0, ref int status);
 
         [DllImport("ts3client_win32.dll")]
@@ -344,9 +347,13 @@ namespace NetVoiceClient.TeamSpeak
 
         public static bool MoveToChannel(int channelID)
         {
-            // Client id 0 is passed as the client to move, and the channel id is widened from int,
+            // The own client id is passed as the client to move, and the channel id is widened from int,
             // so a negative id becomes a very large unsigned value.
-            uint retCode = ts3client_requestClientMove(scHandlerID, 0, (ulong)channelID, "", "");
+            ushort ownClientID;
+            if (ts3client_getClientID(scHandlerID, out ownClientID) != 0)
+                return false;
+
+            uint retCode = ts3client_requestClientMove(scHandlerID, ownClientID, (ulong)channelID, "", "");
 
             return retCode==0;
         }
