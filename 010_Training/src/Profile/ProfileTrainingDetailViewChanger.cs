@@ -69,7 +69,7 @@ namespace Training.Profile
                 // Before the first choice the search stops after the last position.
                 if (i < 0) i = this.positions.Length - 1;
                 // vyber prvniho ktery je viditelný
-                while (true)
+                while (this.positions.Length > 0)
                 {
                     cameraPos++;
                     if (cameraPos == this.positions.Length )
