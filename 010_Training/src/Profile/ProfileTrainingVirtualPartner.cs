@@ -159,7 +159,7 @@ namespace Training.Profile
                 if (sDist.Values.Count-1 <= partnerTime) dist = training.Track.Distance;
                 else
                 {
-                    dist = sDist.Values[partnerTime].RecordValue + ((sDist.Values[partnerTime + 1].RecordValue - sDist.Values[partnerTime].RecordValue) * (training.RunningTime.TotalSeconds - partnerTime));
+                    dist = sDist.Values[partnerTime].RecordValue + ((sDist.Values[partnerTime + 1].RecordValue - sDist.Values[partnerTime].RecordValue) * (training.RunningTime.TotalSeconds - partnerTime - 1));
                 }
 
             CallChange();
