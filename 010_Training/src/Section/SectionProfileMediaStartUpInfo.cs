@@ -81,7 +81,7 @@ namespace Training.Section
 
         /// <summary>
         /// Closes any earlier alias first so MCI devices do not pile up, then opens the file under
-        /// a new alias.
+        /// a new alias and plays it.
         /// </summary>
         public void PlaySound()
         {
@@ -95,6 +95,7 @@ namespace Training.Section
 
             playKeyName = string.Format("mediaid{0}",MCI.GetPlayID());
             MCI.mciSendString(string.Format("open wavefile \"{0}\" alias {1}", path,playKeyName), buff, 0, IntPtr.Zero);
+            MCI.mciSendString(string.Format("play {0}", playKeyName), buff, 0, IntPtr.Zero);
         }
 
         public void Close()
@@ -119,7 +120,7 @@ namespace Training.Section
                 if (playKeyName == null) return false;
                 
                 System.Text.StringBuilder strb = new StringBuilder(100);
-                MCI.mciSendString(string.Format("open wavefile \"{0}\" alias {1}", path, playKeyName), strb, 100, IntPtr.Zero);
+                MCI.mciSendString(string.Format("status {0} mode", playKeyName), strb, 100, IntPtr.Zero);
     
                 if (strb.ToString().ToLower().Contains("playing") == false)
                 {
