@@ -12,6 +12,10 @@ namespace Training.Section
 	{
 		private User user;
 		/// <summary>
+		/// Set when the stored file could not be read, so Save leaves that file as it is.
+		/// </summary>
+		private bool keepStoredFile = false;
+		/// <summary>
 		/// Per-user cache keyed by GID, shared by all instances; a list loaded once is returned on
 		/// every later call for that user.
 		/// </summary>
@@ -133,14 +137,16 @@ namespace Training.Section
 		{
 			try
 			{
-				// FileMode.Create truncates an existing file before writing.
+				// FileMode.Create truncates an existing file before writing, so a failed
+				// serialization returns false before the file is opened.
+				String s = SaveToString();
+				if (s == null)
+					return false;
 				using (FileStream suf = new FileStream(file.FullName, FileMode.Create, FileAccess.Write))
 				{
 					using (StreamWriter w = new StreamWriter(suf))
 					{
-						// If SaveToString returns null, nothing is written, which leaves an empty
-						// file.
-						w.Write(SaveToString());
+						w.Write(s);
 					}
 				}
 				return true;
@@ -173,8 +179,9 @@ namespace Training.Section
 
 		public void Save()
 		{
-			// A list with no owner has no file name and is not saved.
-			if (user == null) return;
+			// A list with no owner has no file name and is not saved, nor is one whose stored file
+			// could not be read.
+			if (user == null || keepStoredFile) return;
 			FileInfo fi = new FileInfo(Utils.GetDataPath() + String.Format("Users\\SectionsProfiles_{0}.xml", user.GID));
 			SaveToFile(fi);
 		}
@@ -187,6 +194,7 @@ namespace Training.Section
 			if (preloadedLists.ContainsKey(usr.GID)) return preloadedLists[usr.GID];
 
 			SectionsProfileList sl = null;
+			bool loadFailed = true;
 			try
 			{
 				FileInfo inf = new FileInfo(Utils.GetDataPath() + String.Format("Users\\SectionsProfiles_{0}.xml", usr.GID));
@@ -194,12 +202,15 @@ namespace Training.Section
 				{
 					sl = LoadFromFile(inf.FullName);
 				}
+				loadFailed = inf.Exists && sl == null;
 			}
 			catch { }
 			// A missing or unreadable file gives an empty list, so the caller always gets a list
-			// for a valid user.
+			// for a valid user. After an unreadable file Save does not write the list, so the
+			// stored file is kept.
 			if (sl == null)	sl = new SectionsProfileList();
 			sl.ListOwner = usr;
+			sl.keepStoredFile = loadFailed;
 			// Added after the cache check, so each GID is stored only once.
 			preloadedLists.Add(usr.GID, sl);
 			return sl;
