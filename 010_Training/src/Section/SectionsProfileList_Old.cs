@@ -114,17 +114,20 @@ namespace Training.Section
 			}
 		}
 		/// <summary>
-		/// Overwrites the file. SaveToString returns null on failure, and the StreamWriter writes
-		/// nothing for null, leaving an empty file while this still returns true.
+		/// Overwrites the file. SaveToString returns null on failure; the file is then left
+		/// untouched and this returns false.
 		/// </summary>
 		public bool SaveToFile(FileInfo file)
 		{
 			try
 			{
+				String s = SaveToString();
+				if (s == null)
+					return false;
 				using (FileStream fw = new FileStream(file.FullName, FileMode.Create, FileAccess.Write))
 				using (StreamWriter sw = new StreamWriter(fw))
 				{
-					sw.Write(SaveToString());
+					sw.Write(s);
 				}
 				return true;
 			}
