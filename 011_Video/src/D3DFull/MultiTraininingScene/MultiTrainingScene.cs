@@ -86,6 +86,11 @@ namespace Video.D3DFull.MultiTraininingScene
                 float drawingFontScale_w = (float)control.Width / (float)surfaceSize.Width;
                 float drawingFontScale_h = (float)control.Height / (float)surfaceSize.Height;
 
+                if (d3dFont == null)
+                {
+                    d3dFont = new Microsoft.DirectX.Direct3D.Font(device, new System.Drawing.Font("Arial", 22.0f, FontStyle.Bold));
+                }
+
                 // The height is a fixed 50 surface pixels, and the top is pushed down 3 pixels;
                 // only the left, top and width follow the panel rectangle.
                 d3dFont.DrawText(null, date.ToString("HH:mm:ss"), new Rectangle(
