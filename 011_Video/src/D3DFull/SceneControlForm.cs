@@ -139,7 +139,7 @@ namespace Video.D3DFull
             // Set before any check, so a failed or skipped render still holds off the timer for
             // another 100 ms.
             lastRender = DateTime.Now;
-            if( this.device.Disposed )
+            if( this.device != null && this.device.Disposed )
             {
                 return 0;
             }
@@ -151,6 +151,7 @@ namespace Video.D3DFull
                     return E_FAIL;
                 }
 
+                bool inScene = false;
                 try
                 {
                     Microsoft.DirectX.Direct3D.Device d = device;
@@ -180,6 +181,7 @@ namespace Video.D3DFull
 
                     // Render the scene
                     d.BeginScene();
+                    inScene = true;
                     d.SetTexture( 0, t );
                     d.RenderState.SourceBlend = Blend.SourceAlpha;
                     d.RenderState.DestinationBlend = Blend.InvSourceAlpha;
@@ -233,6 +235,7 @@ namespace Video.D3DFull
                     PostRendering();
 
                     d.EndScene();
+                    inScene = false;
                     d.Present();
                 }
                 catch( DirectXException d3de )
@@ -242,6 +245,13 @@ namespace Video.D3DFull
                 catch( Exception )
                 {
                     return E_FAIL;
+                }
+                finally
+                {
+                    if( inScene )
+                    {
+                        try { device.EndScene(); } catch { }
+                    }
                 }
             }
 
@@ -429,8 +439,8 @@ namespace Video.D3DFull
                     CustomVertex.PositionColoredTextured.Format,
                     Pool.Default);
 
-                // Copies the current vertices into the buffer. Later changes from SetSrcRect reach
-                // the GPU only through this call, which runs in Init.
+                // Copies the current vertices into the buffer. Later changes from SetSrcRect are
+                // copied in by SetSrcRect itself.
                 vertexBuffer.SetData(vertices, 0, LockFlags.None);
 
                 // Starts the idle redraw. Ticks still do nothing until the first DrawScene.
@@ -502,6 +512,14 @@ namespace Video.D3DFull
 
             vertices[3].Tu = fTU;
             vertices[3].Tv = fTV;
+
+            lock( this )
+            {
+                if( vertexBuffer != null )
+                {
+                    vertexBuffer.SetData( vertices, 0, LockFlags.None );
+                }
+            }
         }
 
         public Microsoft.DirectX.Direct3D.Texture OverlayTexture
