@@ -201,8 +201,7 @@ public class ViewScene : IVideoScene, IDisposable
     if( vertexBuffer == null )
       return E_FAIL;
     lastTex=texture;
-    Render();
-    return 0; // S_OK
+    return Render();
   }
 
   #endregion
@@ -242,11 +241,13 @@ public class ViewScene : IVideoScene, IDisposable
     d3dDev.SetTransform(TransformType.View, view);
 
 
+    bool inScene=false;
     try
     {
       // Clear the backbuffer and post the image
       d3dDev.Clear( ClearFlags.Target, unchecked( (int)0xffffff ), 1.0f, 0);
       d3dDev.BeginScene();
+      inScene=true;
       d3dDev.SetTexture(0, texture);
 
 	    // Blend and sampler state are set again every frame, so state changed on the shared device
@@ -287,6 +288,7 @@ public class ViewScene : IVideoScene, IDisposable
       d3dDev.SetTexture(0,null);
       RenderContent();
       d3dDev.EndScene();
+      inScene=false;
       d3dDev.Present();
     }
     catch (DirectXException dxe)
@@ -296,6 +298,13 @@ public class ViewScene : IVideoScene, IDisposable
     catch
     {
       return E_FAIL;
+    }
+    finally
+    {
+      if (inScene)
+      {
+        try { d3dDev.EndScene(); } catch { }
+      }
     }
     return 0; // S_OK
   }
@@ -308,7 +317,7 @@ public class ViewScene : IVideoScene, IDisposable
 {
    // Setup the vertices
   vertices[0].Tu = 0.0f;
-  // Only the array changes here. The copy in vertexBuffer is the one uploaded in Init.
+  // Before Init creates the buffer, the coordinates stay in the array and are uploaded at Init.
   vertices[0].Tv = 0.0f;
   vertices[1].Tu = 0.0f;
   vertices[1].Tv = fTV;
@@ -316,6 +325,10 @@ public class ViewScene : IVideoScene, IDisposable
   vertices[2].Tv = 0.0f;
   vertices[3].Tu = fTU;
   vertices[3].Tv = fTV;
+  if (vertexBuffer!=null)
+  {
+    vertexBuffer.SetData(vertices, 0, 0);
+  }
 }
   /// <summary>
   /// Sets the overlay texture coordinates.
