@@ -57,12 +57,13 @@ namespace Video.Filters
             try
             {
                 // The bitmap shares the frame buffer, so painting changes the video frame itself.
-                Bitmap b = new Bitmap(videoInfo.resolution.Width, videoInfo.resolution.Height, videoStride, PixelFormat.Format24bppRgb, pBuffer);
-                Graphics g = Graphics.FromImage(b);
-
-                if (FramePaint != null)
+                using (Bitmap b = new Bitmap(videoInfo.resolution.Width, videoInfo.resolution.Height, videoStride, PixelFormat.Format24bppRgb, pBuffer))
+                using (Graphics g = Graphics.FromImage(b))
                 {
-                    FramePaint.Invoke(this, new PaintEventArgs(g, new System.Drawing.Rectangle(0, 0, b.Width, b.Height)));
+                    if (FramePaint != null)
+                    {
+                        FramePaint.Invoke(this, new PaintEventArgs(g, new System.Drawing.Rectangle(0, 0, b.Width, b.Height)));
+                    }
                 }
             }
             catch (Exception)
@@ -90,7 +91,7 @@ namespace Video.Filters
             {
                 VideoInfoHeader vi = (VideoInfoHeader)Marshal.PtrToStructure(video.formatPtr, typeof(VideoInfoHeader));
                 // Bytes per row, e.g. 640 wide at 24 bits gives 1920.
-                videoStride = videoInfo.resolution.Width * (vi.BmiHeader.BitCount / 8);
+                videoStride = ((vi.BmiHeader.Width * vi.BmiHeader.BitCount + 31) / 32) * 4;
             }
             else
             {
