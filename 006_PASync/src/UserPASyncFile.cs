@@ -120,6 +120,10 @@ namespace PASync
         {
             try
             {
+                string data = SaveToString();
+                if (data == null)
+                    return false;
+
                 using (System.IO.FileStream fs = new System.IO.FileStream(file.FullName, System.IO.FileMode.Create, System.IO.FileAccess.Write))
                 {
                     using (System.IO.BinaryWriter w = new System.IO.BinaryWriter(fs, System.Text.Encoding.UTF8))
@@ -129,7 +133,7 @@ namespace PASync
                         // way. Its first character is the preamble the XML writer put first
                         // (U+FEFF); it is left out, whatever number of bytes the system code page
                         // gives it (one for an ANSI page, three for UTF-8 under Mono).
-                        byte[] toSave = System.Text.Encoding.Convert(System.Text.Encoding.Default, System.Text.Encoding.UTF8, System.Text.Encoding.Default.GetBytes(SaveToString().Substring(1)));
+                        byte[] toSave = System.Text.Encoding.Convert(System.Text.Encoding.Default, System.Text.Encoding.UTF8, System.Text.Encoding.Default.GetBytes(data.Substring(1)));
                         w.Write(toSave); // write without preamble!
                     }
                 }

@@ -424,13 +424,15 @@ namespace Device.ANTDevice
         {
             try
             {
+                string data = SaveToString();
+                if (data == null)
+                    return false;
+
                 using (var fstr = new IO.FileStream(file.FullName, IO.FileMode.Create, IO.FileAccess.Write))
                 {
                     using (var sw = new IO.StreamWriter(fstr))
                     {
-                        // If SaveToString fails it returns null, and an empty file is then
-                        // written.
-                        sw.Write(SaveToString());
+                        sw.Write(data);
                     }
                 }
                 return true;

@@ -538,11 +538,15 @@ namespace Device.TalroDor
         {
             try
             {
+                string data = SaveToString();
+                if (data == null)
+                    return false;
+
                 using (FileStream fs = new FileStream(file.FullName, FileMode.Create, FileAccess.Write))
                 {
                     using (StreamWriter sw = new StreamWriter(fs))
                     {
-                        sw.Write(SaveToString());
+                        sw.Write(data);
                     }
                 }
                 return true;

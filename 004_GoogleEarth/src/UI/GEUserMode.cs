@@ -58,14 +58,16 @@ namespace GoogleEarth.UI
 			FileInfo file = new FileInfo(Data.Utils.GetDataPath() + "GeSettings.cfg");
             try
             {
-                // FileMode.Create truncates an existing file.
+                // FileMode.Create truncates an existing file, so it is opened only once
+                // SaveToString has succeeded.
+                string data = SaveToString();
+                if (data == null)
+                    return;
                 using (FileStream fs = new FileStream(file.FullName, FileMode.Create, FileAccess.Write))
                 {
                     using (StreamWriter sw = new StreamWriter(fs))
                     {
-                        // If SaveToString fails it returns null, and nothing is written. The file
-                        // is left empty, which later loads as null.
-                        sw.Write(SaveToString());
+                        sw.Write(data);
                     }
                 }
             }

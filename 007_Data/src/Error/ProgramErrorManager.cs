@@ -80,13 +80,16 @@ namespace Data.Error
         {
             try
             {
-                // FileMode.Create truncates an existing file. If SaveToString returned null, the
-                // file is left empty and true is still returned.
+                // FileMode.Create truncates an existing file, so it is opened only once
+                // SaveToString has succeeded.
+                string xmlText = SaveToString();
+                if (xmlText == null)
+                    return false;
                 using (FileStream s = new FileStream(file.FullName, FileMode.Create, FileAccess.Write))
                 {
                     using (StreamWriter w = new StreamWriter(s))
                     {
-                        w.Write(SaveToString());
+                        w.Write(xmlText);
                     }
                 }
                 return true;

@@ -101,11 +101,14 @@ namespace Data.Track
 		{
 			try
 			{
+				string xmlText = this.SaveToString();
+				if (xmlText == null)
+					return false;
 				using (FileStream fs = new FileStream(file.FullName, FileMode.Create, FileAccess.Write))
 				{
 					using (StreamWriter sw = new StreamWriter(fs))
 					{
-						sw.Write(this.SaveToString());
+						sw.Write(xmlText);
 					}
 				}
 				return true;
