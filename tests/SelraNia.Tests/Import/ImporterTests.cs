@@ -48,6 +48,46 @@ namespace SelraNia.Tests.Import
             }
         }
 
+        // When the first point has no time, the first timed point is the base, in a track and in a
+        // route.
+        [Fact]
+        public void GpxFirstPointWithoutTimeTakesStartFromTheNextPoint()
+        {
+            using (TempDir dir = new TempDir())
+            {
+                string trk = Gpx.Replace("<time>2024-05-01T10:00:00Z</time>", "");
+                string rte = trk.Replace("<trk><name>Ride</name><trkseg>", "<rte><name>Ride</name>")
+                    .Replace("</trkseg></trk>", "</rte>").Replace("trkpt", "rtept");
+                foreach (string file in new string[] { dir.Write("track.gpx", trk), dir.Write("route.gpx", rte) })
+                {
+                    DataImport.Gpx.GPXFile gpx = new DataImport.Gpx.GPXFile();
+                    Assert.Equal(0, Preview(gpx, file));
+
+                    DataImportRecord rec = Assert.Single(gpx.Records);
+                    Assert.Equal(3, rec.Samples.Count);
+                    Assert.Equal(DateTime.Parse("2024-05-01T10:00:10Z"), rec.StartTime);
+                    Assert.Equal(10, rec.TotalTime.TimeOfDay.TotalSeconds, 3);
+                }
+            }
+        }
+
+        // A declaration the XML reader refuses is replaced on reload; the file has bare line feeds,
+        // and a non-ASCII name shows that the UTF-8 reload, not the ASCII one, read it.
+        [Fact]
+        public void GpxWithBadDeclarationIsReloaded()
+        {
+            using (TempDir dir = new TempDir())
+            {
+                string content = Gpx.Replace("version=\"1.0\" encoding=\"UTF-8\"", "encoding=\"UTF-8\" version=\"1.0\"").Replace("Ride", "J\u00EDzda");
+                DataImport.Gpx.GPXFile gpx = new DataImport.Gpx.GPXFile();
+                Assert.Equal(0, Preview(gpx, dir.Write("ride.gpx", content)));
+
+                DataImportRecord rec = Assert.Single(gpx.Records);
+                Assert.Equal(3, rec.Samples.Count);
+                Assert.Equal("J\u00EDzda", rec.Note);
+            }
+        }
+
         [Fact]
         public void GpxPointWithoutPositionGivesNoRecord()
         {
@@ -141,6 +181,25 @@ namespace SelraNia.Tests.Import
             }
         }
 
+        // Speed and watts sit in TPX directly under Extensions, as in activities; a point with only
+        // those is kept.
+        [Fact]
+        public void TcxCoursePointGivesExtensionSpeedAndWatts()
+        {
+            using (TempDir dir = new TempDir())
+            {
+                string file = dir.Write("course.tcx",
+                    "<TrainingCenterDatabase><Courses><Course><Name>Loop</Name><Track><Trackpoint><Time>2024-05-01T10:00:00Z</Time>" +
+                    "<Position><LatitudeDegrees>50.0</LatitudeDegrees><LongitudeDegrees>14.0</LongitudeDegrees></Position>" +
+                    "<Extensions><TPX><Speed>5</Speed><Watts>200</Watts></TPX></Extensions></Trackpoint></Track></Course></Courses></TrainingCenterDatabase>");
+                DataImport.Garmin.Garmin garmin = new DataImport.Garmin.Garmin();
+                Assert.Equal(0, Preview(garmin, file));
+                DataImportRecordSample sample = Assert.Single(Assert.Single(garmin.Records).Samples);
+                Assert.Equal(18.0, sample.Speed, 6);
+                Assert.Equal(200, sample.Watts);
+            }
+        }
+
         private const string Hst =
             "<TrainingCenterDatabase><History><Biking><Run><Lap StartTime=\"2024-05-01T10:00:00\">" +
             "<TotalTimeSeconds>20</TotalTimeSeconds><DistanceMeters>220</DistanceMeters><Calories>15</Calories><Track>" +
@@ -194,6 +253,26 @@ namespace SelraNia.Tests.Import
                 Assert.Equal(302, rec.Samples[1].Altitude, 6);
 
                 Assert.Equal(-1, Preview(new DataImport.Polar.Polar(), dir.Write("bad.hrm", Hrm.Replace("SMode=", "Mode="))));
+            }
+        }
+
+        // With power balance and pedalling index both set, they share one column: the low byte is
+        // the balance and the high byte the index.
+        [Fact]
+        public void HrmBalanceAndPedallingIndexShareOneColumn()
+        {
+            using (TempDir dir = new TempDir())
+            {
+                string hrm = Hrm.Replace("SMode=11100000", "SMode=11111100")
+                    .Replace("80\t300\r\n", "80\t300\t250\t7730\r\n").Replace("82\t302\r\n", "82\t302\t260\t7730\r\n")
+                    .Replace("84\t305\r\n", "84\t305\t270\t7730\r\n");
+                DataImport.Polar.Polar polar = new DataImport.Polar.Polar();
+                Assert.Equal(0, Preview(polar, dir.Write("ride.hrm", hrm)));
+
+                DataImportRecordSample sample = Assert.Single(polar.Records).Samples[0];
+                Assert.Equal(250, sample.Watts);
+                Assert.Equal(50, sample.PowerBalance);
+                Assert.Equal(30, sample.PedallingIndex);
             }
         }
 
