@@ -165,6 +165,25 @@ namespace SelraNia.Tests.Data
             Assert.True(t.GetLatLonFromDest(5000, out lat, out lon, out alt));
             Assert.Equal(50.02, lat, 6);
         }
+
+        [Fact]
+        public void AutoOptimalizedRouteKeepsItsEndAndRecountsTheClimb()
+        {
+            // 50 % up over the first 100 m, then flat to 200 m (a whole number of 50 m grid steps)
+            Track t = new Track();
+            t.AltitudePoints.Add(new AltitudePoint(0, 100) { Latitude = 50.0, Longitude = 14.0 });
+            t.AltitudePoints.Add(new AltitudePoint(100, 150) { Latitude = 50.0009, Longitude = 14.0 });
+            t.AltitudePoints.Add(new AltitudePoint(200, 150) { Latitude = 50.0018, Longitude = 14.0 });
+
+            t.AutoOptimalize();
+            Assert.Equal(150, t.AltitudePoints[2].Altitude, 3);
+            Assert.Equal(50, t.Ascent, 3);
+            Assert.Equal(0, t.Descent, 3);
+
+            t.AltitudePoints.RemoveAt(2); // the last point
+            Assert.Equal(25, t.Ascent, 3);
+            Assert.Equal(125, t.MaxAltitude, 3);
+        }
     }
 
     public class NetInfoTests

@@ -185,6 +185,18 @@ namespace SelraNia.Tests.NetSync
         }
 
         [Fact]
+        public void RouteReconstructionJobsFinish()
+        {
+            NetOperationManager ops = new NetOperationManager(new global::NetSync.RENVEVIAService.RENVEVIAService());
+            NetTracksReconstruction tracks = new NetTracksReconstruction();
+            NetTrackReconstruction2 geometry = new NetTrackReconstruction2();
+            ops.Add(tracks);
+            ops.Add(geometry);
+            Assert.True(SyncServerFixture.RunBehindGate(ops, () => tracks.IsFinished && geometry.IsFinished, 10));
+            Assert.False(tracks.IsError || geometry.IsError);
+        }
+
+        [Fact]
         public void CountriesListAndRouteSearchThroughTheApi()
         {
             OAuthGetCountriesList countries = RunOAuth(new OAuthGetCountriesList());

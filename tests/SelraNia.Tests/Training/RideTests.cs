@@ -121,6 +121,30 @@ namespace SelraNia.Tests.Training
         }
 
         [Fact]
+        public void VirtualPartnerIsWhereItsRecordWasAtTheRunningTime()
+        {
+            TrainingRecord rec = new TrainingRecord();
+            TrainingRecordSample dest = new TrainingRecordSample(RecordAtributeType.Dest);
+            foreach (double d in new[] { 10.0, 30.0, 60.0 }) // the distance after 1, 2 and 3 s
+                dest.Values.Add(new TrainingRecordSampleValue(d));
+            rec.Samples.Add(dest);
+            ProfileTrainingLocal training = new ProfileTrainingLocal(Route(), new Dictionary<User, GeneralDevice> { { Rider(), new PresentationDevice() } }, false);
+            try
+            {
+                ProfileTrainingVirtualPartner partner = new ProfileTrainingVirtualPartner(rec, training);
+                training.AddPosition(partner);
+                System.Reflection.MethodInfo tick = typeof(ProfileTrainingVirtualPartner).GetMethod("TrainingTimerTick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                training.RunningTime = TimeSpan.FromSeconds(2.5);
+                tick.Invoke(partner, null);
+                Assert.InRange(partner.Distance, 45 - 1e-6, 48); // half way from 30 m to 60 m, and the clock runs on a little
+            }
+            finally
+            {
+                training.Dispose();
+            }
+        }
+
+        [Fact]
         public void WorkoutSetsEachSectionsWattsAndWritesALapEach()
         {
             User u = Rider();

@@ -115,6 +115,22 @@ namespace SelraNia.Tests.Training
         }
 
         [Fact]
+        public void UnreadableWorkoutsFileIsNotOverwrittenBySave()
+        {
+            User u = new User();
+            u.GID = 7301; // no other test has this rider: the lists are kept per GID for the whole run
+            string file = Path.Combine(TestData.Root, "Users", "SectionsProfiles_" + u.GID + ".xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "<ArrayOfSectionsProfile>");
+
+            SectionsProfileList list = SectionsProfileList.GetUserWorkoutsList(u);
+            Assert.Empty(list);
+            Assert.Same(u, list.ListOwner);
+            list.Save();
+            Assert.Equal("<ArrayOfSectionsProfile>", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void IntensityFollowsSectionsAndOwnerFtp()
         {
             User u = new User();

@@ -1,10 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Threading;
 using Data.Track;
+using Data.User;
+using Device;
+using Device.TestDevice;
+using SelraNia.UI.VideoUI;
+using Training.Profile;
 using Video;
 using SelraNia.Tests.GE;
 using Xunit;
@@ -84,6 +90,29 @@ namespace SelraNia.Tests.Video
                 video.VideoTime = 30;
                 Assert.Equal(10.0, video.VideoTime, 6);
                 Assert.Equal(200.0, video.VideoDistance, 6);
+            }
+        }
+
+        [Fact]
+        public void VideoSkipMovesRiderOnToTheNextPartInSync()
+        {
+            Track t = RouteWithVideo(TempDir());
+            t.VideoPoints[1].VideoTime = 1; // 0-100 m in 1 s (360 km/h): out of sync; 100-200 m in 9 s: in sync
+            User u = new User();
+            ProfileTrainingLocal training = new ProfileTrainingLocal(t, new Dictionary<User, GeneralDevice> { { u, new PresentationDevice() } }, false);
+            ProfileTrainingPosition pos = training.GetUserProfilePoint(u);
+            try
+            {
+                using (TrainingPosVideo view = new TrainingPosVideo(training, pos))
+                {
+                    view.SkipVideoAsyncParts = true;
+                    pos.Distance = 50;
+                    Assert.Equal(100, pos.Distance, 6); // on to the synchronised part, not back to 0 m
+                }
+            }
+            finally
+            {
+                training.Dispose();
             }
         }
 
