@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using ANT_Managed_Library;
+using Data.User;
 using Device;
 using Device.ANTDevice;
 using Device.TalroDor;
@@ -71,6 +72,26 @@ namespace SelraNia.Tests.Device
             {
                 dev.Dispose();
                 ANT_Device.shutdownDeviceInstance(ref stick);
+            }
+        }
+
+        [Fact]
+        public void Gear_index_set_back_after_a_shift_moves_the_bike_gear()
+        {
+            var dev = new TalroDorDevice();
+            try
+            {
+                var bike = new BikeProfile();
+                bike.Gears.Add(new Gear(50, 15));
+                bike.Gears.Add(new Gear(50, 13));
+                dev.BikeProfile = bike;
+                dev.GearUp();
+                dev.GearIndex = 0;
+                Assert.Equal(0, dev.GearIndex);
+            }
+            finally
+            {
+                dev.Dispose();
             }
         }
 

@@ -90,5 +90,15 @@ namespace SelraNia.Tests.Device
             Assert.Equal(500, t.WatHighLimit);
             Assert.Equal(400, t.SentWatts);
         }
+
+        [Fact]
+        public void Power_mode_with_only_the_low_limit_set_targets_that_limit()
+        {
+            // The high limit is still unset (int.MaxValue), so there is no middle to take.
+            var t = new PowerOnlyTrainer();
+            t.ControlMode = ControlModeType.Wat;
+            t.WatLowLimit = 150;
+            Assert.Equal(150, t.SentWatts);
+        }
     }
 }

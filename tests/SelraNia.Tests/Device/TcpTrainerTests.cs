@@ -162,5 +162,32 @@ namespace SelraNia.Tests.Device
                 }
             }
         }
+
+        // Each training start gives the device the bike again, after the rider's weight.
+        [Fact]
+        public void Daltania_premium_given_the_bike_again_counts_its_weight_once()
+        {
+            Ui.EnsureMainForm();
+            using (var peer = new DaltaniaPeer(IPAddress.Loopback, 51955))
+            {
+                var manager = new DaltaniaDeviceManager();
+                manager.IPFinding = true;
+                try
+                {
+                    var dev = (DaltaniaDevicePremium)Connect(manager, manager.IPFindList);
+                    var bike = Bike();
+                    bike.Weight = 10;
+                    dev.BikeProfile = bike;
+                    dev.Weight = 75;
+                    dev.BikeProfile = bike;
+                    Assert.Equal(85, dev.Weight);
+                }
+                finally
+                {
+                    manager.Dispose();
+                    Ui.WaitFor(() => false, 1.5);
+                }
+            }
+        }
     }
 }
