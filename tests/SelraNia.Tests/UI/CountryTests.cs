@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using SelraNia.UI.CountryList;
 using Xunit;
 
@@ -53,6 +54,19 @@ namespace SelraNia.Tests.UI
                     if (Directory.Exists(dir))
                         Directory.Delete(dir, true);
             }
+        }
+
+        /// <summary>
+        /// A cut-off cache of the server's countries (apiCountries.xml) leaves the server list
+        /// empty, so the program starts and fetches it again.
+        /// </summary>
+        [Fact]
+        public void CutOffCacheOfTheServersCountriesLeavesTheirListEmpty()
+        {
+            string data = TestData.NewDir("Countries").FullName + Path.DirectorySeparatorChar;
+            typeof(global::Data.Utils).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, data);
+            File.WriteAllText(data + "apiCountries.xml", "<ArrayOfCountryAPI><Coun");
+            Assert.Empty(new CountryManager().CountriesAPI);
         }
     }
 }

@@ -155,6 +155,55 @@ namespace SelraNia.Tests.UIMain
             Assert.Equal(new[] { expected }, came);
         }
 
+        /// <summary>
+        /// Offline, the internet routes list has no record of the demo route; the route is on
+        /// disk, so Demo still rides it (the record is needed only to download it).
+        /// </summary>
+        [Fact]
+        public void OfflineDemoRidesTheDownloadedDemoRoute()
+        {
+            TracksManager local = new TracksManager();
+            Track demo = new Track();
+            demo.GID = 1368;
+            demo.AltitudePoints.Add(new AltitudePoint(0, 100) { Latitude = 50.0, Longitude = 14.0 });
+            demo.AltitudePoints.Add(new AltitudePoint(50, 102) { Latitude = 50.00045, Longitude = 14.0 });
+            local.Add(demo);
+            List<string> came = new List<string>();
+            bool pressed = false;
+            WithRefusedLicence(local, new TrackNetManager(local), f =>
+            {
+                RENVEVIADialog dlg = f as RENVEVIADialog;
+                if (f is frmDemo)
+                {
+                    // Demo is pressed once, after this tick, so that a later tick can answer a
+                    // message it brings; once that message is answered, Close.
+                    if (pressed && came.Count == 0)
+                        return false;
+                    f.BeginInvoke((MethodInvoker)((Button)f.Controls.Find(pressed ? "btnClose" : "btnDemo", true)[0]).PerformClick);
+                    pressed = true;
+                }
+                else if (dlg != null)
+                {
+                    if (pressed)
+                        came.Add(dlg.DialogTitle);
+                    dlg.DialogResult = DialogResult.OK;
+                }
+                else
+                    return false;
+                return true;
+            }, (main, sync) =>
+            {
+                TrainingSelectPanel choice = (TrainingSelectPanel)Get(typeof(frmMain), main, "pnlTrainingSelect");
+                typeof(TrainingSelectPanel).GetMethod("btnProfileTraining_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(choice, new object[] { null, EventArgs.Empty });
+                TrainingPanel ride = (TrainingPanel)Get(typeof(frmMain), main, "pnlTraining");
+                if (ride is ProfileTrainingPanel && Get(typeof(ProfileTrainingPanel), ride, "track") == demo)
+                    came.Add("demo ride");
+                if (ride != null)
+                    ride.Dispose();
+            });
+            Assert.Equal(new[] { "demo ride" }, came);
+        }
+
         [Fact]
         public void ActivationKeepsTheSerialAndTheRefusalOfTheNewCertificationIsTold()
         {

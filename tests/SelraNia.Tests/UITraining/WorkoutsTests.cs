@@ -148,6 +148,31 @@ namespace SelraNia.Tests.UITraining
         }
 
         /// <summary>
+        /// Edit of a workout another author wrote offers a copy; Yes opens the editor once, on the
+        /// copy.
+        /// </summary>
+        [Fact]
+        public void EditOfAnotherAuthorsWorkoutOpensTheEditorOnceOnTheCopy()
+        {
+            WithMainWindow(Rider("eva", 43), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                SectionsProfile p = new SectionsProfile(SectionControlType.power);
+                p.Name = "Coach's";
+                p.Author = "coach";
+                Part<SectionsProfileList>("sectionProfiles").Add(p);
+                screen.ReloadItems();
+                Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List.Items.Cast<ProfilesListItem>().Single(i => i.Profile == p).Selected = true;
+                List<SectionsProfile> edited = new List<SectionsProfile>();
+                screen.onProfileEdit += edited.Add;
+                using (Timer yes = CloseDialogs(DialogResult.Yes))
+                    Field<Button>(screen, "btnProfEdit").PerformClick();
+                Assert.Equal("Coach's - copy", Assert.Single(edited).Name);
+                Assert.Same(edited[0], Field<SectionProfileEditor>(main, "pnlSectionEditor").Profile);
+            });
+        }
+
+        /// <summary>
         /// Start rides the chosen workout; at its end the record is saved to the outbox, kept by
         /// the records manager and queued for upload.
         /// </summary>
@@ -183,6 +208,53 @@ namespace SelraNia.Tests.UITraining
                 Assert.NotEmpty(Directory.GetFiles(global::Data.Record.TrainingRecord.GetRecordFolder(global::Data.Record.TrainingRecord.TrainingRecordStoreType.OutBox)));
                 Assert.Single(Part<NetTransfareManager>("transfares").RecordsTransfares);
                 Assert.Null(Field<Control>(main, "pnlTraining"));
+            });
+        }
+
+        /// <summary>
+        /// After a media item is removed from the ride's list, the item chosen next is the one
+        /// the ride plays.
+        /// </summary>
+        [Fact]
+        public void MediaChosenAfterARemovalIsTheOnePlayed()
+        {
+            // A 60 s video (the AVI header the player reads), three times in the workout.
+            string avi = Path.Combine(Directory.CreateDirectory(Path.Combine(fx.ClientData, "Media")).FullName, "clip.avi");
+            using (BinaryWriter w = new BinaryWriter(File.Create(avi)))
+            {
+                w.Write(System.Text.Encoding.ASCII.GetBytes("RIFF....AVI avih"));
+                foreach (int v in new[] { 56, 1000000, 0, 0, 0, 60, 0, 0, 0, 320, 240 })
+                    w.Write(v);
+            }
+            WithMainWindow(Rider("ivo", 44), main =>
+            {
+                SectionTrainingProfiles screen = OpenWorkouts(main);
+                SectionsProfile p = new SectionsProfile(SectionControlType.power);
+                p.Name = "Clips";
+                p.Sections.Add(new global::Training.Section.SectionsListItem { Lenght = 3, Value1 = 150 });
+                for (int i = 0; i < 3; i++)
+                    p.Media.Add(new SectionProfileMediaInfo(60, avi, SectionMediaType.Video));
+                Part<SectionsProfileList>("sectionProfiles").Add(p);
+                screen.ReloadItems();
+                Field<tabUsersWorkouts>(screen, "tabUsersWorkouts").WorkoutsList.List.Items.Cast<ProfilesListItem>().Single(i => i.Profile == p).Selected = true;
+                Field<Button>(screen, "btnProfStart").PerformClick();
+                Control ride = Field<Control>(main, "pnlTraining");
+                global::Device.TestDevice.PresentationDevice dev = new global::Device.TestDevice.PresentationDevice();
+                dev.SetPresentationData(8f, 150, 90, 120);
+                Field<List<global::Device.GeneralDevice>>(ride, "selectedDevices").Add(dev);
+                ride.GetType().GetMethod("usrSelectPanel_WizzardStepNext", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ride, new object[] { null, null });
+                Control progress = Field<Control>(ride, "panProgress");
+
+                // Before the ride starts: the first item is removed, the last one chosen.
+                GraphicList media = Field<GraphicList>(progress, "listMedia");
+                media.Items[0].Selected = true;
+                progress.GetType().GetMethod("btnRemoveMedia_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(progress, new object[] { null, null });
+                GraphicListItem last = media.Items[1];
+                last.Selected = true;
+                Assert.True(Pump(() => Field<Control>(progress, "player") != null, 5));
+                Assert.Same(last, media.SelectedItems.Single());
+                Assert.True(Pump(() => Field<Control>(progress, "pnlEnd") != null && Field<Control>(progress, "pnlEnd").Visible, 20));
+                Field<Control>(progress, "pnlEnd").Controls.Cast<Control>().OfType<Button>().First(b => b.Text == "End").PerformClick();
             });
         }
 
@@ -246,15 +318,15 @@ namespace SelraNia.Tests.UITraining
             c.Controls.Find(button, true).Cast<Button>().First().PerformClick();
         }
 
-        /// <summary>The user answers each dialog of the program with its default button.</summary>
-        static Timer CloseDialogs()
+        /// <summary>The user answers each dialog of the program with its default button (or the answer given).</summary>
+        static Timer CloseDialogs(DialogResult answer = DialogResult.OK)
         {
             Timer t = new Timer { Interval = 50 };
             t.Tick += delegate
             {
                 foreach (Form f in Application.OpenForms.OfType<global::SelraNia.UI.Dialog.RENVEVIADialog>().ToArray())
                     if (f.Visible)
-                        f.DialogResult = DialogResult.OK;
+                        f.DialogResult = answer;
             };
             t.Start();
             return t;

@@ -156,5 +156,42 @@ namespace SelraNia.Tests.UIUsersDevices
                 dev.Dispose();
             }
         }
+
+        /// <summary>
+        /// A passed calibration keeps in the profile the average of the samples (power per speed),
+        /// not the lowest sample.
+        /// </summary>
+        [Fact]
+        public void PassedPowerBeamCalibrationKeepsTheAverageSample()
+        {
+            global::Device.TalroDor.TalroDorDevice dev = new global::Device.TalroDor.TalroDorDevice();
+            global::Device.TalroDor.TalroDorDeviceProfile prof = new global::Device.TalroDor.TalroDorDeviceProfile();
+            prof.ProfileType = global::Device.TalroDor.TalroDorDeviceProfileType.RU_PowerBeam;
+            try
+            {
+                frmPowerBeamCalibration frm = new frmPowerBeamCalibration(dev, prof);
+                frm.Show();
+                Raise(dev, "DeviceConnected", dev);
+                Raise(dev, "ButtonClick", dev, DeviceButton.IntervalButton);
+                // The trainer is in RU state and calibrates; the first packet starts the progress.
+                Type t = typeof(global::Device.TalroDor.TalroDorDevice);
+                t.GetField("ru_status", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dev, global::Device.TalroDor.TalroDorDevice.CONNECTION_STATUS.Connected);
+                t.GetField("calibrating", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dev, true);
+                t.GetField("calibrationInited", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dev, true);
+                dev.Speed = 8;
+                foreach (int watts in new[] { 0, 160, 120, 200 })
+                {
+                    typeof(GeneralDevice).GetField("realWat", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dev, watts);
+                    Raise(dev, "DeviceDataReceive", dev);
+                }
+                Raise(dev, "CalibrationPass", dev);
+                Assert.Equal(20.0, prof.CalibrationFunction, 6);
+                frm.Dispose();
+            }
+            finally
+            {
+                dev.Dispose();
+            }
+        }
     }
 }
