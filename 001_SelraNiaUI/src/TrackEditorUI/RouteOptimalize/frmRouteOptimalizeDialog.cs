@@ -141,24 +141,24 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			trGrade.Value = 250;
 			// Seeds for the running max and min. With fewer than two points the loop never runs,
 			// and these seeds are what get formatted.
-			double num = double.MinValue;
-			double num2 = 0.0;
-			double num3 = double.MaxValue;
-			double num4 = 0.0;
-			double num5 = 0.0;
+			double maxSlope = double.MinValue;
+			double avgSlope = 0.0;
+			double minSlope = double.MaxValue;
+			double slopeValue = 0.0;
+			double slopeLengthSum = 0.0;
 			if (trackToOptimize.AltitudePoints.Count > 0)
 			{
 				for (int i = 1; i < trackToOptimize.AltitudePoints.Count; i++)
 				{
-					num4 = Utils.GetSlopeValue(trackToOptimize.AltitudePoints[i - 1].Distance, trackToOptimize.AltitudePoints[i].Distance, trackToOptimize.AltitudePoints[i - 1].Altitude, trackToOptimize.AltitudePoints[i].Altitude);
-					num = (num = Math.Max(num4, num));
-					num3 = (num3 = Math.Min(num4, num3));
+					slopeValue = Utils.GetSlopeValue(trackToOptimize.AltitudePoints[i - 1].Distance, trackToOptimize.AltitudePoints[i].Distance, trackToOptimize.AltitudePoints[i - 1].Altitude, trackToOptimize.AltitudePoints[i].Altitude);
+					maxSlope = Math.Max(slopeValue, maxSlope);
+					minSlope = Math.Min(slopeValue, minSlope);
 					// Sum of slope times segment length. Divided by total distance, it gives a
 					// length-weighted mean: 100 m at 2 % and 300 m at 6 % give (200 + 1800) / 400
 					// = 5 %. A zero Distance makes the average NaN or infinite.
-					num5 += (trackToOptimize.AltitudePoints[i].Distance - trackToOptimize.AltitudePoints[i - 1].Distance) * num4;
+					slopeLengthSum += (trackToOptimize.AltitudePoints[i].Distance - trackToOptimize.AltitudePoints[i - 1].Distance) * slopeValue;
 				}
-				num2 = num5 / trackToOptimize.Distance;
+				avgSlope = slopeLengthSum / trackToOptimize.Distance;
 				if (Program.Units == ProgramDataUnits.Metric)
 				{
 					double distance = trackToOptimize.Distance;
@@ -166,23 +166,23 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 					lbB_Distance.Text = distance.ToString("0.00") + " km";
 					lbB_Ascending.Text = trackToOptimize.Ascent.ToString("0.00") + " m";
 					lbB_Descending.Text = trackToOptimize.Descent.ToString("0.00") + " m";
-					lbB_Slope_Avg.Text = num2.ToString("0.00") + " %";
-					lbB_Slope_Max.Text = num.ToString("0.00") + " %";
-					lbB_Slope_Min.Text = num3.ToString("0.00") + " %";
+					lbB_Slope_Avg.Text = avgSlope.ToString("0.00") + " %";
+					lbB_Slope_Max.Text = maxSlope.ToString("0.00") + " %";
+					lbB_Slope_Min.Text = minSlope.ToString("0.00") + " %";
 				}
 				else
 				{
-					double num6 = (double)trackToOptimize.Distance;
-					num6 /= 1000.0;
-					num6 = (double)ProgramDataUnit.ConvertLenghtUnit((float)num6, ProgramDataUnits.Metric, ProgramDataUnits.English);
-					lbB_Distance.Text = num6.ToString("0.00") + " mils";
-					num6 = (double)ProgramDataUnit.ConvertHeightUnit((float)trackToOptimize.Ascent, ProgramDataUnits.Metric, ProgramDataUnits.English);
-					lbB_Ascending.Text = num6.ToString("0.00") + " ft";
-					num6 = (double)ProgramDataUnit.ConvertHeightUnit((float)trackToOptimize.Descent, ProgramDataUnits.Metric, ProgramDataUnits.English);
-					lbB_Descending.Text = num6.ToString("0.00") + " ft";
-					lbB_Slope_Avg.Text = num2.ToString("0.00") + " %";
-					lbB_Slope_Max.Text = num.ToString("0.00") + " %";
-					lbB_Slope_Min.Text = num3.ToString("0.00") + " %";
+					double distance = trackToOptimize.Distance;
+					distance /= 1000.0;
+					distance = ProgramDataUnit.ConvertLenghtUnit((float)distance, ProgramDataUnits.Metric, ProgramDataUnits.English);
+					lbB_Distance.Text = distance.ToString("0.00") + " mils";
+					distance = ProgramDataUnit.ConvertHeightUnit((float)trackToOptimize.Ascent, ProgramDataUnits.Metric, ProgramDataUnits.English);
+					lbB_Ascending.Text = distance.ToString("0.00") + " ft";
+					distance = ProgramDataUnit.ConvertHeightUnit((float)trackToOptimize.Descent, ProgramDataUnits.Metric, ProgramDataUnits.English);
+					lbB_Descending.Text = distance.ToString("0.00") + " ft";
+					lbB_Slope_Avg.Text = avgSlope.ToString("0.00") + " %";
+					lbB_Slope_Max.Text = maxSlope.ToString("0.00") + " %";
+					lbB_Slope_Min.Text = minSlope.ToString("0.00") + " %";
 				}
 			}
 			else
@@ -213,7 +213,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 				// range, so values must be filtered before assignment.
 				if (trackPoints.Minimum < ProgramSettings.Default.SmoothAlgorithm_var_value && trackPoints.Maximum > ProgramSettings.Default.SmoothAlgorithm_var_value)
 				{
-					// Fires trackBar1_ValueChanged, which writes the same value back to settings.
+					// Fires trackPoints_ValueChanged, which writes the same value back to settings.
 					trackPoints.Value = ProgramSettings.Default.SmoothAlgorithm_var_value;
 					lbPointsValue.Text = trackPoints.Value.ToString() + " " + Resource.Points;
 				}
@@ -222,19 +222,19 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			{
 				chkMedianDistance.Checked = true;
 				trackDistance.Enabled = true;
-				double smoothAlgorithm_var_value = ProgramSettings.Default.SmoothAlgorithm_var_value;
-				if (trackDistance.Minimum < (int)smoothAlgorithm_var_value && trackDistance.Maximum > (int)smoothAlgorithm_var_value)
+				int smoothAlgorithm_var_value = ProgramSettings.Default.SmoothAlgorithm_var_value;
+				if (trackDistance.Minimum < smoothAlgorithm_var_value && trackDistance.Maximum > smoothAlgorithm_var_value)
 				{
 					if (Program.Units == ProgramDataUnits.Metric)
 					{
-						trackDistance.Value = (int)smoothAlgorithm_var_value;
+						trackDistance.Value = smoothAlgorithm_var_value;
 						lbDistanceValue.Text = trackDistance.Value.ToString() + " m";
 					}
 					else
 					{
 						// The slider is in metres in both unit systems; only the label converts,
 						// going through kilometres.
-						trackDistance.Value = (int)smoothAlgorithm_var_value;
+						trackDistance.Value = smoothAlgorithm_var_value;
 						lbDistanceValue.Text = ProgramDataUnit.ConvertLenghtUnit((float)(smoothAlgorithm_var_value / 1000.0), ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0.000") + " mil";
 					}
 				}
@@ -258,7 +258,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 		/// </summary>
 		public Track OptimizedTrack => trackToOptimize;
 
-		private void button1_Click(object sender, EventArgs e)
+		private void btSmooth_Click(object sender, EventArgs e)
 		{
 			double AscentAfterSmooth = 0.0;
 			double DescentAfterSmooth = 0.0;
@@ -295,11 +295,11 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			// Only trGrade and trLevel reach the smoothing call; the median radio buttons decide
 			// only which error text appears below. The grade goes in as a fraction: slider 250
 			// shows 25.0 % and passes 0.25.
-			Track track = SmoothTool.OptimalizeAuto(trackToOptimize, (double)trGrade.Value / 1000.0, maxDiff, out MaxSlopeAfterSmooth, out MinSlopeAfterSmooth, out AvgSlopeAfterSmooth, out AscentAfterSmooth, out DescentAfterSmooth);
+			Track track = SmoothTool.OptimalizeAuto(trackToOptimize, trGrade.Value / 1000.0, maxDiff, out MaxSlopeAfterSmooth, out MinSlopeAfterSmooth, out AvgSlopeAfterSmooth, out AscentAfterSmooth, out DescentAfterSmooth);
 			if (track != null)
 			{
 				trkProfile_after.Track = track;
-				double num = 0.0;
+				double slopeLengthSum = 0.0;
 				// The out values are discarded and recomputed from the returned points, so the
 				// after-slopes use the same per-segment formula as the before-slopes.
 				MaxSlopeAfterSmooth = double.MinValue;
@@ -313,7 +313,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 						double slopeValue = Utils.GetSlopeValue(track.AltitudePoints[i - 1].Distance, track.AltitudePoints[i].Distance, track.AltitudePoints[i - 1].Altitude, track.AltitudePoints[i].Altitude);
 						MaxSlopeAfterSmooth = Math.Max(slopeValue, MaxSlopeAfterSmooth);
 						MinSlopeAfterSmooth = Math.Min(slopeValue, MinSlopeAfterSmooth);
-						num += (track.AltitudePoints[i].Distance - track.AltitudePoints[i - 1].Distance) * slopeValue;
+						slopeLengthSum += (track.AltitudePoints[i].Distance - track.AltitudePoints[i - 1].Distance) * slopeValue;
 						// Equal altitudes fall into the ascent branch and add zero.
 						if (track.AltitudePoints[i - 1].Altitude > track.AltitudePoints[i].Altitude)
 						{
@@ -325,7 +325,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 						}
 					}
 				}
-				AvgSlopeAfterSmooth = num / track.Distance;
+				AvgSlopeAfterSmooth = slopeLengthSum / track.Distance;
 				if (Program.Units == ProgramDataUnits.Metric)
 				{
 					double distance = track.Distance;
@@ -339,13 +339,13 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 				}
 				else
 				{
-					double distance = (double)track.Distance;
+					double distance = track.Distance;
 					distance /= 1000.0;
-					distance = (double)ProgramDataUnit.ConvertLenghtUnit((float)distance, ProgramDataUnits.Metric, ProgramDataUnits.English);
+					distance = ProgramDataUnit.ConvertLenghtUnit((float)distance, ProgramDataUnits.Metric, ProgramDataUnits.English);
 					lbA_Distance.Text = distance.ToString("0.00") + " mils";
-					distance = (double)ProgramDataUnit.ConvertHeightUnit((float)AscentAfterSmooth, ProgramDataUnits.Metric, ProgramDataUnits.English);
+					distance = ProgramDataUnit.ConvertHeightUnit((float)AscentAfterSmooth, ProgramDataUnits.Metric, ProgramDataUnits.English);
 					lbA_Ascending.Text = distance.ToString("0.00") + " ft";
-					distance = (double)ProgramDataUnit.ConvertHeightUnit((float)DescentAfterSmooth, ProgramDataUnits.Metric, ProgramDataUnits.English);
+					distance = ProgramDataUnit.ConvertHeightUnit((float)DescentAfterSmooth, ProgramDataUnits.Metric, ProgramDataUnits.English);
 					lbA_Descending.Text = distance.ToString("0.00") + " ft";
 					lbA_Slope_AVG.Text = AvgSlopeAfterSmooth.ToString("0.00") + " %";
 					lbA_Slope_MAX.Text = MaxSlopeAfterSmooth.ToString("0.00") + " %";
@@ -386,7 +386,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			Close();
 		}
 
-		private void trackBar1_ValueChanged(object sender, EventArgs e)
+		private void trackPoints_ValueChanged(object sender, EventArgs e)
 		{
 			// Runs on every slider move, programmatic ones included, so the stored setting follows
 			// the slider immediately.
@@ -465,9 +465,9 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 				// These checks stop the two handlers from updating each other forever. trGrade 250
 				// sets upGrade to 25.0, and upGrade's handler then sees 25.0 × 10 = 250 and does
 				// not write back.
-				if (upGrade.Value != (decimal)trGrade.Value / 10.0m)
+				if (upGrade.Value != trGrade.Value / 10.0m)
 				{
-					upGrade.Value = (decimal)trGrade.Value / 10.0m;
+					upGrade.Value = trGrade.Value / 10.0m;
 				}
 				lbGrade.Text = $"{trGrade.Value / 10.0:0.0} %";
 			}
@@ -475,7 +475,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 
 		private void upGrade_ValueChanged(object sender, EventArgs e)
 		{
-			if (!(trGrade == null) && (decimal)trGrade.Value != upGrade.Value * 10m)
+			if (!(trGrade == null) && trGrade.Value != upGrade.Value * 10m)
 			{
 				trGrade.Value = (int)(upGrade.Value * 10m);
 			}
@@ -562,19 +562,19 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			this.groupBox1.SuspendLayout();
 			base.SuspendLayout();
 			this.pnlTabBody.BackColor = global::System.Drawing.Color.Transparent;
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.trkProfile_after);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbError);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.imgHelp);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbHelp);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.groupBox3);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.btCancel);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.btSave);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.btSmooth);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbTrackeBefore_title);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbTrackAfter_title);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.groupBox2);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.groupBox1);
-			this.pnlTabBody.Controls.Add((global::System.Windows.Forms.Control)(object)this.trkProfile_before);
+			this.pnlTabBody.Controls.Add(this.trkProfile_after);
+			this.pnlTabBody.Controls.Add(this.lbError);
+			this.pnlTabBody.Controls.Add(this.imgHelp);
+			this.pnlTabBody.Controls.Add(this.lbHelp);
+			this.pnlTabBody.Controls.Add(this.groupBox3);
+			this.pnlTabBody.Controls.Add(this.btCancel);
+			this.pnlTabBody.Controls.Add(this.btSave);
+			this.pnlTabBody.Controls.Add(this.btSmooth);
+			this.pnlTabBody.Controls.Add(this.lbTrackeBefore_title);
+			this.pnlTabBody.Controls.Add(this.lbTrackAfter_title);
+			this.pnlTabBody.Controls.Add(this.groupBox2);
+			this.pnlTabBody.Controls.Add(this.groupBox1);
+			this.pnlTabBody.Controls.Add(this.trkProfile_before);
 			componentResourceManager.ApplyResources(this.pnlTabBody, "pnlTabBody");
 			this.pnlTabBody.ImageDown = null;
 			this.pnlTabBody.ImageFill = (global::System.Drawing.Image)componentResourceManager.GetObject("pnlTabBody.ImageFill");
@@ -604,22 +604,22 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			this.lbHelp.ImageKey = global::SelraNia.UI.TrainingUI.Profile.Resource.NoDeviceSelectedHelpText;
 			this.lbHelp.Name = "lbHelp";
 			componentResourceManager.ApplyResources(this.groupBox3, "groupBox3");
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.label14);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.label13);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbGrade);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.trLevel);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbLevelTit);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbAllowedGrade);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.upGrade);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.trGrade);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.chkAutoSmooth);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbPointsValue);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbDistanceValue);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.chkDeletePoints);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.trackDistance);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.trackPoints);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.chkMedianDistance);
-			this.groupBox3.Controls.Add((global::System.Windows.Forms.Control)(object)this.chkMedianPoints);
+			this.groupBox3.Controls.Add(this.label14);
+			this.groupBox3.Controls.Add(this.label13);
+			this.groupBox3.Controls.Add(this.lbGrade);
+			this.groupBox3.Controls.Add(this.trLevel);
+			this.groupBox3.Controls.Add(this.lbLevelTit);
+			this.groupBox3.Controls.Add(this.lbAllowedGrade);
+			this.groupBox3.Controls.Add(this.upGrade);
+			this.groupBox3.Controls.Add(this.trGrade);
+			this.groupBox3.Controls.Add(this.chkAutoSmooth);
+			this.groupBox3.Controls.Add(this.lbPointsValue);
+			this.groupBox3.Controls.Add(this.lbDistanceValue);
+			this.groupBox3.Controls.Add(this.chkDeletePoints);
+			this.groupBox3.Controls.Add(this.trackDistance);
+			this.groupBox3.Controls.Add(this.trackPoints);
+			this.groupBox3.Controls.Add(this.chkMedianDistance);
+			this.groupBox3.Controls.Add(this.chkMedianPoints);
 			this.groupBox3.ForeColor = global::System.Drawing.Color.White;
 			this.groupBox3.Name = "groupBox3";
 			this.groupBox3.TabStop = false;
@@ -639,19 +639,12 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			this.lbAllowedGrade.ImageKey = global::SelraNia.UI.TrainingUI.Profile.Resource.NoDeviceSelectedHelpText;
 			this.lbAllowedGrade.Name = "lbAllowedGrade";
 			this.upGrade.DecimalPlaces = 1;
-			int[] array = new int[4] { 1, 0, 0, 65536 };
-			this.upGrade.Increment = new global::System.Decimal(array);
+			this.upGrade.Increment = new global::System.Decimal(new int[4] { 1, 0, 0, 65536 });
 			componentResourceManager.ApplyResources(this.upGrade, "upGrade");
-			global::System.Windows.Forms.NumericUpDown numericUpDown3 = this.upGrade;
-			int[] array2 = new int[4] { 50, 0, 0, 0 };
-			numericUpDown3.Maximum = new global::System.Decimal(array2);
-			global::System.Windows.Forms.NumericUpDown numericUpDown4 = this.upGrade;
-			int[] array3 = new int[4] { 1, 0, 0, 0 };
-			numericUpDown4.Minimum = new global::System.Decimal(array3);
+			this.upGrade.Maximum = new global::System.Decimal(new int[4] { 50, 0, 0, 0 });
+			this.upGrade.Minimum = new global::System.Decimal(new int[4] { 1, 0, 0, 0 });
 			this.upGrade.Name = "upGrade";
-			global::System.Windows.Forms.NumericUpDown numericUpDown5 = this.upGrade;
-			int[] array4 = new int[4] { 1, 0, 0, 0 };
-			numericUpDown5.Value = new global::System.Decimal(array4);
+			this.upGrade.Value = new global::System.Decimal(new int[4] { 1, 0, 0, 0 });
 			this.upGrade.ValueChanged += new global::System.EventHandler(upGrade_ValueChanged);
 			componentResourceManager.ApplyResources(this.trGrade, "trGrade");
 			this.trGrade.BackColor = global::System.Drawing.Color.Gray;
@@ -694,7 +687,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			this.trackPoints.Minimum = 2;
 			this.trackPoints.Name = "trackPoints";
 			this.trackPoints.Value = 3;
-			this.trackPoints.ValueChanged += new global::System.EventHandler(trackBar1_ValueChanged);
+			this.trackPoints.ValueChanged += new global::System.EventHandler(trackPoints_ValueChanged);
 			componentResourceManager.ApplyResources(this.chkMedianDistance, "chkMedianDistance");
 			this.chkMedianDistance.ImageKey = global::SelraNia.UI.TrainingUI.Profile.Resource.NoDeviceSelectedHelpText;
 			this.chkMedianDistance.Name = "chkMedianDistance";
@@ -727,7 +720,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			this.btSmooth.ImageKey = global::SelraNia.UI.TrainingUI.Profile.Resource.NoDeviceSelectedHelpText;
 			this.btSmooth.Name = "btSmooth";
 			this.btSmooth.UseVisualStyleBackColor = false;
-			this.btSmooth.Click += new global::System.EventHandler(button1_Click);
+			this.btSmooth.Click += new global::System.EventHandler(btSmooth_Click);
 			componentResourceManager.ApplyResources(this.lbTrackeBefore_title, "lbTrackeBefore_title");
 			this.lbTrackeBefore_title.ForeColor = global::System.Drawing.Color.Gold;
 			this.lbTrackeBefore_title.ImageKey = global::SelraNia.UI.TrainingUI.Profile.Resource.NoDeviceSelectedHelpText;
@@ -737,18 +730,18 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			this.lbTrackAfter_title.ImageKey = global::SelraNia.UI.TrainingUI.Profile.Resource.NoDeviceSelectedHelpText;
 			this.lbTrackAfter_title.Name = "lbTrackAfter_title";
 			componentResourceManager.ApplyResources(this.groupBox2, "groupBox2");
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbA_Slope_MIN);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbA_Slope_MAX);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbA_Slope_AVG);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbA_Descending);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbA_Ascending);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbA_Distance);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.label7);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.label8);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.label9);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.label10);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.label11);
-			this.groupBox2.Controls.Add((global::System.Windows.Forms.Control)(object)this.label12);
+			this.groupBox2.Controls.Add(this.lbA_Slope_MIN);
+			this.groupBox2.Controls.Add(this.lbA_Slope_MAX);
+			this.groupBox2.Controls.Add(this.lbA_Slope_AVG);
+			this.groupBox2.Controls.Add(this.lbA_Descending);
+			this.groupBox2.Controls.Add(this.lbA_Ascending);
+			this.groupBox2.Controls.Add(this.lbA_Distance);
+			this.groupBox2.Controls.Add(this.label7);
+			this.groupBox2.Controls.Add(this.label8);
+			this.groupBox2.Controls.Add(this.label9);
+			this.groupBox2.Controls.Add(this.label10);
+			this.groupBox2.Controls.Add(this.label11);
+			this.groupBox2.Controls.Add(this.label12);
 			this.groupBox2.ForeColor = global::System.Drawing.Color.White;
 			this.groupBox2.Name = "groupBox2";
 			this.groupBox2.TabStop = false;
@@ -789,18 +782,18 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			this.label12.ImageKey = global::SelraNia.UI.TrainingUI.Profile.Resource.NoDeviceSelectedHelpText;
 			this.label12.Name = "label12";
 			componentResourceManager.ApplyResources(this.groupBox1, "groupBox1");
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbB_Slope_Min);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbB_Slope_Max);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbB_Slope_Avg);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbB_Descending);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbB_Ascending);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.lbB_Distance);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.label6);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.label5);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.label4);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.label3);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.label2);
-			this.groupBox1.Controls.Add((global::System.Windows.Forms.Control)(object)this.label1);
+			this.groupBox1.Controls.Add(this.lbB_Slope_Min);
+			this.groupBox1.Controls.Add(this.lbB_Slope_Max);
+			this.groupBox1.Controls.Add(this.lbB_Slope_Avg);
+			this.groupBox1.Controls.Add(this.lbB_Descending);
+			this.groupBox1.Controls.Add(this.lbB_Ascending);
+			this.groupBox1.Controls.Add(this.lbB_Distance);
+			this.groupBox1.Controls.Add(this.label6);
+			this.groupBox1.Controls.Add(this.label5);
+			this.groupBox1.Controls.Add(this.label4);
+			this.groupBox1.Controls.Add(this.label3);
+			this.groupBox1.Controls.Add(this.label2);
+			this.groupBox1.Controls.Add(this.label1);
 			this.groupBox1.ForeColor = global::System.Drawing.Color.White;
 			this.groupBox1.Name = "groupBox1";
 			this.groupBox1.TabStop = false;
@@ -856,7 +849,7 @@ namespace SelraNia.UI.TrackEditorUI.RouteOptimalize
 			componentResourceManager.ApplyResources(this, "$this");
 			base.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.None;
 			this.Font = new global::System.Drawing.Font("Arial", 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Pixel);
-			base.Controls.Add((global::System.Windows.Forms.Control)(object)this.pnlTabBody);
+			base.Controls.Add(this.pnlTabBody);
 			base.FormBorderStyle = global::System.Windows.Forms.FormBorderStyle.FixedSingle;
 			base.MaximizeBox = false;
 			base.MinimizeBox = false;
