@@ -9,9 +9,8 @@ namespace SelraNia.UI
     /// <summary>
     /// The main window. The buttons in the top row open the program's screens, each docked in the
     /// body; the status line shows the connection to the web service and the transfers in
-    /// progress. The screens of each area are joined in frmMain.&lt;Area&gt;.cs, which comes into
-    /// the build with its area's folder: each adds its button and screen in its Init method and
-    /// may hold the window open in its Check...Close method.
+    /// progress. The screens of each area are joined in frmMain.&lt;Area&gt;.cs: each adds its button
+    /// and screen in its Init method and may hold the window open in its Check...Close method.
     /// </summary>
     public partial class frmMain : Form
     {
