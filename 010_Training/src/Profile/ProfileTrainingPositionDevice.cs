@@ -14,14 +14,6 @@ namespace Training.Profile
         private bool terminated;
         private int lstSaveSec;
         /// <summary>
-        /// The record of this ride: the base class's emulation result.
-        /// </summary>
-        private Data.Record.TrainingRecord o
-        {
-            get { return emulationResult; }
-            set { emulationResult = value; }
-        }
-        /// <summary>
         /// Also true once this position has been terminated by a race finish or by the training's
         /// onFinished, even if the base class has not yet finished.
         /// </summary>
@@ -86,41 +78,41 @@ namespace Training.Profile
             t.onPause += new Training.TrainingAction(t_onPause);
             t.onResume += new Training.TrainingAction(t_onResume);
 
-            o = new Data.Record.TrainingRecord();
+            emulationResult = new Data.Record.TrainingRecord();
             // Low-end ANT trainers are recorded with calculation version 0, every other device
             // with version 1.
             if (dev is Device.ANTDevice.AntDevice && ((Device.ANTDevice.AntDevice)dev).LowEndDevoceStyle)
-                o.CalculationVersion = 0;
+                emulationResult.CalculationVersion = 0;
             else
-                o.CalculationVersion = 1;
-            o.TrackID = t.Track.GID;
-            o.TrackGeometryHash = t.Track.GetGeometryHash();
+                emulationResult.CalculationVersion = 1;
+            emulationResult.TrackID = t.Track.GID;
+            emulationResult.TrackGeometryHash = t.Track.GetGeometryHash();
             switch (dev.DeviceSport)
             {
                 case Device.DeviceSportType.cycling:
-                    o.RecordSport = Data.Sport.Cycling;
+                    emulationResult.RecordSport = Data.Sport.Cycling;
                     break;
                 case Device.DeviceSportType.running:
-                    o.RecordSport = Data.Sport.Running;
+                    emulationResult.RecordSport = Data.Sport.Running;
                     break;
             }
-			o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Speed));
-			o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.HeartRate));
-			o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Cadence));
-			o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Power));
-            o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.WatKG));
+			emulationResult.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Speed));
+			emulationResult.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.HeartRate));
+			emulationResult.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Cadence));
+			emulationResult.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Power));
+            emulationResult.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.WatKG));
             // RLV tracks carry no geographic coordinates, so no latitude or longitude samples are
             // created; the tick checks for Longitude before writing either.
             if (!t.Track.RLVTrack)
             {
-                o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Longitude));
-                o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Latidude));
+                emulationResult.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Longitude));
+                emulationResult.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Latidude));
             }
-			o.DeviceName = Device.GeneralDevice.GetDeviceTypeName(dev);
+			emulationResult.DeviceName = Device.GeneralDevice.GetDeviceTypeName(dev);
             if (dev.Gearing)
-                o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.GearIndex));
-            o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Dest));
-            o.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Altitude));
+                emulationResult.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.GearIndex));
+            emulationResult.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Dest));
+            emulationResult.Samples.Add(new Data.Record.TrainingRecordSample(Data.Record.RecordAtributeType.Altitude));
 
             // The device limits start at int.MinValue and int.MaxValue, which leaves power
             // unbounded until the properties are set.
@@ -157,7 +149,7 @@ namespace Training.Profile
 		/// </summary>
 		void t_onFinished(Training t)
 		{
-            o.TrimByAtribute(Data.Record.RecordAtributeType.Speed, 0);
+            emulationResult.TrimByAtribute(Data.Record.RecordAtributeType.Speed, 0);
             terminated = true;
             this.device.ControlMode = Device.ControlModeType.None;
 
@@ -263,32 +255,32 @@ namespace Training.Profile
                         // counted as descent so that jumping back does not inflate ascent.
                         if (alt > lstAlt && !lastChangeDestManual)
                             // Chrani to proti ulozeni stouparni pri treningu, kdy je zmeneno pozici vzad
-                            o.RecordAscent += alt - lstAlt; // Jen stouparni x/
+                            emulationResult.RecordAscent += alt - lstAlt; // Jen stouparni x/
                         else
-                            o.RecordDecent += lstAlt - alt;
+                            emulationResult.RecordDecent += lstAlt - alt;
                     }
                     lstAlt = alt;
 
-                    o.Samples[Data.Record.RecordAtributeType.Altitude].Values.Add(new Data.Record.TrainingRecordSampleValue(alt));
-                    if (o.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.Longitude) != null)
+                    emulationResult.Samples[Data.Record.RecordAtributeType.Altitude].Values.Add(new Data.Record.TrainingRecordSampleValue(alt));
+                    if (emulationResult.Samples.GetSampleByAtribute(Data.Record.RecordAtributeType.Longitude) != null)
                     {
-                        o.Samples[Data.Record.RecordAtributeType.Latidude].Values.Add(new Data.Record.TrainingRecordSampleValue(lat));
-                        o.Samples[Data.Record.RecordAtributeType.Longitude].Values.Add(new Data.Record.TrainingRecordSampleValue(lng));
+                        emulationResult.Samples[Data.Record.RecordAtributeType.Latidude].Values.Add(new Data.Record.TrainingRecordSampleValue(lat));
+                        emulationResult.Samples[Data.Record.RecordAtributeType.Longitude].Values.Add(new Data.Record.TrainingRecordSampleValue(lng));
                     }
-					o.Samples[Data.Record.RecordAtributeType.Dest].Values.Add(new Data.Record.TrainingRecordSampleValue(o.RecordDistance));
-					o.Samples[Data.Record.RecordAtributeType.Power].Values.Add(new Data.Record.TrainingRecordSampleValue(this.RealWat));
+					emulationResult.Samples[Data.Record.RecordAtributeType.Dest].Values.Add(new Data.Record.TrainingRecordSampleValue(emulationResult.RecordDistance));
+					emulationResult.Samples[Data.Record.RecordAtributeType.Power].Values.Add(new Data.Record.TrainingRecordSampleValue(this.RealWat));
                     // Guards the per-kilogram division below; a weight of 0 or less falls back to
                     // 75 kg.
                     if (weight <= 0)
                         weight = 75;
-					o.Samples[Data.Record.RecordAtributeType.WatKG].Values.Add(new Data.Record.TrainingRecordSampleValue(this.RealWat / weight));
+					emulationResult.Samples[Data.Record.RecordAtributeType.WatKG].Values.Add(new Data.Record.TrainingRecordSampleValue(this.RealWat / weight));
                     // Recorded speed is capped at the measured speed: a reality of 0.5 halves it,
                     // but 2.0 leaves it at 1x.
-                    o.Samples[Data.Record.RecordAtributeType.Speed].Values.Add(new Data.Record.TrainingRecordSampleValue(Speed * Math.Min(1, (double)powerCtrlReal)));
-					o.Samples[Data.Record.RecordAtributeType.Cadence].Values.Add(new Data.Record.TrainingRecordSampleValue(Cadence));
-					o.Samples[Data.Record.RecordAtributeType.HeartRate].Values.Add(new Data.Record.TrainingRecordSampleValue(HeartRate));
+                    emulationResult.Samples[Data.Record.RecordAtributeType.Speed].Values.Add(new Data.Record.TrainingRecordSampleValue(Speed * Math.Min(1, (double)powerCtrlReal)));
+					emulationResult.Samples[Data.Record.RecordAtributeType.Cadence].Values.Add(new Data.Record.TrainingRecordSampleValue(Cadence));
+					emulationResult.Samples[Data.Record.RecordAtributeType.HeartRate].Values.Add(new Data.Record.TrainingRecordSampleValue(HeartRate));
 					if (device.Gearing)
-						o.Samples[Data.Record.RecordAtributeType.GearIndex].Values.Add(new Data.Record.TrainingRecordSampleValue(device.GearRatio));
+						emulationResult.Samples[Data.Record.RecordAtributeType.GearIndex].Values.Add(new Data.Record.TrainingRecordSampleValue(device.GearRatio));
                 }
                 lstSaveSec++;
             }
@@ -319,7 +311,7 @@ namespace Training.Profile
                 ((Device.IDeviceStatusMonitor)device).MonitorStatus = Device.DeviceMonitorStatus.status_Ride;
             if (device is Device.IDevicePositionMonitor)
             {
-                ((Device.IDevicePositionMonitor)device).SetDistance(o.RecordDistance + speedBy);
+                ((Device.IDevicePositionMonitor)device).SetDistance(emulationResult.RecordDistance + speedBy);
                 ((Device.IDevicePositionMonitor)device).SetRideTime(training.RunningTime.TotalSeconds);
                 if (altKm != double.MinValue)
                     ((Device.IDevicePositionMonitor)device).SetAltitude(altKm);
@@ -329,14 +321,14 @@ namespace Training.Profile
             if (dist + speedBy >= training.Track.Distance) // Check the Finish..
             {
                 //Training finished..
-                o.RecordDistance += (training.Track.Distance - dist) * Math.Min(1, (double)powerCtrlReal);
+                emulationResult.RecordDistance += (training.Track.Distance - dist) * Math.Min(1, (double)powerCtrlReal);
                 // Only races store a race time and are terminated here; other types are ended
                 // through CallFinish.
                 if (training.ProfileTrainingType == ProfileTrainingType.InternetRace ||
                     training.ProfileTrainingType == ProfileTrainingType.LocalRace)
                 {
-                    o.RaceTime = training.RunningTime;
-                    o.TrackRecord = true;
+                    emulationResult.RaceTime = training.RunningTime;
+                    emulationResult.TrackRecord = true;
                     terminated = true;
                     this.device.ControlMode = Device.ControlModeType.None;
                 }
@@ -346,22 +338,22 @@ namespace Training.Profile
             }
             else
             {
-                o.RecordDistance += speedBy * Math.Min(1, (double)powerCtrlReal);
+                emulationResult.RecordDistance += speedBy * Math.Min(1, (double)powerCtrlReal);
                 ChangeDistance(dist + speedBy);
                 // Sections are closed one at a time in split order; the section count is the index
                 // of the next split to pass, so at most one split is recorded per tick.
-                if (o.Sections.Count < splits.Length &&
-                    splits[o.Sections.Count].Distance < dist) //Training rozdeleni na useky
+                if (emulationResult.Sections.Count < splits.Length &&
+                    splits[emulationResult.Sections.Count].Distance < dist) //Training rozdeleni na useky
                 {
                     Data.Record.TrainingRecordSection sec = new Data.Record.TrainingRecordSection();
                     sec.Start = sectionStart;
                     sec.DistanceStart = sectionStartDist;
                     sec.DistanceEnd = this.dist;
                     sec.End = training.RunningTime.TotalSeconds;
-                    sec.Name = splits[o.Sections.Count].Name;
+                    sec.Name = splits[emulationResult.Sections.Count].Name;
                     sectionStart = sec.End;
                     sectionStartDist = sec.DistanceEnd;
-                    o.Sections.Add(sec);
+                    emulationResult.Sections.Add(sec);
                 }
                 if (device is Device.IDeviceSlopePredict)
                 {
