@@ -23,12 +23,11 @@ namespace SelraNia
         {
             foreach (global::System.Configuration.ApplicationSettingsBase settings in all)
             {
-                global::System.Configuration.ApplicationSettingsBase s = settings;
-                s.SettingsSaving += delegate
+                settings.SettingsSaving += delegate
                 {
-                    foreach (global::System.Configuration.SettingsPropertyValue value in s.PropertyValues)
+                    foreach (global::System.Configuration.SettingsPropertyValue value in settings.PropertyValues)
                         if (!value.Property.IsReadOnly)
-                            s[value.Name] = value.PropertyValue;
+                            settings[value.Name] = value.PropertyValue;
                 };
             }
         }

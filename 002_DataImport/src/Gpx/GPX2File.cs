@@ -342,11 +342,11 @@ namespace DataImport.Gpx
             // and the current culture parses the value, so both decimal marks are accepted.
             value = value.Replace(",", ".");
 
-            if (!double.TryParse((string)value, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out dRet))
+            if (!double.TryParse(value, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out dRet))
             {
                 value = value.Replace(".", ",");
 
-                return double.TryParse((string)value, out dRet);
+                return double.TryParse(value, out dRet);
 
             }
 

@@ -511,7 +511,7 @@ namespace Device.Elite
                             // The speed is the circumference divided by the period, where the
                             // period is the timestamp multiplied by its unit. For example, a
                             // timestamp of 1000 gives 0.101/0.0264, about 3.83.
-                            this.devSpeed = (float)((double)ELITE_ROLLER_CIRCUMFERENCE / ((double)deltaTimeStamp * ELITE_ROLLER_SPPED_UNIT));
+                            this.devSpeed = (float)(ELITE_ROLLER_CIRCUMFERENCE / ((double)deltaTimeStamp * ELITE_ROLLER_SPPED_UNIT));
                         }
 
                         if (deltaSpeedCounter == 65535 || deltaSpeedCounter == 0)

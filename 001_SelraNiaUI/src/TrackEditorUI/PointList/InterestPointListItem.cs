@@ -133,11 +133,11 @@ namespace SelraNia.UI.TrackEditorUI.PointList
             // Selection takes precedence over focus, so only one tint is applied.
             if (pnt.Selected)
             {
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb((int)(float)100f, Color.Green)), e.ClipRectangle);
+                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(100, Color.Green)), e.ClipRectangle);
             }
             else if (focused)
             {
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb((int)(float)100f, Color.Gold)), e.ClipRectangle);
+                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(100, Color.Gold)), e.ClipRectangle);
             }
 
             // Both rectangles are squares sized from the item height. The frame is inset 4 px and

@@ -1428,7 +1428,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 				//Desenha TICK e Valor alinhados para o eixo X - Tempo
 
-				double pos = ((double)scale / (TICKS_X_COUNT - 1) * i);
+				double pos = (scale / (TICKS_X_COUNT - 1) * i);
 
 
 
@@ -1807,7 +1807,7 @@ namespace SelraNia.UI.TrainingUI.Section.Editor
 
 						minVal = 0;
 
-						maxVal = 30;
+						maxVal = MAX_SLOPE_AXIS;
 
 						break;
 
