@@ -28,7 +28,7 @@ namespace Device
 		public virtual event DeviceButtonAction ButtonClick;
 
 		public virtual ManufacturerType ManufacturerType { get { return ManufacturerType.Unknown; } }
-		public virtual int DeviceControlType { get { return 1; } }
+		public virtual int DeviceControlType { get { return Data.NetTraining.NetProfileRide.NetProfileRace.NET_RACE_DEVICE_CONTROLLED; } }
 
 		/// <summary>
 		/// With no limits set, power is bounded only by the int range.
