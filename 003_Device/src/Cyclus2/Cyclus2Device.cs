@@ -548,11 +548,13 @@ namespace Device.Cyclus2
                 }
             }
 
+            // As in the cycle set, an empty profile sends 44.
+            if (fr.Count == 0)
+                fr.Add(44);
             String list = "";
             foreach (int rg in fr)
                 list += rg.ToString() + ",";
 
-            // An empty gear list leaves an empty string here, and Substring then throws.
             list = list.Substring(0, list.Length - 1);
 
             waitResponse = true;
@@ -596,6 +598,9 @@ namespace Device.Cyclus2
             }
             // The cassette is sent in the reverse of the order the rear counts were first seen.
             rear.Reverse();
+            // As in the cycle set, an empty profile sends 12.
+            if (rear.Count == 0)
+                rear.Add(12);
             string list = "";
             foreach (int rg in rear)
                 list += rg.ToString() + ",";

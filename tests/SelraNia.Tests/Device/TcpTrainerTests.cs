@@ -123,6 +123,30 @@ namespace SelraNia.Tests.Device
             }
         }
 
+        // A bike without gears (as a stored rider's file may hold) gets the cycle set's 44 and 12.
+        [Fact]
+        public void Cyclus2_given_a_bike_without_gears_sends_one_ring_and_one_sprocket()
+        {
+            Ui.EnsureMainForm();
+            using (var peer = new Cyclus2Peer(IPAddress.Loopback, 25000))
+            {
+                var manager = new Cyclus2DeviceManager();
+                try
+                {
+                    var dev = (Cyclus2Device)Connect(manager, manager.IPFindList);
+                    dev.User = Rider();
+                    dev.BikeProfile = new BikeProfile();
+                    Assert.True(Ui.WaitFor(() => peer.Received.Contains("cassette=12"), 20), string.Join(" | ", peer.Received));
+                    Assert.Contains("rings=44", peer.Received);
+                }
+                finally
+                {
+                    manager.Dispose();
+                    Ui.WaitFor(() => false, 1.5);
+                }
+            }
+        }
+
         [Fact]
         public void Daltania_premium_connects_reads_values_and_sends_the_watts()
         {
