@@ -135,6 +135,28 @@ namespace SelraNia.Tests.UIUsersDevices
         }
 
         [Fact]
+        public void VirtualBikeOfFourteenKilogramsIsShownInPounds()
+        {
+            NewDataFolder();
+            global::Data.User.User u = NewUser("mike");
+            u.Bikes.CreateDefaultBikeProfile().Weight = 14;
+            global::SelraNia.ProgramSettings.Default.Units = global::Data.ProgramDataUnits.English;
+            try
+            {
+                using (tabUserVirtualBike tab = new tabUserVirtualBike(u))
+                {
+                    Assert.Equal((decimal)global::Data.ProgramDataUnit.ConvertWeightUnit(14, global::Data.ProgramDataUnits.Metric, global::Data.ProgramDataUnits.English),
+                        UiHelp.Get<NumericUpDown>(tab, "upWeight").Value);
+                    Assert.True(UiHelp.Get<SelraNia.UI.Tracks.LocalDetail.GraphicBoxes.GraphicBoxCheck>(tab, "boxDefault").CheckValue);
+                }
+            }
+            finally
+            {
+                global::SelraNia.ProgramSettings.Default.Units = global::Data.ProgramDataUnits.Metric;
+            }
+        }
+
+        [Fact]
         public void DeleteButtonOfARiderRowRemovesTheRiderOnceConfirmed()
         {
             string data = NewDataFolder();

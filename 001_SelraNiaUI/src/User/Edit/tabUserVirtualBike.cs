@@ -58,7 +58,12 @@ namespace SelraNia.UI.User.Edit
             if (Program.Units == Data.ProgramDataUnits.Metric)
                 lbWeight.Text = String.Format(Resource.BikeWeight, "kg");
             else
+            {
                 lbWeight.Text = String.Format(Resource.BikeWeight, "lb");
+                // The control's 5 to 30 kg range, in pounds.
+                upWeight.Maximum = (decimal)Data.ProgramDataUnit.ConvertWeightUnit((float)upWeight.Maximum, Data.ProgramDataUnits.Metric, Data.ProgramDataUnits.English);
+                upWeight.Minimum = (decimal)Data.ProgramDataUnit.ConvertWeightUnit((float)upWeight.Minimum, Data.ProgramDataUnits.Metric, Data.ProgramDataUnits.English);
+            }
 
             // Guarantees at least one profile so that user.Bikes[select] below is valid.
             if (user.Bikes.Count == 0)
@@ -145,8 +150,8 @@ namespace SelraNia.UI.User.Edit
                 // The control accepts 500 to 10000.
                 upCircumference.Value = (decimal)(prof.WheelSize * 1000);
 
-                // Weight is always stored in kilograms and only converted for display. The 5 to 30
-                // range applies in whichever unit is shown.
+                // Weight is always stored in kilograms and only converted for display. The range
+                // is 5 to 30 kg, in the unit shown.
                 if (Program.Units == Data.ProgramDataUnits.Metric)
                     upWeight.Value = (decimal)prof.Weight;
                 else
