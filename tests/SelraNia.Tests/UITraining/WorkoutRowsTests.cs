@@ -1,3 +1,5 @@
+using System.Drawing;
+using SelraNia.UI.TrainingUI.Section.TrainingProgress;
 using Training.Section;
 using Xunit;
 using Row = SelraNia.UI.TrainingUI.Section.Editor.SectionsListItem;
@@ -48,6 +50,23 @@ namespace SelraNia.Tests.UITraining
             // Every column sorts by the section's place in the workout.
             Assert.Equal(1, row[0].SortValue);
             Assert.Equal(1, row[1].SortValue);
+        }
+
+        // The ride's mini profile: a section at 0 W draws no bar but keeps its place.
+        [Fact]
+        public void MiniProfileLeavesTheGapOfAZeroSection()
+        {
+            SectionsProfile prof = new SectionsProfile(SectionControlType.power);
+            prof.Sections.Add(Section(60, 100, 0));
+            prof.Sections.Add(Section(60, 0, 0));
+            prof.Sections.Add(Section(60, 100, 0));
+            using (SectionMiniProfile mini = new SectionMiniProfile(prof) { Width = 180, Height = 60 })
+            using (Bitmap bmp = new Bitmap(180, 60))
+            {
+                mini.DrawToBitmap(bmp, new Rectangle(0, 0, 180, 60));
+                Assert.Equal(bmp.GetPixel(30, 55), bmp.GetPixel(150, 55));
+                Assert.NotEqual(bmp.GetPixel(30, 55), bmp.GetPixel(90, 55));
+            }
         }
     }
 }

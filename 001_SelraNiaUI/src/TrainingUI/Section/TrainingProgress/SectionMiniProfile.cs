@@ -57,7 +57,7 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
             {
                 RectangleF rectF = new RectangleF(pos, Height - (float)s.Value1 * scaleY, scale * (float)s.Lenght, (float)s.Value1 * scaleY);
 
-                // Zero-size sections are skipped, and pos only advances for drawn bars.
+                // Zero-size sections are not drawn, but pos still advances by their length.
                 if (rectF.Width != 0 && rectF.Height != 0)
                 {
                     // Gradient runs top to bottom of this bar, so each bar spans red to green over
@@ -73,8 +73,8 @@ namespace SelraNia.UI.TrainingUI.Section.TrainingProgress
 
                     g.FillRectangle(lgbrush, rectF);
                     g.DrawRectangle(Pens.Black, rectF.X, rectF.Y, rectF.Width, rectF.Height);
-                    pos += scale * (float)s.Lenght;
                 }
+                pos += scale * (float)s.Lenght;
             }
 
             {
