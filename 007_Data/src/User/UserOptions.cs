@@ -505,7 +505,8 @@ namespace Data.User
         #region IComparer<MyProfile> Members
 
         /// <summary>
-        /// Sorts default profiles ahead of the rest, then orders by ProfileKey.
+        /// Sorts default profiles ahead of the rest, the power one first, then orders by
+        /// ProfileKey.
         /// </summary>
         public int Compare(TrainingProfile a, TrainingProfile b)
         {
@@ -514,11 +515,11 @@ namespace Data.User
 
             //defaultnich profil je pouze 2 z ruznych skupin
             if (a.DefaultProfileWAT)
-                return -1;
+                return b.DefaultProfileWAT ? 0 : -1;
             if (b.DefaultProfileHRM)
-                return 1;
+                return a.DefaultProfileHRM ? 0 : 1;
             if (a.DefaultProfileHRM)
-                return -1;
+                return b.DefaultProfileWAT ? 1 : -1;
             if (b.DefaultProfileWAT)
                 return 1;
 

@@ -75,6 +75,20 @@ namespace SelraNia.Tests.Data
             o.WheelSize = 2.096;
             Assert.Equal(2.096, o.WheelSize);
         }
+
+        [Fact]
+        public void ProfilesSortThePowerDefaultFirstThenTheHeartRateDefault()
+        {
+            TrainingProfileManager profiles = NewUser("ema", 5).TrainingProfiles;
+            TrainingProfile wat = profiles.DefaultWatProfile, hrm = profiles.DefaultHRMProfile;
+            TrainingProfile own = profiles.CreateTrainingProfile(RecordAtributeType.Power, "own");
+            TrainingProfileComparer comparer = new TrainingProfileComparer();
+            Assert.Equal(0, comparer.Compare(wat, wat));
+            Assert.True(comparer.Compare(hrm, wat) > 0);
+            System.Collections.Generic.List<TrainingProfile> list = new System.Collections.Generic.List<TrainingProfile> { own, hrm, wat };
+            list.Sort(comparer);
+            Assert.Equal(new[] { wat, hrm, own }, list);
+        }
     }
 
     public class RecordsTests
