@@ -32,7 +32,9 @@ namespace SelraNia.UI.Tracks.RatingControl
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			RatingContent.Draw(e, rateVal);
+			// Draw places the stars in the rectangle it is given: the whole control, not the part
+			// being repainted.
+			RatingContent.Draw(new PaintEventArgs(e.Graphics, ClientRectangle), rateVal);
 		}
 	}
 }
