@@ -325,7 +325,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 				if (Program.Units == ProgramDataUnits.Metric)
 					e.Graphics.DrawString(string.Format(Resource.RouteAscent, trackInfo.Ascent.ToString("0 m")), textFont, Brushes.White, trackProp2);
 				else
-					e.Graphics.DrawString(string.Format(Resource.RouteAscent, ProgramDataUnit.ConvertWeightUnit((float)(trackInfo.Ascent), ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0 ft")), textFont, Brushes.White, trackProp2);
+					e.Graphics.DrawString(string.Format(Resource.RouteAscent, ProgramDataUnit.ConvertHeightUnit((float)(trackInfo.Ascent), ProgramDataUnits.Metric, ProgramDataUnits.English).ToString("0 ft")), textFont, Brushes.White, trackProp2);
 
 				Rectangle trackLoadedTmp1 = new Rectangle(okBox.Right + 5, okBox.Top - 2, boxRoute.Width / 2 - 18, okBox.Height + 4);
 

@@ -430,7 +430,7 @@ namespace SelraNia.UI.TrainingUI.Profile.NetTraining
 				else
 					e.Graphics.DrawString(
 						string.Format(Resource.RouteAscent,
-						              ProgramDataUnit.ConvertWeightUnit((float)trackInfo.Ascent,
+						              ProgramDataUnit.ConvertHeightUnit((float)trackInfo.Ascent,
 						                                                     ProgramDataUnits.Metric,
 						                                                     ProgramDataUnits.English).ToString("0 ft")),
 						fntTrnName,
