@@ -342,10 +342,10 @@ namespace SelraNia.GESetup
                         p.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "GEApi\\EvriNiaGEUpdate.exe";
                         p.StartInfo.WindowStyle = ProcessWindowStyle.Minimized;
                         p.StartInfo.CreateNoWindow = true;
-                        // The runas verb asks for elevation. It is added only when the major OS
-                        // version is above 6, and it needs UseShellExecute to be true, which is
-                        // set above.
-                        if (Environment.OSVersion.Version.Major > 6)
+                        // The runas verb asks for elevation. It is added from major OS version 6
+                        // (Vista) on, and it needs UseShellExecute to be true, which is set
+                        // above.
+                        if (Environment.OSVersion.Version.Major >= 6)
                         {
                             p.StartInfo.Verb = @"runas";
                         }
