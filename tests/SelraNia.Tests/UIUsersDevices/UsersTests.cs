@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -73,6 +74,38 @@ namespace SelraNia.Tests.UIUsersDevices
             }
         }
 
+        /// <summary>
+        /// The rider's photo after a click on it and a file of that size chosen in the (Mono) file
+        /// dialog.
+        /// </summary>
+        static Image LoadPhoto(TabUserGeneral tab, int width, int height)
+        {
+            string file = Path.Combine(TestData.NewDir("Photo").FullName, "photo.png");
+            using (Bitmap b = new Bitmap(width, height))
+            {
+                using (Graphics g = Graphics.FromImage(b))
+                    g.Clear(Color.Red);
+                b.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            OpenFileDialog dialog = UiHelp.Get<OpenFileDialog>(tab, "dialogFoto");
+            using (Timer answer = new Timer())
+            {
+                answer.Interval = 50;
+                answer.Tick += delegate
+                {
+                    ComboBox name = UiHelp.Get<ComboBox>(dialog, "fileNameComboBox");
+                    if (!name.Visible)
+                        return;
+                    answer.Stop();
+                    name.Text = file;
+                    UiHelp.Get<Button>(dialog, "openSaveButton").PerformClick();
+                };
+                answer.Start();
+                UiHelp.Click(UiHelp.Get<Control>(tab, "imgFoto"));
+            }
+            return UiHelp.Get<global::Data.User.User>(tab, "user").UserFoto;
+        }
+
         [Fact]
         public void GeneralTabWritesEachEditIntoTheRider()
         {
@@ -96,6 +129,11 @@ namespace SelraNia.Tests.UIUsersDevices
                     Assert.Equal("Climbers", u.Team);
                     Assert.Equal(UserSex.Female, u.Sex);
                     Assert.Equal(sport.SelectedItem, SelraNia.UI.Tracks.Lang.Translate.GetSportName(u.PreferedSport));
+
+                    // A photo keeps its proportions in the 130 x 173 frame: a wide one leaves the
+                    // top empty, and a tall one wider than 130 / 173 reaches near the top.
+                    Assert.Equal(0, ((Bitmap)LoadPhoto(tab, 200, 100)).GetPixel(65, 50).A);
+                    Assert.Equal(255, ((Bitmap)LoadPhoto(tab, 150, 180)).GetPixel(65, 10).A);
                 }
             }
             finally

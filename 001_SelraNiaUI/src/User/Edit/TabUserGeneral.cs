@@ -220,7 +220,7 @@ namespace SelraNia.UI.User.Edit
                 if (imgSrc.Width > imgSrc.Height)
                 {
                     newImageWidth = 130;
-                    newImageHeight = (int)(130f * ((float)imgFoto.Size.Height / (float)imgFoto.Width));
+                    newImageHeight = (int)(130f * ((float)imgSrc.Height / (float)imgSrc.Width));
                     if (newImageHeight > 173)
                     {
                         newImageWidth = (int)(newImageWidth * (173f / (float)newImageHeight));
@@ -230,10 +230,10 @@ namespace SelraNia.UI.User.Edit
                 else
                 {
                     newImageHeight = 173;
-                    newImageWidth = (int)(173f * ((float)imgFoto.Size.Width / (float)imgFoto.Height));
+                    newImageWidth = (int)(173f * ((float)imgSrc.Width / (float)imgSrc.Height));
                     if (newImageWidth > 130)
                     {
-                        newImageHeight = (int)(newImageWidth * (130f / (float)newImageHeight));
+                        newImageHeight = (int)(newImageHeight * (130f / (float)newImageWidth));
                         newImageWidth = 130;
                     }
                 }
