@@ -588,11 +588,9 @@ namespace DataImport.Garmin {
                                             }
                                             
                                         }
-                                        // Course points whose altitude, distance, cadence, heart
-                                        // rate and speed are all zero are dropped. A point with
-                                        // only a time and a position is therefore lost, and so is
-                                        // a genuine point at altitude 0 with no other data.
-                                        if (tp.AltitudeMeters != 0.0 || tp.DistanceMeters != 0.0 || tp.Cadence != 0 || tp.HeartRateBpm != 0 || tp.Speed != 0.0) {
+                                        // Course points whose position, altitude, distance,
+                                        // cadence, heart rate and speed are all zero are dropped.
+                                        if (tp.GetPosition().LatitudeDegress != 0.0 || tp.GetPosition().LongitudeDegress != 0.0 || tp.AltitudeMeters != 0.0 || tp.DistanceMeters != 0.0 || tp.Cadence != 0 || tp.HeartRateBpm != 0 || tp.Speed != 0.0) {
                                             track.tracks.Add(tp);
                                         }
                                     }

@@ -74,7 +74,8 @@ namespace DataImport.Gpx
                         if (file.ToUpper().IndexOf(".GPX") >= 0)
                         {
 
-                            LoadGPXFile(file, bIsRouteImport);
+                            if (!LoadGPXFile(file, bIsRouteImport))
+                                return -1;
 
                         }
 
@@ -337,9 +338,9 @@ namespace DataImport.Gpx
 
             }
 
-            catch
+            catch (Exception ex)
             {
-
+                Program.ProgramError(ex);
                 return false;
             }
             finally

@@ -72,7 +72,8 @@ namespace SelraNia.Tests.Import
         }
 
         // A declaration the XML reader refuses is replaced on reload; the file has bare line feeds,
-        // and a non-ASCII name shows that the UTF-8 reload, not the ASCII one, read it.
+        // and a non-ASCII name shows that the UTF-8 reload, not the ASCII one, read it. A file that
+        // no reload reads is a failed preview.
         [Fact]
         public void GpxWithBadDeclarationIsReloaded()
         {
@@ -85,6 +86,8 @@ namespace SelraNia.Tests.Import
                 DataImportRecord rec = Assert.Single(gpx.Records);
                 Assert.Equal(3, rec.Samples.Count);
                 Assert.Equal("J\u00EDzda", rec.Note);
+
+                Assert.Equal(-1, Preview(gpx, dir.Write("cut.gpx", Gpx.Substring(0, Gpx.Length - 20))));
             }
         }
 
@@ -182,7 +185,7 @@ namespace SelraNia.Tests.Import
         }
 
         // Speed and watts sit in TPX directly under Extensions, as in activities; a point with only
-        // those is kept.
+        // those is kept, and so is one with only a time and a position.
         [Fact]
         public void TcxCoursePointGivesExtensionSpeedAndWatts()
         {
@@ -191,12 +194,16 @@ namespace SelraNia.Tests.Import
                 string file = dir.Write("course.tcx",
                     "<TrainingCenterDatabase><Courses><Course><Name>Loop</Name><Track><Trackpoint><Time>2024-05-01T10:00:00Z</Time>" +
                     "<Position><LatitudeDegrees>50.0</LatitudeDegrees><LongitudeDegrees>14.0</LongitudeDegrees></Position>" +
-                    "<Extensions><TPX><Speed>5</Speed><Watts>200</Watts></TPX></Extensions></Trackpoint></Track></Course></Courses></TrainingCenterDatabase>");
+                    "<Extensions><TPX><Speed>5</Speed><Watts>200</Watts></TPX></Extensions></Trackpoint>" +
+                    "<Trackpoint><Time>2024-05-01T10:00:10Z</Time><Position><LatitudeDegrees>50.001</LatitudeDegrees>" +
+                    "<LongitudeDegrees>14.0</LongitudeDegrees></Position></Trackpoint></Track></Course></Courses></TrainingCenterDatabase>");
                 DataImport.Garmin.Garmin garmin = new DataImport.Garmin.Garmin();
                 Assert.Equal(0, Preview(garmin, file));
-                DataImportRecordSample sample = Assert.Single(Assert.Single(garmin.Records).Samples);
-                Assert.Equal(18.0, sample.Speed, 6);
-                Assert.Equal(200, sample.Watts);
+                List<DataImportRecordSample> samples = Assert.Single(garmin.Records).Samples;
+                Assert.Equal(2, samples.Count);
+                Assert.Equal(18.0, samples[0].Speed, 6);
+                Assert.Equal(200, samples[0].Watts);
+                Assert.Equal(50.001, samples[1].GPS.Latitude, 6);
             }
         }
 
