@@ -108,6 +108,17 @@ namespace SelraNia.Tests.UITracks
                     Assert.True(main.PanelEditor.EditActive);
                     Assert.Equal(name, main.PanelEditor.EditorControler.Track.Name);
                 }
+
+                // The marker dragged past the end of the shorter route opened next goes to its end,
+                // and the box tells of the move.
+                var profile = (SelraNia.UI.Tracks.LocalDetail.TrackProfileBox.TrackProfileBoxPosition)page.Detail.Controls.Find("profile", true)[0];
+                profile.TrackPosition = 2000;
+                int moved = 0;
+                profile.onPositionChange += delegate { moved++; };
+                Press(main, "Routes");
+                Call(page, "Painter_ItemClick", list.Items.Cast<LocalTracksListItem>().Single(i => i.Track.Name == "Flat"));
+                Assert.Equal(profile.Track.Distance, profile.TrackPosition);
+                Assert.True(moved > 0);
             });
         }
 

@@ -498,12 +498,10 @@ namespace SelraNia.UI.Tracks.LocalDetail.TrackProfileBox
 
             if (track == null) return;
 
-            // After the track shortens, the position is clamped to its end. This path returns
-            // early, so the marker rectangle and listeners are not refreshed in it.
+            // After the track shortens, the position is clamped to its end.
             if (position > track.Distance)
             {
                 position = track.Distance;
-                return;
             }
             
             SetPointRect();
