@@ -71,9 +71,7 @@ namespace DataImport.Garmin {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to *.tcx
-        ///*.hst
-        ///*.FIT.
+        ///   Looks up a localized string similar to Tcx,HST,FIT Files|*.tcx;*.hst;*.FIT.
         /// </summary>
         internal static string FileFilter {
             get {

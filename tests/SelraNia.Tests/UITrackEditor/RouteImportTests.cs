@@ -34,6 +34,12 @@ namespace SelraNia.Tests.UITrackEditor
                 ((RadioButton)page.Controls.Find("chkGarmin", true)[0]).Checked = true;
                 Assert.IsType<DataImport.Garmin.Garmin>(page.selectedImportObject);
                 Assert.Equal(page.selectedImportObject.CanConnectViaUSB, page.Controls.Find("chkInterfaceUSB", true)[0].Enabled);
+                // The file dialog takes the importer's filter and opens.
+                using (var answer = new SelraNia.Tests.UIUsersDevices.ModalAnswer(f => true, null))
+                {
+                    SelraNia.Tests.UIUsersDevices.UiHelp.Click(page.Controls.Find("btFileChoose", true)[0]);
+                    Assert.Equal(1, answer.Answered);
+                }
             }
         }
         [Fact]
